@@ -1,0 +1,678 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using UnityEngine;
+
+/// <summary>
+/// Builds every server request as a form posted to the gateway and matches replies back to
+/// callbacks by query id.
+/// </summary>
+public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
+{
+	public static int sessionId = 0;
+
+	public string gatewayURL = string.Empty;
+
+	public string assetBundleURL = string.Empty;
+
+	private static bool _sentInitialLoginRequest;
+
+	private static Action _pingCallBack;
+
+	private const float MAX_PING_WAIT_TIME = 2f;
+
+	private static bool _performingPingCheck;
+
+	private static bool _pingCheckOnlineStatus;
+
+	private int _consecutiveServerErrors;
+
+	public GUIDControl guidControl;
+
+	private int queryId;
+
+	private Hashtable queryCallBack;
+
+	private Dictionary<WWW, delegateNetworkData> queryFailCallBack;
+
+	private bool _sendingErrorMessage;
+
+	public string userMediaURL
+	{
+		get
+		{
+			// The media endpoint is derived from the gateway by swapping the script name, so both
+			// must stay on the same host and path.
+			return gatewayURL.Replace("TunnelTown.php", "UserImageFetch.php");
+		}
+	}
+
+	private void Awake()
+	{
+	}
+
+	private void Start()
+	{
+	}
+
+	public override void InitFromSingleton()
+	{
+		Reset();
+	}
+
+	public void Reset()
+	{
+		guidControl = new GUIDControl();
+		queryCallBack = new Hashtable();
+		queryFailCallBack = new Dictionary<WWW, delegateNetworkData>();
+		gatewayURL = ConfControl.GatewayURL;
+		// The bundle URL always ends in "assetBundles/Android/".
+		assetBundleURL = ConfControl.AssetURL + "assetBundles/";
+		assetBundleURL += "Android/";
+	}
+
+	public void sendData(string command, Hashtable dataObj, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		UnityEngine.Debug.Log("**^^^^^ sending " + command + " to SERVER " + gatewayURL);
+		try
+		{
+			// A local-only player never sends these commands; they are dropped without calling
+			// either callback.
+			if (UserControl.isCurrentPlayerLocalOnly && (command == "ld" || command == "sd" || command == "bi" || command == "id" || command == "li"))
+			{
+				UnityEngine.Debug.LogError("BLOCK " + command + " CALL");
+			}
+			else if (!InternetConnectionControl.canAttemptServerCall())
+			{
+				UnityEngine.Debug.Log("NOT SENDING DATA because canAttemptServerCall() is false");
+				// When no server call can be attempted the fail callback runs at once with null
+				// data and an empty string.
+				if (failCallBack != null)
+				{
+					failCallBack(null, string.Empty);
+				}
+			}
+			else
+			{
+				WWWForm wWWForm = new WWWForm();
+				// The id is bumped before the callback is stored so the reply's qId can find it.
+				queryId++;
+				string value = string.Empty;
+				dataObj["appV"] = ConfControl.AppVersion;
+				dataObj["dt"] = MonoSingletonNoCreate<PlatformManager>.instance.deviceModel;
+				dataObj["dst"] = "stg";
+				value = "googleplay";
+				dataObj["idDidFA"] = value;
+				// Visiting a buddy sends the alias of the den being viewed; every other command
+				// sends the current player's alias.
+				dataObj["pN"] = ((!(command == "vb")) ? UserControl.saveAliasOfCurrentPlayer : UserControl.SaveAliasOfDenBeingViewed);
+				if (command == "lSocAcc" || command == "sd")
+				{
+					if (command == "sd")
+					{
+						if (!MonoSingletonNoCreate<DebugManager>.instance.dontLoadFromDatabaseOrUseLocalStorage)
+						{
+							MonoSingletonNoCreate<BatchManagerControl>.instance.addToSettingsBatchControl(new string[1] { "0" });
+						}
+						// Each online save raises the consecutive-save counter before it is sent.
+						dataObj["cOs"] = ++MonoSingleton<DataStateControl>.instance.consecOnlineSaves;
+					}
+					// The bulky save body goes as its own escaped form field and is blanked in the
+					// JSON to keep "j" small. dataObj must hold "d" for these commands or ToString
+					// throws.
+					wWWForm.AddField("b", WWW.EscapeURL(dataObj["d"].ToString()));
+					dataObj["d"] = string.Empty;
+				}
+				if (dataObj.ContainsKey("idba"))
+				{
+					byte[] data = dataObj["idba"] as byte[];
+					// Image bytes are attached as a binary field and cleared so the JSON
+					// serializer never sees the byte array.
+					wWWForm.AddBinaryData("idba", data, "imageName");
+					dataObj["idba"] = string.Empty;
+				}
+				if (command == "sd" || command == "ap" || command == "ali" || command == "lSocAcc")
+				{
+					Hashtable hashtable = new Hashtable();
+					hashtable["pdL"] = PlayerData.instance.level;
+					hashtable["pdS"] = PlayerData.instance.stars;
+					hashtable["pdG"] = PlayerData.instance.gems;
+					hashtable["pdE"] = PlayerData.instance.experience;
+					hashtable["pdT"] = MonoSingleton<TutorialManager>.instance.GetTutorialStateInt();
+					dataObj["pdO"] = hashtable;
+				}
+				if (command == "sde")
+				{
+					wWWForm.AddField("b", WWW.EscapeURL(dataObj["dMb"].ToString()));
+					dataObj["dMb"] = string.Empty;
+				}
+				if (command == "li")
+				{
+					UnityEngine.Debug.Log("**** SENDING LOGIN   playerName=" + dataObj["pN"] + " nameCurrViewingPlayer=" + UserControl.SaveAliasOfDenBeingViewed + " socialid=" + UserControl.socialIdOfCurrentPlayer);
+					// Only the first login for the player's own den is flagged as the start login;
+					// later ones send false.
+					if (!_sentInitialLoginRequest && dataObj["pN"] != null && (string)dataObj["pN"] == UserControl.SaveAliasOfDenBeingViewed)
+					{
+						dataObj["isSl"] = true;
+						_sentInitialLoginRequest = true;
+					}
+					else
+					{
+						dataObj["isSl"] = false;
+					}
+				}
+				if (UserControl.isCurrentPlayerLocalOnly)
+				{
+					dataObj["iLp"] = true;
+					dataObj["lpHs"] = command == "lSocAcc" || UserControl.cachedSaveFileOfCurrPlayer != null;
+				}
+				// Reading "dSiNet" here throws when "dSA" is set but "dSiNet" is missing.
+				if ((UserControl.SocialAccountsAlias != null && UserControl.SocialAccountsAlias.Count > 0) || (dataObj["dSA"] != null && !string.IsNullOrEmpty(dataObj["dSA"].ToString()) && !string.IsNullOrEmpty(dataObj["dSiNet"].ToString())))
+				{
+					dataObj["sAUsAccAl"] = new Dictionary<string, string>();
+					if (dataObj["dSA"] != null && !string.IsNullOrEmpty(dataObj["dSA"].ToString()) && !string.IsNullOrEmpty(dataObj["dSiNet"].ToString()))
+					{
+						(dataObj["sAUsAccAl"] as Dictionary<string, string>).Add(dataObj["dSiNet"].ToString(), dataObj["dSA"].ToString());
+					}
+					if (UserControl.SocialAccountsAlias != null)
+					{
+						// Dictionary.Add throws if a stored alias uses the same network key as the
+						// one passed in dSA.
+						foreach (KeyValuePair<string, string> item in UserControl.SocialAccountsAlias)
+						{
+							(dataObj["sAUsAccAl"] as Dictionary<string, string>).Add(item.Key, item.Value);
+						}
+					}
+				}
+				if (UserControl.IsVisitingBuddy && command == "vb")
+				{
+					// For a buddy visit both sId and sNet are the literal "vb" and the visited
+					// account goes in dSiD and dSiNet.
+					dataObj["sId"] = (dataObj["sNet"] = "vb");
+					dataObj["dSiD"] = UserControl.socialAccountOfPlayerBeingVisited.socialId;
+					dataObj["dSiNet"] = UserControl.socialAccountOfPlayerBeingVisited.accountType;
+					UnityEngine.Debug.LogWarning("*** VISITING BUDDY socialId=" + UserControl.socialAccountOfPlayerBeingVisited.socialId + "  socialAccountType=" + UserControl.socialAccountOfPlayerBeingVisited.accountType);
+				}
+				else
+				{
+					dataObj["sNet"] = UserControl.socialAccountTypeOfCurrentPlayer;
+					dataObj["sId"] = UserControl.socialIdOfCurrentPlayer;
+				}
+				if ((UnityEngine.Object)MonoSingletonNoCreate<FacebookControl>.instance != (UnityEngine.Object)null && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.auth_token) && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.socialId))
+				{
+					dataObj["stSAT"] = MonoSingletonNoCreate<FacebookControl>.instance.auth_token;
+					dataObj["stSID"] = MonoSingletonNoCreate<FacebookControl>.instance.socialId;
+				}
+				// Flags requests sent while the app is closing or pausing.
+				if (DataStateControl.applicationClosing || DataStateControl.applicationPausing)
+				{
+					dataObj["cMS"] = true;
+				}
+				// A caller-supplied timestamp is kept; otherwise the current UTC seconds are used.
+				if (dataObj["ts"] == null)
+				{
+					dataObj["ts"] = (int)EpochUtils.getNowUTCSeconds();
+				}
+				dataObj["numSesh"] = UserControl.numTTOpenOrResume;
+				wWWForm.AddField("stS", UserControl.getSecTokenSId());
+				wWWForm.AddField("stSD", UserControl.getSecTokenSDId());
+				wWWForm.AddField("stST", UserControl.getSecTokenSTTId());
+				wWWForm.AddField("stSTD", UserControl.getSecTokenSTTDId());
+				// Only requests with a success callback are stored; a reply without one is parsed
+				// but nothing is called.
+				if (callBack != null)
+				{
+					queryCallBack[queryId] = callBack;
+				}
+				wWWForm.AddField("j", MiniJSON.Json.Serialize(dataObj));
+				wWWForm.AddField("qId", queryId);
+				wWWForm.AddField("c", command);
+				UnityEngine.Debug.Log("qId = " + queryId);
+				// The fail callback is keyed by the WWW object itself, not by query id.
+				WWW key = new WWW(gatewayURL, wWWForm);
+				if (failCallBack != null)
+				{
+					queryFailCallBack[key] = failCallBack;
+				}
+				StartCoroutine(WaitForRequest(key));
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	private IEnumerator WaitForRequest(WWW www)
+	{
+		// Waits for the request to finish before reading error or text.
+		yield return www;
+		if (string.IsNullOrEmpty(www.error))
+		{
+			try
+			{
+				Hashtable hashtable = new Hashtable();
+				// Replies are "key=value" pairs joined by "&"; a literal "=" inside a key or value
+				// arrives as ":EQUALS:".
+				string[] array = www.text.Split('&');
+				string[] array2 = array;
+				foreach (string text in array2)
+				{
+					string[] array3 = text.Split('=');
+					// Any pair without exactly one "=" fails the whole reply and the success
+					// callback is never run.
+					if (array3.Length != 2)
+					{
+						UnityEngine.Debug.LogError("ERROR: Server response with invalid pair length: " + array3.Length + " pair=" + text);
+						for (int j = 0; j < array3.Length; j++)
+						{
+							UnityEngine.Debug.LogError("*** splitPair[" + j + "]=" + array3[j]);
+						}
+						if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
+						{
+							queryFailCallBack[www](null, string.Empty);
+							queryFailCallBack[www] = null;
+						}
+						yield break;
+					}
+					if (array3[0].Contains(":EQUALS:"))
+					{
+						array3[0] = array3[0].Replace(":EQUALS:", "=");
+					}
+					if (array3[1].Contains(":EQUALS:"))
+					{
+						array3[1] = array3[1].Replace(":EQUALS:", "=");
+					}
+					hashtable[array3[0]] = array3[1];
+					if (array3[0] == "qId")
+					{
+						// qId is stored as an int so it matches the int key used when the callback
+						// was saved.
+						hashtable[array3[0]] = int.Parse(hashtable[array3[0]].ToString());
+					}
+				}
+				if (hashtable != null)
+				{
+					if (hashtable.ContainsKey("fc2cSs") && hashtable["fc2cSs"] != null && hashtable["fc2cSs"].ToString() == "true")
+					{
+						MonoSingleton<DataStateControl>.instance.forceChooseServerState = true;
+					}
+					if (hashtable.ContainsKey("cM") && hashtable["cM"] != null)
+					{
+						object message = MiniJSON.Json.Deserialize(hashtable["cM"].ToString());
+						if (message is List<object> && (message as List<object>).Count > 0)
+						{
+							MonoSingletonNoCreate<ServerMessagesControl>.instance.queueClientMessages(message as List<object>);
+							MonoSingletonNoCreate<ServerMessagesControl>.instance.RequestParseMessages(null, true);
+						}
+					}
+					if (UserControl.IsMyDen && hashtable.ContainsKey("idSAccs") && hashtable["idSAccs"] != null)
+					{
+						object message2 = MiniJSON.Json.Deserialize(hashtable["idSAccs"].ToString());
+						if (message2 is List<object>)
+						{
+							UserControl.ProcessServerSocialIdentities(message2 as List<object>);
+						}
+					}
+				}
+				// A reply with no qId looks up a null key, which throws and falls into the server
+				// error path.
+				if (queryCallBack[hashtable["qId"]] != null)
+				{
+					object obj = null;
+					// A "j" field is JSON-decoded; otherwise the raw pair table is passed to the
+					// callback.
+					if (hashtable["j"] != null)
+					{
+						obj = MiniJSON.Json.Deserialize(hashtable["j"].ToString());
+					}
+					else
+					{
+						obj = hashtable;
+					}
+					string empty = string.Empty;
+					if (hashtable["b"] != null)
+					{
+						empty = hashtable["b"].ToString();
+					}
+					(queryCallBack[hashtable["qId"]] as delegateNetworkData)(obj, empty);
+					// Callbacks are cleared after one use so a repeated reply does nothing.
+					queryCallBack[hashtable["qId"]] = null;
+					if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
+					{
+						queryFailCallBack[www] = null;
+					}
+					_sendingErrorMessage = false;
+				}
+			}
+			catch (Exception ex)
+			{
+				// The counter is never reset in this class, so after three errors in prod offline
+				// mode is no longer forced.
+				_consecutiveServerErrors++;
+				string text2 = "SERVER ERROR!!!!! consecutive:" + _consecutiveServerErrors + " most likely a 500 : " + ex.Message;
+				UnityEngine.Debug.Log(text2);
+				UnityEngine.Debug.Log("Stack Trace: " + ex.StackTrace);
+				UnityEngine.Debug.LogError(text2);
+				// In prod the player sees no popup; outside prod a detailed error dialog is shown
+				// instead.
+				if (ConfControl.Environment == "prod")
+				{
+					if (MonoSingletonNoCreate<DebugManager>.instance.showServerErrorPopups && _consecutiveServerErrors < 3)
+					{
+						InternetConnectionControl.forceOfflineMode();
+					}
+				}
+				else if (MonoSingletonNoCreate<DebugManager>.instance.showServerErrorPopups)
+				{
+					string text3 = "Server Error:" + ex.Message;
+					// Frames 1 to 3 are the callers of this coroutine step, not the code that
+					// threw.
+					StackFrame stackFrame = new StackFrame(1);
+					System.Reflection.MethodBase method = stackFrame.GetMethod();
+					StackFrame stackFrame2 = new StackFrame(2);
+					System.Reflection.MethodBase method2 = stackFrame2.GetMethod();
+					StackFrame stackFrame3 = new StackFrame(3);
+					System.Reflection.MethodBase method3 = stackFrame3.GetMethod();
+					text3 += ",\r\n STACK TRACE:";
+					if (method != null)
+					{
+						text3 = text3 + ",\r\nFrame1:" + method.DeclaringType.ToString() + ":" + method.ToString();
+					}
+					if (method2 != null)
+					{
+						text3 = text3 + ",\r\nFrame2:" + method2.DeclaringType.ToString() + ":" + method2.ToString();
+					}
+					if (method3 != null)
+					{
+						text3 = text3 + ",\r\n,\r\nFrame3:" + method3.DeclaringType.ToString() + ":" + method3.ToString();
+					}
+					if (ex != null && ex.Message != null)
+					{
+						text3 = text3 + ",\r\n\r\n Error : " + ex.Message + " ,\r\n StackTrace: " + ex.ToString();
+					}
+					if (ex.Source != null)
+					{
+						text3 = text3 + " ,\r\n Source : " + ex.Source.ToString();
+					}
+					Popup_Error_Dialog popup_Error_Dialog = (Popup_Error_Dialog)(object)HUDManager.instance.GetPopupPrefabWithName("Error_Dialog");
+					popup_Error_Dialog.dialogText = text3;
+					HUDManager.instance.ShowPopup("Error_Dialog", false, false);
+					// The text is changed after the popup is shown, which spaces out backslashes
+					// in the displayed copy.
+					popup_Error_Dialog.dialogText = text3.Replace("\\", " \\");
+				}
+				if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
+				{
+					queryFailCallBack[www](null, string.Empty);
+					queryFailCallBack[www] = null;
+				}
+			}
+			yield break;
+		}
+		// Any transport error forces offline mode before the fail callback runs.
+		InternetConnectionControl.forceOfflineMode();
+		UnityEngine.Debug.Log("WWW Error (so forcing offline): " + www.error);
+		if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
+		{
+			queryFailCallBack[www](null, string.Empty);
+			queryFailCallBack[www] = null;
+		}
+	}
+
+	private IEnumerator WaitForPingRequest(WWW www)
+	{
+		// Elapsed time is summed from frame deltas, so the 2 second limit counts game time, not
+		// wall time.
+		float pingElapsedTime = 0f;
+		if (!www.isDone)
+		{
+			while (true)
+			{
+				pingElapsedTime += Time.deltaTime;
+				if (!string.IsNullOrEmpty(www.error))
+				{
+					break;
+				}
+				if (pingElapsedTime > MAX_PING_WAIT_TIME)
+				{
+					break;
+				}
+				if (www.isDone)
+				{
+					break;
+				}
+				yield return new WaitForEndOfFrame();
+			}
+		}
+		// The ping callback runs whether the ping succeeded, failed or timed out; the result is
+		// not passed on.
+		if (_pingCallBack != null)
+		{
+			_pingCallBack();
+			_pingCallBack = null;
+		}
+	}
+
+	public void pingCheck(Action callBack)
+	{
+		// Only one ping callback is held; a second ping before the first ends replaces it.
+		_pingCallBack = callBack;
+		Hashtable hashtable = new Hashtable();
+		hashtable["appV"] = ConfControl.AppVersion;
+		WWWForm wWWForm = new WWWForm();
+		queryId++;
+		wWWForm.AddField("j", MiniJSON.Json.Serialize(hashtable));
+		wWWForm.AddField("qId", queryId);
+		wWWForm.AddField("c", "pi");
+		WWW www = new WWW(gatewayURL, wWWForm);
+		UnityEngine.Debug.LogError("*****^ pingCheck www.isDone=" + www.isDone);
+		StartCoroutine(WaitForPingRequest(www));
+	}
+
+	public void saveGlobalState(string key, GlobalState globalState, int stateId)
+	{
+		string text = SerializerUtil.serializeGlobalState(globalState);
+		// Normally the state is queued in a batch with timestamp and state id; only in the debug
+		// no-storage mode is it sent directly as "sd".
+		if (!MonoSingletonNoCreate<DebugManager>.instance.dontLoadFromDatabaseOrUseLocalStorage)
+		{
+			string[] globalStateElement = new string[3]
+			{
+				EpochUtils.getNowUTCSeconds().ToString(),
+				stateId.ToString(),
+				text
+			};
+			MonoSingletonNoCreate<BatchManagerControl>.instance.addToGlobalStateBatchControl(globalStateElement);
+			return;
+		}
+		Hashtable hashtable = new Hashtable();
+		if (!MonoSingletonNoCreate<DebugManager>.instance.dontProcessLocalData)
+		{
+			text = skCollisionDetectors.LocalState.Process(text, UserControl.SaveAliasOfDenBeingViewed);
+		}
+		hashtable["d"] = text;
+		hashtable["k"] = key;
+		hashtable["gSid"] = 1;
+		sendData("sd", hashtable);
+	}
+
+	public void login(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		// Uses the buddy-visit command when the current den is not the player's own.
+		sendData((!UserControl.IsMyDen) ? "vb" : "li", hashtable, callBack, failCallBack);
+	}
+
+	public void anonymousLogin(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		UnityEngine.Debug.Log("*** send anonymous login");
+		Hashtable dataObj = new Hashtable();
+		sendData("ali", dataObj, callBack, failCallBack);
+	}
+
+	public void createAccount(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		UnityEngine.Debug.Log("*** CREATE ACCOUNT()");
+		Hashtable dataObj = new Hashtable();
+		sendData("ca", dataObj, callBack, failCallBack);
+	}
+
+	public void anonymousPing(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable dataObj = new Hashtable();
+		sendData("ap", dataObj, callBack, failCallBack);
+	}
+
+	public void linkAccountToSocial(string socialAccountType, string socialId, string socialAlias, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		UnityEngine.Debug.Log("** linkAccountToSocial()  socialNetwork=" + socialAccountType + "socialId=" + socialId + " socialAlias=" + socialAlias);
+		Hashtable dataObj = MonoSingletonNoCreate<BatchManagerControl>.instance.globalStateBatchControl.getDataObject();
+		Hashtable hashtable = new Hashtable();
+		hashtable["d"] = dataObj["data"];
+		hashtable["dSiNet"] = socialAccountType;
+		// The social id is processed and escaped before sending, the same way in link, lookup and
+		// unlink.
+		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		hashtable["dSA"] = socialAlias;
+		sendData("lSocAcc", hashtable, callBack, failCallBack);
+	}
+
+	public void doesSocialAccountExist(string socialAccountType, string socialId, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		UnityEngine.Debug.Log(" doesSocialAccountExist() " + socialAccountType + " " + socialId);
+		Hashtable hashtable = new Hashtable();
+		hashtable["dSiNet"] = socialAccountType;
+		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		sendData("dsAe", hashtable, callBack, failCallBack);
+	}
+
+	public void resetData(delegateNetworkData callBack = null, string resetType = "")
+	{
+		Hashtable hashtable = new Hashtable();
+		// resetType becomes the key set to true; with the default empty string the key is "".
+		hashtable[resetType] = true;
+		sendData("rp", hashtable, callBack);
+	}
+
+	public void unlinkSocialAccount(string socialAccountType, string socialId, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		hashtable["dSiNet"] = socialAccountType;
+		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		sendData("unLkS", hashtable, callBack, failCallBack);
+	}
+
+	public void sendIAPTransactionReceipt(string productIdentifier, string transactionIdentifier, string base64EncodedTransactionReceipt, delegateNetworkData callBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		hashtable["iapPd"] = productIdentifier;
+		hashtable["iapTid"] = transactionIdentifier;
+		hashtable["iapR"] = base64EncodedTransactionReceipt;
+		hashtable["iapS"] = true;
+		// Local-only players send receipts under a separate command.
+		sendData((!UserControl.isCurrentPlayerLocalOnly) ? "cr" : "aCr", hashtable, callBack);
+	}
+
+	public void sendIAPTransactionReceiptFromUnibill(string productIdentifier, string transactionReceipt, delegateNetworkData callBack = null, string userId = null)
+	{
+		if (transactionReceipt == null)
+		{
+			return;
+		}
+		Hashtable hashtable = new Hashtable();
+		hashtable["iapPd"] = productIdentifier;
+		hashtable["iapR"] = transactionReceipt;
+		hashtable["iapS"] = true;
+		sendData((!UserControl.isCurrentPlayerLocalOnly) ? "cr" : "aCr", hashtable, callBack);
+	}
+
+	public void loadBuddyData(List<BVBuddy> buddyList, bool isFirstBuddyRequest, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		List<Hashtable> list = new List<Hashtable>();
+		foreach (BVBuddy buddy in buddyList)
+		{
+			Hashtable hashtable2 = new Hashtable();
+			hashtable2["dSiNet"] = buddy.socialAccountType;
+			hashtable2["dSiD"] = buddy.socialId;
+			list.Add(hashtable2);
+		}
+		hashtable["bud"] = list;
+		if (isFirstBuddyRequest)
+		{
+			// Only the first buddy request sets cMS.
+			hashtable["cMS"] = true;
+		}
+		sendData("bi", hashtable, callBack, failCallBack);
+	}
+
+	public void addActionLog(string entry)
+	{
+		if (!MonoSingletonNoCreate<DebugManager>.instance.dontLogMetrics)
+		{
+			MonoSingletonNoCreate<BatchManagerControl>.instance.addToMetricsBatchControl(entry);
+		}
+	}
+
+	public void sendGift(string toNetwork, string toSocialId, int giftType, int value, delegateNetworkData callBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		hashtable["gToNet"] = toNetwork;
+		hashtable["gToSid"] = toSocialId;
+		hashtable["gT"] = giftType;
+		hashtable["gV"] = value;
+		sendData("sg", hashtable, callBack);
+	}
+
+	public void reloadAssetBundles(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable dataObj = new Hashtable();
+		// failCallBack is accepted but not passed on, so failures here reach no caller.
+		sendData("reAs", dataObj, callBack);
+	}
+
+	public void verifyGifts(Hashtable[] gifts, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable hashtable = new Hashtable();
+		hashtable["g"] = gifts;
+		sendData("vg", hashtable, callBack, failCallBack);
+	}
+
+	public void getScreenshotAwardStatus(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable dataObj = new Hashtable();
+		sendData("sSsS", dataObj, callBack, failCallBack);
+	}
+
+	public void getScreenshotAward(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
+	{
+		Hashtable dataObj = new Hashtable();
+		sendData("sSsA", dataObj, callBack, failCallBack);
+	}
+
+	public void sendDebugLogToDevs()
+	{
+		Hashtable hashtable = new Hashtable();
+		string text = string.Empty;
+		foreach (string log in MonoSingletonNoCreate<DebugManager>.instance.logs)
+		{
+			// All logs are joined with no separator, and each of the two requests carries its body
+			// in the "b" field.
+			text += log;
+		}
+		hashtable["dMb"] = text;
+		hashtable["dMt"] = "LOGS";
+		sendData("sde", hashtable);
+		hashtable = new Hashtable();
+		text = string.Empty;
+		foreach (string logsWithStackTrace in MonoSingletonNoCreate<DebugManager>.instance.logsWithStackTraces)
+		{
+			text += logsWithStackTrace;
+		}
+		hashtable["dMb"] = text;
+		hashtable["dMt"] = "STACK TRACES";
+		sendData("sde", hashtable);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SplashProgressBarControl : MonoSingleton<SplashProgressBarControl> {
+  public ProgressBar progressBar;
+  
+	void Awake () {
+	}
+}

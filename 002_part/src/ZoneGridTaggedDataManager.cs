@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using BVModels;
+using UnityEngine;
+
+public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
+{
+	private Dictionary<int, ZoneGridElement> zoneGridElementLookUps;
+
+	public ZoneGridTaggedDataManager(Transform targetTransform = null)
+		: base(targetTransform)
+	{
+		voItems = new ZoneGridTaggedList();
+		zoneGridElementLookUps = new Dictionary<int, ZoneGridElement>();
+	}
+
+	public override void parseChildren()
+	{
+		try
+		{
+			// The list is rebuilt from scratch on every parse, so tiles no longer in digTiles drop
+			// out of the saved marks.
+			voItems.serializableItems = new Dictionary<int, ZoneGridTag>();
+			foreach (ZoneGridElement digTile in Zone.instance.digTiles)
+			{
+				// Only tiles at height 2 or above are saved; lower dig tiles are skipped even when
+				// tagged.
+				if (digTile != null && digTile.position.y >= 2f)
+				{
+					parseChild(digTile);
+				}
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	public override void saveChild(object child)
+	{
+		if (child is ZoneGridElement)
+		{
+			parseChild(child as ZoneGridElement);
+		}
+	}
+
+	private void parseChild(ZoneGridElement zge)
+	{
+		try
+		{
+			if (zge != null && zge.tag_Dig)
+			{
+				// The lookup keeps the element so getData can copy its current position into the
+				// saved tag later.
+				zoneGridElementLookUps[zge.guid] = zge;
+				ZoneGridTag value;
+				// Reuses an existing tag for the same guid, so marking a tile twice keeps one
+				// entry.
+				if (!voItems.serializableItems.ContainsKey(zge.guid))
+				{
+					value = new ZoneGridTag();
+					voItems.serializableItems[zge.guid] = value;
+				}
+				else
+				{
+					value = voItems.serializableItems[zge.guid];
+				}
+				if (value != null)
+				{
+					value.guid = zge.guid;
+					voItems.serializableItems[zge.guid] = value;
+				}
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	public override void addChild(object child)
+	{
+		try
+		{
+			// Adds only unseen guids; an element already in the list is left untouched.
+			if (child != null && child is ZoneGridElement && !serializableItems.ContainsKey((child as ZoneGridElement).guid))
+			{
+				parseChild((ZoneGridElement)child);
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	public override void removeChild(object child)
+	{
+		try
+		{
+			if (child != null && child is ZoneGridElement && serializableItems.ContainsKey((child as ZoneGridElement).guid))
+			{
+				ZoneGridElement zoneGridElement = (ZoneGridElement)child;
+				if (zoneGridElement != null)
+				{
+					voItems.serializableItems.Remove(zoneGridElement.guid);
+				}
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	public override void setData(object data)
+	{
+		try
+		{
+			// When viewing another player's den the saved marks are discarded, so their tags are
+			// never applied here.
+			if (!UserControl.IsMyDen)
+			{
+				voItems = new ZoneGridTaggedList();
+			}
+			else
+			{
+				voItems = (ZoneGridTaggedList)data;
+			}
+			// Guarantees a non-null list and dictionary after any input, including a null or
+			// wrong-shaped payload.
+			if (voItems == null || voItems.serializableItems == null)
+			{
+				if (voItems == null)
+				{
+					voItems = new ZoneGridTaggedList();
+				}
+				voItems.serializableItems = new Dictionary<int, ZoneGridTag>();
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+	}
+
+	public void applyDigZones(Action callBack)
+	{
+		try
+		{
+			if (voItems != null && voItems.serializableItems != null)
+			{
+				foreach (KeyValuePair<int, ZoneGridTag> serializableItem in voItems.serializableItems)
+				{
+					ZoneGridTag value = serializableItem.Value;
+					// The dictionary indexer throws for a guid the grid no longer has, which
+					// aborts the whole loop through the catch.
+					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid[value.guid];
+					// A mark is restored only if the tile still sits at the saved position and has
+					// not been dug, so stale marks from a changed map are ignored.
+					if (zoneGridElement != null && zoneGridElement.position.x == value.position.x && zoneGridElement.position.y == value.position.y && zoneGridElement.position.z == value.position.z && zoneGridElement.digState == ZoneGridElement.DigState_t.notDigTile)
+					{
+						zoneGridElement.tag_Dig = true;
+						Zone.instance.digTiles.Add(zoneGridElement);
+					}
+				}
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+		// Runs even after an exception so colours refresh and the caller is always called back.
+		Zone.instance.UpdateTileColorsForDigTiles();
+		callBack();
+	}
+
+	public override object getData(bool skipParseChildren = false)
+	{
+		try
+		{
+			guaranteedInit();
+			if (!skipParseChildren)
+			{
+				parseChildren();
+			}
+			if (voItems != null && voItems.serializableItems != null)
+			{
+				// With saving of marked tiles off, an empty list is returned and replaces the held
+				// marks.
+				if (!MonoSingleton<TutorialManager>.instance.saveMarkedTiles)
+				{
+					voItems = new ZoneGridTaggedList();
+				}
+				else
+				{
+					foreach (KeyValuePair<int, ZoneGridTag> serializableItem in voItems.serializableItems)
+					{
+						// Indexing throws for a guid absent from the lookup, e.g. one loaded by
+						// setData but never parsed; the catch then makes getData return null.
+						if (zoneGridElementLookUps[serializableItem.Value.guid] != null)
+						{
+							ZoneGridElement zoneGridElement = zoneGridElementLookUps[serializableItem.Value.guid];
+							serializableItem.Value.position = new BVVector3(zoneGridElement.position.x, zoneGridElement.position.y, zoneGridElement.position.z);
+						}
+					}
+				}
+				return voItems;
+			}
+		}
+		catch (Exception handleException)
+		{
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+		}
+		// Null is returned only after an exception, since the list is never null once
+		// guaranteedInit has run.
+		return null;
+	}
+}
