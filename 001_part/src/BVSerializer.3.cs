@@ -297,25 +297,25 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         // the header, while -1 takes ten.
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.lastAssignedSingletonGUID;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.lastAssignedZoneGridGUID;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.lastAssignedPlantPatchGridGUID;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
     }
@@ -395,19 +395,19 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         global::System.Int32 val = instance.guid;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.state;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.props;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         // Only null strings are left out. An empty string is still written as a header plus a zero
@@ -639,7 +639,7 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         global::System.Int32 val = instance.guid;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         global::BVModels.BVVector3 objVal = instance.position;
@@ -788,13 +788,13 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         global::System.Int32 val = instance.guid;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         val = instance.gemId;
         if(((val)) != (0))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
         }
         global::BVModels.BVVector3 objVal = instance.position;

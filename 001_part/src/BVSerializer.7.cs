@@ -97,7 +97,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.ZoneGridState value = pair.Value;
             // A null value writes no field 2. The reader then keeps the value of the pair it was
@@ -167,7 +167,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.ZoneGridTag value = pair.Value;
             if (value == null)
@@ -225,7 +225,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.GemState value = pair.Value;
             if (value == null)
@@ -281,7 +281,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.BunnyState value = pair.Value;
             if (value == null)
@@ -337,7 +337,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.FurnitureState value = pair.Value;
             if (value == null)
@@ -393,7 +393,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.DanceFloorState value = pair.Value;
             if (value == null)
@@ -449,7 +449,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.PlantPatchState value = pair.Value;
             if (value == null)
@@ -505,7 +505,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.BugCollectableState value = pair.Value;
             if (value == null)
@@ -561,7 +561,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.BugState value = pair.Value;
             if (value == null)
@@ -618,7 +618,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.QuestState value = pair.Value;
             if (value == null)
@@ -675,7 +675,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.EggState value = pair.Value;
             if (value == null)
@@ -731,7 +731,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.SeqPopUpState value = pair.Value;
             if (value == null)
@@ -787,7 +787,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
     {
         {
             int key = pair.Key;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(key, writer);
             BVModels.CountState value = pair.Value;
             if (value == null)
@@ -962,7 +962,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
             // writes nothing.
             if (guid != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(guid, writer);
             }
             string defID = quest.defID;
@@ -976,7 +976,7 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
             // takes ten bytes after the header.
             if (progress != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(progress, writer);
             }
             bool isCompleted = quest.isCompleted;
@@ -984,19 +984,19 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
             // field 6.
             if (isCompleted)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteBoolean(isCompleted, writer);
             }
             bool completeWhenUnlocked = quest.completeWhenUnlocked;
             if (completeWhenUnlocked)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteBoolean(completeWhenUnlocked, writer);
             }
             bool isCollected = quest.isCollected;
             if (isCollected)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteBoolean(isCollected, writer);
             }
             return;

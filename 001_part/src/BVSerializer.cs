@@ -113,7 +113,7 @@ public sealed partial class BVSerializer : TypeModel
 		int timeInfractionCount = obj.timeInfractionCount;
 		if (timeInfractionCount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
 			// A negative int32 written as a varint takes 10 bytes, whereas for example 300 takes 2
 			// bytes.
 			ProtoWriter.WriteInt32(timeInfractionCount, dest);
@@ -127,19 +127,19 @@ public sealed partial class BVSerializer : TypeModel
 		bool recordAnalytics = obj.recordAnalytics;
 		if (recordAnalytics)
 		{
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(recordAnalytics, dest);
 		}
 		bool recordMetrics = obj.recordMetrics;
 		if (recordMetrics)
 		{
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(recordMetrics, dest);
 		}
 		bool wasLastSaveOnline = obj.wasLastSaveOnline;
 		if (wasLastSaveOnline)
 		{
-			ProtoWriter.WriteFieldHeader(13, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(wasLastSaveOnline, dest);
 		}
 		List<string> starTracking = obj.starTracking;
@@ -663,19 +663,19 @@ public sealed partial class BVSerializer : TypeModel
 		int gems = obj.gems;
 		if (gems != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(gems, dest);
 		}
 		int stars = obj.stars;
 		if (stars != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(stars, dest);
 		}
 		int experience = obj.experience;
 		if (experience != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(experience, dest);
 		}
 		InventoryList inventory = obj.inventory;
@@ -697,19 +697,19 @@ public sealed partial class BVSerializer : TypeModel
 		int starGifts = obj.starGifts;
 		if (starGifts != 0)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(starGifts, dest);
 		}
 		bool tutorialCompleted = obj.tutorialCompleted;
 		if (tutorialCompleted)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(tutorialCompleted, dest);
 		}
 		int playerFlags = obj.playerFlags;
 		if (playerFlags != 0)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(playerFlags, dest);
 		}
 		string newsVersionSeen = obj.newsVersionSeen;
@@ -721,7 +721,7 @@ public sealed partial class BVSerializer : TypeModel
 		int numTTOpenOrResume = obj.numTTOpenOrResume;
 		if (numTTOpenOrResume != 0)
 		{
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(numTTOpenOrResume, dest);
 		}
 		List<GCBuddy> gcBuddyList = obj.gcBuddyList;

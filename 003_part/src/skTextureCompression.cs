@@ -228,7 +228,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     /// InvalidCastException at the cast. A null value passes the cast and then fails in Write. A
     /// key outside 0 to 8 writes nothing.
     /// </summary>
-    protected internal override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest) {
+    protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest) {
         switch (key) {
             case 0:
             skTextureCompression.Write(value, dest);
@@ -263,7 +263,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     /// A non-null value of the wrong type for the key throws InvalidCastException at the cast. A
     /// null value makes Read create a fresh instance.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
+    protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
         switch (key) {
             case 0:
             return skTextureCompression.Read(value, source);

@@ -1,0 +1,8 @@
+namespace BVModels
+{
+	public class AudioState
+	{
+		public float musicVolumeSetting;
+		public float soundFXVolumeSetting;
+	}
+}

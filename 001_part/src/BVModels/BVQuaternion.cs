@@ -1,0 +1,10 @@
+namespace BVModels
+{
+	public class BVQuaternion
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+	}
+}

@@ -1,0 +1,8 @@
+namespace BVModels
+{
+	public class BVVector2
+	{
+		public float x;
+		public float y;
+	}
+}

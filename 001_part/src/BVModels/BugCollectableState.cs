@@ -1,0 +1,9 @@
+namespace BVModels
+{
+	public class BugCollectableState
+	{
+		public int guid;
+		public int patternID;
+		public int ownedNumber;
+	}
+}

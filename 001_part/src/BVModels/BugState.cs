@@ -1,0 +1,9 @@
+namespace BVModels
+{
+	public class BugState
+	{
+		public int guid;
+		public int patternID;
+		public BVVector3 position;
+	}
+}

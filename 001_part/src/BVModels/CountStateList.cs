@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BVModels
+{
+	public class CountStateList
+	{
+		public Dictionary<int, CountState> serializableItems = new Dictionary<int, CountState>();
+	}
+}

@@ -1,0 +1,10 @@
+namespace BVModels
+{
+	public class EggState
+	{
+		public int guid;
+		public int danceFloorGuid;
+		public int state;
+		public string speciesId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace BVModels
+{
+	public class GameCamera
+	{
+		public BVVector2 position;
+		public float zoom;
+	}
+}

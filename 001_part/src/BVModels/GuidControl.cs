@@ -1,0 +1,10 @@
+namespace BVModels
+{
+	public class GuidControl
+	{
+		public int lastAssignedGUID;
+		public int lastAssignedSingletonGUID;
+		public int lastAssignedZoneGridGUID;
+		public int lastAssignedPlantPatchGridGUID;
+	}
+}

@@ -1,0 +1,6 @@
+namespace skCollisionDetectors
+{
+	public class SocialIdentity
+	{
+	}
+}
