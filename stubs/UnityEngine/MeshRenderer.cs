@@ -1,0 +1,7 @@
+// Stand-in of the Unity engine (no Unity on this machine): MeshRenderer.
+namespace UnityEngine
+{
+	public class MeshRenderer : Renderer
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in of the Unity engine (no Unity on this machine): YieldInstruction.
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+}
