@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using com.dalbetra.aiaebuildsystem;
 
-using com.ootii.Cameras;
 
 
 

@@ -392,9 +392,9 @@ public class Furniture : DragObject
 			//remote state handling
 			serializer = new DeltaRemoteSerializable<FurnitureState>(this);
 
-			// Shadows are used only at quality ULTRA_LOW or above. Otherwise the shadow object is
+			// Shadows are used only at quality UltraLow or above. Otherwise the shadow object is
 			// destroyed once here.
-			useShadow = (MonoSingletonNoCreate<PlatformManager>.instance.qualityLevel >= KGFQualityLevel.ULTRA_LOW);
+			useShadow = (MonoSingletonNoCreate<PlatformManager>.instance.qualityLevel >= QualityLevel.UltraLow);
 			if(!useShadow)
 			{
 				if(shadowObject != null)

@@ -18,9 +18,28 @@ namespace UnityEngine
 			}
 		}
 
+		public AnimationClip clip { get; set; }
 		public bool isPlaying { get { return current != null && current.playing; } }
 
-		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState(newName, clip); }
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			states[newName] = new AnimationState(newName, clip);
+			if (this.clip == null)
+				this.clip = clip;
+		}
+
+		// Plays the default clip, if there is one.
+		public bool Play()
+		{
+			if (clip == null)
+				return false;
+			foreach (AnimationState s in states.Values)
+			{
+				if (s.clip == clip)
+					return Play(s.name);
+			}
+			return false;
+		}
 
 		public bool IsPlaying(string name)
 		{
@@ -47,6 +66,12 @@ namespace UnityEngine
 			else
 				Start(s);
 			return s;
+		}
+
+		public void Rewind()
+		{
+			foreach (AnimationState s in states.Values)
+				s.time = 0f;
 		}
 
 		public void Rewind(string name)

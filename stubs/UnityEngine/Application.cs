@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static SystemLanguage systemLanguage { get { return Host.systemLanguage; } }
+		public static NetworkReachability internetReachability { get { return Host.internetReachability; } }
 
 		public static string persistentDataPath
 		{

@@ -27,6 +27,7 @@ namespace UnityEngine
 
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int screenWidth = 1024;
 		public static int screenHeight = 768;
 		public static string operatingSystem = "test";
@@ -85,6 +86,7 @@ namespace UnityEngine
 			screenWidth = 1024;
 			screenHeight = 768;
 			systemLanguage = SystemLanguage.English;
+			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			operatingSystem = "test";
 			AudioListener.volume = 1f;
 			PlayerPrefs.Forget();

@@ -80,6 +80,24 @@ namespace UnityEngine
 				obj.destroyed = true;
 		}
 
+		// The first component of that type on an active object of the live scenes, else null.
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject g in Host.live)
+			{
+				if (!g.LiveActive)
+					continue;
+				foreach (Component c in g.components)
+				{
+					if (type.IsInstanceOfType(c))
+						return c;
+				}
+			}
+			return null;
+		}
+
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
 		public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }

@@ -5,5 +5,7 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
+		public int fontSize { get; set; }
+		public float characterSize { get; set; } = 1f;
 	}
 }

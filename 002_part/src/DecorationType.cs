@@ -1,0 +1,5 @@
+public enum DecorationType
+{
+	Clear,
+	Fill
+}

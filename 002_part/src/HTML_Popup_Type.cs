@@ -1,0 +1,8 @@
+public enum HTML_Popup_Type
+{
+	None,
+	Newspaper,
+	Feedback,
+	FBShareScreenshot,
+	FBShareBirthAnnouncement
+}

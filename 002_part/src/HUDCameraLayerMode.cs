@@ -1,0 +1,5 @@
+public enum HUDCameraLayerMode
+{
+	Normal,
+	Splash
+}

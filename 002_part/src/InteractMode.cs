@@ -1,0 +1,8 @@
+public enum InteractMode
+{
+	Normal,
+	Dig,
+	Fill,
+	Wallpaper,
+	Floor
+}

@@ -1,0 +1,9 @@
+public enum InventoryType
+{
+	Bunny,
+	Furniture,
+	Plant,
+	SeedPacket,
+	Decoration,
+	StarStore
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// A HUD panel shown and hidden by name through HUDManager. Its buttons send their actions to it.
+/// </summary>
+public class Popup : ButtonResponder
+{
+	public TextMesh titleLabel;
+	public TextMeshLocalize fitTitleToBox;
+	public bool isDrilldown = false;
+
+	public bool shown { get; private set; }
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void UpdateUI()
+	{
+	}
+
+	public virtual void Show()
+	{
+		gameObject.SetActive(true);
+		shown = true;
+
+		foreach (Button button in GetComponentsInChildren<Button>())
+		{
+			button.OnPopupShow();
+		}
+	}
+
+	public virtual void Hide()
+	{
+		InstantHide();
+	}
+
+	public void InstantHide()
+	{
+		Exit_Popup();
+	}
+
+	public virtual void Exit_Popup()
+	{
+		shown = false;
+		gameObject.SetActive(false);
+	}
+
+	public override void ButtonRelease(string inAction)
+	{
+		switch (inAction)
+		{
+			case "HideWithTween":
+				Hide();
+				break;
+			case "HideInstant":
+				InstantHide();
+				break;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+public enum TTScene
+{
+	Invalid,
+	InitIntro,
+	Intro,
+	Control,
+	Core,
+	MainMenu,
+	Main
+}
