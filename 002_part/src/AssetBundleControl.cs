@@ -49,7 +49,7 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 
 
 
-	private void updateAssetVersionNumbersFromServer()
+	public void updateAssetVersionNumbersFromServer()
 	{
 		delegateNetworkData networkCallBack = gotNewAssetVersionsFromServer;
 		delegateNetworkData failCallBack = gotNewAssetVersionsFromServerFail;

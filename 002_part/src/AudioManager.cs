@@ -7,4 +7,11 @@ public class AudioManager : MonoSingletonNoCreate<AudioManager>
 	{
 		return AudioController.Play(inName);
 	}
+
+	/// <summary>
+	/// Nothing of a scene is kept here: every sound is played by name and let go.
+	/// </summary>
+	public void DeInit()
+	{
+	}
 }

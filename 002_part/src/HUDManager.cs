@@ -7,6 +7,12 @@ public class HUDManager : MonoBehaviour
 {
 	public static HUDManager instance { get; private set; }
 
+	public int maxNameLength = 16;
+	public bool useSilhouette = true;
+	public bool showNewSaleSilhouette = false;
+	public bool showAllBreeingSilhouettes = false;
+	public bool showOnlyRareSilhouettes = false;
+
 	private Popup _activePopup;
 
 	private void Awake()
@@ -57,5 +63,36 @@ public class HUDManager : MonoBehaviour
 
 		popup.Show();
 		_activePopup = popup;
+	}
+
+	public void ShowOkPopup(string inTitle, string inText, string inButtonText, System.Action inOkCallBack)
+	{
+		Popup_OK_Dialog popup = (Popup_OK_Dialog)GetPopupPrefabWithName("OK_Dialog");
+		if (popup == null)
+			return;
+
+		popup.UpdateTitle(inTitle);
+		popup.dialogText = inText;
+		popup.buttonText = inButtonText;
+		popup.okReleasedCallBack = inOkCallBack;
+		ShowPopup("OK_Dialog", false, true);
+	}
+
+	public void ShowOkPopupLocalized(string inTitleKey, string inTextKey, string inButtonKey, System.Action inOkCallBack)
+	{
+		ShowOkPopup(LocalizationData.GetString(inTitleKey), LocalizationData.GetString(inTextKey), LocalizationData.GetString(inButtonKey), inOkCallBack);
+	}
+
+	/// <summary>
+	/// Closes every popup, as the player's scene is left.
+	/// </summary>
+	public void DeInit()
+	{
+		foreach (Popup popup in GetComponentsInChildren<Popup>())
+		{
+			if (popup.shown)
+				popup.InstantHide();
+		}
+		_activePopup = null;
 	}
 }

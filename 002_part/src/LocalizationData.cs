@@ -54,6 +54,11 @@ public class LocalizationData
 		return inKey;
 	}
 
+	public static string Format(string inKey, params object[] inArgs)
+	{
+		return string.Format(GetString(inKey), inArgs);
+	}
+
 	public static string GetFieldNameFromSystemLanguage(SystemLanguage inLanguage)
 	{
 		switch (inLanguage)

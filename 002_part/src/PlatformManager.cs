@@ -13,6 +13,20 @@ public class PlatformManager : MonoSingletonNoCreate<PlatformManager>
 	}
 
 	public QualityLevel qualityLevel = QualityLevel.High;
+	public int minimumMemoryMB = 512;
+
+	/// <summary>
+	/// Devices with less memory than the minimum spec do not run the game.
+	/// </summary>
+	public static bool isBelowMinSpec
+	{
+		get { return instance != null && SystemInfo.systemMemorySize < instance.minimumMemoryMB; }
+	}
+
+	public string deviceModel
+	{
+		get { return SystemInfo.deviceModel; }
+	}
 
 	public Vector2 resolution
 	{

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -8,5 +9,15 @@ public static class ScreenshotManager
 	public static string GetFBShareScreenshotWebviewPath()
 	{
 		return Application.persistentDataPath + "/fbShareScreenshot.html";
+	}
+
+	public static void SaveTextureToPath(Texture2D inTexture, string inPath)
+	{
+		File.WriteAllBytes(inPath, inTexture.EncodeToPNG());
+	}
+
+	public static void WriteFacebookShareFile(string inHtml)
+	{
+		File.WriteAllText(GetFBShareScreenshotWebviewPath(), inHtml);
 	}
 }

@@ -31,6 +31,8 @@ namespace UnityEngine
 		public static int screenWidth = 1024;
 		public static int screenHeight = 768;
 		public static string operatingSystem = "test";
+		public static string deviceModel = "test device";
+		public static int systemMemorySize = 2048;
 		public static float deltaTime = 1f / 30f;
 		public static string activeSceneName;
 		public static readonly List<Exception> exceptions = new List<Exception>();
@@ -88,6 +90,8 @@ namespace UnityEngine
 			systemLanguage = SystemLanguage.English;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			operatingSystem = "test";
+			deviceModel = "test device";
+			systemMemorySize = 2048;
 			AudioListener.volume = 1f;
 			PlayerPrefs.Forget();
 		}

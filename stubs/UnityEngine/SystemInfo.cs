@@ -4,5 +4,7 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return Host.operatingSystem; } }
+		public static string deviceModel { get { return Host.deviceModel; } }
+		public static int systemMemorySize { get { return Host.systemMemorySize; } }
 	}
 }

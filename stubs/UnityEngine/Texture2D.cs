@@ -11,6 +11,12 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		// The bytes the texture was loaded from (no encoder here).
+		public byte[] EncodeToPNG()
+		{
+			return data ?? new byte[0];
+		}
+
 		public bool LoadImage(byte[] data)
 		{
 			this.data = data;

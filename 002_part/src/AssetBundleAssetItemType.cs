@@ -1,0 +1,6 @@
+public enum AssetBundleAssetItemType
+{
+	TextAsset,
+	Texture2D,
+	AudioClip
+}

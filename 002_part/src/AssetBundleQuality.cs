@@ -1,0 +1,5 @@
+public enum AssetBundleQuality
+{
+	SD,
+	HD
+}

@@ -1,0 +1,6 @@
+public enum BundleDownloadState
+{
+	Downloading,
+	Success,
+	Failure
+}

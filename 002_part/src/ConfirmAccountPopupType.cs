@@ -1,0 +1,6 @@
+public enum ConfirmAccountPopupType
+{
+	LinkAccount,
+	UnLinkAccount,
+	LoadExisting
+}

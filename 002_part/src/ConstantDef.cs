@@ -1,0 +1,7 @@
+/// <summary>
+/// Keys shared with the server.
+/// </summary>
+public static class ConstantDef
+{
+	public const string BV_ID = "bvId";
+}

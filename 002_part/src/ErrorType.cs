@@ -1,0 +1,6 @@
+public enum ErrorType
+{
+	ClientError,
+	ClientErrorSilent,
+	ClientErrorPrevention
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using skCollisionDetectors;
+
+/// <summary>
+/// The player's latest saved state waiting to be sent to the server ("sd"): its time, its state id
+/// and the serialized state.
+/// </summary>
+public class GlobalStateBatchControl : BatchControlBase
+{
+	public void addGlobalState(string[] inElement)
+	{
+		saveToFile(string.Join("\n", inElement), false);
+	}
+
+	public override Hashtable getDataObject()
+	{
+		string path = _saveFullPathNameBeingSent != string.Empty ? _saveFullPathNameBeingSent : currSaveFileFullPath;
+		Hashtable dataObj = new Hashtable();
+		List<string> lines = MonoSingletonNoCreate<SaveLoadManager>.instance.readFile(path);
+		if (lines == null)
+			return dataObj;
+
+		string[] element = string.Join("\n", deProcessIfEnabled(lines)).Split('\n');
+		string state = element[element.Length - 1];
+		if (!MonoSingletonNoCreate<DebugManager>.instance.dontProcessLocalData)
+			state = LocalState.Process(state, UserControl.SaveAliasOfDenBeingViewed);
+
+		dataObj["ts"] = (int)Convert.ToDouble(element[0]);
+		dataObj["gSid"] = int.Parse(element[1]);
+		dataObj["d"] = state;
+		dataObj["data"] = state;
+		return dataObj;
+	}
+}

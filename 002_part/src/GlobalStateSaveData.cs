@@ -1,0 +1,14 @@
+using BVModels;
+
+/// <summary>
+/// A player's save as kept on this device.
+/// </summary>
+public class GlobalStateSaveData
+{
+	public GlobalState globalState;
+
+	public GlobalStateSaveData(GlobalState inGlobalState)
+	{
+		globalState = inGlobalState;
+	}
+}

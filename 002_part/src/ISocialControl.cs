@@ -1,0 +1,6 @@
+/// <summary>
+/// The control of one social network.
+/// </summary>
+public interface ISocialControl
+{
+}

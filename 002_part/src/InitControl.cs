@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game for the current player in the Main scene: the session, the asset versions and
+/// charts (from the server, else from the device's cache), the data read from the charts, then the
+/// player's saved state.
+/// </summary>
+public class InitControl : MonoSingleton<InitControl>
+{
+	private Action _callBack;
+	private bool _chartsLoaded;
+	private int _assetCallBacksToWait;
+
+	public void Initialize(Action inCallBack)
+	{
+		_callBack = inCallBack;
+		_chartsLoaded = false;
+		SceneControl.GenerateSessionId();
+
+		AssetBundleControl assets = MonoSingleton<AssetBundleControl>.instance;
+		bool offline = !InternetConnectionControl.canAttemptServerCall();
+		_assetCallBacksToWait = 1;
+		assets.init(OnAssetsLoaded, OnAssetsFailed, offline);
+
+		// Assets loaded earlier in this session are handed back at once by init.
+		if (_chartsLoaded)
+			return;
+
+		if (!offline)
+		{
+			// Online, the charts and the bundles load side by side and each calls back when done.
+			_assetCallBacksToWait = 2;
+			assets.updateAssetVersionNumbersFromServer();
+		}
+		else if (!assets.loadLastUsedVersions())
+			OnAssetsFailed();
+	}
+
+	/// <summary>
+	/// The asset control calls back once the charts are in, and online again once the bundles are:
+	/// the data is read when all of them are.
+	/// </summary>
+	private void OnAssetsLoaded()
+	{
+		if (_chartsLoaded || --_assetCallBacksToWait > 0)
+			return;
+		_chartsLoaded = true;
+
+		AssetBundleControl assets = MonoSingleton<AssetBundleControl>.instance;
+		LocalizationData.instance.LoadChart(assets.GetCSVData("Localization"));
+		MonoSingleton<ItemData>.instance.LoadChart(assets.GetCSVData("Items"));
+		MonoSingleton<QuestData>.instance.LoadCharts(assets.GetCSVData("Quests"), assets.GetCSVData("Gifts"));
+		PlayerData.instance.LoadLevelChart(assets.GetCSVData("Levels"));
+
+		MonoSingleton<DataStateControl>.instance.LoadCurrentUserState(OnStateLoaded);
+	}
+
+	private void OnStateLoaded(bool inLoaded)
+	{
+		SceneControl.gameFullyLoaded = true;
+		MonoSingletonNoCreate<SplashScreen>.instance.Hide();
+		_callBack();
+	}
+
+	private void OnAssetsFailed()
+	{
+		Debug.LogError("The game's charts could not be loaded: no server and none kept on this device.");
+		MonoSingletonNoCreate<SplashScreen>.instance.SetText(LocalizationData.GetString("4447"));
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using BVModels;
+
+/// <summary>
+/// A popup waiting its turn: its kind, texts and what its OK button does. One saved with saveMe
+/// comes back after a restart.
+/// </summary>
+public class SequentialPopupItem
+{
+	private static int _lastGuid;
+
+	public int guid = ++_lastGuid;
+	public SequentialPopupType seqType;
+	public string titleText = string.Empty;
+	public string dialogText = string.Empty;
+	public string buttonText = string.Empty;
+	public int value;
+	public bool saveMe = true;
+	public bool closeOnOkReleased = true;
+	public Action okReleasedCallback;
+	public GiftDef giftDef;
+	public QuestDef questDef;
+	public DeltaRemoteSerializable<SeqPopUpState> serializer;
+
+	public SequentialPopupItem()
+	{
+		serializer = new DeltaRemoteSerializable<SeqPopUpState>(this);
+	}
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Shows queued popups one at a time, each in the HUD popup for its kind, the next once it closes.
+/// </summary>
+public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
+{
+	public List<SequentialPopupItem> itemQueue = new List<SequentialPopupItem>();
+
+	private SequentialPopupItem _shownItem;
+	private Popup _shownPopup;
+
+	public void QueuePopupItem(SequentialPopupItem inItem, bool inShowFirst = false)
+	{
+		if (inShowFirst)
+			itemQueue.Insert(0, inItem);
+		else
+			itemQueue.Add(inItem);
+	}
+
+	public void DeInit()
+	{
+		itemQueue.Clear();
+		_shownItem = null;
+		_shownPopup = null;
+	}
+
+	/// <summary>
+	/// Once the shown item's popup has closed, the next item is shown.
+	/// </summary>
+	private void Update()
+	{
+		if (_shownItem != null)
+		{
+			if (_shownPopup != null && _shownPopup.shown)
+				return;
+			itemQueue.Remove(_shownItem);
+			_shownItem = null;
+		}
+
+		if (itemQueue.Count == 0 || HUDManager.instance == null)
+			return;
+
+		_shownItem = itemQueue[0];
+		_shownPopup = HUDManager.instance.GetPopupPrefabWithName(GetPopupName(_shownItem.seqType));
+		Popup_OK_Dialog okDialog = _shownPopup as Popup_OK_Dialog;
+		if (okDialog != null)
+		{
+			okDialog.UpdateTitle(_shownItem.titleText);
+			okDialog.dialogText = _shownItem.dialogText;
+			okDialog.buttonText = _shownItem.buttonText;
+			okDialog.okReleasedCallBack = _shownItem.okReleasedCallback;
+			okDialog.closeOnOkReleased = _shownItem.closeOnOkReleased;
+			okDialog.isSequential = true;
+		}
+		if (_shownPopup != null)
+			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
+	}
+
+	private static string GetPopupName(SequentialPopupType inType)
+	{
+		switch (inType)
+		{
+			case SequentialPopupType.YesNoDialog:
+				return "YesNo_Dialog";
+			case SequentialPopupType.Gift:
+				return "Gift";
+			case SequentialPopupType.StarGiftFromFriend:
+				return "Gift_From_Friend";
+			case SequentialPopupType.StarGiftToShare:
+				return "Star_Gift_To_Share";
+			case SequentialPopupType.DailyBonus:
+				return "Daily_Bonus";
+			case SequentialPopupType.TutorialDialogNoOk:
+				return "Tutorial_Dialog_No_Ok";
+			default:
+				return "OK_Dialog";
+		}
+	}
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// Where the player is in the tutorial.
+/// </summary>
+public class TutorialManager : MonoSingleton<TutorialManager>
+{
+	public bool tutorialCompleted;
+
+	/// <summary>
+	/// The tutorial state as the server keeps it: 1 when completed, else 0.
+	/// </summary>
+	public int GetTutorialStateInt()
+	{
+		return tutorialCompleted ? 1 : 0;
+	}
+
+	public void TutorialSkipped()
+	{
+		tutorialCompleted = true;
+	}
+}

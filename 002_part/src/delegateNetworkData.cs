@@ -1,0 +1,1 @@
+public delegate void delegateNetworkData(object dataObj, string binary);

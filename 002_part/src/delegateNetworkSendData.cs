@@ -1,0 +1,3 @@
+using System.Collections;
+
+public delegate void delegateNetworkSendData(string command, Hashtable dataObj, delegateNetworkData callBack, delegateNetworkData failCallBack);

@@ -1,0 +1,279 @@
+// Part of the stand-in of the game server: the gateway commands, with accounts, saves and gifts in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace StandIn
+{
+	public class Gateway
+	{
+		const int MessageTypeGift = 5;
+		readonly object sync = new object();
+		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+		readonly Dictionary<string, List<JsonNode>> inbox = new Dictionary<string, List<JsonNode>>();
+		readonly Dictionary<string, bool> gifts = new Dictionary<string, bool>();
+		readonly List<GatewayRequest> requests = new List<GatewayRequest>();
+		readonly List<string> debugLogs = new List<string>();
+
+		// The chart version "reAs" reports as aV.abCC.
+		public string ChartVersion { get; set; } = "1";
+		// Turns the dSiD of "lSocAcc", "dsAe" and "unLkS" (sent processed, then URL-escaped) back into the
+		// social id, after the URL-unescaping: Base64 of UTF-8 as the game's ServerData, else kept as sent.
+		public Func<string, string> DecodeSocialId { get; set; } = FromBase64;
+
+		public List<GatewayRequest> Requests { get { lock (sync) return requests.ToList(); } }
+		public List<string> Commands { get { lock (sync) return requests.Select(r => r.Command).ToList(); } }
+		public List<string> DebugLogs { get { lock (sync) return debugLogs.ToList(); } }
+
+		public static string SocialKey(string net, string id) { return net + "|" + id; }
+
+		public static string AliasKey(string alias) { return "pN|" + alias; }
+
+		public Account FindAccount(string key)
+		{
+			lock (sync) return accounts.TryGetValue(key, out Account a) ? a : null;
+		}
+
+		public void Clear()
+		{
+			lock (sync)
+			{
+				accounts.Clear();
+				inbox.Clear();
+				gifts.Clear();
+				requests.Clear();
+				debugLogs.Clear();
+			}
+		}
+
+		// Answers one form post; null when it is malformed (no "c").
+		public string Handle(Dictionary<string, string> form, Dictionary<string, byte[]> files)
+		{
+			string c = Field(form, "c");
+			if (string.IsNullOrEmpty(c))
+				return null;
+			JsonObject j = null;
+			try
+			{
+				j = JsonNode.Parse(Field(form, "j") ?? "{}") as JsonObject;
+			}
+			catch (Exception)
+			{
+			}
+			j = j ?? new JsonObject();
+			string body = Field(form, "b");
+			string key = c == "vb" ? SocialKey(S(j, "dSiNet"), S(j, "dSiD")) : S(j, "sId") != "" ? SocialKey(S(j, "sNet"), S(j, "sId")) : AliasKey(S(j, "pN"));
+			string linked = SocialKey(S(j, "dSiNet"), DecodeSocialId(WebUtility.UrlDecode(S(j, "dSiD"))));
+			string pN = S(j, "pN");
+			JsonObject r = new JsonObject { ["s"] = true };
+			string b = null, cM = null, ids = null;
+			Account a;
+			lock (sync)
+			{
+				requests.Add(new GatewayRequest { Command = c, AccountKey = key, Json = j, Body = body, Form = form, Files = files });
+				switch (c)
+				{
+					case "ali":
+					case "ca":
+					case "ap":
+						r["bvId"] = Get(key, true, pN).Id;
+						break;
+					case "li":
+						a = Get(key, true, pN);
+						r["bvId"] = a.Id;
+						r["ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+						cM = TakeMessages(a);
+						ids = a.Identities.Count > 0 ? Identities(a) : null;
+						break;
+					case "vb":
+					case "ld":
+						a = Get(key, false, null);
+						if (a != null && a.Body != null)
+							b = a.Body;
+						else
+							r["s"] = false;
+						if (c == "vb" && a != null)
+						{
+							r["bvId"] = a.Id;
+							r["ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+						}
+						break;
+					case "sd":
+						Store(Get(key, true, pN), body, j).StateKey = S(j, "k");
+						break;
+					case "reAs":
+						r["aV"] = new JsonObject { ["abCC"] = ChartVersion };
+						break;
+					case "lSocAcc":
+						a = Store(Get(key, true, pN), body, j);
+						if (accounts.TryGetValue(linked, out Account old))
+						{
+							old.Keys.Remove(linked);
+							old.Identities.Remove(linked);
+						}
+						accounts[linked] = a;
+						a.Keys.Add(linked);
+						a.Identities[linked] = new JsonObject { ["dSiNet"] = S(j, "dSiNet"), ["dSiD"] = linked.Substring(linked.IndexOf('|') + 1), ["dSA"] = S(j, "dSA") };
+						r["bvId"] = a.Id;
+						r["lpTa"] = true;
+						ids = Identities(a);
+						break;
+					case "dsAe":
+						a = Get(linked, false, null);
+						r["e"] = a != null;
+						r["bvId"] = a != null ? a.Id : "";
+						r["r"] = a != null ? "sAaE" : "sAnE";
+						// The identity token: URL-escaped Base64 of a JSON object of strings, as the game's SocialTTIdentity.
+						if (a != null)
+							r["stST"] = WebUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes(new JsonObject { ["bvId"] = a.Id }.ToJsonString())));
+						break;
+					case "unLkS":
+						a = Get(key, false, null);
+						if (a != null && linked != key && accounts.TryGetValue(linked, out Account l) && l == a)
+						{
+							accounts.Remove(linked);
+							a.Keys.Remove(linked);
+							a.Identities.Remove(linked);
+						}
+						r["sAtUn"] = S(j, "dSiNet");
+						ids = a != null ? Identities(a) : "[]";
+						break;
+					case "bi":
+						JsonArray bud = new JsonArray();
+						foreach (JsonNode n in j["bud"] as JsonArray ?? new JsonArray())
+						{
+							JsonObject o = n as JsonObject ?? new JsonObject();
+							a = Get(SocialKey(S(o, "dSiNet"), S(o, "dSiD")), false, null);
+							bud.Add(new JsonObject { ["dSiNet"] = S(o, "dSiNet"), ["dSiD"] = S(o, "dSiD"), ["bvId"] = a != null ? a.Id : "", ["pN"] = a != null ? a.Alias ?? "" : "", ["lvl"] = a != null ? a.Level : 0, ["hasBV"] = a != null });
+						}
+						r["bud"] = bud;
+						break;
+					case "sg":
+						string gId = Guid.NewGuid().ToString("N");
+						string to = SocialKey(S(j, "gToNet"), S(j, "gToSid"));
+						if (!inbox.ContainsKey(to))
+							inbox[to] = new List<JsonNode>();
+						inbox[to].Add(new JsonObject { ["cMt"] = MessageTypeGift, ["cMm"] = new JsonObject { ["gFromNet"] = S(j, "sNet"), ["gFromSid"] = S(j, "sId"), ["gT"] = j["gT"]?.DeepClone(), ["gV"] = j["gV"]?.DeepClone(), ["gId"] = gId } });
+						gifts[gId] = false;
+						r["gId"] = gId;
+						break;
+					case "vg":
+						JsonArray ok = new JsonArray();
+						foreach (JsonNode n in j["g"] as JsonArray ?? new JsonArray())
+						{
+							string id = (n as JsonObject)?["gId"]?.ToString() ?? "";
+							if (gifts.TryGetValue(id, out bool verified) && !verified)
+							{
+								gifts[id] = true;
+								ok.Add(id);
+							}
+						}
+						r["g"] = ok;
+						break;
+					case "rp":
+						a = Get(key, false, null);
+						if (a != null)
+						{
+							a.Body = null;
+							a.StateKey = null;
+							a.Summary = null;
+						}
+						break;
+					case "cr":
+					case "aCr":
+						r["v"] = false;
+						break;
+					case "sSsS":
+					case "sSsA":
+						r["a"] = false;
+						break;
+					case "sde":
+						debugLogs.Add(body ?? "");
+						break;
+				}
+			}
+			StringBuilder reply = new StringBuilder();
+			reply.Append("qId=").Append(Pair(Field(form, "qId") ?? "")).Append("&j=").Append(Pair(r.ToJsonString()));
+			if (b != null)
+				reply.Append("&b=").Append(Pair(b));
+			if (cM != null)
+				reply.Append("&cM=").Append(Pair(cM));
+			if (ids != null)
+				reply.Append("&idSAccs=").Append(Pair(ids));
+			return reply.ToString();
+		}
+
+		Account Get(string key, bool create, string alias)
+		{
+			if (!accounts.TryGetValue(key, out Account a) && create)
+			{
+				a = new Account { Id = Guid.NewGuid().ToString("N") };
+				a.Keys.Add(key);
+				accounts[key] = a;
+				if (!key.StartsWith(AliasKey("")))
+					a.Identities[key] = new JsonObject { ["dSiNet"] = key.Substring(0, key.IndexOf('|')), ["dSiD"] = key.Substring(key.IndexOf('|') + 1), ["dSA"] = "" };
+			}
+			if (a != null && !string.IsNullOrEmpty(alias))
+				a.Alias = alias;
+			return a;
+		}
+
+		static Account Store(Account a, string body, JsonObject j)
+		{
+			a.Body = body ?? "";
+			a.Summary = j["pdO"]?.DeepClone() as JsonObject;
+			return a;
+		}
+
+		// The pending client messages of every key of the account, as a JSON list, then cleared; null when none.
+		string TakeMessages(Account a)
+		{
+			JsonArray list = new JsonArray();
+			foreach (string k in a.Keys)
+			{
+				if (inbox.TryGetValue(k, out List<JsonNode> m))
+				{
+					m.ForEach(list.Add);
+					inbox.Remove(k);
+				}
+			}
+			return list.Count > 0 ? list.ToJsonString() : null;
+		}
+
+		static string Identities(Account a)
+		{
+			return new JsonArray(a.Identities.Values.Select(i => (JsonNode)i.DeepClone()).ToArray()).ToJsonString();
+		}
+
+		static string FromBase64(string s)
+		{
+			try
+			{
+				return Encoding.UTF8.GetString(Convert.FromBase64String(s));
+			}
+			catch (FormatException)
+			{
+				return s;
+			}
+		}
+
+		static string Field(Dictionary<string, string> form, string name)
+		{
+			return form.TryGetValue(name, out string v) ? v : null;
+		}
+
+		static string S(JsonObject o, string name)
+		{
+			return o[name]?.ToString() ?? "";
+		}
+
+		// A reply value never holds a raw "=" or "&": the client splits on both.
+		static string Pair(string v)
+		{
+			return v.Replace("=", ":EQUALS:").Replace("&", "%26");
+		}
+	}
+}
