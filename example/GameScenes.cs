@@ -196,6 +196,14 @@ public static class GameScenes
 		noAccount.labelUserName = Add<TextMesh>(noAccount, "UserName");
 		noAccount.labelErrorMessage = Add<TextMesh>(noAccount, "ErrorMessage");
 
+		Popup_Existing_User existing = AddPopup<Popup_Existing_User>(inHud, "MM_Existing_User");
+		existing.iconGC = Blank(existing, "IconGC");
+		existing.iconGCOld = Blank(existing, "IconGCOld");
+		AddButton(existing, "Facebook", "Facebook", null, existing);
+
+		AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth");
+		AddPopup<Popup_Screenshot>(inHud, "Screenshot");
+
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");
 		html.gameObject.AddComponent<BoxCollider>().size = new Vector3(600f, 400f, 1f);
 		html.fullScreenCloseButton = AddButton(html, "Close", "Close", null, html).gameObject;
@@ -211,6 +219,7 @@ public static class GameScenes
 		row.parentPopupSwitchAccounts = inPopup;
 		row.labelDescription = Add<TextMesh>(row, "Description");
 		row.buttonPlay = AddButton(row, "Play", "Play", row, null).gameObject;
+		row.buttonPlay.transform.localPosition = new Vector3(0f, 0f, -1f);
 		row.buttonDelete = AddButton(row, "Delete", "Delete", row, null).gameObject;
 		row.buttonDelete.transform.localPosition = new Vector3(120f, 0f, -1f);
 		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(300f, 70f, 1f);

@@ -1,4 +1,5 @@
 using System.IO;
+using BVModels;
 using UnityEngine;
 using Xunit;
 
@@ -71,5 +72,21 @@ public class BootTests
 
 		Assert.Equal("0_InitIntro", Host.activeSceneName);
 		Assert.False(SceneControl.HasSceneLoaded(TTScene.Intro) || SceneControl.HasSceneLoaded(TTScene.Control));
+	}
+
+	[Fact]
+	public void MainEntryCountsAClockSetBackAndTellsThePlayer()
+	{
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", lastSystemTime = EpochUtils.getNowUTCSeconds() + 3600 };
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+		Assert.True(GameStart.BootToMainMenu());
+
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		GlobalState loaded = (GlobalState)GlobalDataControl.instance.dataManager.voItems;
+		Assert.Equal(1, loaded.timeInfractionCount);
+		Assert.InRange(loaded.timeInfractionAmount, 3500, 3700);
+		Assert.True(HUDManager.instance.GetPopupPrefabWithName("Warning").shown);
 	}
 }

@@ -9,6 +9,7 @@ public static class GameSetup
 {
 	public static void Reset()
 	{
+		GameStart.RestoreStatics();
 		Host.Reset();
 		Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
 	}

@@ -39,6 +39,7 @@ public static class GameStart
 		FacebookHost.Reset();
 		Host.persistentDataPath = inDataFolder ?? NewDataFolder();
 		Server.Gateway.Clear();
+		Server.Gateway.ChartVersion = "1";
 		GameScenes.Register(Server.GatewayUrl, Server.AssetUrl);
 	}
 
@@ -83,7 +84,7 @@ public static class GameStart
 	}
 
 	// Values come back as they were; objects (collections, accounts) come back new and empty.
-	private static void RestoreStatics()
+	public static void RestoreStatics()
 	{
 		foreach (KeyValuePair<FieldInfo, object> pair in _initialStatics)
 		{

@@ -10,6 +10,7 @@ public class BundleDownloadHandle
 	private WWW _www;
 	private string _cachePath;
 	private bool _cached;
+	private bool _saved;
 
 	public BundleDownloadHandle(string inUrl, string inCachePath, bool inUseCache)
 	{
@@ -35,8 +36,12 @@ public class BundleDownloadHandle
 			if (!string.IsNullOrEmpty(_www.error))
 				return BundleDownloadState.Failure;
 
-			Directory.CreateDirectory(Path.GetDirectoryName(_cachePath));
-			File.WriteAllBytes(_cachePath, _www.bytes);
+			if (!_saved)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(_cachePath));
+				File.WriteAllBytes(_cachePath, _www.bytes);
+				_saved = true;
+			}
 			return BundleDownloadState.Success;
 		}
 	}

@@ -29,6 +29,7 @@ public class GlobalStateBatchControl : BatchControlBase
 
 		dataObj["ts"] = (int)Convert.ToDouble(element[0]);
 		dataObj["gSid"] = int.Parse(element[1]);
+		dataObj["k"] = UserControl.bvIdOfCurrentPlayer;
 		dataObj["d"] = state;
 		dataObj["data"] = state;
 		return dataObj;

@@ -8,6 +8,9 @@ using UnityEngine;
 /// </summary>
 public class InitControl : MonoSingleton<InitControl>
 {
+	// Shown when the charts, and with them the game's texts, are missing.
+	private const string NoChartsText = "The game's data could not be loaded: connect to the internet and try again.";
+
 	private Action _callBack;
 	private bool _chartsLoaded;
 	private int _assetCallBacksToWait;
@@ -58,6 +61,22 @@ public class InitControl : MonoSingleton<InitControl>
 
 	private void OnStateLoaded(bool inLoaded)
 	{
+		TimeKeeperControl.checkTimeInfractions(OnTimeChecked, OnClockSetBack);
+	}
+
+	/// <summary>
+	/// The device clock is behind the last save: the infraction is kept in the state, and the player
+	/// is told.
+	/// </summary>
+	private void OnClockSetBack(double inSecondsBack)
+	{
+		if (MonoSingletonNoCreate<DebugManager>.instance.showCheaterPopups)
+			SocialControl.ShowWarningPopup(LocalizationData.GetString("4440"));
+		OnTimeChecked();
+	}
+
+	private void OnTimeChecked()
+	{
 		SceneControl.gameFullyLoaded = true;
 		MonoSingletonNoCreate<SplashScreen>.instance.Hide();
 		_callBack();
@@ -66,6 +85,7 @@ public class InitControl : MonoSingleton<InitControl>
 	private void OnAssetsFailed()
 	{
 		Debug.LogError("The game's charts could not be loaded: no server and none kept on this device.");
-		MonoSingletonNoCreate<SplashScreen>.instance.SetText(LocalizationData.GetString("4447"));
+		string text = LocalizationData.GetString("4447");
+		MonoSingletonNoCreate<SplashScreen>.instance.SetText(text != "4447" ? text : NoChartsText);
 	}
 }

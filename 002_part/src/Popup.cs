@@ -37,13 +37,16 @@ public class Popup : ButtonResponder
 
 	public void InstantHide()
 	{
+		shown = false;
+		gameObject.SetActive(false);
 		Exit_Popup();
 	}
 
+	/// <summary>
+	/// Runs once the popup has closed, however it was closed.
+	/// </summary>
 	public virtual void Exit_Popup()
 	{
-		shown = false;
-		gameObject.SetActive(false);
 	}
 
 	public override void ButtonRelease(string inAction)

@@ -107,7 +107,7 @@ public class SaveLoadManager : MonoSingletonNoCreate<SaveLoadManager>
 			return saves;
 
 		List<DirectoryInfo> folders = new List<DirectoryInfo>(new DirectoryInfo(basePath).GetDirectories());
-		folders.Sort((a, b) => a.CreationTimeUtc.CompareTo(b.CreationTimeUtc));
+		folders.Sort((a, b) => a.CreationTimeUtc != b.CreationTimeUtc ? a.CreationTimeUtc.CompareTo(b.CreationTimeUtc) : string.CompareOrdinal(a.Name, b.Name));
 		foreach (DirectoryInfo folder in folders)
 		{
 			GlobalStateSaveData save = LoadGlobalState(folder.Name);

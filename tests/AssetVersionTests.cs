@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class AssetVersionTests
+{
+	public AssetVersionTests()
+	{
+		GameStart.Restart();
+	}
+
+	private static bool PlayToMain()
+	{
+		GameStart.BootToMainMenu();
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		return Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f);
+	}
+
+	[Fact]
+	public void OnlineStartCachesChartsAndBundlesALaterStartReadsTheCacheAndANewVersionDownloadsAgain()
+	{
+		string data = Host.persistentDataPath;
+		string chart = Path.Combine(data, "Charts", "LocalizationChart.txt");
+		string bundle = Path.Combine(data, "Bundles", "Audio.unity3d");
+		Assert.True(PlayToMain());
+		Assert.Contains("reAs", GameStart.Server.Commands);
+		Assert.Equal(new[] { "CSVCharts=CSVCharts1", "MonthlyChartVersion=" + MonthlyChartCycleModel.GetCurrMonth() }, File.ReadAllLines(Path.Combine(data, "versions.txt")));
+		Assert.Equal(5, Directory.GetFiles(Path.Combine(data, "Charts")).Length);
+		Assert.Contains("502,0,1,1", File.ReadAllText(Path.Combine(data, "Charts", "QuestsChart.txt")));
+		Assert.True(File.Exists(Path.Combine(data, "Bundles", "CSVCharts1.unity3d")));
+		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
+		Assert.Equal(new[] { 2, 2, 1, 3 }, new[] { MonoSingleton<ItemData>.instance.itemDefs.Count, MonoSingleton<QuestData>.instance.playerQuestDefs.Count, MonoSingleton<QuestData>.instance.giftDefs.Count, PlayerData.instance.levelDefs.Count });
+		Assert.Empty(Host.exceptions);
+
+		File.WriteAllText(chart, "ID,en\n4419,Cached\n");
+		File.WriteAllText(bundle, "cached");
+		GameStart.Restart(data);
+		Assert.True(PlayToMain());
+		Assert.Equal("Cached", LocalizationData.GetString("4419"));
+		Assert.Equal("cached", File.ReadAllText(bundle));
+
+		GameStart.Restart(data);
+		GameStart.Server.Gateway.ChartVersion = "2";
+		Assert.True(PlayToMain());
+		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
+		Assert.Equal("CSVCharts=CSVCharts2", File.ReadAllLines(Path.Combine(data, "versions.txt"))[0]);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void OfflineStartReadsTheCachedChartsAndWithoutThemStaysOnTheSplash()
+	{
+		string data = Host.persistentDataPath;
+		Assert.True(PlayToMain());
+		GameStart.Restart(data);
+		Host.internetReachability = NetworkReachability.NotReachable;
+		Assert.True(PlayToMain());
+		Assert.DoesNotContain("reAs", GameStart.Server.Commands);
+		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
+		Assert.Equal(2, MonoSingleton<ItemData>.instance.itemDefs.Count);
+
+		GameStart.Restart();
+		Host.internetReachability = NetworkReachability.NotReachable;
+		GameStart.BootToMainMenu();
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Host.RunSeconds(3f);
+		Assert.False(SceneControl.HasSceneInitFinished(TTScene.Main));
+		Assert.True(SplashScreen.instance.IsShown());
+		Assert.Contains("internet", SplashScreen.instance.labelText.text);
+		Assert.Empty(Host.exceptions);
+	}
+}
