@@ -10,6 +10,9 @@ public static class GameScenes
 {
 	public const string ChartVersionFolder = "v1";
 
+	/// <summary>
+	/// Also sets what the device's store sells.
+	/// </summary>
 	public static void Register(string inGatewayUrl, string inAssetUrl)
 	{
 		Host.RegisterScene("0_InitIntro", () => BuildInitIntro());
@@ -19,6 +22,10 @@ public static class GameScenes
 		Host.RegisterScene("4_MainMenu", () => BuildMainMenu());
 		Host.RegisterScene("5_Main", () => Add<MainSceneControl>(null, "Main").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
 		Host.RegisterPrefab("SplashScreen", () => BuildSplash("SplashScreen"));
+		Unibill.UnibillHost.products.Clear();
+		Unibill.UnibillHost.products.Add(new Unibill.PurchasableItem("stars_pack_500", "$4.99"));
+		Unibill.UnibillHost.products.Add(new Unibill.PurchasableItem("stars_pack_1200", "9,49 €"));
+		Unibill.UnibillHost.products.Add(new Unibill.PurchasableItem("gems_pack_100", "$1.99"));
 		Host.RegisterPrefab("SplashScreen_LQ", () => BuildSplash("SplashScreen_LQ"));
 	}
 
@@ -122,7 +129,7 @@ public static class GameScenes
 		inits.Add(Add<FacebookControl>(core, "FacebookControl"));
 
 		AssetBundleControl assets = Add<AssetBundleControl>(core, "AssetBundleControl");
-		assets.csvFiles = new string[] { "Localization", "Items", "Quests", "Gifts", "Levels" };
+		assets.csvFiles = new string[] { "Localization", "Items", "FurnitureColors", "Quests", "Gifts", "Levels", "DigLayers", "BreedSpecies", "Habitats", "Bugs" };
 		assets.bundleList.Add(new AssetBundleItem { name = "CSVCharts", fileName = "CSVCharts", splashDescription = "Charts" });
 		assets.bundleList.Add(new AssetBundleItem { name = "Audio", fileName = "Audio", splashDescription = "Audio" });
 		assets.audioController = assets.GetComponentInChildren<AudioController>();
@@ -178,8 +185,18 @@ public static class GameScenes
 		switchUser.scroller.buttonsGroup = Blank(switchUser.scroller, "Buttons").transform;
 		switchUser.rowTemplate = BuildSwitchUserRow(switchUser);
 
-		foreach (string name in new string[] { "Loading", "Buddy_List", "Buddy_List_Offline", "Account_Settings", "Quest_Log", "Bug_Log" })
+		foreach (string name in new string[] { "Loading", "Buddy_List", "Buddy_List_Offline", "Account_Settings" })
 			AddPopup<Popup>(inHud, name);
+
+		Popup_Description generic = AddPopup<Popup_Description>(inHud, "Generic_Dialog");
+		generic.labelDialogText = Add<TextMesh>(generic, "DialogText");
+		generic.hideButton = AddButton(generic, "Hide", "HideInstant", null, generic).gameObject;
+		generic.wordWrapWidth = 600;
+		ResizeToLabel resize = generic.gameObject.AddComponent<ResizeToLabel>();
+		resize.label = generic.labelDialogText;
+		resize.background = Add<exSpriteBorder>(generic, "Background");
+
+		BuildStoreAndRewards(inHud);
 
 		Popup_Confirm_Account confirm = AddPopup<Popup_Confirm_Account>(inHud, "MM_Confirm_Account");
 		confirm.labelUserName = Add<TextMesh>(confirm, "UserName");
@@ -207,6 +224,120 @@ public static class GameScenes
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");
 		html.gameObject.AddComponent<BoxCollider>().size = new Vector3(600f, 400f, 1f);
 		html.fullScreenCloseButton = AddButton(html, "Close", "Close", null, html).gameObject;
+	}
+
+	private static Rubberband_Scroller AddScroller(Component inParent)
+	{
+		Rubberband_Scroller scroller = Add<Rubberband_Scroller>(inParent, "Scroller");
+		scroller.isVertical = true;
+		scroller.draggable = true;
+		scroller.buttonSize = 120f;
+		scroller.gameObject.AddComponent<BoxCollider>().size = new Vector3(500f, 500f, 0.1f);
+		scroller.buttonsGroup = Blank(scroller, "Buttons").transform;
+		scroller.spriteClipper = scroller.gameObject.AddComponent<SpriteClipper>();
+		return scroller;
+	}
+
+	private static TextureLoader AddIcon(Component inParent, string inName)
+	{
+		TextureLoader icon = Add<TextureLoader>(inParent, inName);
+		icon.gameObject.AddComponent<MeshRenderer>();
+		return icon;
+	}
+
+	private static void BuildStoreAndRewards(HUDManager inHud)
+	{
+		Popup_Store_Buy_Item buy = AddPopup<Popup_Store_Buy_Item>(inHud, "Store_Buy_Item");
+		buy.labelName = Add<TextMesh>(buy, "Name");
+		AddButton(buy, "Buy", "Buy", null, buy);
+
+		Popup_Quest_Items questLog = AddPopup<Popup_Quest_Items>(inHud, "Quest_Log");
+		questLog.scroller = AddScroller(questLog);
+		questLog.rowTemplate = BuildQuestRow(questLog);
+
+		AddPopup<Popup_Bugs>(inHud, "Bug_Log").scroller = AddScroller(inHud.transform.Find("Bug_Log"));
+		AddPopup<Popup_Bunny_Collection>(inHud, "Bunny_Collection").scroller = AddScroller(inHud.transform.Find("Bunny_Collection"));
+
+		Popup_Level_Up levelUp = AddPopup<Popup_Level_Up>(inHud, "Level_Up");
+		levelUp.congratulationsList.Add("4319");
+		levelUp.labelLevelNumber = Add<TextMesh>(levelUp, "LevelNumber");
+		levelUp.groupTempItems = Blank(levelUp, "TempItems").transform;
+		levelUp.animSlateFade = Blank(levelUp, "SlateFade");
+		levelUp.closeButton = AddButton(levelUp, "Close", "HideInstant", null, levelUp);
+		levelUp.scroller = AddScroller(levelUp);
+		Button_LevelUpItem item = Add<Button_LevelUpItem>(levelUp, "ItemTemplate");
+		item.gameObject.SetActive(false);
+		item.labelDescription = Add<TextMesh>(item, "Description");
+		item.iconLoader = AddIcon(item, "Icon");
+		levelUp.buttonTemplate = item.gameObject;
+		Button_LevelUpItemStar star = Add<Button_LevelUpItemStar>(levelUp, "StarTemplate");
+		star.gameObject.SetActive(false);
+		star.labelStarNum = Add<TextMesh>(star, "StarNum");
+		levelUp.buttonStarTemplate = star.gameObject;
+
+		Popup_Gift gift = AddPopup<Popup_Gift>(inHud, "Gift");
+		gift.labelGiftDescription = Add<TextMesh>(gift, "Description");
+		gift.iconLoader = AddIcon(gift, "Icon");
+		AddButton(gift, "OK", "HideInstant", null, gift);
+
+		Popup_Daily_Bonus daily = AddPopup<Popup_Daily_Bonus>(inHud, "Daily_Bonus");
+		daily.labelCount = Add<TextMesh>(daily, "Count");
+		daily.iconLoader = AddIcon(daily, "Icon");
+		daily.gridDailyBonusItems = Add<UIGrid>(daily, "Grid");
+		daily.dailyBonusItemTemplate = BuildDailyBonusDay(daily).gameObject;
+		int[] stars = { 5, 0, 10, 0, 15, 0, 25 };
+		int[] gems = { 0, 2, 0, 4, 0, 6, 0 };
+		for (int i = 0; i < stars.Length; i++)
+			daily.bonusRewards.Add(new Popup_Daily_Bonus_Reward_Item { giveStars = stars[i], giveGems = gems[i], iconName = stars[i] > 0 ? "icn_shop_item_stars" : "icn_shop_item_gems" });
+		AddButton(daily, "Collect", "HideInstant", null, daily);
+	}
+
+	private static Button_QuestItem BuildQuestRow(Popup_Quest_Items inPopup)
+	{
+		Button_QuestItem row = Add<Button_QuestItem>(inPopup, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.pressAction = string.Empty;
+		row.releaseAction = string.Empty;
+		row.labelName = Add<TextMesh>(row, "Name");
+		row.labelDescription = Add<TextMesh>(row, "Description");
+		row.labelXPNum = Add<TextMesh>(row, "XP");
+		row.labelGemNum = Add<TextMesh>(row, "Reward");
+		row.iconGems = Blank(row, "IconGems");
+		row.iconStars = Blank(row, "IconStars");
+		row.iconQuestTypeLoader = AddIcon(row, "QuestIcon");
+		row.groupReqs = new GameObject[4];
+		row.iconReqs = new TextureLoader[4];
+		row.countReqs = new TextMesh[4];
+		row.checkReqs = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			row.groupReqs[i] = Blank(row, "Req" + i);
+			row.iconReqs[i] = AddIcon(row.groupReqs[i].transform, "Icon");
+			row.countReqs[i] = Add<TextMesh>(row.groupReqs[i].transform, "Count");
+			row.checkReqs[i] = Blank(row.groupReqs[i].transform, "Check");
+		}
+		row.buttonCollect = AddButton(row, "Collect", "Collect", row, null);
+		row.buttonCollect.transform.localPosition = new Vector3(150f, 0f, -1f);
+		row.buttonDebugComplete = AddButton(row, "DebugComplete", "DEBUG:COMPLETE", row, null).gameObject;
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
+		return row;
+	}
+
+	private static Button_Daily_Bonus_Item BuildDailyBonusDay(Popup_Daily_Bonus inPopup)
+	{
+		Button_Daily_Bonus_Item day = Add<Button_Daily_Bonus_Item>(inPopup, "DayTemplate");
+		day.gameObject.SetActive(false);
+		day.bgToday = Blank(day, "BgToday");
+		day.bgNotToday = Blank(day, "BgNotToday");
+		day.bgComplete = Blank(day, "BgComplete");
+		day.groupToday = Blank(day, "GroupToday");
+		day.groupTomorrow = Blank(day, "GroupTomorrow");
+		day.iconCheckbox = Blank(day, "Checkbox");
+		day.labelCount = Add<TextMesh>(day, "Count");
+		day.iconGems = Blank(day, "IconGems");
+		day.iconStars = Blank(day, "IconStars");
+		day.iconLoader = AddIcon(day, "Icon");
+		return day;
 	}
 
 	private static Button_SwitchUserItem BuildSwitchUserRow(Popup_Switch_Accounts inPopup)

@@ -26,11 +26,11 @@ public class AssetVersionTests
 		Assert.True(PlayToMain());
 		Assert.Contains("reAs", GameStart.Server.Commands);
 		Assert.Equal(new[] { "CSVCharts=CSVCharts1", "MonthlyChartVersion=" + MonthlyChartCycleModel.GetCurrMonth() }, File.ReadAllLines(Path.Combine(data, "versions.txt")));
-		Assert.Equal(5, Directory.GetFiles(Path.Combine(data, "Charts")).Length);
-		Assert.Contains("502,0,1,1", File.ReadAllText(Path.Combine(data, "Charts", "QuestsChart.txt")));
+		Assert.Equal(10, Directory.GetFiles(Path.Combine(data, "Charts")).Length);
+		Assert.Contains("Get Connected", File.ReadAllText(Path.Combine(data, "Charts", "QuestsChart.txt")));
 		Assert.True(File.Exists(Path.Combine(data, "Bundles", "CSVCharts1.unity3d")));
 		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
-		Assert.Equal(new[] { 2, 2, 1, 3 }, new[] { MonoSingleton<ItemData>.instance.itemDefs.Count, MonoSingleton<QuestData>.instance.playerQuestDefs.Count, MonoSingleton<QuestData>.instance.giftDefs.Count, PlayerData.instance.levelDefs.Count });
+		Assert.Equal(new[] { 16, 5, 3, 7 }, new[] { MonoSingleton<ItemData>.instance.itemDefs.Count, MonoSingleton<QuestData>.instance.playerQuestDefs.Count, MonoSingleton<QuestData>.instance.giftDefs.Count, PlayerData.instance.levelDefs.Count });
 		Assert.Empty(Host.exceptions);
 
 		File.WriteAllText(chart, "ID,en\n4419,Cached\n");
@@ -58,7 +58,7 @@ public class AssetVersionTests
 		Assert.True(PlayToMain());
 		Assert.DoesNotContain("reAs", GameStart.Server.Commands);
 		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
-		Assert.Equal(2, MonoSingleton<ItemData>.instance.itemDefs.Count);
+		Assert.Equal(16, MonoSingleton<ItemData>.instance.itemDefs.Count);
 
 		GameStart.Restart();
 		Host.internetReachability = NetworkReachability.NotReachable;

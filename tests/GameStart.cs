@@ -37,6 +37,7 @@ public static class GameStart
 		RestoreStatics();
 		Host.Reset();
 		FacebookHost.Reset();
+		Unibill.UnibillHost.Reset();
 		Host.persistentDataPath = inDataFolder ?? NewDataFolder();
 		Server.Gateway.Clear();
 		Server.Gateway.ChartVersion = "1";

@@ -1,12 +1,20 @@
 /// <summary>
-/// A species of bunny.
+/// A species of bunny, from the species chart.
 /// </summary>
 public class BreedSpeciesDef : CSVReaderItemBase
 {
+	public string defID;
+	public string storeName;
+	public string habitatID;
+	public bool isRare;
 	public string birthAnnouncementName;
 
 	public override void LoadEntry()
 	{
+		defID = LoadString("DefID");
+		storeName = LoadString("StoreName");
+		habitatID = LoadString("HabitatID");
+		isRare = LoadBool("IsRare");
 		birthAnnouncementName = LoadString("BirthAnnouncementName");
 	}
 }

@@ -36,6 +36,28 @@ public class CSVReaderItemBase
 		return value;
 	}
 
+	public float LoadFloat(string inColumn)
+	{
+		float value;
+		float.TryParse(LoadString(inColumn).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		return value;
+	}
+
+	/// <summary>
+	/// A list column: values separated by ';' ("-1" or empty for none kept as written).
+	/// </summary>
+	public string[] LoadStringArray(string inColumn)
+	{
+		return LoadString(inColumn).Split(';');
+	}
+
+	public T LoadEnum<T>(string inColumn) where T : struct
+	{
+		T value;
+		Enum.TryParse(LoadString(inColumn).Trim(), true, out value);
+		return value;
+	}
+
 	/// <summary>
 	/// Makes one T per row of the chart, each filled by its LoadEntry.
 	/// </summary>

@@ -1,5 +1,6 @@
 public enum DecorationType
 {
 	Clear,
-	Fill
+	Fill,
+	Paint
 }

@@ -19,6 +19,8 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		PlayerData.instance.setData(voItems.playerData);
 		if (voItems.gameData != null && voItems.gameData.seqPopUpList != null)
 			seqPopUpDataManager.setData(voItems.gameData.seqPopUpList);
+		MonoSingleton<QuestData>.instance.setData(voItems.gameData != null ? voItems.gameData.questList : null);
+		CountData.instance.setData(voItems.gameData != null ? voItems.gameData.countStateList : null);
 	}
 
 	public override object getData(bool skipParseChildren = false)
@@ -28,6 +30,8 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		if (voItems.gameData == null)
 			voItems.gameData = new GameState();
 		voItems.gameData.seqPopUpList = (SeqPopUpStateList)seqPopUpDataManager.getData(skipParseChildren);
+		voItems.gameData.questList = MonoSingleton<QuestData>.instance.getData();
+		voItems.gameData.countStateList = CountData.instance.getData();
 		voItems.lastSystemTime = EpochUtils.getNowUTCSeconds();
 		return voItems;
 	}

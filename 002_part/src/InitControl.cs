@@ -11,6 +11,8 @@ public class InitControl : MonoSingleton<InitControl>
 	// Shown when the charts, and with them the game's texts, are missing.
 	private const string NoChartsText = "The game's data could not be loaded: connect to the internet and try again.";
 
+	private static bool _storeInitialized;
+
 	private Action _callBack;
 	private bool _chartsLoaded;
 	private int _assetCallBacksToWait;
@@ -52,10 +54,25 @@ public class InitControl : MonoSingleton<InitControl>
 
 		AssetBundleControl assets = MonoSingleton<AssetBundleControl>.instance;
 		LocalizationData.instance.LoadChart(assets.GetCSVData("Localization"));
-		MonoSingleton<ItemData>.instance.LoadChart(assets.GetCSVData("Items"));
+		MonoSingleton<ItemData>.instance.LoadCharts(assets.GetCSVData("Items"), assets.GetCSVData("FurnitureColors"));
 		MonoSingleton<QuestData>.instance.LoadCharts(assets.GetCSVData("Quests"), assets.GetCSVData("Gifts"));
-		PlayerData.instance.LoadLevelChart(assets.GetCSVData("Levels"));
+		PlayerData.instance.LoadLevelCharts(assets.GetCSVData("Levels"), assets.GetCSVData("DigLayers"));
+		BreedData.instance.LoadCharts(assets.GetCSVData("BreedSpecies"), assets.GetCSVData("Habitats"));
+		BugData.instance.LoadChart(assets.GetCSVData("Bugs"));
 
+		// The store's products need the star store packs of the items chart; the store stays up for
+		// the whole session.
+		if (_storeInitialized)
+		{
+			OnStoreReady();
+			return;
+		}
+		_storeInitialized = true;
+		MonoSingleton<UnibillControl>.instance.Initialize(OnStoreReady);
+	}
+
+	private void OnStoreReady()
+	{
 		MonoSingleton<DataStateControl>.instance.LoadCurrentUserState(OnStateLoaded);
 	}
 

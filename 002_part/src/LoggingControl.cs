@@ -9,10 +9,24 @@ public static class LoggingControl
 
 	public static void logErrorAction(ErrorType inType, object inSource, string inMessage, string inStackTrace)
 	{
-		string entry = "ERR|" + inType + "|" + (inSource != null ? inSource.GetType().Name : string.Empty) + "|" + inMessage;
-		Debug.Log(entry);
+		Record("ERR|" + inType + "|" + (inSource != null ? inSource.GetType().Name : string.Empty) + "|" + inMessage);
+	}
+
+	public static void logCurrencyAction(LogCurrencyType inCurrency, int inAmount, int inBalance, LogCurrencySourceType inSourceType, LogCurrencySourceId inSourceId, string inDefID)
+	{
+		Record("CUR|" + inCurrency + "|" + inAmount + "|" + inBalance + "|" + inSourceType + "|" + inSourceId + "|" + inDefID);
+	}
+
+	public static void logInAppPurchases(string inItemID, string inProductID)
+	{
+		Record("IAP|" + inItemID + "|" + inProductID);
+	}
+
+	private static void Record(string inEntry)
+	{
+		Debug.Log(inEntry);
 
 		if (recordMetrics && MonoSingletonNoCreate<NetworkControl>.instance != null)
-			MonoSingletonNoCreate<NetworkControl>.instance.addActionLog(entry);
+			MonoSingletonNoCreate<NetworkControl>.instance.addActionLog(inEntry);
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using BVModels;
 
@@ -15,6 +16,7 @@ public class PlayerData
 	public int starGifts;
 	public string newsVersionSeen;
 	public List<LevelDef> levelDefs = new List<LevelDef>();
+	public DigLayerDef[] digLayerDefs = new DigLayerDef[0];
 
 	private PlayerDataObj _data = new PlayerDataObj { inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
 
@@ -45,10 +47,13 @@ public class PlayerData
 		}
 	}
 
-	public void LoadLevelChart(string inChartText)
+	public void LoadLevelCharts(string inLevelChartText, string inDigLayerChartText)
 	{
-		levelDefs = CSVReaderItemBase.ReadChart<LevelDef>(inChartText);
+		levelDefs = CSVReaderItemBase.ReadChart<LevelDef>(inLevelChartText);
 		levelDefs.Sort((a, b) => a.level.CompareTo(b.level));
+		List<DigLayerDef> digLayers = CSVReaderItemBase.ReadChart<DigLayerDef>(inDigLayerChartText);
+		digLayers.Sort((a, b) => a.requiredLevel.CompareTo(b.requiredLevel));
+		digLayerDefs = digLayers.ToArray();
 	}
 
 	public void setData(PlayerDataObj inData)
@@ -75,9 +80,21 @@ public class PlayerData
 		return _data;
 	}
 
+	/// <summary>
+	/// A new level reached shows the level-up popup when asked to.
+	/// </summary>
 	public void AddExperience(int inAmount, bool inShowLevelUp)
 	{
+		int oldLevel = level;
 		experience += inAmount;
+		if (!inShowLevelUp || level <= oldLevel)
+			return;
+
+		Popup_Level_Up popup = (Popup_Level_Up)HUDManager.instance.GetPopupPrefabWithName("Level_Up");
+		if (popup == null)
+			return;
+		popup.levelNum = level;
+		HUDManager.instance.ShowPopup("Level_Up");
 	}
 
 	public void AddGems(int inAmount, bool inShowEffect = false, float inDelay = 0f)
@@ -90,6 +107,63 @@ public class PlayerData
 		stars += inAmount;
 	}
 
+	public InventoryItem GetInventoryItem(string inDefID)
+	{
+		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inDefID);
+		return owned != null ? new InventoryItem(owned) : null;
+	}
+
+	public int GetOwnedBugCount(int inPatternID)
+	{
+		if (_data.bugCollectionList == null)
+			return 0;
+		foreach (BugCollectableState bug in _data.bugCollectionList.serializableItems.Values)
+		{
+			if (bug.patternID == inPatternID)
+				return bug.ownedNumber;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Star store packs are bought with real money through the store; anything else with stars
+	/// (when it has a star price) or gems, once the player's level allows it.
+	/// </summary>
+	public void BuyItem(InventoryItemDef inItemDef, Action<bool> inCallBack)
+	{
+		if (inItemDef.itemType == InventoryType.StarStore)
+		{
+			MonoSingleton<UnibillControl>.instance.PurchaseProduct(inItemDef.starAppleID, inCallBack);
+			return;
+		}
+
+		bool withStars = inItemDef.storeStarCost > 0;
+		int cost = withStars ? inItemDef.storeStarCost : inItemDef.storeCost;
+		if (level < inItemDef.storeRequiredLevelToBuy || (withStars ? stars : gems) < cost)
+		{
+			inCallBack(false);
+			return;
+		}
+
+		if (withStars)
+			stars -= cost;
+		else
+			gems -= cost;
+		AddToInventory(inItemDef.defID);
+		inCallBack(true);
+	}
+
+	private void AddToInventory(string inDefID)
+	{
+		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inDefID);
+		if (owned == null)
+		{
+			owned = new InventoryItemObj { defID = inDefID };
+			_data.inventory.serializableItems.Add(owned);
+		}
+		owned.ownedNumber++;
+	}
+
 	/// <summary>
 	/// One more of every item (a debug gift).
 	/// </summary>
@@ -97,13 +171,7 @@ public class PlayerData
 	{
 		foreach (InventoryItemDef itemDef in MonoSingleton<ItemData>.instance.itemDefs)
 		{
-			InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == itemDef.defID);
-			if (owned == null)
-			{
-				owned = new InventoryItemObj { defID = itemDef.defID };
-				_data.inventory.serializableItems.Add(owned);
-			}
-			owned.ownedNumber++;
+			AddToInventory(itemDef.defID);
 		}
 	}
 }

@@ -286,7 +286,7 @@ public class Popup_Level_Up : Popup
 						
 						// hide add "Bunny" text if speciesStoreName includes the word "Bunny"
 						if(!speciesStoreName.EndsWith("Bunny")){
-							string.Format(LocalizationData.GetString("4316"), speciesStoreName);
+							speciesStoreName = string.Format(LocalizationData.GetString("4316"), speciesStoreName);
 						}
 						
 						tButton.itemDef = cBunnyDef;

@@ -53,6 +53,12 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 			okDialog.closeOnOkReleased = _shownItem.closeOnOkReleased;
 			okDialog.isSequential = true;
 		}
+		Popup_Daily_Bonus dailyBonus = _shownPopup as Popup_Daily_Bonus;
+		if (dailyBonus != null)
+			dailyBonus.currentDailyItem = _shownItem.value;
+		Popup_Gift gift = _shownPopup as Popup_Gift;
+		if (gift != null)
+			gift.giftDef = _shownItem.giftDef;
 		if (_shownPopup != null)
 			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
 	}

@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public class SpriteClipper : MonoBehaviour
 {
+	/// <summary>
+	/// Clips the renderers of a row that has just come under this clipper.
+	/// </summary>
+	public void SetClipRecursively(Transform inRow)
+	{
+		UpdateClipping(true);
+	}
+
 	public void UpdateClipping(bool inIncludeChildren)
 	{
 		Collider clip = GetComponent<Collider>();

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// The page of one store item: its name and price; Buy buys it.
+/// </summary>
+public class Popup_Store_Buy_Item : Popup
+{
+	public InventoryItemDef itemDef;
+	public InventoryItem sellItem;
+	public bool sellMode;
+	public bool levelUpMode;
+	public TextMesh labelName;
+
+	public override void Show()
+	{
+		base.Show();
+		UpdateUI();
+	}
+
+	public override void UpdateUI()
+	{
+		if (labelName != null && itemDef != null)
+			labelName.text = itemDef.inGameName;
+	}
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "Buy")
+			PlayerData.instance.BuyItem(itemDef, bought => { if (bought) InstantHide(); });
+		base.ButtonRelease(inAction);
+	}
+}
