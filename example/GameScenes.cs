@@ -265,6 +265,7 @@ public static class GameScenes
 		levelUp.animSlateFade = Blank(levelUp, "SlateFade");
 		levelUp.closeButton = AddButton(levelUp, "Close", "HideInstant", null, levelUp);
 		levelUp.scroller = AddScroller(levelUp);
+		levelUp.scroller.sortAscending = false;
 		Button_LevelUpItem item = Add<Button_LevelUpItem>(levelUp, "ItemTemplate");
 		item.gameObject.SetActive(false);
 		item.labelDescription = Add<TextMesh>(item, "Description");

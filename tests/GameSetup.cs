@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builds what the Core scene holds for touch and popups: the HUD camera (one world unit a pixel,
-/// the origin at the centre of the screen), touch input with its layers, and the HUD manager.
+/// the origin at the centre of the screen), touch input with its layers, and the HUD manager; and
+/// marks the Core scene initialised, as its control would.
 /// </summary>
 public static class GameSetup
 {
@@ -37,6 +38,7 @@ public static class GameSetup
 			new InputManager.TouchLayerSet { name = "SplashScreen", layerNames = new[] { "SplashScreen" } }
 		};
 		input.InitSingleton();
+		SceneControl.SetSceneState(TTScene.Core, TTSceneState.InitFinished);
 
 		new GameObject("HUD").AddComponent<HUDManager>();
 		return hudCamera;

@@ -20,7 +20,7 @@ public class ButtonResponder : Touchable
 	}
 
 	/// <summary>
-	/// Runs DelayedStart once touch input is ready, which the scene's initialisation brings.
+	/// Runs DelayedStart once the scene has finished its initialisation.
 	/// </summary>
 	public void StartWhenSceneInitFinished(TTScene inScene)
 	{
@@ -29,7 +29,7 @@ public class ButtonResponder : Touchable
 
 	private IEnumerator WaitForSceneInit(TTScene inScene)
 	{
-		while (MonoSingletonNoCreate<InputManager>.NullOrNotInitted())
+		while (!SceneControl.HasSceneInitFinished(inScene))
 		{
 			yield return null;
 		}

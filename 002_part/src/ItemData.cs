@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Every item definition, read from the items chart, by kind in the order of the level that
@@ -19,8 +20,8 @@ public class ItemData : MonoSingleton<ItemData>
 	public void LoadCharts(string inItemChartText, string inFurnitureColorChartText)
 	{
 		_furnitureColorDefs = CSVReaderItemBase.ReadChart<FurnitureColorDef>(inFurnitureColorChartText);
-		itemDefs = CSVReaderItemBase.ReadChart<InventoryItemDef>(inItemChartText);
-		itemDefs.Sort((a, b) => a.storeRequiredLevelToBuy.CompareTo(b.storeRequiredLevelToBuy));
+		// A stable order: items of one level keep their chart order.
+		itemDefs = CSVReaderItemBase.ReadChart<InventoryItemDef>(inItemChartText).OrderBy(d => d.storeRequiredLevelToBuy).ToList();
 
 		foreach (InventoryItemDef itemDef in itemDefs)
 		{
