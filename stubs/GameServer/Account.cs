@@ -16,6 +16,10 @@ namespace StandIn
 		public string StateKey { get; set; }
 		// The pdO summary sent with the last stored state.
 		public JsonObject Summary { get; set; }
+		public bool ScreenshotAwardClaimed { get; set; }
+		// The day of the last login and how many days in a row it ends.
+		public System.DateTime LastLoginDay { get; set; }
+		public int DaysInRun { get; set; }
 
 		public int Level
 		{

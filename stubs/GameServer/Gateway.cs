@@ -10,7 +10,7 @@ namespace StandIn
 {
 	public class Gateway
 	{
-		const int MessageTypeGift = 5;
+		const int MessageTypeDailyBonus = 3, MessageTypeGift = 5, DaysInBonusWeek = 7;
 		readonly object sync = new object();
 		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		readonly Dictionary<string, List<JsonNode>> inbox = new Dictionary<string, List<JsonNode>>();
@@ -27,10 +27,26 @@ namespace StandIn
 		public List<GatewayRequest> Requests { get { lock (sync) return requests.ToList(); } }
 		public List<string> Commands { get { lock (sync) return requests.Select(r => r.Command).ToList(); } }
 		public List<string> DebugLogs { get { lock (sync) return debugLogs.ToList(); } }
+		// The server's clock; its date is the day of a login.
+		public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
 		public static string SocialKey(string net, string id) { return net + "|" + id; }
 
-		public static string AliasKey(string alias) { return "pN|" + alias; }
+		// An anonymous player's own identity: its game id, else (before it has one) its device.
+		public static string PlayerKey(string bvId) { return "bvId|" + bvId; }
+
+		public static string DeviceKey(string deviceId) { return "device|" + deviceId; }
+
+		// Queues a client message ("cMt" type, "cMm" content) for the account of the key, sent with its next login.
+		public void Push(string key, int type, JsonNode message)
+		{
+			lock (sync)
+			{
+				if (!inbox.ContainsKey(key))
+					inbox[key] = new List<JsonNode>();
+				inbox[key].Add(new JsonObject { ["cMt"] = type, ["cMm"] = message });
+			}
+		}
 
 		public Account FindAccount(string key)
 		{
@@ -46,6 +62,7 @@ namespace StandIn
 				gifts.Clear();
 				requests.Clear();
 				debugLogs.Clear();
+				Clock = () => DateTime.UtcNow;
 			}
 		}
 
@@ -65,9 +82,12 @@ namespace StandIn
 			}
 			j = j ?? new JsonObject();
 			string body = Field(form, "b");
-			string key = c == "vb" ? SocialKey(S(j, "dSiNet"), S(j, "dSiD")) : S(j, "sId") != "" ? SocialKey(S(j, "sNet"), S(j, "sId")) : AliasKey(S(j, "pN"));
+			string bvId = Token(Field(form, "stST"), "bvId");
+			string key = c == "vb" ? SocialKey(S(j, "dSiNet"), S(j, "dSiD")) : S(j, "sId") != "" ? SocialKey(S(j, "sNet"), S(j, "sId")) : bvId != "" ? PlayerKey(bvId) : DeviceKey(FromBase64(Field(form, "stSD") ?? ""));
 			string linked = SocialKey(S(j, "dSiNet"), DecodeSocialId(WebUtility.UrlDecode(S(j, "dSiD"))));
 			string pN = S(j, "pN");
+			// The aliases of the player's social accounts by network, as "sAUsAccAl" sends them.
+			JsonObject aliases = j["sAUsAccAl"] as JsonObject ?? new JsonObject();
 			JsonObject r = new JsonObject { ["s"] = true };
 			string b = null, cM = null, ids = null;
 			Account a;
@@ -79,13 +99,16 @@ namespace StandIn
 					case "ali":
 					case "ca":
 					case "ap":
-						r["bvId"] = Get(key, true, pN).Id;
+						a = Get(key, true, pN, bvId, aliases);
+						r["bvId"] = a.Id;
+						if (c == "ali")
+							cM = Login(a);
 						break;
 					case "li":
-						a = Get(key, true, pN);
+						a = Get(key, true, pN, bvId, aliases);
 						r["bvId"] = a.Id;
 						r["ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-						cM = TakeMessages(a);
+						cM = Login(a);
 						ids = a.Identities.Count > 0 ? Identities(a) : null;
 						break;
 					case "vb":
@@ -102,13 +125,13 @@ namespace StandIn
 						}
 						break;
 					case "sd":
-						Store(Get(key, true, pN), body, j).StateKey = S(j, "k");
+						Store(Get(key, true, pN, bvId, aliases), body, j).StateKey = S(j, "k");
 						break;
 					case "reAs":
 						r["aV"] = new JsonObject { ["abCC"] = ChartVersion };
 						break;
 					case "lSocAcc":
-						a = Store(Get(key, true, pN), body, j);
+						a = Store(Get(key, true, pN, bvId, aliases), body, j);
 						if (accounts.TryGetValue(linked, out Account old))
 						{
 							old.Keys.Remove(linked);
@@ -188,10 +211,21 @@ namespace StandIn
 						break;
 					case "sSsS":
 					case "sSsA":
-						r["a"] = false;
+						// The screenshot-share award: pending until claimed, claimed once.
+						a = Get(key, false, null);
+						r["a"] = a != null && !a.ScreenshotAwardClaimed;
+						if (c == "sSsA" && a != null)
+							a.ScreenshotAwardClaimed = true;
 						break;
 					case "sde":
 						debugLogs.Add(body ?? "");
+						break;
+					case "pi":
+					case "sSet":
+					case "sMet":
+						break;
+					default:
+						r["s"] = false;
 						break;
 				}
 			}
@@ -206,15 +240,18 @@ namespace StandIn
 			return reply.ToString();
 		}
 
-		Account Get(string key, bool create, string alias)
+		// A new account takes the game id the player already holds, unless another account has it.
+		Account Get(string key, bool create, string alias, string bvId = "", JsonObject aliases = null)
 		{
 			if (!accounts.TryGetValue(key, out Account a) && create)
 			{
-				a = new Account { Id = Guid.NewGuid().ToString("N") };
+				bool idTaken = bvId == "" || accounts.Values.Any(o => o.Id == bvId);
+				a = new Account { Id = idTaken ? Guid.NewGuid().ToString("N") : bvId };
 				a.Keys.Add(key);
 				accounts[key] = a;
-				if (!key.StartsWith(AliasKey("")))
-					a.Identities[key] = new JsonObject { ["dSiNet"] = key.Substring(0, key.IndexOf('|')), ["dSiD"] = key.Substring(key.IndexOf('|') + 1), ["dSA"] = "" };
+				string net = key.Substring(0, key.IndexOf('|'));
+				if (!key.StartsWith(PlayerKey("")) && !key.StartsWith(DeviceKey("")))
+					a.Identities[key] = new JsonObject { ["dSiNet"] = net, ["dSiD"] = key.Substring(key.IndexOf('|') + 1), ["dSA"] = aliases?[net]?.ToString() ?? "" };
 			}
 			if (a != null && !string.IsNullOrEmpty(alias))
 				a.Alias = alias;
@@ -226,6 +263,21 @@ namespace StandIn
 			a.Body = body ?? "";
 			a.Summary = j["pdO"]?.DeepClone() as JsonObject;
 			return a;
+		}
+
+		// On the first login of a day the daily bonus for the day's place in the run of days (1 to 7, then again).
+		string Login(Account a)
+		{
+			DateTime today = Clock().Date;
+			if (a.LastLoginDay != today)
+			{
+				a.DaysInRun = a.LastLoginDay == today.AddDays(-1) ? a.DaysInRun % DaysInBonusWeek + 1 : 1;
+				a.LastLoginDay = today;
+				if (!inbox.ContainsKey(a.Keys[0]))
+					inbox[a.Keys[0]] = new List<JsonNode>();
+				inbox[a.Keys[0]].Add(new JsonObject { ["cMt"] = MessageTypeDailyBonus, ["cMm"] = new JsonObject { ["cMBl"] = a.DaysInRun } });
+			}
+			return TakeMessages(a);
 		}
 
 		// The pending client messages of every key of the account, as a JSON list, then cleared; null when none.
@@ -257,6 +309,19 @@ namespace StandIn
 			catch (FormatException)
 			{
 				return s;
+			}
+		}
+
+		// One field of an identity token (Base64 of a JSON object of strings); "" when absent.
+		static string Token(string token, string name)
+		{
+			try
+			{
+				return (JsonNode.Parse(FromBase64(token ?? "")) as JsonObject)?[name]?.ToString() ?? "";
+			}
+			catch (Exception)
+			{
+				return "";
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace StandIn
 	public class GatewayRequest
 	{
 		public string Command { get; set; }
-		// "sNet|sId" when sId is set, else "pN|alias"; for "vb" the visited account.
+		// "sNet|sId" when sId is set, else "bvId|id" ("device|id" before the player has an id); for "vb" the visited account.
 		public string AccountKey { get; set; }
 		public JsonObject Json { get; set; }
 		// The form field "b" as received (URL-escaped); null when absent.

@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using BVModels;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The public network calls, each answered by the server stand-in from the accounts it holds.
+/// </summary>
+public class ServerTests
+{
+	public ServerTests()
+	{
+		GameStart.Restart();
+	}
+
+	// Sends through inSend and runs frames until its callback has the reply.
+	public static Dictionary<string, object> Reply(Action<delegateNetworkData> inSend)
+	{
+		Dictionary<string, object> reply = null;
+		inSend((d, b) => reply = (Dictionary<string, object>)d);
+		Assert.True(Host.RunUntil(() => reply != null, 10f));
+		return reply;
+	}
+
+	[Fact]
+	public void ANewAnonymousPlayerGetsAnAccountOfItsOwnThatItsLaterCallsReach()
+	{
+		Assert.True(GameStart.BootToMainMenu());
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		NetworkControl net = MonoSingletonNoCreate<NetworkControl>.instance;
+		string mine = UserControl.bvIdOfCurrentPlayer;
+
+		Assert.Equal(mine, Reply(cb => net.anonymousLogin(cb))["bvId"]);
+		Assert.Equal(mine, Reply(cb => net.createAccount(cb))["bvId"]);
+		Assert.Equal(mine, Reply(cb => net.anonymousPing(cb))["bvId"]);
+		// A local-only player's login is never sent.
+		net.login((d, b) => Assert.Fail("answered"), (d, b) => Assert.Fail("failed"));
+		UserControl.SetCurrentUserDataFromSaveFile(new GlobalStateSaveData(new GlobalState { bvId = "other", saveAlias = string.Empty }));
+		Assert.Equal("other", Reply(cb => net.anonymousLogin(cb))["bvId"]);
+
+		Assert.DoesNotContain("li", GameStart.Server.Commands);
+		GatewayRequest ali = GameStart.Server.Requests.First(r => r.Command == "ali");
+		Assert.Equal(new[] { "1.0", "stg", "googleplay", "", "", "", "true" }, new[] { "appV", "dst", "idDidFA", "pN", "sNet", "sId", "iLp" }.Select(k => ali.Json[k].ToString()));
+		Assert.Equal(Gateway.PlayerKey(mine), ali.AccountKey);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ALoginKeepsTheSocialAliasItSentAndAVisitGetsTheBuddysSave()
+	{
+		NetworkControl net = SocialPlayer.BootAsAnn();
+
+		Dictionary<string, object> login = Reply(cb => net.login(cb));
+		Reply(cb => net.login(cb));
+		Reply(cb => net.sendData("sd", new Hashtable { ["d"] = "ann's garden", ["k"] = "ann" }, cb));
+		Assert.Equal("ann", login["bvId"]);
+		Assert.Equal("Ann", UserControl.GetSocialAccountAliasByType("fb"));
+
+		UserControl.SetCurrentUserDataFromSaveFile(new GlobalStateSaveData(new GlobalState { bvId = "bob", saveAlias = "Bob", socialId = "fb-bob", socialAccounts = { ["fb"] = new SocialAccount("fb", "fb-bob", "Bob") } }));
+		UserControl.socialAccountOfPlayerBeingVisited = new SocialAccount("fb", "fb-ann", "Ann");
+		string save = null;
+		Dictionary<string, object> visit = Reply(cb => net.login((d, b) => { save = b; cb(d, b); }));
+
+		Assert.Equal("ann", visit["bvId"]);
+		Assert.Equal(WWW.EscapeURL("ann's garden"), save);
+		Assert.Equal(new[] { "li", "li", "sd", "vb" }, GameStart.Server.Commands.SkipWhile(c => c != "li"));
+		Assert.Equal("Ann", GameStart.Server.Requests.Last().Json["pN"].ToString());
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ResetDataLeavesNothingOnTheServerToLoad()
+	{
+		NetworkControl net = SocialPlayer.BootAsAnn();
+		Reply(cb => net.sendData("sd", new Hashtable { ["d"] = "ann's garden", ["k"] = "ann" }, cb));
+		Assert.True((bool)Reply(cb => net.sendData("ld", new Hashtable(), cb))["s"]);
+
+		Reply(cb => net.resetData(cb));
+		Reply(cb => net.resetData(cb));
+
+		Assert.False((bool)Reply(cb => net.sendData("ld", new Hashtable(), cb))["s"]);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheScreenshotAwardIsPendingUntilClaimedAndClaimedOnce()
+	{
+		NetworkControl net = SocialPlayer.BootAsAnn();
+		Reply(cb => net.login(cb));
+
+		Assert.True((bool)Reply(cb => net.getScreenshotAwardStatus(cb))["a"]);
+		Assert.True((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
+		Assert.False((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
+		Assert.False((bool)Reply(cb => net.getScreenshotAwardStatus(cb))["a"]);
+		Assert.False((bool)Reply(cb => net.sendIAPTransactionReceipt("stars_pack_500", "t1", "receipt", cb))["v"]);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ACommandTheServerDoesNotKnowIsAnsweredAsAFailure()
+	{
+		NetworkControl net = SocialPlayer.BootAsAnn();
+
+		Assert.False((bool)Reply(cb => net.sendData("zz", new Hashtable(), cb))["s"]);
+		Assert.True((bool)Reply(cb => net.sendData("pi", new Hashtable(), cb))["s"]);
+	}
+}
