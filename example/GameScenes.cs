@@ -255,8 +255,32 @@ public static class GameScenes
 		questLog.scroller = AddScroller(questLog);
 		questLog.rowTemplate = BuildQuestRow(questLog);
 
-		AddPopup<Popup_Bugs>(inHud, "Bug_Log").scroller = AddScroller(inHud.transform.Find("Bug_Log"));
-		AddPopup<Popup_Bunny_Collection>(inHud, "Bunny_Collection").scroller = AddScroller(inHud.transform.Find("Bunny_Collection"));
+		Popup_Bugs bugLog = AddPopup<Popup_Bugs>(inHud, "Bug_Log");
+		bugLog.scroller = AddScroller(bugLog);
+		Button_BugItem bugRow = Add<Button_BugItem>(bugLog, "RowTemplate");
+		bugRow.gameObject.SetActive(false);
+		bugRow.labelName = Add<TextMesh>(bugRow, "Name");
+		bugRow.labelDescription = Add<TextMesh>(bugRow, "Description");
+		bugRow.labelOwnedNumber = Add<TextMesh>(bugRow, "OwnedNumber");
+		bugRow.iconRare = Blank(bugRow, "IconRare");
+		bugRow.iconUnknown = Blank(bugRow, "IconUnknown");
+		bugRow.normalBug = Blank(bugRow, "NormalBug");
+		bugRow.iconLoader = AddIcon(bugRow, "Icon");
+		bugLog.rowTemplate = bugRow;
+
+		Popup_Bunny_Collection bunnyLog = AddPopup<Popup_Bunny_Collection>(inHud, "Bunny_Collection");
+		bunnyLog.scroller = AddScroller(bunnyLog);
+		Button_BunnyCollection bunnyRow = Add<Button_BunnyCollection>(bunnyLog, "RowTemplate");
+		bunnyRow.gameObject.SetActive(false);
+		bunnyRow.labelName = Add<TextMesh>(bunnyRow, "Name");
+		bunnyRow.labelDescription = Add<TextMesh>(bunnyRow, "Description");
+		bunnyRow.labelDescription2 = Add<TextMesh>(bunnyRow, "Description2");
+		bunnyRow.labelOwnedNumber = Add<TextMesh>(bunnyRow, "OwnedNumber");
+		bunnyRow.iconRare = Blank(bunnyRow, "IconRare");
+		bunnyRow.iconUnknown = Blank(bunnyRow, "IconUnknown");
+		bunnyRow.normalBunny = Blank(bunnyRow, "NormalBunny");
+		bunnyRow.iconLoader = AddIcon(bunnyRow, "Icon");
+		bunnyLog.rowTemplate = bunnyRow;
 
 		Popup_Level_Up levelUp = AddPopup<Popup_Level_Up>(inHud, "Level_Up");
 		levelUp.congratulationsList.Add("4319");
@@ -280,6 +304,28 @@ public static class GameScenes
 		gift.labelGiftDescription = Add<TextMesh>(gift, "Description");
 		gift.iconLoader = AddIcon(gift, "Icon");
 		AddButton(gift, "OK", "HideInstant", null, gift);
+
+		Popup_Gift_From_Friend friendGift = AddPopup<Popup_Gift_From_Friend>(inHud, "Gift_From_Friend");
+		friendGift.iconUserImage = Add<exSprite>(friendGift, "UserIcon");
+		friendGift.labelDialogText = Add<TextMesh>(friendGift, "DialogText");
+		friendGift.iconStar = Blank(friendGift, "IconStar");
+		friendGift.iconGem = Blank(friendGift, "IconGem");
+		ResizeToLabel friendGiftResize = friendGift.gameObject.AddComponent<ResizeToLabel>();
+		friendGiftResize.label = friendGift.labelDialogText;
+		friendGiftResize.background = Add<exSpriteBorder>(friendGift, "Background");
+		AddButton(friendGift, "OK", "HideInstant", null, friendGift);
+
+		Popup_Star_Gift_To_Share toShare = AddPopup<Popup_Star_Gift_To_Share>(inHud, "Star_Gift_To_Share");
+		toShare.labelDescription = Add<TextMesh>(toShare, "Description");
+		AddButton(toShare, "FriendList", "FriendList", null, toShare).transform.localPosition = new Vector3(-100f, -100f, -1f);
+		AddButton(toShare, "Close", "HideInstant", null, toShare).transform.localPosition = new Vector3(100f, -100f, -1f);
+
+		Popup_Gems_Gift_From_Friend gemsGift = AddPopup<Popup_Gems_Gift_From_Friend>(inHud, "Gems_Gift_From_Friend");
+		gemsGift.iconUserImage = Add<exSprite>(gemsGift, "UserIcon");
+		gemsGift.labelUserName = Add<TextMesh>(gemsGift, "UserName");
+		gemsGift.labelGift = Add<TextMesh>(gemsGift, "Gift");
+		AddButton(gemsGift, "FriendList", "FriendList", null, gemsGift).transform.localPosition = new Vector3(-100f, -100f, -1f);
+		AddButton(gemsGift, "Close", "HideInstant", null, gemsGift).transform.localPosition = new Vector3(100f, -100f, -1f);
 
 		Popup_Daily_Bonus daily = AddPopup<Popup_Daily_Bonus>(inHud, "Daily_Bonus");
 		daily.labelCount = Add<TextMesh>(daily, "Count");

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using BVModels;
 using UnityEngine;
 using Xunit;
@@ -59,41 +58,17 @@ public class QuestAndCollectionTests
 		Assert.Empty(Host.exceptions);
 	}
 
-	// A collection row as its prefab has it: a child for each of its own labels, icons (hidden) and loader.
-	private static T AddRow<T>(Transform inParent) where T : Button_RubberBandBase
-	{
-		T row = GameSetup.AddChild<T>(inParent, "Row");
-		foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-		{
-			if (field.FieldType == typeof(TextMesh))
-				field.SetValue(row, GameSetup.AddChild<TextMesh>(row, field.Name));
-			else if (field.FieldType == typeof(GameObject))
-			{
-				GameObject part = GameSetup.AddChild<Transform>(row, field.Name).gameObject;
-				part.SetActive(false);
-				field.SetValue(row, part);
-			}
-			else if (field.FieldType == typeof(TextureLoader))
-				field.SetValue(row, GameSetup.AddChild<MeshRenderer>(row, field.Name).gameObject.AddComponent<TextureLoader>());
-		}
-		return row;
-	}
-
 	[Fact]
 	public void CollectionRowsShowTheOwnedCountAndIconElseUnknownWithTheRareBadge()
 	{
-		Transform bugs = ((Popup_Bugs)HUDManager.instance.GetPopupPrefabWithName("Bug_Log")).scroller.buttonsGroup;
-		Transform bunnies = ((Popup_Bunny_Collection)HUDManager.instance.GetPopupPrefabWithName("Bunny_Collection")).scroller.buttonsGroup;
-		Button_BugItem ladybug = AddRow<Button_BugItem>(bugs), beetle = AddRow<Button_BugItem>(bugs);
-		ladybug.patternID = 1;
-		beetle.patternID = 2;
-		Button_BunnyCollection lop = AddRow<Button_BunnyCollection>(bunnies), rex = AddRow<Button_BunnyCollection>(bunnies);
-		lop.itemDef = MonoSingleton<ItemData>.instance.GetItemDefWithDefID("1001");
-		lop.speciesDef = BreedData.instance.GetSpeciesDefWithID("S1");
-		rex.itemDef = MonoSingleton<ItemData>.instance.GetItemDefWithDefID("1003");
-		rex.speciesDef = BreedData.instance.GetSpeciesDefWithID("S2");
 		HUDManager.instance.ShowPopup("Bug_Log", false);
 		HUDManager.instance.ShowPopup("Bunny_Collection", false);
+		Button_BugItem[] bugs = ((Popup_Bugs)HUDManager.instance.GetPopupPrefabWithName("Bug_Log")).scroller.buttonsGroup.GetComponentsInChildren<Button_BugItem>();
+		Button_BunnyCollection[] bunnies = ((Popup_Bunny_Collection)HUDManager.instance.GetPopupPrefabWithName("Bunny_Collection")).scroller.buttonsGroup.GetComponentsInChildren<Button_BunnyCollection>();
+		Assert.Equal(2, bugs.Length);
+		Assert.Equal(2, bunnies.Length);
+		Button_BugItem ladybug = bugs[0], beetle = bugs[1];
+		Button_BunnyCollection lop = bunnies[0], rex = bunnies[1];
 
 		Assert.Equal(new object[] { "Ladybug", "3", true, false, false, "icn_bug_ladybug" }, new object[] { ladybug.labelName.text, ladybug.labelOwnedNumber.text, ladybug.normalBug.activeSelf, ladybug.iconUnknown.activeSelf, ladybug.iconRare.activeSelf, IconOf(ladybug.iconLoader).GetTexture("_MainTex").name });
 		Assert.Equal(new object[] { "???", "0", false, true, true }, new object[] { beetle.labelName.text, beetle.labelOwnedNumber.text, beetle.normalBug.activeSelf, beetle.iconUnknown.activeSelf, beetle.iconRare.activeSelf });

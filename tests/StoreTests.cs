@@ -176,6 +176,30 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void BuyPopupBuysAnItemAndInSellModeSellsOneForItsSellValue()
+	{
+		PlayerData.instance.gems = 500;
+		PlayerData.instance.experience = 100;
+		var popup = (Popup_Store_Buy_Item)HUDManager.instance.GetPopupPrefabWithName("Store_Buy_Item");
+		void TapRowThenBuy(Button_Store row)
+		{
+			GameStart.Tap(Show(row));
+			row.transform.parent.parent.gameObject.SetActive(false);
+			GameStart.Tap(popup.transform.Find("Buy"));
+		}
+		TapRowThenBuy(StoreRow(Def("2001")));
+		TapRowThenBuy(StoreRow(Def("2001")));
+		Assert.Equal(new[] { 400, 2 }, new[] { PlayerData.instance.gems, PlayerData.instance.GetInventoryItem("2001").ownedNumber });
+
+		TapRowThenBuy(StoreRow(Def("2001"), PlayerData.instance.GetInventoryItem("2001")));
+
+		Assert.True(popup.sellMode);
+		Assert.Equal(new[] { 420, 1 }, new[] { PlayerData.instance.gems, PlayerData.instance.GetInventoryItem("2001").ownedNumber });
+		Assert.False(popup.shown);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void StoreTakesThePackPricesFromTheLocalizedPricesOfItsProducts()
 	{
 		InventoryItemDef chest = Def("961");

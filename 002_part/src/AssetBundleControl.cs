@@ -81,6 +81,7 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 	private void gotNewAssetVersionsFromServerFail(object dataObj=null, string binary="")
 	{
 		Debug.Log("AssetBundleControl : Failed to get the new asset version from the server");
+		_failureCallBack();
 	}
 
 	private void startLoadingAssetBundlesFromCDN()

@@ -57,6 +57,12 @@ public class GiftingControl : MonoSingletonNoCreate<GiftingControl>
 		PlayerData.instance.starGifts += inStarGifts;
 	}
 
+	private static string FriendName(Dictionary<string, object> inGift)
+	{
+		BVBuddy buddy = MonoSingleton<BuddyControl>.instance.buddyList.Find(b => inGift.ContainsKey("gFromSid") && b.socialId == inGift["gFromSid"].ToString());
+		return buddy != null ? buddy.alias : LocalizationData.GetString("4549");
+	}
+
 	public void addGift(Dictionary<string, object> inGift)
 	{
 		_pendingGifts.Add(inGift);
@@ -96,6 +102,7 @@ public class GiftingControl : MonoSingletonNoCreate<GiftingControl>
 				SequentialPopupItem item = new SequentialPopupItem();
 				item.seqType = SequentialPopupType.StarGiftFromFriend;
 				item.value = stars;
+				item.dialogText = LocalizationData.Format("4548", FriendName(gift), stars);
 				item.saveMe = false;
 				MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(item);
 			}

@@ -21,6 +21,25 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 			seqPopUpDataManager.setData(voItems.gameData.seqPopUpList);
 		MonoSingleton<QuestData>.instance.setData(voItems.gameData != null ? voItems.gameData.questList : null);
 		CountData.instance.setData(voItems.gameData != null ? voItems.gameData.countStateList : null);
+		QueueSavedPopups();
+	}
+
+	/// <summary>
+	/// The popups still waiting when the state was saved wait again, in the order they were queued.
+	/// </summary>
+	private void QueueSavedPopups()
+	{
+		List<SequentialPopupItem> queue = MonoSingleton<SequentialPopupManager>.instance.itemQueue;
+		List<int> guids = new List<int>(seqPopUpDataManager.voItems.serializableItems.Keys);
+		guids.Sort();
+		foreach (int guid in guids)
+		{
+			if (queue.Exists(item => item.guid == guid))
+				continue;
+			SequentialPopupItem saved = new SequentialPopupItem(seqPopUpDataManager.voItems.serializableItems[guid]);
+			seqPopUpDataManager.addChild(saved);
+			MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(saved);
+		}
 	}
 
 	public override object getData(bool skipParseChildren = false)

@@ -16,6 +16,7 @@ public class InitControl : MonoSingleton<InitControl>
 	private Action _callBack;
 	private bool _chartsLoaded;
 	private int _assetCallBacksToWait;
+	private bool _triedCachedCharts;
 
 	public void Initialize(Action inCallBack)
 	{
@@ -25,6 +26,7 @@ public class InitControl : MonoSingleton<InitControl>
 
 		AssetBundleControl assets = MonoSingleton<AssetBundleControl>.instance;
 		bool offline = !InternetConnectionControl.canAttemptServerCall();
+		_triedCachedCharts = offline;
 		_assetCallBacksToWait = 1;
 		assets.init(OnAssetsLoaded, OnAssetsFailed, offline);
 
@@ -101,6 +103,14 @@ public class InitControl : MonoSingleton<InitControl>
 
 	private void OnAssetsFailed()
 	{
+		// The server did not answer: the boot goes on as it does offline, from the charts kept on the device.
+		if (!_triedCachedCharts)
+		{
+			_triedCachedCharts = true;
+			_assetCallBacksToWait = 1;
+			if (MonoSingleton<AssetBundleControl>.instance.loadLastUsedVersions())
+				return;
+		}
 		Debug.LogError("The game's charts could not be loaded: no server and none kept on this device.");
 		string text = LocalizationData.GetString("4447");
 		MonoSingletonNoCreate<SplashScreen>.instance.SetText(text != "4447" ? text : NoChartsText);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -16,7 +17,13 @@ public class LocalizationData
 		get
 		{
 			if (_instance == null)
+			{
+				// The texts cached on the device by an earlier run are read at once, before the charts load.
 				_instance = new LocalizationData();
+				string cachedChart = Path.Combine(Application.persistentDataPath, "Charts", "LocalizationChart.txt");
+				if (File.Exists(cachedChart))
+					_instance.LoadChart(File.ReadAllText(cachedChart));
+			}
 			return _instance;
 		}
 	}

@@ -630,8 +630,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 	public void reloadAssetBundles(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
 		Hashtable dataObj = new Hashtable();
-		// failCallBack is accepted but not passed on, so failures here reach no caller.
-		sendData("reAs", dataObj, callBack);
+		sendData("reAs", dataObj, callBack, failCallBack);
 	}
 
 	public void verifyGifts(Hashtable[] gifts, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)

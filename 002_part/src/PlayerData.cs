@@ -153,6 +153,19 @@ public class PlayerData
 		inCallBack(true);
 	}
 
+	/// <summary>
+	/// One owned item goes for its sell value; the last one leaves the inventory.
+	/// </summary>
+	public void SellItem(InventoryItemDef inItemDef)
+	{
+		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inItemDef.defID);
+		if (owned == null)
+			return;
+		if (--owned.ownedNumber == 0)
+			_data.inventory.serializableItems.Remove(owned);
+		AddGems(inItemDef.storeSellValue);
+	}
+
 	private void AddToInventory(string inDefID)
 	{
 		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inDefID);

@@ -47,7 +47,7 @@ public class Popup_Confirm_Account : Popup
 				labelDialogText.text = LocalizationData.GetString("4441");
 				break;
 			case ConfirmAccountPopupType.UnLinkAccount:
-				labelDialogText.text = LocalizationData.GetString("4443");
+				labelDialogText.text = LocalizationData.GetString("4442");
 				break;
 			case ConfirmAccountPopupType.LoadExisting:
 				labelDialogText.text = LocalizationData.GetString("4171");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The page of one store item: its name and price; Buy buys it.
+/// The page of one store item: its name and price; Buy buys it, or in sell mode sells one.
 /// </summary>
 public class Popup_Store_Buy_Item : Popup
 {
@@ -25,7 +25,12 @@ public class Popup_Store_Buy_Item : Popup
 
 	public override void ButtonRelease(string inAction)
 	{
-		if (inAction == "Buy")
+		if (inAction == "Buy" && sellMode)
+		{
+			PlayerData.instance.SellItem(itemDef);
+			InstantHide();
+		}
+		else if (inAction == "Buy")
 			PlayerData.instance.BuyItem(itemDef, bought => { if (bought) InstantHide(); });
 		base.ButtonRelease(inAction);
 	}

@@ -26,4 +26,19 @@ public class SequentialPopupItem
 	{
 		serializer = new DeltaRemoteSerializable<SeqPopUpState>(this);
 	}
+
+	/// <summary>
+	/// A popup saved before a restart; popups made after it are numbered after it.
+	/// </summary>
+	public SequentialPopupItem(SeqPopUpState inSaved) : this()
+	{
+		guid = inSaved.guid;
+		_lastGuid = Math.Max(_lastGuid, guid);
+		seqType = (SequentialPopupType)inSaved.seqType;
+		titleText = inSaved.titleText;
+		dialogText = inSaved.dialogText;
+		value = inSaved.value;
+		giftDef = MonoSingleton<QuestData>.instance.GetGiftDefWithID(inSaved.giftID);
+		questDef = MonoSingleton<QuestData>.instance.GetQuestDefWithDefID(inSaved.questID);
+	}
 }

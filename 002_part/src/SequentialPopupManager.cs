@@ -34,7 +34,11 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 		{
 			if (_shownPopup != null && _shownPopup.shown)
 				return;
+			// The screenshot-share bonus carries its stars, given when its dialog closes.
+			if (_shownItem.seqType == SequentialPopupType.StarRewardFromFacebookLike)
+				PlayerData.instance.AddStars(_shownItem.value);
 			itemQueue.Remove(_shownItem);
+			GlobalDataControl.instance.dataManager.seqPopUpDataManager.removeChild(_shownItem);
 			_shownItem = null;
 		}
 
@@ -59,6 +63,12 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 		Popup_Gift gift = _shownPopup as Popup_Gift;
 		if (gift != null)
 			gift.giftDef = _shownItem.giftDef;
+		Popup_Gift_From_Friend friendGift = _shownPopup as Popup_Gift_From_Friend;
+		if (friendGift != null)
+		{
+			friendGift.dialogText = _shownItem.dialogText;
+			friendGift.isStars = _shownItem.seqType == SequentialPopupType.StarGiftFromFriend;
+		}
 		if (_shownPopup != null)
 			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
 	}
