@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using BVModels;
 using StandIn;
 using UnityEngine;
@@ -74,6 +76,33 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void APingCallsBackOnTheAnswerOrAfterItsWaitWhicheverComesFirst()
+	{
+		NetworkControl net = SocialPlayer.BootAsAnn();
+		int first = 0, second = 0;
+		float start = Time.time;
+		net.pingCheck(() => first++);
+		net.pingCheck(() => second++);
+		Assert.True(Host.RunUntil(() => second == 1, 10f));
+		Assert.True(Time.time - start < 2f);
+		Host.RunSeconds(3f);
+		Assert.Equal(new[] { 0, 1 }, new[] { first, second });
+
+		// A server that takes the request and never answers.
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		silent.BeginAcceptTcpClient(r => { }, null);
+		net.gatewayURL = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/gateway";
+		net.pingCheck(() => first++);
+		Host.RunSeconds(1.5f);
+		Assert.Equal(0, first);
+		Host.RunSeconds(1f);
+		Assert.Equal(1, first);
+		silent.Stop();
+		Assert.Equal(2, GameStart.Server.Commands.Count(c => c == "pi"));
+	}
+
+	[Fact]
 	public void ResetDataLeavesNothingOnTheServerToLoad()
 	{
 		NetworkControl net = SocialPlayer.BootAsAnn();
@@ -108,5 +137,27 @@ public class ServerTests
 
 		Assert.False((bool)Reply(cb => net.sendData("zz", new Hashtable(), cb))["s"]);
 		Assert.True((bool)Reply(cb => net.sendData("pi", new Hashtable(), cb))["s"]);
+	}
+
+	[Fact]
+	public void EachScreenVisitIsRecordedWithItsDurationWhenLeft()
+	{
+		SocialPlayer.PlayAsAnn();
+		LinesBatchControl metrics = MonoSingletonNoCreate<BatchManagerControl>.instance.metricsBatchControl;
+		int before = ((List<string>)metrics.getDataObject()["m"]).Count;
+
+		AnalyticsControl.trackModal("/store", false);
+		Host.RunSeconds(1f);
+		AnalyticsControl.pushModal();
+		AnalyticsControl.trackModal("/furniture#sellYesNo", false);
+		Host.RunSeconds(2.5f);
+		AnalyticsControl.trackEvent("/furniture#sellYes");
+		AnalyticsControl.popModal();
+		Host.RunSeconds(0.5f);
+		AnalyticsControl.flushModal();
+		AnalyticsControl.flushModal();
+
+		string[] visits = ((List<string>)metrics.getDataObject()["m"]).Skip(before).Select(l => string.Join("|", l.Split('|').Skip(3))).ToArray();
+		Assert.Equal(new[] { "0|/furniture|sellYes|0", "25|/furniture|sellYesNo|1", "40|/store||1" }, visits);
 	}
 }
