@@ -11,14 +11,15 @@ public static class GameScenes
 	public const string ChartVersionFolder = "v1";
 
 	/// <summary>
-	/// Also sets what the device's store sells.
+	/// Also sets what the device's store sells. Outside "prod" the build is a developer's one, with
+	/// the debug button.
 	/// </summary>
-	public static void Register(string inGatewayUrl, string inAssetUrl)
+	public static void Register(string inGatewayUrl, string inAssetUrl, string inEnvironment = "prod")
 	{
 		Host.RegisterScene("0_InitIntro", () => BuildInitIntro());
 		Host.RegisterScene("1_Intro", () => BuildIntro());
 		Host.RegisterScene("2_Control", () => Add<ControlSceneControl>(null, "Control").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
-		Host.RegisterScene("3_Core", () => BuildCore(inGatewayUrl, inAssetUrl));
+		Host.RegisterScene("3_Core", () => BuildCore(inGatewayUrl, inAssetUrl, inEnvironment));
 		Host.RegisterScene("4_MainMenu", () => BuildMainMenu());
 		Host.RegisterScene("5_Main", () => Add<MainSceneControl>(null, "Main").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
 		Host.RegisterPrefab("SplashScreen", () => BuildSplash("SplashScreen"));
@@ -70,14 +71,14 @@ public static class GameScenes
 		return splash.gameObject;
 	}
 
-	private static void BuildCore(string inGatewayUrl, string inAssetUrl)
+	private static void BuildCore(string inGatewayUrl, string inAssetUrl, string inEnvironment)
 	{
 		CoreSceneControl core = Add<CoreSceneControl>(null, "Core");
 		List<MonoSingletonNoCreateMB> inits = new List<MonoSingletonNoCreateMB>();
 		core.monoSingletonInitList = inits;
 
 		ConfControl conf = Add<ConfControl>(core, "ConfControl");
-		conf.environment = "prod";
+		conf.environment = inEnvironment;
 		conf.gatewayURL = inGatewayUrl;
 		conf.assetURL = inAssetUrl + "/";
 		conf.versionFolder = ChartVersionFolder;
@@ -88,8 +89,12 @@ public static class GameScenes
 		inits.Add(conf);
 
 		DebugManager debug = Add<DebugManager>(core, "DebugManager");
-		debug.releaseMode = true;
-		debug.objectDebug = Blank(debug, "DebugButton");
+		debug.releaseMode = inEnvironment == "prod";
+		debug.showDebugButton = true;
+		Button debugButton = AddButton(debug, "DebugButton", "Debug", Add<PopupOpener>(core, "PopupOpener"), null);
+		debugButton.transform.localPosition = new Vector3(450f, 330f, 0f);
+		debugButton.gameObject.SetActive(false);
+		debug.objectDebug = debugButton.gameObject;
 		debug.debugHelper = Add<exDebugHelper>(debug, "DebugHelper");
 		inits.Add(debug);
 
@@ -169,6 +174,8 @@ public static class GameScenes
 
 		Popup_Error_Dialog error = AddPopup<Popup_Error_Dialog>(inHud, "Error_Dialog");
 		error.labelDialogText = Add<TextMesh>(error, "DialogText");
+		AddButton(error, "Close", "HideInstant", null, error).transform.localPosition = new Vector3(0f, -300f, -1f);
+		BuildDebug(inHud);
 
 		Popup_YesNo_Dialog yesNo = AddPopup<Popup_YesNo_Dialog>(inHud, "YesNo_Dialog");
 		yesNo.labelDialogText = Add<TextMesh>(yesNo, "DialogText");
@@ -224,6 +231,34 @@ public static class GameScenes
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");
 		html.gameObject.AddComponent<BoxCollider>().size = new Vector3(600f, 400f, 1f);
 		html.fullScreenCloseButton = AddButton(html, "Close", "Close", null, html).gameObject;
+	}
+
+	// The developer panel: a button for each action it answers, four to a row.
+	private static void BuildDebug(HUDManager inHud)
+	{
+		Popup_Debug panel = AddPopup<Popup_Debug>(inHud, "Debug");
+		string[] actions = { "Time:1X", "Time:15X", "Time:50X", "Time:5000X", "Tutorial:Skip", "Level:Plus", "Level:Minus", "Month:Plus", "Month:Minus", "Debug:On", "Debug:Off", "Cheat:GetRichQuick", "Give:Gems", "Give:Stars", "Cheat:FreeEnergy", "Give:Inventory", "NewSaleSil", "AllBreeding", "OnlyRareBreeding", "LastNormRareBreeding" };
+		Button[] buttons = new Button[actions.Length];
+		for (int i = 0; i < actions.Length; i++)
+		{
+			buttons[i] = AddButton(panel, actions[i], actions[i], null, panel);
+			buttons[i].transform.localPosition = new Vector3(-300f + i % 4 * 200f, 250f - i / 4 * 80f, -1f);
+		}
+		panel.buttonTime1X = buttons[0];
+		panel.buttonTime15X = buttons[1];
+		panel.buttonTime50X = buttons[2];
+		panel.buttonTime5000X = buttons[3];
+		panel.buttonCurrMonthPlus = buttons[7];
+		panel.buttonCurrMonthMinus = buttons[8];
+		Add<TextMesh>(buttons[7], "Month");
+		Add<TextMesh>(buttons[8], "Month");
+		panel.buttonFreeEnergy = buttons[14];
+		panel.newSaleSilText = Add<TextMesh>(buttons[16], "State");
+		panel.allBreedingSilText = Add<TextMesh>(buttons[17], "State");
+		panel.rareBreedingSilText = Add<TextMesh>(buttons[18], "State");
+		panel.lastNormRareSilText = Add<TextMesh>(buttons[19], "State");
+		panel.currDateLabel = Add<TextMesh>(panel, "CurrMonth");
+		panel.birthAnnoucementUI = Blank(panel, "BirthAnnouncement");
 	}
 
 	private static Rubberband_Scroller AddScroller(Component inParent)

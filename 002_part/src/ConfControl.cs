@@ -63,8 +63,9 @@ public class ConfControl : MonoSingletonNoCreate<ConfControl>
 		set { instance.appUpdateURL = value; }
 	}
 
+	// The month the debug menu picked, else the configured one.
 	public string GetMonthlyVersion()
 	{
-		return monthlyVersion;
+		return MonthlyChartCycleModel.DebugMonthIndex >= 0 ? MonthlyChartCycleModel.GetCurrMonth() : monthlyVersion;
 	}
 }

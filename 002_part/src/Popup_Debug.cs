@@ -66,8 +66,7 @@ public class Popup_Debug : Popup
 		{
 			this.lastNormRareSilText.text = "Off";
 		}
-		// The month labels start from the configured monthly version, not from any earlier debug
-		// override.
+		// The month labels start from the monthly version in use.
 		this.UpdateMonthButtons(MonthlyChartCycleModel.GetMonthIndex(MonoSingletonNoCreate<ConfControl>.instance.GetMonthlyVersion()));
 	}
 
