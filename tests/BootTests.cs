@@ -40,6 +40,25 @@ public class BootTests
 	}
 
 	[Fact]
+	public void WithTheServerNotAnsweringALaterRunShowsTheCachedTextsAndBootsFromTheCachedCharts()
+	{
+		string data = Host.persistentDataPath;
+		Assert.True(GameStart.BootToMainMenu());
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+
+		GameStart.Restart(data);
+		Assert.True(GameStart.BootToMainMenu());
+		MonoSingletonNoCreate<NetworkControl>.instance.gatewayURL = "http://127.0.0.1:" + SocialPlayer.FreePort() + "/gateway";
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+
+		Assert.Equal("Loading...", SplashScreen.instance.labelText.text);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		Assert.Equal("Armchair", MonoSingleton<ItemData>.instance.GetItemDefWithDefID("2001").inGameName);
+		Assert.False(SplashScreen.instance.IsShown());
+	}
+
+	[Fact]
 	public void IntroSkipsOnATap()
 	{
 		UnityEngine.SceneManagement.SceneManager.LoadScene("1_Intro");

@@ -37,6 +37,39 @@ public class SaveTests
 		return GameStart.Server.Requests.Where(r => r.Command == inCommand).ToArray();
 	}
 
+	private static void PlayToMain()
+	{
+		Assert.True(GameStart.BootToMainMenu());
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		Host.RunFrame();
+	}
+
+	[Fact]
+	public void QueuedPopupsWaitAgainAfterARestartAndNewOnesAreNumberedAfterThem()
+	{
+		PlayToMain();
+		foreach (string giftID in new[] { "723", "722" })
+			MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(new SequentialPopupItem { seqType = SequentialPopupType.Gift, giftDef = MonoSingleton<QuestData>.instance.GetGiftDefWithID(giftID) });
+		Host.RunFrame();
+		MonoSingleton<DataStateControl>.instance.flushLatestSaveStates();
+
+		GameStart.Restart(data);
+		PlayToMain();
+
+		Popup_Gift gift = (Popup_Gift)HUDManager.instance.GetPopupPrefabWithName("Gift");
+		SequentialPopupItem[] queued = MonoSingleton<SequentialPopupManager>.instance.itemQueue.ToArray();
+		Assert.Equal(new[] { "723", "722" }, queued.Select(item => item.giftDef.defID));
+		Assert.True(gift.shown);
+		Assert.Equal("723", gift.giftDef.defID);
+		Assert.True(new SequentialPopupItem().guid > queued.Max(item => item.guid));
+
+		GameStart.Tap(gift.transform.Find("OK"));
+		Host.RunFrame();
+		Assert.Equal("722", gift.giftDef.defID);
+		Assert.Equal(new[] { queued[1].guid }, GlobalDataControl.instance.dataManager.seqPopUpDataManager.voItems.serializableItems.Keys);
+	}
+
 	[Fact]
 	public void PlayedStateIsSentOnTheBatchIntervalAndLoadsBackOnANewDevice()
 	{
