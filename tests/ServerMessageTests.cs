@@ -144,4 +144,39 @@ public class ServerMessageTests
 		Assert.False(html.shown);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void TheScreenshotBonusGivesItsStarsWhenItsDialogCloses()
+	{
+		Popup_OK_Dialog ok = Popup<Popup_OK_Dialog>("OK_Dialog");
+		int stars = PlayerData.instance.stars, reward = MonoSingleton<QuestData>.instance.GetGiftDefWithID("721").giveStars;
+		GameStart.Server.Gateway.Push(Ann, 4, new JsonObject { ["cMBl"] = 1 });
+
+		Login(3f);
+		Assert.True(ok.shown);
+		Assert.Equal(LocalizationData.GetString("4234"), ok.labelDialogText.text);
+		GameSetup.Tap(-450f, 300f);
+		Assert.Equal(stars, PlayerData.instance.stars);
+		GameStart.Tap(ok.transform.Find("OK"));
+		Host.RunFrames(3);
+
+		Assert.Equal(stars + reward, PlayerData.instance.stars);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact(Skip = "waits for the forced update's button on main")]
+	public void ANewClientVersionForcesTheUpdateAndItsButtonOpensTheStore()
+	{
+		Popup_OK_Dialog ok = Popup<Popup_OK_Dialog>("OK_Dialog");
+		GameStart.Server.Gateway.Push(Ann, 13, new JsonObject { ["fR"] = "ncA", ["aU"] = "http://127.0.0.1/store/app" });
+
+		Login(3f);
+		Assert.True(ok.shown && SplashScreen.instance.IsShown());
+		GameStart.Tap(ok.transform.Find("OK"));
+		GameStart.Tap(ok.transform.Find("OK"));
+
+		Assert.Equal(new[] { "http://127.0.0.1/store/app", "http://127.0.0.1/store/app" }, Host.openedUrls);
+		Assert.True(ok.shown && SplashScreen.instance.IsShown() && ServerMessagesControl.newClientAvailable);
+		Assert.Empty(Host.exceptions);
+	}
 }
