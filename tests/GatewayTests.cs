@@ -141,6 +141,10 @@ public class GatewayTests
 
 		Assert.True(Host.RunUntil(() => PlayerData.instance.stars == stars + 5, 10f));
 		Assert.Equal(new[] { "sg", "li", "vg" }, GameStart.Server.Commands.SkipWhile(c => c != "sg"));
+		// The day's first login also brought the daily bonus, shown first.
+		Popup_Daily_Bonus daily = (Popup_Daily_Bonus)HUDManager.instance.GetPopupPrefabWithName("Daily_Bonus");
+		Assert.True(Host.RunUntil(() => daily.shown, 5f));
+		GameStart.Tap(daily.transform.Find("Collect"));
 		Popup_Gift_From_Friend popup = (Popup_Gift_From_Friend)HUDManager.instance.GetPopupPrefabWithName("Gift_From_Friend");
 		Assert.True(Host.RunUntil(() => popup.shown, 5f));
 		Assert.Equal(new object[] { "A friend sent you 5 stars!", true, false }, new object[] { popup.labelDialogText.text, popup.iconStar.activeSelf, popup.iconGem.activeSelf });
