@@ -150,6 +150,15 @@ public static class GameScenes
 		return button;
 	}
 
+	// A button that closes its popup once its own action has run, as Unity's buttons do by default.
+	private static Button AddCloseButton(Popup inPopup, string inName, Vector3 inPosition)
+	{
+		Button button = AddButton(inPopup, inName, inName, null, inPopup);
+		button.closesParent = true;
+		button.transform.localPosition = inPosition;
+		return button;
+	}
+
 	private static T AddPopup<T>(HUDManager inHud, string inName) where T : Popup
 	{
 		T popup = Add<T>(inHud, inName);
@@ -160,15 +169,19 @@ public static class GameScenes
 
 	private static void BuildHud(HUDManager inHud)
 	{
-		foreach (string name in new string[] { "OK_Dialog", "Warning" })
+		// Splash_Dialog shows over the splash screen, on its touch layer.
+		foreach (string name in new string[] { "OK_Dialog", "Warning", "Splash_Dialog" })
 		{
 			Popup_OK_Dialog ok = AddPopup<Popup_OK_Dialog>(inHud, name);
 			ok.labelDialogText = Add<TextMesh>(ok, "DialogText");
-			ok.labelButton = AddButton(ok, "OK", "OK", null, ok).label;
+			Button okButton = AddButton(ok, "OK", "OK", null, ok);
+			okButton.usesTouchLayerName = name == "Splash_Dialog" ? "SplashScreen" : "HUD";
+			ok.labelButton = Add<TextMesh>(okButton, "Label");
 		}
 
 		Popup_Error_Dialog error = AddPopup<Popup_Error_Dialog>(inHud, "Error_Dialog");
 		error.labelDialogText = Add<TextMesh>(error, "DialogText");
+		AddCloseButton(error, "OK", new Vector3(0f, -100f, -1f));
 
 		Popup_YesNo_Dialog yesNo = AddPopup<Popup_YesNo_Dialog>(inHud, "YesNo_Dialog");
 		yesNo.labelDialogText = Add<TextMesh>(yesNo, "DialogText");
@@ -177,6 +190,7 @@ public static class GameScenes
 
 		Popup_Switch_Accounts switchUser = AddPopup<Popup_Switch_Accounts>(inHud, "MM_Switch_User");
 		AddButton(switchUser, "Edit", "Edit", null, switchUser).transform.localPosition = new Vector3(0f, 300f, -1f);
+		AddCloseButton(switchUser, "Close", new Vector3(200f, 300f, -1f));
 		switchUser.scroller = Add<Rubberband_Scroller>(switchUser, "Scroller");
 		switchUser.scroller.isVertical = true;
 		switchUser.scroller.draggable = true;
@@ -201,17 +215,19 @@ public static class GameScenes
 		Popup_Confirm_Account confirm = AddPopup<Popup_Confirm_Account>(inHud, "MM_Confirm_Account");
 		confirm.labelUserName = Add<TextMesh>(confirm, "UserName");
 		confirm.labelDialogText = Add<TextMesh>(confirm, "DialogText");
-		AddButton(confirm, "Yes", "Yes", null, confirm);
-		AddButton(confirm, "No", "No", null, confirm);
+		AddButton(confirm, "Yes", "Yes", null, confirm).transform.localPosition = new Vector3(-100f, -100f, -1f);
+		AddButton(confirm, "No", "No", null, confirm).transform.localPosition = new Vector3(100f, -100f, -1f);
 
 		Popup_Notice_LogOut logOut = AddPopup<Popup_Notice_LogOut>(inHud, "MM_Notice_LogOut");
 		logOut.labelDialogText = Add<TextMesh>(logOut, "DialogText");
+		AddCloseButton(logOut, "OK", new Vector3(0f, -100f, -1f));
 
 		Popup_Error_No_Account noAccount = AddPopup<Popup_Error_No_Account>(inHud, "MM_Error_No_Account");
 		noAccount.spriteUserIcon = Add<exSprite>(noAccount, "UserIcon");
 		noAccount.spriteUserIcon.gameObject.AddComponent<MeshRenderer>();
 		noAccount.labelUserName = Add<TextMesh>(noAccount, "UserName");
 		noAccount.labelErrorMessage = Add<TextMesh>(noAccount, "ErrorMessage");
+		AddCloseButton(noAccount, "OK", new Vector3(0f, -100f, -1f));
 
 		Popup_Existing_User existing = AddPopup<Popup_Existing_User>(inHud, "MM_Existing_User");
 		existing.iconGC = Blank(existing, "IconGC");
@@ -223,7 +239,7 @@ public static class GameScenes
 
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");
 		html.gameObject.AddComponent<BoxCollider>().size = new Vector3(600f, 400f, 1f);
-		html.fullScreenCloseButton = AddButton(html, "Close", "Close", null, html).gameObject;
+		html.fullScreenCloseButton = AddCloseButton(html, "Close", new Vector3(250f, 150f, -1f)).gameObject;
 	}
 
 	private static Rubberband_Scroller AddScroller(Component inParent)

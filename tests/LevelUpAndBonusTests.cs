@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -52,12 +53,32 @@ public class LevelUpAndBonusTests
 	}
 
 	[Fact]
+	public void ALevelJumpGivesEachLevelPassedInTurn()
+	{
+		PlayerData.instance.AddExperience(250, false);
+		int stars = PlayerData.instance.stars;
+		PlayerData.instance.AddExperience(1150, true);
+
+		Popup_Level_Up popup = Popup<Popup_Level_Up>("Level_Up");
+		List<string> shown = new List<string>();
+		while (popup.shown && shown.Count < 5)
+		{
+			shown.Add(popup.labelLevelNumber.text);
+			GameStart.Tap(popup.closeButton);
+		}
+		Assert.Equal(new[] { "3", "4", "5" }, shown);
+		Assert.Equal(stars + 35, PlayerData.instance.stars);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ClosingTheLevelUpMidwayDropsTheRowsToComeAndRefreshesTheQuestLog()
 	{
 		HUDManager.instance.ShowPopup("Quest_Log");
 		Button_QuestItem facebookRow = Popup<Popup_Quest_Items>("Quest_Log").scroller.buttonsGroup.GetComponentsInChildren<Button_QuestItem>().Single(r => r.questDef.defID == "502");
 		MonoSingleton<QuestData>.instance.CompleteFacebookLinkQuest();
-		PlayerData.instance.AddExperience(900, true);
+		PlayerData.instance.AddExperience(500, false);
+		PlayerData.instance.AddExperience(400, true);
 		Popup_Level_Up popup = Popup<Popup_Level_Up>("Level_Up");
 		Assert.True(Host.RunUntil(() => Rows(popup).Length == 1 && popup.groupTempItems.childCount == 1, 10f));
 		Assert.True(facebookRow.buttonCollect.disabled);

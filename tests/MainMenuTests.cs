@@ -103,4 +103,45 @@ public class MainMenuTests
 		Assert.False(popup.editMode);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void ADragOnTheSwitchUserListsBackgroundScrollsItOutsideMain()
+	{
+		Popup_Switch_Accounts popup = OpenSwitchUser();
+		Vector3 background = popup.scroller.transform.position + new Vector3(0f, -200f, 0f);
+		Host.Press(HUDCamera.instance.camera.WorldToScreenPoint(background));
+		Host.RunFrame();
+		Host.Move(HUDCamera.instance.camera.WorldToScreenPoint(background + new Vector3(0f, 60f, 0f)));
+		Host.RunFrame();
+		Host.Release();
+		Host.RunFrame();
+
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheMenusPopupsCloseFromTheirButtonsAndTheLinkConfirmationTellsYesFromNo()
+	{
+		Popup_Switch_Accounts switchUser = OpenSwitchUser();
+		GameStart.Tap(switchUser.transform.Find("Close"));
+		Assert.False(switchUser.shown);
+		((Popup_HTML)HUDManager.instance.GetPopupPrefabWithName("HTML")).type = HTML_Popup_Type.Newspaper;
+		foreach (string name in new[] { "Error_Dialog", "MM_Error_No_Account", "MM_Notice_LogOut", "HTML" })
+		{
+			Popup popup = HUDManager.instance.GetPopupPrefabWithName(name);
+			HUDManager.instance.ShowPopup(name);
+			Assert.True(popup.shown, name);
+			GameStart.Tap(popup.transform.Find(name == "HTML" ? "Close" : "OK"));
+			Assert.False(popup.shown, name);
+		}
+
+		Popup_Confirm_Account confirm = (Popup_Confirm_Account)HUDManager.instance.GetPopupPrefabWithName("MM_Confirm_Account");
+		string answer = null;
+		HUDManager.instance.ShowPopup("MM_Confirm_Account");
+		confirm.subscribeToButtonRelease(null, "Yes", () => answer = "Yes");
+		confirm.subscribeToButtonRelease(null, "No", () => answer = "No");
+		GameStart.Tap(confirm.transform.Find("Yes"));
+		Assert.Equal("Yes", answer);
+		Assert.Empty(Host.exceptions);
+	}
 }

@@ -68,4 +68,22 @@ public class MainSceneTests
 		Assert.Equal(5, PlayerData.instance.stars);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void ANewClientVersionShowsTheSplashWithAnUpdateButtonThatOpensTheStoreAndStays()
+	{
+		Dictionary<string, object> update = new Dictionary<string, object> { { "fR", "ncA" }, { "aU", "https://store.example/app" } };
+		MonoSingletonNoCreate<ServerMessagesControl>.instance.queueClientMessages(new List<object> { new Dictionary<string, object> { { "cMt", (int)ClientMessageTypeEnum.MESSAGE_TYPE_NEW_CLIENT }, { "cMm", update } } });
+		MonoSingletonNoCreate<ServerMessagesControl>.instance.RequestParseMessages(null, false);
+		Host.RunFrame();
+
+		Popup_OK_Dialog popup = (Popup_OK_Dialog)HUDManager.instance.GetPopupPrefabWithName("Splash_Dialog");
+		Assert.True(SplashScreen.instance.IsShown());
+		Assert.True(popup.shown);
+		Assert.Equal("OK", popup.labelButton.text);
+		GameStart.Tap(popup.transform.Find("OK"));
+		Assert.Equal(new[] { "https://store.example/app" }, Host.openedUrls);
+		Assert.True(popup.shown);
+		Assert.Empty(Host.exceptions);
+	}
 }

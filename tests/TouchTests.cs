@@ -287,6 +287,13 @@ public class TouchTests
 
 		DragTo(-34f, -134f);
 		Assert.Equal(-220f, list.buttonsGroup.localPosition.x, 3);
+		// The row scrolls out of the window and unregisters; the drag goes on in the list's units.
+		Host.Move(GameSetup.ToScreen(-234f, 0f));
+		Host.RunFrame();
+		Assert.False(row.gameObject.activeSelf);
+		Host.Move(GameSetup.ToScreen(-254f, 0f));
+		Host.RunFrame();
+		Assert.Equal(-340f, list.buttonsGroup.localPosition.x, 3);
 		Host.Release();
 		Host.RunFrame();
 

@@ -30,6 +30,9 @@ public class InputManager : MonoSingletonNoCreate<InputManager>
 
 	// Kept apart from the instance so that touchables can register before the manager wakes up.
 	private static Dictionary<Touchable, string> _registered = new Dictionary<Touchable, string>();
+	// The layer each touchable last registered in: its touch positions stay in that layer's units
+	// once it unregisters, as a row that scrolled out of its list's window does.
+	private static Dictionary<Touchable, string> _layerOf = new Dictionary<Touchable, string>();
 
 	private Touchable _touched;
 	private Vector3 _pressPosition;
@@ -38,6 +41,7 @@ public class InputManager : MonoSingletonNoCreate<InputManager>
 	public static void RegisterTouchable(Touchable inTouchable, string inTouchLayerName)
 	{
 		_registered[inTouchable] = inTouchLayerName;
+		_layerOf[inTouchable] = inTouchLayerName;
 	}
 
 	public static void UnregisterTouchable(Touchable inTouchable)
@@ -50,7 +54,7 @@ public class InputManager : MonoSingletonNoCreate<InputManager>
 		Vector3 screenPos = Input.mousePosition;
 		string layerName;
 
-		if (!inLayerSpace || instance == null || !_registered.TryGetValue(inTouchable, out layerName))
+		if (!inLayerSpace || instance == null || !_layerOf.TryGetValue(inTouchable, out layerName))
 			return screenPos;
 
 		return instance.ToLayerSpace(layerName, screenPos);
@@ -104,10 +108,13 @@ public class InputManager : MonoSingletonNoCreate<InputManager>
 		if (layerSet == null)
 			return null;
 
-		foreach (Touchable gone in new List<Touchable>(_registered.Keys))
+		foreach (Touchable gone in new List<Touchable>(_layerOf.Keys))
 		{
 			if (gone == null)
+			{
 				_registered.Remove(gone);
+				_layerOf.Remove(gone);
+			}
 		}
 
 		foreach (string layerName in layerSet.layerNames)

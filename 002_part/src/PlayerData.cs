@@ -18,6 +18,7 @@ public class PlayerData
 	public List<LevelDef> levelDefs = new List<LevelDef>();
 	public DigLayerDef[] digLayerDefs = new DigLayerDef[0];
 
+	private List<int> _levelUpsToShow = new List<int>();
 	private PlayerDataObj _data = new PlayerDataObj { inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
 
 	public static PlayerData instance
@@ -81,19 +82,29 @@ public class PlayerData
 	}
 
 	/// <summary>
-	/// A new level reached shows the level-up popup when asked to.
+	/// Each new level reached shows the level-up popup in turn when asked to.
 	/// </summary>
 	public void AddExperience(int inAmount, bool inShowLevelUp)
 	{
 		int oldLevel = level;
 		experience += inAmount;
-		if (!inShowLevelUp || level <= oldLevel)
+		if (!inShowLevelUp)
 			return;
+		for (int passed = oldLevel + 1; passed <= level; passed++)
+			_levelUpsToShow.Add(passed);
+		ShowNextLevelUp();
+	}
 
+	/// <summary>
+	/// The next level passed gets its popup once no level-up popup is open.
+	/// </summary>
+	public void ShowNextLevelUp()
+	{
 		Popup_Level_Up popup = (Popup_Level_Up)HUDManager.instance.GetPopupPrefabWithName("Level_Up");
-		if (popup == null)
+		if (popup == null || popup.shown || _levelUpsToShow.Count == 0)
 			return;
-		popup.levelNum = level;
+		popup.levelNum = _levelUpsToShow[0];
+		_levelUpsToShow.RemoveAt(0);
 		HUDManager.instance.ShowPopup("Level_Up");
 	}
 

@@ -88,6 +88,7 @@ public class Popup_Level_Up : Popup
 		// Closing updates the quest log, since the new level can change what it shows.
 		Popup_Quest_Items questLog = (Popup_Quest_Items)HUDManager.instance.GetPopupPrefabWithName("Quest_Log");
 		questLog.UpdateUI();
+		PlayerData.instance.ShowNextLevelUp();
 	}
 
 	public override void UpdateUI()

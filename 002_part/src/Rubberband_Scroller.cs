@@ -162,7 +162,8 @@ public class Rubberband_Scroller : Touchable
 	public override void TouchDragStart()
 	{
 		lastFingerPos = GetTouchPos(true);
-		Zone.instance.SelectTouchable(null);
+		if (Zone.instance != null)
+			Zone.instance.SelectTouchable(null);
 	}
 
 	public override void TouchDrag()

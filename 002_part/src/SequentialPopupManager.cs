@@ -87,6 +87,9 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 				return "Star_Gift_To_Share";
 			case SequentialPopupType.DailyBonus:
 				return "Daily_Bonus";
+			case SequentialPopupType.SplashSingleButton:
+			case SequentialPopupType.SplashAlertNoCloseButton:
+				return "Splash_Dialog";
 			case SequentialPopupType.TutorialDialogNoOk:
 				return "Tutorial_Dialog_No_Ok";
 			default:

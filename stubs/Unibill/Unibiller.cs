@@ -27,12 +27,13 @@ namespace Unibill
 
 		public static void initiatePurchase(string productId)
 		{
-			PurchasableItem item = UnibillHost.products.Find(p => p.Id == productId) ?? new PurchasableItem(productId, string.Empty);
+			// A product the store does not list cannot be bought.
+			PurchasableItem item = UnibillHost.products.Find(p => p.Id == productId);
 			UnibillHost.purchasesAsked.Add(productId);
-			if (!UnibillHost.TakeCompletion())
+			if (item == null || !UnibillHost.TakeCompletion())
 			{
 				if (onPurchaseFailed != null)
-					onPurchaseFailed(item);
+					onPurchaseFailed(item ?? new PurchasableItem(productId, string.Empty));
 				return;
 			}
 			if (onPurchaseCompleteEvent != null)
