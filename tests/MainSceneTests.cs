@@ -70,6 +70,23 @@ public class MainSceneTests
 	}
 
 	[Fact]
+	public void TheScreenshotShareBonusGivesItsStarsWhenItsDialogCloses()
+	{
+		Dictionary<string, object> bonus = new Dictionary<string, object> { { "cMBl", "1" } };
+		MonoSingletonNoCreate<ServerMessagesControl>.instance.queueClientMessages(new List<object> { new Dictionary<string, object> { { "cMt", (int)ClientMessageTypeEnum.MESSAGE_TYPE_SHARE_SCREEN_SHOT_BONUS }, { "cMm", bonus } } });
+		MonoSingletonNoCreate<ServerMessagesControl>.instance.RequestParseMessages(null, false);
+		Host.RunFrame();
+
+		Popup ok = HUDManager.instance.GetPopupPrefabWithName("OK_Dialog");
+		Assert.True(ok.shown);
+		Assert.Equal(5, PlayerData.instance.stars);
+		GameStart.Tap(ok.transform.Find("OK"));
+		Host.RunFrame();
+		Assert.Equal(5 + MonoSingleton<QuestData>.instance.GetGiftDefWithID("721").giveStars, PlayerData.instance.stars);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ANewClientVersionShowsTheSplashWithAnUpdateButtonThatOpensTheStoreAndStays()
 	{
 		Dictionary<string, object> update = new Dictionary<string, object> { { "fR", "ncA" }, { "aU", "https://store.example/app" } };
