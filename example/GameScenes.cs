@@ -205,8 +205,13 @@ public static class GameScenes
 		switchUser.scroller.buttonsGroup = Blank(switchUser.scroller, "Buttons").transform;
 		switchUser.rowTemplate = BuildSwitchUserRow(switchUser);
 
-		foreach (string name in new string[] { "Loading", "Buddy_List", "Buddy_List_Offline", "Account_Settings" })
+		foreach (string name in new string[] { "Loading", "Buddy_List_Offline", "Account_Settings" })
 			AddPopup<Popup>(inHud, name);
+
+		Popup_Buddy_Items buddies = AddPopup<Popup_Buddy_Items>(inHud, "Buddy_List");
+		buddies.scroller = AddScroller(buddies);
+		buddies.rowTemplate = BuildBuddyRow(buddies);
+		AddCloseButton(buddies, "Close", new Vector3(250f, 300f, -1f));
 
 		Popup_Description generic = AddPopup<Popup_Description>(inHud, "Generic_Dialog");
 		generic.labelDialogText = Add<TextMesh>(generic, "DialogText");
@@ -238,7 +243,8 @@ public static class GameScenes
 		Popup_Existing_User existing = AddPopup<Popup_Existing_User>(inHud, "MM_Existing_User");
 		existing.iconGC = Blank(existing, "IconGC");
 		existing.iconGCOld = Blank(existing, "IconGCOld");
-		AddButton(existing, "Facebook", "Facebook", null, existing);
+		AddButton(existing, "Facebook", "Facebook", null, existing).transform.localPosition = new Vector3(-100f, -100f, -1f);
+		AddButton(existing, "GameCenter", "GameCenter", null, existing).transform.localPosition = new Vector3(100f, -100f, -1f);
 
 		AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth");
 		AddPopup<Popup_Screenshot>(inHud, "Screenshot");
@@ -416,6 +422,29 @@ public static class GameScenes
 		row.buttonCollect = AddButton(row, "Collect", "Collect", row, null);
 		row.buttonCollect.transform.localPosition = new Vector3(150f, 0f, -1f);
 		row.buttonDebugComplete = AddButton(row, "DebugComplete", "DEBUG:COMPLETE", row, null).gameObject;
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
+		return row;
+	}
+
+	private static Button_BuddyItem BuildBuddyRow(Popup_Buddy_Items inPopup)
+	{
+		Button_BuddyItem row = Add<Button_BuddyItem>(inPopup, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.pressAction = string.Empty;
+		row.releaseAction = string.Empty;
+		row.spriteUserIcon = Add<exSprite>(row, "UserIcon");
+		row.spriteUserIcon.gameObject.AddComponent<MeshRenderer>();
+		row.levelIcon = Add<exSprite>(row, "LevelIcon");
+		row.iconFacebook = Blank(row, "IconFacebook");
+		row.iconGameCenter = Blank(row, "IconGameCenter");
+		row.labelUserName = Add<TextMesh>(row, "UserName");
+		row.labelUserLevel = Add<TextMesh>(row, "UserLevel");
+		row.nameFitToBox = row.labelUserName.gameObject.AddComponent<TextFitToBox>();
+		row.nameFitToBox.label = row.labelUserName;
+		row.buttonGift = AddButton(row, "Gift", "Gift", row, null).gameObject;
+		row.buttonGift.transform.localPosition = new Vector3(100f, 0f, -1f);
+		row.buttonVisit = AddButton(row, "Visit", "Visit", row, null).gameObject;
+		row.buttonVisit.transform.localPosition = new Vector3(200f, 0f, -1f);
 		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
 		return row;
 	}

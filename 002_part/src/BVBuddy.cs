@@ -49,6 +49,8 @@ public class BVBuddy
 	{
 		if (profileTexture != null)
 			updateProfilePic(profileTexture);
+		else if (socialPlayer.hasProfilePhoto())
+			updateProfilePic(socialPlayer.getProfilePhoto());
 		else if (inAccount.accountType == "fb")
 			MonoSingletonNoCreate<FacebookControl>.instance.LoadBuddyImage(inAccount.socialId);
 	}

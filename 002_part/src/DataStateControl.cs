@@ -33,6 +33,15 @@ public class DataStateControl : MonoSingleton<DataStateControl>
 			return;
 		}
 
+		// A friend's den comes from the server's save of the friend ("vb").
+		if (UserControl.IsVisitingBuddy)
+		{
+			MonoSingletonNoCreate<NetworkControl>.instance.login(
+				(dataObj, binary) => { ApplyState(StateFromServer(dataObj, binary) ?? NewState()); inCallBack(true); },
+				(dataObj, binary) => { ApplyState(NewState()); inCallBack(false); });
+			return;
+		}
+
 		if (UserControl.isCurrentPlayerLocalOnly || !InternetConnectionControl.canAttemptServerCall())
 		{
 			ApplyState(NewState());
@@ -77,8 +86,11 @@ public class DataStateControl : MonoSingleton<DataStateControl>
 
 	private void ApplyState(GlobalState inState)
 	{
+		// A friend's den, and the player's game loaded from the server for a social account (whose ids
+		// the player signed in with), leave the current player's ids as they are.
+		bool keepIds = UserControl.isLoadingExistingSocialAccountFromServer || UserControl.IsVisitingBuddy;
 		UserControl.isLoadingExistingSocialAccountFromServer = false;
-		if (!string.IsNullOrEmpty(inState.bvId) && inState.bvId != UserControl.bvIdOfCurrentPlayer)
+		if (!keepIds && !string.IsNullOrEmpty(inState.bvId) && inState.bvId != UserControl.bvIdOfCurrentPlayer)
 			UserControl.SetCurrentUserDataFromSaveFile(new GlobalStateSaveData(inState));
 
 		GlobalDataControl.instance.dataManager.setData(inState);
@@ -117,16 +129,18 @@ public class DataStateControl : MonoSingleton<DataStateControl>
 	}
 
 	/// <summary>
-	/// Stores now under the key and gives the time stored there before (now, the first time).
+	/// Gives the time stored under the key; now is stored there the first time and once the stored
+	/// time is inRenewAfterSec old (the friend list's day by default).
 	/// </summary>
-	public DateTime UpdateTimeElapsedPlayerPref(string inKey)
+	public DateTime UpdateTimeElapsedPlayerPref(string inKey, int inRenewAfterSec = 24 * 60 * 60)
 	{
 		DateTime now = DateTime.UtcNow;
 		DateTime last = now;
 		long ticks;
 		if (PlayerPrefs.HasKey(inKey) && long.TryParse(PlayerPrefs.GetString(inKey), out ticks))
 			last = new DateTime(ticks, DateTimeKind.Utc);
-		PlayerPrefs.SetString(inKey, now.Ticks.ToString());
+		if (last == now || (now - last).TotalSeconds >= inRenewAfterSec)
+			PlayerPrefs.SetString(inKey, now.Ticks.ToString());
 		return last;
 	}
 

@@ -38,7 +38,7 @@ public class FacebookPlayerObj : SocialPlayerObj
     public FacebookPlayerObj(string _socialId, string _alias)
     {
         socialId = _socialId;
-        alias = _alias;
+        displayName = alias = _alias;
     }
 
     public override string socialAccountType { get { return "fb"; } }
@@ -69,9 +69,8 @@ public class FacebookPlayerObj : SocialPlayerObj
         if (_profilePhotoPath == null)
         {
             // The path is built once and cached, so a later change to socialId does not move it.
-            // Colons are stripped from the file name, e.g. id "a:12" gives "a12.png" under
-            // persistentDataPath.
-            _profilePhotoPath = Path.Combine(Application.persistentDataPath, string.Format("{0}.png", socialId).Replace(":", string.Empty));
+            // It is where FacebookControl caches a friend's picture, e.g. "profilePhotos/12_small.png".
+            _profilePhotoPath = Path.Combine(Application.persistentDataPath, "profilePhotos", string.Format("{0}_small.png", socialId));
         }
 
         return _profilePhotoPath;

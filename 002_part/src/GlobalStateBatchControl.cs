@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using BVModels;
 using skCollisionDetectors;
 
 /// <summary>
@@ -19,10 +20,9 @@ public class GlobalStateBatchControl : BatchControlBase
 		string path = _saveFullPathNameBeingSent != string.Empty ? _saveFullPathNameBeingSent : currSaveFileFullPath;
 		Hashtable dataObj = new Hashtable();
 		List<string> lines = MonoSingletonNoCreate<SaveLoadManager>.instance.readFile(path);
-		if (lines == null)
-			return dataObj;
-
-		string[] element = string.Join("\n", deProcessIfEnabled(lines)).Split('\n');
+		// With no batch waiting (as for a player who plays on this device only), the current state.
+		string[] element = lines != null ? string.Join("\n", deProcessIfEnabled(lines)).Split('\n')
+			: new string[] { EpochUtils.getNowUTCSeconds().ToString(), "0", SerializerUtil.serializeGlobalState((GlobalState)GlobalDataControl.instance.dataManager.getData()) };
 		string state = element[element.Length - 1];
 		if (!MonoSingletonNoCreate<DebugManager>.instance.dontProcessLocalData)
 			state = LocalState.Process(state, UserControl.SaveAliasOfDenBeingViewed);

@@ -68,6 +68,9 @@ public class PlayerData
 		starGifts = _data.starGifts;
 		newsVersionSeen = _data.newsVersionSeen;
 		MonoSingleton<TutorialManager>.instance.tutorialCompleted = _data.tutorialCompleted;
+		// The friend list kept from Facebook, for when it is not fetched again.
+		if (MonoSingletonNoCreate<FacebookControl>.instance != null)
+			MonoSingletonNoCreate<FacebookControl>.instance.cachedBuddyList = _data.cachedFacebookBuddyList;
 	}
 
 	public PlayerDataObj getData()
@@ -78,6 +81,8 @@ public class PlayerData
 		_data.starGifts = starGifts;
 		_data.newsVersionSeen = newsVersionSeen;
 		_data.tutorialCompleted = MonoSingleton<TutorialManager>.instance.tutorialCompleted;
+		if (MonoSingletonNoCreate<FacebookControl>.instance != null && MonoSingletonNoCreate<FacebookControl>.instance.cachedBuddyList != null)
+			_data.cachedFacebookBuddyList = MonoSingletonNoCreate<FacebookControl>.instance.cachedBuddyList;
 		return _data;
 	}
 

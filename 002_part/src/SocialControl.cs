@@ -58,12 +58,14 @@ public static class SocialControl
 	}
 
 	/// <summary>
-	/// Looks for the player's existing game on a social network; Game Center has no player here.
+	/// Looks for the player's existing game on a social network ("fb" or "gc").
 	/// </summary>
 	public static void LoadAlreadyExisting(string inAccountType, object inCallBack, object inFailCallBack)
 	{
 		if (inAccountType == "fb")
 			MonoSingletonNoCreate<FacebookControl>.instance.LoadAlreadyExisting();
+		else if (inAccountType == "gc")
+			MonoSingletonNoCreate<GameCenterControl>.instance.LoadAlreadyExisting();
 		else
 			ShowWarningPopup(LocalizationData.GetString("4447"));
 	}

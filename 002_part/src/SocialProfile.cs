@@ -17,5 +17,13 @@ public class SocialProfile
 			socialId = value.ToString();
 		if (inProfile.TryGetValue("name", out value) && value != null)
 			name = value.ToString();
+		else if (inProfile.ContainsKey("first_name") || inProfile.ContainsKey("last_name"))
+			name = (Part(inProfile, "first_name") + " " + Part(inProfile, "last_name")).Trim();
+	}
+
+	private static string Part(IDictionary<string, object> inProfile, string inField)
+	{
+		object value;
+		return inProfile.TryGetValue(inField, out value) && value != null ? value.ToString() : string.Empty;
 	}
 }

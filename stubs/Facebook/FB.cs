@@ -1,4 +1,4 @@
-// Stand-in of the Facebook SDK for Unity: FB, sign-in, Graph API and app requests answered at once from FacebookHost.
+// Stand-in of the Facebook SDK for Unity: FB, sign-in, Graph API (only the fields asked), profile pictures and app requests answered at once from FacebookHost; nothing leaves the machine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ namespace Facebook.Unity
 		public static void Init(Action onInitComplete, Action<bool> onHideUnity)
 		{
 			FacebookHost.initialised = true;
+			UnityEngine.Host.urlAnswers[FacebookHost.GraphUrl] = FacebookHost.Picture;
 			if (onInitComplete != null)
 				onInitComplete();
 		}
@@ -60,20 +61,8 @@ namespace Facebook.Unity
 				result = new FacebookResult(new Dictionary<string, object>(), FacebookHost.graphError);
 			else if (!query.StartsWith("/me"))
 				result = new FacebookResult(new Dictionary<string, object>(), "unknown query " + query);
-			else if (query.Contains("friends"))
-			{
-				List<object> data = new List<object>();
-				foreach (var f in FacebookHost.friends)
-					data.Add(Person(f.id, f.firstName, f.lastName));
-				Dictionary<string, object> friends = new Dictionary<string, object>
-				{
-					{ "data", data },
-					{ "summary", new Dictionary<string, object> { { "total_count", data.Count } } }
-				};
-				result = new FacebookResult(new Dictionary<string, object> { { "friends", friends }, { "id", FacebookHost.userId } }, null);
-			}
 			else
-				result = new FacebookResult(Person(FacebookHost.userId, FacebookHost.firstName, FacebookHost.lastName), null);
+				result = new FacebookResult(Fields(Person(FacebookHost.userId, FacebookHost.firstName, FacebookHost.lastName), Asked(query)), null);
 			if (callback != null)
 				callback(result);
 		}
@@ -106,10 +95,58 @@ namespace Facebook.Unity
 
 		static Dictionary<string, object> Person(string id, string first, string last)
 		{
+			List<object> friends = new List<object>();
+			if (id == FacebookHost.userId)
+			{
+				foreach (var f in FacebookHost.friends)
+					friends.Add(Person(f.id, f.firstName, f.lastName));
+			}
 			return new Dictionary<string, object>
 			{
-				{ "id", id }, { "first_name", first }, { "last_name", last }, { "name", (first + " " + last).Trim() }
+				{ "id", id }, { "first_name", first }, { "last_name", last }, { "name", (first + " " + last).Trim() },
+				{ "friends", new Dictionary<string, object> { { "data", friends } } }
 			};
+		}
+
+		// The fields a query asks for ("fields=a,b,c.fields(d,e)"), each with the fields asked of it.
+		static Dictionary<string, string> Asked(string query)
+		{
+			Dictionary<string, string> asked = new Dictionary<string, string>();
+			int at = query.IndexOf("fields=");
+			string list = at < 0 ? "id,name" : query.Substring(at + 7);
+			int depth = 0, start = 0;
+			for (int i = 0; i <= list.Length; i++)
+			{
+				char c = i < list.Length ? list[i] : ',';
+				depth += c == '(' ? 1 : c == ')' ? -1 : 0;
+				if (c != ',' || depth > 0)
+					continue;
+				string field = list.Substring(start, i - start);
+				int sub = field.IndexOf(".fields(");
+				asked[sub < 0 ? field : field.Substring(0, sub)] = sub < 0 ? null : field.Substring(sub + 8, field.Length - sub - 9);
+				start = i + 1;
+			}
+			return asked;
+		}
+
+		// Only the fields asked; a list's entries (friends' "data") with the fields asked of them.
+		static Dictionary<string, object> Fields(Dictionary<string, object> person, Dictionary<string, string> asked)
+		{
+			Dictionary<string, object> answer = new Dictionary<string, object>();
+			foreach (var field in asked)
+			{
+				if (!person.TryGetValue(field.Key, out object value))
+					continue;
+				if (field.Value != null && value is Dictionary<string, object> list)
+				{
+					List<object> data = new List<object>();
+					foreach (object entry in (List<object>)list["data"])
+						data.Add(Fields((Dictionary<string, object>)entry, Asked("fields=" + field.Value)));
+					value = new Dictionary<string, object> { { "data", data } };
+				}
+				answer[field.Key] = value;
+			}
+			return answer;
 		}
 	}
 }

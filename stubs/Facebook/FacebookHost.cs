@@ -1,4 +1,4 @@
-// Stand-in of the Facebook SDK for Unity: the host side, the user Facebook signs in as and what the game asked.
+// Stand-in of the Facebook SDK for Unity: the host side, the user Facebook signs in as, the pictures it has, and what the game asked.
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -20,6 +20,21 @@ namespace Facebook.Unity
 		public static readonly List<string> appEvents = new List<string>();
 		// Each request: message, title, to (the picked ids, null when cancelled), request (its id).
 		public static readonly List<Dictionary<string, object>> appRequests = new List<Dictionary<string, object>>();
+		public const string GraphUrl = "https://graph.facebook.com/";
+		// The profile pictures by user id, and the ids whose picture was asked for (graph address "<id>/picture").
+		public static readonly Dictionary<string, byte[]> pictures = new Dictionary<string, byte[]>();
+		public static readonly List<string> pictureRequests = new List<string>();
+
+		// A graph picture address answered from the pictures set; null (not found) for any other.
+		public static byte[] Picture(string url)
+		{
+			string path = url.Substring(GraphUrl.Length);
+			int end = path.IndexOf("/picture");
+			if (end < 0)
+				return null;
+			pictureRequests.Add(path.Substring(0, end));
+			return pictures.TryGetValue(path.Substring(0, end), out byte[] picture) ? picture : null;
+		}
 
 		public static void SetUser(string id, string first, string last)
 		{
@@ -41,6 +56,8 @@ namespace Facebook.Unity
 			logIns = logOuts = 0;
 			appEvents.Clear();
 			appRequests.Clear();
+			pictures.Clear();
+			pictureRequests.Clear();
 			AccessToken.CurrentAccessToken = null;
 		}
 	}

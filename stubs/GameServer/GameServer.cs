@@ -14,6 +14,8 @@ namespace StandIn
 	{
 		// What every bundle download gets; the game's loader turns any successful download into an empty bundle.
 		public static readonly byte[] BlankBundle = Encoding.ASCII.GetBytes("BLANKBUNDLE");
+		// The art the CDN holds (birth announcements): a blank 1x1 picture.
+		public static readonly byte[] BlankImage = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 		readonly string chartsFolder;
 		HttpListener listener;
 
@@ -26,7 +28,8 @@ namespace StandIn
 		public int Port { get; private set; }
 		public string GatewayUrl { get { return "http://127.0.0.1:" + Port + "/gateway"; } }
 		// No trailing slash. Charts are asked at AssetUrl + "/<version>/charts/<Name>Chart.txt"; bundles at
-		// "<AssetUrl>/assetBundles/Android/<file>.unity3d" (also without the slash after "assets").
+		// "<AssetUrl>/assetBundles/Android/<file>.unity3d" (also without the slash after "assets"); birth
+		// announcements at "<AssetUrl>/birthAnnouncements/<language>/<name>.jpg".
 		public string AssetUrl { get { return "http://127.0.0.1:" + Port + "/assets"; } }
 		public Gateway Gateway { get; } = new Gateway();
 		// Where each request is logged in one line; null for none.
@@ -110,6 +113,12 @@ namespace StandIn
 						status = 200;
 						reply = BlankBundle;
 						type = "application/octet-stream";
+					}
+					else if (path.Contains("/birthAnnouncements/") && name.EndsWith(".jpg"))
+					{
+						status = 200;
+						reply = BlankImage;
+						type = "image/png";
 					}
 				}
 			}

@@ -118,6 +118,8 @@ namespace StandIn
 							b = a.Body;
 						else
 							r["s"] = false;
+						if (c == "ld" && a != null && a.Identities.Count > 0)
+							ids = Identities(a);
 						if (c == "vb" && a != null)
 						{
 							r["bvId"] = a.Id;
@@ -131,12 +133,15 @@ namespace StandIn
 						r["aV"] = new JsonObject { ["abCC"] = ChartVersion };
 						break;
 					case "lSocAcc":
-						a = Store(Get(key, true, pN, bvId, aliases), body, j);
-						if (accounts.TryGetValue(linked, out Account old))
+						a = Get(key, true, pN, bvId, aliases);
+						// A social account that another player's account holds is "already used".
+						if (accounts.TryGetValue(linked, out Account used) && used != a)
 						{
-							old.Keys.Remove(linked);
-							old.Identities.Remove(linked);
+							r["s"] = false;
+							r["fR"] = "sALifAe";
+							break;
 						}
+						Store(a, body, j);
 						accounts[linked] = a;
 						a.Keys.Add(linked);
 						a.Identities[linked] = new JsonObject { ["dSiNet"] = S(j, "dSiNet"), ["dSiD"] = linked.Substring(linked.IndexOf('|') + 1), ["dSA"] = S(j, "dSA") };
@@ -155,11 +160,24 @@ namespace StandIn
 						break;
 					case "unLkS":
 						a = Get(key, false, null);
-						if (a != null && linked != key && accounts.TryGetValue(linked, out Account l) && l == a)
+						if (a != null && accounts.TryGetValue(linked, out Account l) && l == a)
 						{
 							accounts.Remove(linked);
 							a.Keys.Remove(linked);
 							a.Identities.Remove(linked);
+						}
+						// An account left with no social account goes on as a new local-only one: its id is
+						// the "pId" of "sAtnLoc", processed and escaped as the identity token.
+						if (a != null && a.Identities.Count == 0)
+						{
+							string newId = Guid.NewGuid().ToString("N");
+							Account local = Get(PlayerKey(newId), true, a.Alias, newId);
+							local.Body = a.Body;
+							local.Summary = a.Summary;
+							r["sAtTloc"] = true;
+							r["sAtnLoc"] = new JsonObject { ["pId"] = WebUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes(local.Id))) };
+							ids = "[]";
+							break;
 						}
 						r["sAtUn"] = S(j, "dSiNet");
 						ids = a != null ? Identities(a) : "[]";

@@ -37,6 +37,12 @@ namespace UnityEngine
 		public static string activeSceneName;
 		public static readonly List<Exception> exceptions = new List<Exception>();
 		public static readonly List<string> openedUrls = new List<string>();
+		// Addresses answered here instead of over the network, by what they start with; a null answer is a 404.
+		public static readonly Dictionary<string, Func<string, byte[]>> urlAnswers = new Dictionary<string, Func<string, byte[]>>();
+		// The player the platform's sign-in (Game Center) signs in as; none when gameCenterId is null.
+		public static string gameCenterId;
+		public static string gameCenterName;
+		public static byte[] gameCenterPicture;
 
 		internal static readonly List<GameObject> live = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -76,6 +82,10 @@ namespace UnityEngine
 			prefabCache.Clear();
 			exceptions.Clear();
 			openedUrls.Clear();
+			urlAnswers.Clear();
+			gameCenterId = gameCenterName = null;
+			gameCenterPicture = null;
+			Social.localUser = new SocialPlatforms.LocalUser();
 			building = null;
 			inEndOfFrame = false;
 			activeSceneName = null;

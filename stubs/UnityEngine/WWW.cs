@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (no Unity on this machine): WWW (real HTTP on a background task; file:// reads the file).
+// Stand-in of the Unity engine (no Unity on this machine): WWW (real HTTP on a background task; file:// reads the file; Host.urlAnswers answers the addresses it holds).
 using System;
 using System.IO;
 using System.Net;
@@ -21,6 +21,16 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
+			foreach (var answer in Host.urlAnswers)
+			{
+				if (url.StartsWith(answer.Key))
+				{
+					data = answer.Value(url);
+					failure = data == null ? "404 Not Found" : null;
+					done = true;
+					return;
+				}
+			}
 			Task.Run(() => Fetch(url, form));
 		}
 
