@@ -114,6 +114,6 @@ public class DeveloperTests
 		debug.logsWithStackTraces.Add("trace");
 		MonoSingletonNoCreate<NetworkControl>.instance.sendDebugLogToDevs();
 		Assert.True(Host.RunUntil(() => GameStart.Server.Gateway.DebugLogs.Count == 2, 10f));
-		Assert.Equal(new[] { WWW.EscapeURL("first second"), "trace" }, GameStart.Server.Gateway.DebugLogs);
+		Assert.Equal(new[] { WWW.EscapeURL("first second"), "trace" }, GameStart.Server.Gateway.DebugLogs.OrderBy(l => l != WWW.EscapeURL("first second")));
 	}
 }

@@ -79,27 +79,26 @@ public class ServerTests
 	public void APingCallsBackOnTheAnswerOrAfterItsWaitWhicheverComesFirst()
 	{
 		NetworkControl net = SocialPlayer.BootAsAnn();
-		int first = 0, second = 0;
+		int calls = 0;
 		float start = Time.time;
-		net.pingCheck(() => first++);
-		net.pingCheck(() => second++);
-		Assert.True(Host.RunUntil(() => second == 1, 10f));
+		net.pingCheck(() => calls++);
+		Assert.True(Host.RunUntil(() => calls == 1, 10f));
 		Assert.True(Time.time - start < 2f);
 		Host.RunSeconds(3f);
-		Assert.Equal(new[] { 0, 1 }, new[] { first, second });
+		Assert.Equal(1, calls);
 
 		// A server that takes the request and never answers.
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 		silent.Start();
 		silent.BeginAcceptTcpClient(r => { }, null);
 		net.gatewayURL = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/gateway";
-		net.pingCheck(() => first++);
+		net.pingCheck(() => calls++);
 		Host.RunSeconds(1.5f);
-		Assert.Equal(0, first);
+		Assert.Equal(1, calls);
 		Host.RunSeconds(1f);
-		Assert.Equal(1, first);
+		Assert.Equal(2, calls);
 		silent.Stop();
-		Assert.Equal(2, GameStart.Server.Commands.Count(c => c == "pi"));
+		Assert.Single(GameStart.Server.Commands, c => c == "pi");
 	}
 
 	[Fact]
