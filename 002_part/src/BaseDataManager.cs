@@ -9,10 +9,18 @@ public class BaseDataManager<T> where T : class, new()
 {
 	public T voItems;
 	public Dictionary<int, DeltaRemoteSerializable> serializableItems = new Dictionary<int, DeltaRemoteSerializable>();
+	public Transform transformGroup;
 
 	public BaseDataManager(Transform inTransformGroup)
 	{
+		transformGroup = inTransformGroup;
 		voItems = new T();
+	}
+
+	public void guaranteedInit()
+	{
+		if (voItems == null)
+			voItems = new T();
 	}
 
 	public virtual void setData(object data)
@@ -25,14 +33,29 @@ public class BaseDataManager<T> where T : class, new()
 		if (!skipParseChildren)
 			parseChildren();
 
-		foreach (DeltaRemoteSerializable serializer in serializableItems.Values)
-		{
-			serializer.serialize();
-		}
+		parseSerializedList();
 		return voItems;
 	}
 
 	public virtual void parseChildren()
+	{
+	}
+
+	/// <summary>
+	/// Each object's serializer writes its values into its entry.
+	/// </summary>
+	public virtual void parseSerializedList()
+	{
+		foreach (DeltaRemoteSerializable serializer in serializableItems.Values)
+		{
+			serializer.serialize();
+		}
+	}
+
+	/// <summary>
+	/// Writes one object's entry now, as it changes.
+	/// </summary>
+	public virtual void saveChild(object child)
 	{
 	}
 

@@ -1,9 +1,52 @@
 using UnityEngine;
 
 /// <summary>
-/// The camera looking at the underground garden.
+/// The camera looking at the underground garden. A drag held near the top or bottom edge of the
+/// screen scrolls it up or down, between minY and maxY; as the top row it shows changes, the grid
+/// overlay's rows follow.
 /// </summary>
 public class Camera_Underground : MonoSingletonNoCreate<Camera_Underground>
 {
 	public Camera cam;
+	public float dragBorder = 60f;
+	public float scrollSpeed = 6f;
+	public float minY = -30f;
+	public float maxY = -5f;
+
+	private int _topVisibleLayerId;
+
+	private void Start()
+	{
+		_topVisibleLayerId = TopVisibleLayerId();
+	}
+
+	public bool IsInDragBorder(Vector2 inScreenPos)
+	{
+		return inScreenPos.y < dragBorder || inScreenPos.y > Screen.height - dragBorder;
+	}
+
+	public void ProcessBorderDrag(Vector2 inScreenPos)
+	{
+		if (!IsInDragBorder(inScreenPos))
+			return;
+		Vector3 position = cam.transform.position;
+		position.y = Mathf.Clamp(position.y + (inScreenPos.y < dragBorder ? -1f : 1f) * scrollSpeed * Time.deltaTime, minY, maxY);
+		cam.transform.position = position;
+	}
+
+	// The world y of the top row in view: 0 for row 0, negative further down.
+	private int TopVisibleLayerId()
+	{
+		return Mathf.CeilToInt(cam.transform.position.y + cam.orthographicSize);
+	}
+
+	private void Update()
+	{
+		int layerId = TopVisibleLayerId();
+		if (layerId != _topVisibleLayerId)
+		{
+			MonoSingleton<GridSelectManager>.instance.UpdateGridLocation(layerId, _topVisibleLayerId);
+			_topVisibleLayerId = layerId;
+		}
+	}
 }

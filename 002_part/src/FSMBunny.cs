@@ -1,12 +1,27 @@
+using BVModels;
 using UnityEngine;
 
 /// <summary>
 /// A bunny in the garden. A bunny gains a level every ExperiencePerLevel points, and each level
-/// adds half its base value to what it sells for.
+/// adds half its base value to what it sells for. Seated on furniture, it gains energy there (a
+/// bed) or spends it to earn gems (a mine), and it leaves a mine when its energy runs out.
 /// </summary>
 public class FSMBunny : MonoBehaviour
 {
 	public const int ExperiencePerLevel = 100;
+
+	public int guid;
+	public int experience;
+	public InventoryItemDef itemDef;
+	public float energy;
+	public float maxEnergy = 100f;
+	public int interactEnergyPerMinute;
+	public float interactGemsPerMinute;
+	public bool allowWandering = true;
+	public bool allowOnTopLevel;
+	public bool ejectMe;
+	public Furniture interactFurniture;
+	public int interactNodeID = -1;
 
 	public static int GetLevelFromExperienceAmt(int inExperience)
 	{
@@ -16,5 +31,112 @@ public class FSMBunny : MonoBehaviour
 	public static int GetSellValueWithLevel(int inBaseValue, int inLevel)
 	{
 		return inBaseValue + inBaseValue * inLevel / 2;
+	}
+
+	public int level
+	{
+		get { return GetLevelFromExperienceAmt(experience); }
+	}
+
+	public BreedSpeciesDef breedSpeciesDef
+	{
+		get { return BreedData.instance.GetSpeciesDefWithID(itemDef.bunnySpeciesID); }
+	}
+
+	public void AddEnergy(float inAmount, bool inShowEffect = false, bool inPlaySound = false)
+	{
+		energy = Mathf.Min(maxEnergy, energy + inAmount);
+	}
+
+	public void SubEnergy(float inAmount)
+	{
+		energy = Mathf.Max(0f, energy - inAmount);
+	}
+
+	/// <summary>
+	/// Takes the seat inNodeID of the furniture: the bunny moves to the seated group of the saved
+	/// state.
+	/// </summary>
+	public void StartFurnitureInteract(Furniture inFurniture, int inNodeID)
+	{
+		interactFurniture = inFurniture;
+		interactNodeID = inNodeID;
+		ejectMe = false;
+		allowWandering = false;
+		inFurniture.interactNodesBeingUsed[inNodeID] = true;
+		inFurniture.interactNodes[inNodeID].currentInteractingBunny = this;
+		transform.position = inFurniture.interactNodes[inNodeID].interactNode.position;
+		BunnyDataControl.instance.dataManager.removeChild(this);
+		BunnyInteractingDataControl.instance.dataManager.addChild(this);
+		inFurniture.AddedInteractBunny();
+		SetFurnitureInteractAnim(true);
+	}
+
+	/// <summary>
+	/// Plays the still animation of its seat while the seat is active, else the idle one.
+	/// </summary>
+	public void SetFurnitureInteractAnim(bool inRestart)
+	{
+		Animation anim = GetComponent<Animation>();
+		if (anim == null || interactFurniture == null || interactNodeID < 0)
+			return;
+		FurnitureInteractNode node = interactFurniture.interactNodes[interactNodeID];
+		string clip = node.isActive && node.anims.Length > 0 ? node.anims[0].staticAnim : "idle";
+		if (inRestart || !anim.IsPlaying(clip))
+			anim.Play(clip);
+	}
+
+	public void StopFurnitureInteract()
+	{
+		Animation anim = GetComponent<Animation>();
+		if (anim != null)
+			anim.Stop();
+		interactFurniture = null;
+		interactNodeID = -1;
+		interactEnergyPerMinute = 0;
+		interactGemsPerMinute = 0f;
+	}
+
+	/// <summary>
+	/// Energy gained on the furniture for inSeconds (the furniture's rate and the species' own), or
+	/// spent on it when it earns gems. True once the energy is spent.
+	/// </summary>
+	public bool updateBunnyEnergyFromFurnitureInteraction(float inSeconds, bool inAppClosed)
+	{
+		InventoryItemDef furnitureDef = interactFurniture.itemDef;
+		if (furnitureDef.furnitureEnergyGainedPerMinute > 0f)
+		{
+			interactEnergyPerMinute = (int)(furnitureDef.furnitureEnergyGainedPerMinute + breedSpeciesDef.energyGainPerMinute);
+			AddEnergy(EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(inSeconds, interactFurniture, breedSpeciesDef.energyGainPerMinute));
+			return false;
+		}
+		SubEnergy(EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(inSeconds, interactFurniture, 0f));
+		return energy <= 0f;
+	}
+
+	/// <summary>
+	/// Resting off the furniture, a bunny regains its species' energy a minute.
+	/// </summary>
+	public void giveCreditForRestingWhileAppClosed(float inSeconds)
+	{
+		if (inSeconds > 0f)
+			AddEnergy(inSeconds * MonoSingleton<DayCycleManager>.instance.timeMultiplier * breedSpeciesDef.energyGainPerMinute / 60f);
+	}
+
+	private void Update()
+	{
+		if (interactFurniture == null || ejectMe)
+			return;
+		if (updateBunnyEnergyFromFurnitureInteraction(Time.deltaTime, false))
+		{
+			ejectMe = true;
+			interactFurniture.EjectBunnyAtID(interactNodeID);
+		}
+	}
+
+	public BunnyState getState()
+	{
+		Vector3 position = transform.position;
+		return new BunnyState { guid = guid, experience = experience, energy = energy, bunnyDefID = itemDef.defID, name = name, position = new BVVector3(position.x, position.y, position.z), interactFurnitureGuid = interactFurniture != null ? interactFurniture.guid : -1, interactiveNodeIdx = interactNodeID };
 	}
 }

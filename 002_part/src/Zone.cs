@@ -1,13 +1,43 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's underground garden: what the player is doing in it and what is selected.
+/// The player's underground garden: its grid of tiles (row 0 at the top, a tile's world position
+/// is x, -row), what the player is doing in it and what is selected. The first rows are the
+/// surface; the rows down to dugRows start dug out, the rest is ground to dig.
 /// </summary>
 public class Zone : MonoBehaviour
 {
 	public static Zone instance { get; private set; }
 
 	public InteractMode interactMode = InteractMode.Normal;
+
+	public int gridSizeX = 16;
+	public int gridSizeY = 40;
+	public int surfaceRows = 3;
+	public int dugRows = 7;
+	public TileType dugTileType;
+	public TileType groundTileType;
+	public ZoneLayer[] layers = new ZoneLayer[0];
+
+	public Transform furnitureGroup;
+	public Transform shadowGroup;
+	public Transform hudGroup;
+	public Transform tilesGroup;
+	public Transform gridDigSquareGroup;
+	public Transform gridFillSquareGroup;
+	public Transform gridBackgroundChunksGroup;
+
+	public GameObject fxDiggingPrefab;
+	public GameObject crackPrefab;
+	public GameObject tagPrefab;
+	public Shader shader_Tag_Dig;
+
+	public int furnitureCount;
+	public ZoneGridElement skyGridElement = new ZoneGridElement();
+	public Transform selectedFurniture;
+	public List<ZoneGridElement> digTiles = new List<ZoneGridElement>();
+	public ZoneGrid zoneGrid;
 
 	private Touchable _selectedTouchable;
 
@@ -16,13 +46,75 @@ public class Zone : MonoBehaviour
 		instance = this;
 	}
 
+	private void Start()
+	{
+		zoneGrid = new ZoneGrid(gridSizeX, gridSizeY);
+		for (int y = 0; y < gridSizeY; y++)
+		{
+			for (int x = 0; x < gridSizeX; x++)
+			{
+				ZoneGridElement element = new ZoneGridElement();
+				element.position = new Vector3(x, y, 0f);
+				element.guid = 1 + x + y * gridSizeX;
+				element.digState = y < dugRows ? DigStateEnum.Rough : DigStateEnum.Dig;
+				element.cTileType = y < dugRows ? dugTileType : groundTileType;
+				element.tileObject = (GameObject)Object.Instantiate(element.cTileType.prefab, new Vector3(x, -y, 0f), Quaternion.identity);
+				element.tileObject.transform.parent = tilesGroup;
+				element.Init();
+				zoneGrid.grid[x, y] = element;
+			}
+		}
+		MonoSingleton<GridSelectManager>.instance.init();
+		for (int y = surfaceRows; y < gridSizeY; y++)
+		{
+			for (int x = 0; x < gridSizeX; x++)
+			{
+				zoneGrid.grid[x, y].allowDigging = true;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The tile at column x, row y; above the surface, the sky; outside the grid, null.
+	/// </summary>
+	public ZoneGridElement GetTile(int x, int y)
+	{
+		if (x < 0 || x >= gridSizeX || y >= gridSizeY)
+			return null;
+		return y < 0 ? skyGridElement : zoneGrid.grid[x, y];
+	}
+
 	public void SetInteractMode(InteractMode inMode)
 	{
 		interactMode = inMode;
 	}
 
+	/// <summary>
+	/// A selected piece of furniture shows its edit popup, or the popup of the bunnies on it.
+	/// </summary>
 	public void SelectTouchable(Touchable inTouchable)
 	{
 		_selectedTouchable = inTouchable;
+		Furniture furniture = inTouchable as Furniture;
+		selectedFurniture = furniture != null ? furniture.transform : null;
+		foreach (string popupName in new string[] { "Furniture_Edit", "Furniture_Interacting" })
+		{
+			Popup popup = HUDManager.instance.GetPopupPrefabWithName(popupName);
+			if (popup != null && popup.shown)
+				popup.Hide();
+		}
+		if (furniture != null)
+			HUDManager.instance.ShowPopup(furniture.isAMine || furniture.InteractCount() > 0 ? "Furniture_Interacting" : "Furniture_Edit");
+	}
+
+	/// <summary>
+	/// A tile marked for digging is green while it is still ground, else red.
+	/// </summary>
+	public void UpdateTileColorsForDigTiles()
+	{
+		foreach (ZoneGridElement tile in digTiles)
+		{
+			tile.SetDigSiteColor(tile.tag_Dig, tile.digState == DigStateEnum.Dig);
+		}
 	}
 }

@@ -9,6 +9,11 @@ namespace UnityEngine
 		public Color[] colors { get; set; } = new Color[0];
 		public int vertexCount { get { return vertices.Length; } }
 
+		public Mesh Copy()
+		{
+			return new Mesh { vertices = (Vector3[])vertices.Clone(), triangles = (int[])triangles.Clone(), uv = (Vector2[])uv.Clone(), colors = (Color[])colors.Clone() };
+		}
+
 		public void RecalculateBounds()
 		{
 		}

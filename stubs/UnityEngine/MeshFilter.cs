@@ -3,12 +3,36 @@ namespace UnityEngine
 {
 	public class MeshFilter : Component
 	{
-		Mesh current;
+		Mesh shared;
+		bool ownsMesh;
 
+		public Mesh sharedMesh
+		{
+			get { return shared; }
+			set
+			{
+				shared = value;
+				ownsMesh = false;
+			}
+		}
+
+		// This filter's own copy, made on first use (as Unity does).
 		public Mesh mesh
 		{
-			get { return current != null ? current : (current = new Mesh()); }
-			set { current = value; }
+			get
+			{
+				if (!ownsMesh)
+				{
+					shared = shared != null ? shared.Copy() : new Mesh();
+					ownsMesh = true;
+				}
+				return shared;
+			}
+			set
+			{
+				shared = value;
+				ownsMesh = true;
+			}
 		}
 	}
 }

@@ -192,6 +192,14 @@ namespace UnityEngine
 					list.Add(Remap(item, map));
 				return list;
 			}
+			// The game's [Serializable] classes are copied with the component, as Unity serializes them.
+			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly && !(value is Delegate))
+			{
+				object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(clone, Remap(f.GetValue(value), map));
+				return clone;
+			}
 			return value;
 		}
 	}

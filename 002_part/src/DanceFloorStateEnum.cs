@@ -1,0 +1,5 @@
+public enum DanceFloorStateEnum
+{
+	Idle,
+	Breeding
+}

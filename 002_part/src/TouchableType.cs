@@ -1,0 +1,5 @@
+public enum TouchableType
+{
+	None,
+	Furniture
+}
