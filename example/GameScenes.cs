@@ -20,7 +20,8 @@ public static class GameScenes
 		Host.RegisterScene("2_Control", () => Add<ControlSceneControl>(null, "Control").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
 		Host.RegisterScene("3_Core", () => BuildCore(inGatewayUrl, inAssetUrl));
 		Host.RegisterScene("4_MainMenu", () => BuildMainMenu());
-		Host.RegisterScene("5_Main", () => Add<MainSceneControl>(null, "Main").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
+		Host.RegisterScene("5_Main", () => DenScene.BuildMain());
+		DenScene.RegisterPrefabs();
 		Host.RegisterPrefab("SplashScreen", () => BuildSplash("SplashScreen"));
 		Unibill.UnibillHost.products.Clear();
 		Unibill.UnibillHost.products.Add(new Unibill.PurchasableItem("stars_pack_500", "$4.99"));
@@ -197,6 +198,7 @@ public static class GameScenes
 		resize.background = Add<exSpriteBorder>(generic, "Background");
 
 		BuildStoreAndRewards(inHud);
+		DenScene.BuildPopups(inHud);
 
 		Popup_Confirm_Account confirm = AddPopup<Popup_Confirm_Account>(inHud, "MM_Confirm_Account");
 		confirm.labelUserName = Add<TextMesh>(confirm, "UserName");

@@ -5,6 +5,26 @@ public static class AnalyticsControl
 {
 	public static bool recordAnalytics = true;
 
+	private static int _openModals;
+
+	/// <summary>
+	/// A modal dialog opened over the screen; trackModal records the page it shows.
+	/// </summary>
+	public static void pushModal()
+	{
+		_openModals++;
+	}
+
+	public static void popModal()
+	{
+		_openModals = System.Math.Max(0, _openModals - 1);
+	}
+
+	public static void trackModal(string inPage, bool inIsScreen)
+	{
+		trackEvent(inPage + "#modal" + _openModals);
+	}
+
 	public static void trackEvent(string inEvent)
 	{
 		if (!recordAnalytics || MonoSingletonNoCreate<NetworkControl>.instance == null)

@@ -8,6 +8,9 @@ public class BreedSpeciesDef : CSVReaderItemBase
 	public string habitatID;
 	public bool isRare;
 	public string birthAnnouncementName;
+	public float energyGainPerMinute;
+	public float gemMultiplier;
+	public string bestInteractionType;
 
 	public override void LoadEntry()
 	{
@@ -16,5 +19,8 @@ public class BreedSpeciesDef : CSVReaderItemBase
 		habitatID = LoadString("HabitatID");
 		isRare = LoadBool("IsRare");
 		birthAnnouncementName = LoadString("BirthAnnouncementName");
+		energyGainPerMinute = LoadFloat("EnergyGainPerMinute");
+		gemMultiplier = LoadFloat("GemMultiplier");
+		bestInteractionType = LoadString("BestInteractionType");
 	}
 }

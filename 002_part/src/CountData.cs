@@ -29,6 +29,20 @@ public class CountData
 		return _counts;
 	}
 
+	public void IncrementCount(string inDefID, CountType inType)
+	{
+		foreach (CountState count in _counts.serializableItems.Values)
+		{
+			if (count.defID == inDefID && count.typeID == (int)inType)
+			{
+				count.count++;
+				return;
+			}
+		}
+		int guid = _counts.serializableItems.Count + 1;
+		_counts.serializableItems[guid] = new CountState { guid = guid, defID = inDefID, typeID = (int)inType, count = 1 };
+	}
+
 	public float GetCount(string inDefID, CountType inType)
 	{
 		foreach (CountState count in _counts.serializableItems.Values)

@@ -1,4 +1,5 @@
 public enum CountType
 {
-	BunnyOwned
+	BunnyOwned,
+	FurnitureSold
 }

@@ -691,7 +691,7 @@ public class Furniture : DragObject
 				return;
 			}
 			
-			interactSequenceID++; 
+			interactSequenceID = (interactSequenceID + 1) % interactNodes.Length;
 		}
 		IsInteracting(); // make sure everything has the right state
 	}
@@ -825,7 +825,7 @@ public class Furniture : DragObject
 		{
 			if(collision.relativeVelocity.magnitude >= 1f)
 			{
-				MonoSingleton<FXManager>.instance.CreateDroppedEffect("Bunny_Dust_Cloud", 0f, 1f, 2f, transform.position);
+				MonoSingleton<FXManager>.instance.CreateDroppedEffect("Bunny_Dust_Cloud", 0f, 1f, 2f, transform.position, Quaternion.identity);
 				moverFinishedRotate = false;
 			}
 		}
@@ -838,7 +838,7 @@ public class Furniture : DragObject
             {
                 if(collision.transform.tag == "Floors")
 				{
-					MonoSingleton<FXManager>.instance.CreateDroppedEffect("Furniture_Dust_Cloud", 0f, 0.85f, 2f, transform.position);
+					MonoSingleton<FXManager>.instance.CreateDroppedEffect("Furniture_Dust_Cloud", 0f, 0.85f, 2f, transform.position, Quaternion.identity);
 				}
 				switch(itemDef.furnitureAudioDrop)
 				{
@@ -2151,7 +2151,7 @@ public class Furniture : DragObject
 			moverFinishedRotate = false;
 		if(GetComponent<Rigidbody>() != null)
 		{
-			GetComponent<Rigidbody>().isKinematic = false;
+			GetComponent<Rigidbody>().isKinematic = isKinematic;
 			GetComponent<Collider>().isTrigger = boxColliderIsTrigger;
 		}
 

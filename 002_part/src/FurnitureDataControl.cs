@@ -54,6 +54,8 @@ public class FurnitureDataControl
 			dataManager.addChild(furniture);
 		}
 		dataManager.applyDanceFloorDeltaTime();
+		foreach (Furniture furniture in furnitureLookUpCache.Values)
+			furniture.giveCreditForBunniesOnFurnitureWhileAppClosed();
 	}
 
 	/// <summary>

@@ -80,8 +80,8 @@ public class FurnitureDataManager : BaseDataManager<FurnitureStateList>
                 { "furnitureDefID", "custom" }
             };
             
-            // Only guids greater than 1 get a state, a serializer entry and a cache entry.
-            if (fObj != null && fObj.guid > 1)
+            // Only guids of 1 or more get a state, a serializer entry and a cache entry.
+            if (fObj != null && fObj.guid >= 1)
             {
                 FurnitureState tFurnState;
                 // The existing state object is reused so data loaded through setData stays bound

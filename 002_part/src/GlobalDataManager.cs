@@ -8,6 +8,7 @@ using BVModels;
 public class GlobalDataManager : BaseDataManager<GlobalState>
 {
 	public SeqPopUpStateDataManager seqPopUpDataManager = new SeqPopUpStateDataManager();
+	public ZoneGridTaggedDataManager zoneTaggedDataManager = new ZoneGridTaggedDataManager();
 
 	public GlobalDataManager() : base(null)
 	{
@@ -22,6 +23,22 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		MonoSingleton<QuestData>.instance.setData(voItems.gameData != null ? voItems.gameData.questList : null);
 		CountData.instance.setData(voItems.gameData != null ? voItems.gameData.countStateList : null);
 		QueueSavedPopups();
+		LoadDen(voItems.gameData ?? new GameState());
+	}
+
+	/// <summary>
+	/// In the Main scene, the den's tiles, furniture and dig marks come from the state.
+	/// </summary>
+	private void LoadDen(GameState inGame)
+	{
+		MonoSingletonNoCreate<NetworkControl>.instance.guidControl.state = inGame.guidControl ?? new GuidControl();
+		zoneTaggedDataManager.setData(inGame.zoneTaggedList);
+		if (Zone.instance == null)
+			return;
+		GlobalDataControl.instance.lastStateTs = voItems.lastSystemTime;
+		Zone.instance.Init();
+		FurnitureDataControl.instance.LoadDen(inGame.furnitureList, inGame.danceFloorList);
+		zoneTaggedDataManager.applyDigZones(MonoSingleton<GridSelectManager>.instance.UpdateAllRows);
 	}
 
 	/// <summary>
@@ -51,6 +68,16 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		voItems.gameData.seqPopUpList = (SeqPopUpStateList)seqPopUpDataManager.getData(skipParseChildren);
 		voItems.gameData.questList = MonoSingleton<QuestData>.instance.getData();
 		voItems.gameData.countStateList = CountData.instance.getData();
+		voItems.gameData.guidControl = MonoSingletonNoCreate<NetworkControl>.instance.guidControl.state;
+		if (Zone.instance != null)
+		{
+			FurnitureDataManager furniture = FurnitureDataControl.instance.dataManager;
+			voItems.gameData.furnitureList = (FurnitureStateList)furniture.getData(skipParseChildren);
+			voItems.gameData.danceFloorList = (DanceFloorStateList)furniture.getDanceFloorData();
+			voItems.gameData.zoneTaggedList = (ZoneGridTaggedList)zoneTaggedDataManager.getData(skipParseChildren);
+			voItems.gameData.bunnyList = (BunnyStateList)BunnyDataControl.instance.dataManager.getData(skipParseChildren);
+			voItems.gameData.bunnyInteractingList = (BunnyInteractingList)BunnyInteractingDataControl.instance.dataManager.getData(skipParseChildren);
+		}
 		voItems.lastSystemTime = EpochUtils.getNowUTCSeconds();
 		return voItems;
 	}

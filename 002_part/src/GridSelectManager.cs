@@ -443,8 +443,8 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			//find which tile texture to use based on the row.
 			int remainingRows = inRow;
 			// Maps the row to a texture atlas band of 8 rows of 0.125 each, flipped so lower rows
-			// use lower v; row 8 stays 8 and gives band -1.
-			while ( remainingRows > 8 )
+			// use lower v.
+			while ( remainingRows >= 8 )
 			{
 				remainingRows -= 8;
 			}

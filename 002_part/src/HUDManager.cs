@@ -12,6 +12,8 @@ public class HUDManager : MonoBehaviour
 	public bool showNewSaleSilhouette = false;
 	public bool showAllBreeingSilhouettes = false;
 	public bool showOnlyRareSilhouettes = false;
+	// Shown over a piece of furniture dragged where it cannot go.
+	public GameObject globalIconRejectDrag;
 
 	private Popup _activePopup;
 

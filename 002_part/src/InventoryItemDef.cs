@@ -31,6 +31,13 @@ public class InventoryItemDef : CSVReaderItemBase
 	public string starRealMoneyCurrencyCodePlusCost;
 	public string starCurrencyCode;
 	public string furnitureColorID;
+	public string description;
+	public string furniturePlaceQuest;
+	public string furnitureInteractQuest;
+	public string furnitureInteractionType;
+	public string furnitureAudioDrop;
+	public float furnitureGemsMax;
+	public float furnitureEnergyUsedPerMinute;
 
 	public override void LoadEntry()
 	{
@@ -59,5 +66,12 @@ public class InventoryItemDef : CSVReaderItemBase
 		starAppleID = LoadString("StarAppleID");
 		starRealMoneyCost = LoadFloat("StarRealMoneyCost");
 		starRealMoneyCurrencyCodePlusCost = LoadString("StarRealMoneyCurrencyCodePlusCost");
+		description = LoadString("Description");
+		furniturePlaceQuest = LoadString("FurniturePlaceQuest");
+		furnitureInteractQuest = LoadString("FurnitureInteractQuest");
+		furnitureInteractionType = LoadString("FurnitureInteractionType");
+		furnitureAudioDrop = LoadString("FurnitureAudioDrop");
+		furnitureGemsMax = LoadFloat("FurnitureGemsMax");
+		furnitureEnergyUsedPerMinute = LoadFloat("FurnitureEnergyUsedPerMinute");
 	}
 }

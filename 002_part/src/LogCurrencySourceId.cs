@@ -1,4 +1,5 @@
 public enum LogCurrencySourceId
 {
-	None
+	None,
+	Furniture
 }

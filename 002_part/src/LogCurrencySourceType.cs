@@ -1,4 +1,6 @@
 public enum LogCurrencySourceType
 {
-	RealMoney
+	RealMoney,
+	Store,
+	GemLode
 }

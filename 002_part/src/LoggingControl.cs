@@ -17,6 +17,11 @@ public static class LoggingControl
 		Record("CUR|" + inCurrency + "|" + inAmount + "|" + inBalance + "|" + inSourceType + "|" + inSourceId + "|" + inDefID);
 	}
 
+	public static void logInventoryAction(int inGuid, LogInvItemType inType, string inDefID, LogInvAction inAction, int inAmount = 1, int inValue = -1)
+	{
+		Record("INV|" + inGuid + "|" + inType + "|" + inDefID + "|" + inAction + "|" + inAmount + "|" + inValue);
+	}
+
 	public static void logInAppPurchases(string inItemID, string inProductID)
 	{
 		Record("IAP|" + inItemID + "|" + inProductID);

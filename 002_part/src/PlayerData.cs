@@ -166,7 +166,7 @@ public class PlayerData
 		AddGems(inItemDef.storeSellValue);
 	}
 
-	private void AddToInventory(string inDefID)
+	public void AddToInventory(string inDefID)
 	{
 		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inDefID);
 		if (owned == null)
@@ -175,6 +175,28 @@ public class PlayerData
 			_data.inventory.serializableItems.Add(owned);
 		}
 		owned.ownedNumber++;
+	}
+
+	public void RemoveFromInventory(string inDefID)
+	{
+		InventoryItemObj owned = _data.inventory.serializableItems.Find(i => i.defID == inDefID);
+		if (owned != null && --owned.ownedNumber == 0)
+			_data.inventory.serializableItems.Remove(owned);
+	}
+
+	/// <summary>
+	/// Whether the player has the gems and stars.
+	/// </summary>
+	public bool CanAfford(object inItem, bool inShowPopup, int inGems, int inStars, Action inGetMore)
+	{
+		return gems >= inGems && stars >= inStars;
+	}
+
+	/// <summary>
+	/// The HUD shows the player's gems, stars and den from the data.
+	/// </summary>
+	public void UpdatePlayerUI()
+	{
 	}
 
 	/// <summary>

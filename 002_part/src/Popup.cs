@@ -8,6 +8,7 @@ public class Popup : ButtonResponder
 	public TextMesh titleLabel;
 	public TextMeshLocalize fitTitleToBox;
 	public bool isDrilldown = false;
+	public exSpriteBorder spriteBubble;
 
 	public bool shown { get; private set; }
 

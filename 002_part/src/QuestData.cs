@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BVModels;
+using UnityEngine;
 
 /// <summary>
 /// The quests and gifts, read from their charts, and the player's quest progress (kept in the saved
@@ -39,6 +40,24 @@ public class QuestData : MonoSingleton<QuestData>
 		quest.progress += inAmount;
 		if (quest.progress >= quest.requiredQuantity || quest.progressByGUID.Count >= quest.requiredQuantity)
 			quest.CompleteQuest();
+	}
+
+	/// <summary>
+	/// Takes back what the object inGuid counted towards the quest, unless it is completed.
+	/// </summary>
+	public void DecrementQuestWithID(string inDefID, int inGuid)
+	{
+		QuestDef quest = GetQuestDefWithDefID(inDefID);
+		if (quest == null || quest.isCompleted)
+			return;
+		quest.progressByGUID.Remove(inGuid);
+		quest.progress = Mathf.Max(0, quest.progress - 1);
+	}
+
+	public bool IsQuestComplete(string inDefID)
+	{
+		QuestDef quest = GetQuestDefWithDefID(inDefID);
+		return quest != null && quest.isCompleted;
 	}
 
 	public void CompleteFacebookLinkQuest()

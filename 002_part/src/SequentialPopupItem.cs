@@ -19,6 +19,9 @@ public class SequentialPopupItem
 	public bool closeOnOkReleased = true;
 	public Action okReleasedCallback;
 	public GiftDef giftDef;
+	// A Yes/No dialog answers its target responder, as "Yes" or "No" followed by the option.
+	public ButtonResponder targetResponder;
+	public string yesNoOption = string.Empty;
 	public QuestDef questDef;
 	public DeltaRemoteSerializable<SeqPopUpState> serializer;
 

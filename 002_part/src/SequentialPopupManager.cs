@@ -60,6 +60,14 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 		Popup_Daily_Bonus dailyBonus = _shownPopup as Popup_Daily_Bonus;
 		if (dailyBonus != null)
 			dailyBonus.currentDailyItem = _shownItem.value;
+		Popup_YesNo_Dialog yesNo = _shownPopup as Popup_YesNo_Dialog;
+		if (yesNo != null)
+		{
+			yesNo.dialogText = _shownItem.dialogText;
+			yesNo.yesNoOption = _shownItem.yesNoOption;
+			yesNo.yesNoResponder = _shownItem.targetResponder;
+			yesNo.isSequential = true;
+		}
 		Popup_Gift gift = _shownPopup as Popup_Gift;
 		if (gift != null)
 			gift.giftDef = _shownItem.giftDef;

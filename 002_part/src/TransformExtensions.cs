@@ -18,4 +18,32 @@ public static class TransformExtensions
 			animation.Play();
 		}
 	}
+
+	/// <summary>
+	/// The first transform named inName below inTransform, at any depth, else null.
+	/// </summary>
+	public static Transform FindChildByName(this Transform inTransform, string inName)
+	{
+		foreach (Transform child in inTransform)
+		{
+			if (child.name == inName)
+				return child;
+			Transform found = child.FindChildByName(inName);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The renderers below inTransform (and its own) that use the shader inFrom use inTo instead.
+	/// </summary>
+	public static void ReplaceAllChildShaders(this Transform inTransform, string inFrom, string inTo)
+	{
+		foreach (Renderer renderer in inTransform.GetComponentsInChildren<Renderer>(true))
+		{
+			if (renderer.material.shader != null && renderer.material.shader.name == inFrom)
+				renderer.material.shader = Shader.Find(inTo);
+		}
+	}
 }

@@ -48,6 +48,16 @@ public class Zone : MonoBehaviour
 
 	private void Start()
 	{
+		Init();
+	}
+
+	/// <summary>
+	/// Builds the grid, once: its tiles and the grid overlay.
+	/// </summary>
+	public void Init()
+	{
+		if (zoneGrid != null)
+			return;
 		zoneGrid = new ZoneGrid(gridSizeX, gridSizeY);
 		for (int y = 0; y < gridSizeY; y++)
 		{

@@ -159,7 +159,7 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid[value.guid];
 					// A mark is restored only if the tile still sits at the saved position and has
 					// not been dug, so stale marks from a changed map are ignored.
-					if (zoneGridElement != null && zoneGridElement.position.x == value.position.x && zoneGridElement.position.y == value.position.y && zoneGridElement.position.z == value.position.z && zoneGridElement.digState == ZoneGridElement.DigState_t.notDigTile)
+					if (zoneGridElement != null && zoneGridElement.position.x == value.position.x && zoneGridElement.position.y == value.position.y && zoneGridElement.position.z == value.position.z && zoneGridElement.digState == DigStateEnum.Dig)
 					{
 						zoneGridElement.tag_Dig = true;
 						Zone.instance.digTiles.Add(zoneGridElement);

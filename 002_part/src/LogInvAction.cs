@@ -1,0 +1,6 @@
+public enum LogInvAction
+{
+	PlaceInWorldOrFeed,
+	PlaceInInventoryOrHarvestOrRemove,
+	Sell
+}
