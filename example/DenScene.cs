@@ -18,7 +18,7 @@ public static class DenScene
 		RegisterFurniture("2002", new Vector3(1.8f, 0.8f, 1f), 1, null);
 		RegisterFurniture("2003", new Vector3(2.8f, 0.8f, 1f), 2, null);
 		RegisterFurniture("2004", new Vector3(1.8f, 1.8f, 1f), 2, f => BuildMine(f));
-		Host.RegisterPrefab("Furniture/2005", () => BuildFurniture<DanceFloor>("2005", new Vector3(2.8f, 0.8f, 1f), 2, f => ((DanceFloor)f).eggLocator = Blank(f, "EggLocator").transform));
+		Host.RegisterPrefab("Furniture/2005", () => BuildFurniture<DanceFloor>("2005", new Vector3(2.8f, 0.8f, 1f), 2, f => BuildDanceFloor((DanceFloor)f)));
 		Host.RegisterPrefab("Furniture/Mesh_2005", () => BuildMesh("2005"));
 	}
 
@@ -41,6 +41,7 @@ public static class DenScene
 		furniture.furnitureMeshResource = "Mesh_" + inDefID;
 		furniture.shadowObject = Blank(furniture, "Shadow");
 		furniture.interactive = true;
+		furniture.draggable = true;
 		furniture.animOnIdle = "idle";
 		furniture.animOnInteract = "interact";
 		furniture.audioInteractStart = "bv_furniInteractStart";
@@ -56,6 +57,13 @@ public static class DenScene
 		if (inExtra != null)
 			inExtra(furniture);
 		return furniture.gameObject;
+	}
+
+	// A dance floor lies still on the floor: its body does not fall.
+	private static void BuildDanceFloor(DanceFloor inFloor)
+	{
+		inFloor.eggLocator = Blank(inFloor, "EggLocator").transform;
+		inFloor.GetComponent<Rigidbody>().isKinematic = true;
 	}
 
 	// The mine's sparkle chunks and its eight gem spawns.

@@ -41,7 +41,9 @@ public class FurnitureControl : MonoSingletonNoCreate<FurnitureControl>
 			Vector3 position = furniture.transform.position;
 			if (position != furniture.lastPos)
 			{
+				// Moved: its tiles are claimed again once it rests, even where they were before.
 				furniture.lastPos = position;
+				furniture.lastPosOptimized = new Vector3(float.NaN, float.NaN, float.NaN);
 			}
 			else if (position != furniture.lastPosOptimized)
 			{

@@ -13,6 +13,7 @@ public class Popup_ModeBar_Inventory : Popup
 	public List<string> slotDefIDs = new List<string>();
 
 	private Furniture _draggedPiece;
+	private float _pressX;
 
 	public override void Show()
 	{
@@ -44,9 +45,16 @@ public class Popup_ModeBar_Inventory : Popup
 		}
 	}
 
+	// The slot is the one pressed, before the touch moved.
+	public override bool TouchPress()
+	{
+		_pressX = GetTouchPos(true).x;
+		return true;
+	}
+
 	public override void TouchDragStart()
 	{
-		int slot = Mathf.FloorToInt((GetTouchPos(true).x - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
+		int slot = Mathf.FloorToInt((_pressX - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
 		if (slot < 0 || slot >= slotDefIDs.Count)
 			return;
 		PlayerData.instance.RemoveFromInventory(slotDefIDs[slot]);

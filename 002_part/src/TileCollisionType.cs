@@ -1,4 +1,5 @@
 public enum TileCollisionType
 {
+	None,
 	Tunnel
 }

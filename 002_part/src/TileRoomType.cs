@@ -1,4 +1,5 @@
 public enum TileRoomType
 {
+	NoFloor,
 	HasFloor
 }

@@ -52,11 +52,11 @@ public class Zone : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds the grid, once: its tiles and the grid overlay.
+	/// Builds the grid, once: its tiles and the grid overlay (none without tile types).
 	/// </summary>
 	public void Init()
 	{
-		if (zoneGrid != null)
+		if (zoneGrid != null || groundTileType == null)
 			return;
 		zoneGrid = new ZoneGrid(gridSizeX, gridSizeY);
 		for (int y = 0; y < gridSizeY; y++)
@@ -68,6 +68,8 @@ public class Zone : MonoBehaviour
 				element.guid = 1 + x + y * gridSizeX;
 				element.digState = y < dugRows ? DigStateEnum.Rough : DigStateEnum.Dig;
 				element.cTileType = y < dugRows ? dugTileType : groundTileType;
+				element.aStarObstacle = element.cTileType.aStarObstacle;
+				element.collisionType = element.cTileType.collisionType;
 				element.tileObject = (GameObject)Object.Instantiate(element.cTileType.prefab, new Vector3(x, -y, 0f), Quaternion.identity);
 				element.tileObject.transform.parent = tilesGroup;
 				element.Init();

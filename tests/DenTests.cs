@@ -1,0 +1,424 @@
+using System.Collections.Generic;
+using System.Linq;
+using BVModels;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The den, played from a saved state: touches on the world camera and the HUD, frames run.
+/// </summary>
+public class DenTests
+{
+	private static FurnitureState State(int guid, string defID, float x, float row)
+	{
+		return new FurnitureState { guid = guid, furnitureDefID = defID, tilePos = new BVVector3(x, -row, 0f), rotation = new BVQuaternion { w = 1f } };
+	}
+
+	private static GameState Den(params FurnitureState[] pieces)
+	{
+		GameState game = new GameState { guidControl = new GuidControl { lastAssignedGUID = 20 }, furnitureList = new FurnitureStateList(), danceFloorList = new DanceFloorStateList() };
+		foreach (FurnitureState piece in pieces)
+			game.furnitureList.serializableItems[piece.guid] = piece;
+		return game;
+	}
+
+	private static void Boot(GameState game, int gems = 100, int stars = 0, params string[] owned)
+	{
+		GameStart.Restart();
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", socialId = "1001", gameData = game };
+		state.socialAccounts = new Dictionary<string, SocialAccount> { { "fb", new SocialAccount("fb", "1001", "Ann") } };
+		state.playerData = new PlayerDataObj { gems = gems, stars = stars, tutorialCompleted = true, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
+		foreach (string defID in owned.Distinct())
+			state.playerData.inventory.serializableItems.Add(new InventoryItemObj { defID = defID, ownedNumber = owned.Count(d => d == defID) });
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+		Assert.True(GameStart.BootToMainMenu());
+		PlayToMain();
+	}
+
+	private static void PlayToMain()
+	{
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		Host.RunFrames(3);
+	}
+
+	// Leaves Main for the main menu (the state is saved) and plays again.
+	private static void Replay()
+	{
+		SceneControl.LoadScene(TTScene.MainMenu);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.MainMenu), 30f));
+		PlayToMain();
+	}
+
+	private static Vector3 World(float x, float row)
+	{
+		return MonoSingletonNoCreate<Camera_Underground>.instance.cam.WorldToScreenPoint(new Vector3(x, -row, 0f));
+	}
+
+	private static Vector3 Hud(Component inTarget)
+	{
+		return HUDCamera.instance.camera.WorldToScreenPoint(inTarget.transform.position);
+	}
+
+	private static void Drag(Vector3 from, Vector3 to)
+	{
+		Host.Press(from);
+		Host.RunFrame();
+		Host.Move(Vector3.Lerp(from, to, 0.5f));
+		Host.RunFrame();
+		Host.Move(to);
+		Host.RunFrames(2);
+		Host.Release();
+		Host.RunFrames(3);
+	}
+
+	private static void TapAt(Vector3 screen)
+	{
+		Host.Press(screen);
+		Host.RunFrame();
+		Host.Release();
+		Host.RunFrames(2);
+	}
+
+	private static Popup Popup(string name)
+	{
+		return HUDManager.instance.GetPopupPrefabWithName(name);
+	}
+
+	private static void TapButton(string popup, string button)
+	{
+		Assert.True(Popup(popup).shown);
+		GameStart.Tap(Popup(popup).GetComponentsInChildren<Button>().First(b => b.name == button));
+		Host.RunFrames(2);
+	}
+
+	private static Furniture Piece(int guid)
+	{
+		return FurnitureDataControl.furnitureLookUpCache[guid];
+	}
+
+	private static FSMBunny Bunny(string defID, float energy, int experience = 0)
+	{
+		GameObject bunny = new GameObject("Bunny" + defID);
+		bunny.AddComponent<SimpleStateMachine>();
+		Animation animation = bunny.AddComponent<Animation>();
+		foreach (string clip in new[] { "idle", "sit", "gem", "read" })
+			animation.AddClip(new AnimationClip(), clip);
+		FSMBunny fsm = bunny.AddComponent<FSMBunny>();
+		fsm.itemDef = MonoSingleton<ItemData>.instance.GetItemDefWithDefID(defID);
+		fsm.energy = energy;
+		fsm.experience = experience;
+		BunnyDataControl.instance.dataManager.addChild(fsm);
+		return fsm;
+	}
+
+	private static Dictionary<int, FurnitureState> SavedFurniture()
+	{
+		MonoSingleton<DataStateControl>.instance.flushSaveStatesToDisk();
+		return MonoSingletonNoCreate<SaveLoadManager>.instance.LoadGlobalState("ann").globalState.gameData.furnitureList.serializableItems;
+	}
+
+	[Fact]
+	public void APieceDraggedFromTheModeBarTakesAllowedTilesAndARejectedNewOneGoesBackToTheInventory()
+	{
+		Boot(Den(), 100, 0, "2001", "2001");
+		HUDManager.instance.ShowPopup("ModeBar_Furniture");
+		Popup bar = Popup("ModeBar_Furniture");
+
+		Drag(Hud(bar), World(5f, 5f));
+		Assert.Empty(Host.exceptions);
+
+		Furniture placed = Zone.instance.furnitureGroup.GetComponentsInChildren<Furniture>().Single();
+		Assert.Equal(new Vector3(5f, -5f, 0f), placed.transform.position);
+		Assert.Equal(new[] { 0, 1, 1, 1, 0 }, Enumerable.Range(3, 5).Select(x => Zone.instance.GetTile(x, 5).furnitureCount));
+		Assert.True(MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("602").isCompleted);
+		Assert.Equal("2001", SavedFurniture()[placed.guid].furnitureDefID);
+		Assert.True(bar.shown && bar.gameObject.activeSelf);
+
+		Drag(Hud(bar), World(5f, 9f));
+
+		Assert.Single(Zone.instance.furnitureGroup.GetComponentsInChildren<Furniture>());
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("2001").ownedNumber);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Theory]
+	[InlineData(9f, 5f)]  // the tiles of another piece
+	[InlineData(5f, 9f)]  // ground not dug
+	[InlineData(5f, 1f)]  // the top rows
+	[InlineData(5f, -1f)] // the sky
+	public void APlacedPieceDroppedWhereItCannotGoSnapsBack(float x, float row)
+	{
+		Boot(Den(State(1, "2001", 5f, 5f), State(2, "2002", 9f, 5f)));
+
+		Drag(World(5f, 5f), World(x, row));
+
+		Assert.Equal(new Vector3(5f, -5f, 0f), Piece(1).transform.position);
+		Assert.False(HUDManager.instance.globalIconRejectDrag.activeSelf);
+		Assert.Equal(1, Zone.instance.GetTile(5, 5).furnitureCount);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void APieceReturnsToTheInventoryOrIsSoldAfterYesButAMineStays()
+	{
+		Boot(Den(State(1, "2001", 3f, 5f), State(2, "2002", 9f, 5f), State(3, "2004", 12.5f, 8.5f)), 100);
+
+		TapAt(World(3f, 5f));
+		TapButton("Furniture_Edit", "ReturnToInventory");
+		TapAt(World(9f, 5f));
+		TapButton("Furniture_Edit", "Sell");
+		Host.RunFrames(2);
+		Assert.Equal(100, PlayerData.instance.gems);
+		GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+		Host.RunFrames(2);
+
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("2001").ownedNumber);
+		Assert.Null(PlayerData.instance.GetInventoryItem("2002"));
+		Assert.Equal(130, PlayerData.instance.gems);
+		Assert.Equal(1f, CountData.instance.GetCount("2002", CountType.FurnitureSold));
+		Assert.Equal(new[] { 3 }, SavedFurniture().Keys);
+		Assert.Equal(0, Zone.instance.GetTile(9, 5).furnitureCount);
+
+		Piece(3).ReturnToInventory();
+		Host.RunFrame();
+		Assert.NotNull(Piece(3));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheEditPopupsSliderRotatesThePieceAndTheRotationIsSavedAndRestored()
+	{
+		Boot(Den(State(1, "2001", 5f, 5f)));
+		TapAt(World(5f, 5f));
+		Slider_Rotation slider = ((Popup_Furniture_Edit)Popup("Furniture_Edit")).sliderRotation;
+
+		Drag(Hud(slider), Hud(slider) + new Vector3(75f, 0f, 0f));
+
+		Assert.Equal(135f, Piece(1).gameRotation, 3);
+		Replay();
+		Assert.Equal(135f, Piece(1).gameRotation, 3);
+		Assert.Equal(135f, Piece(1).transform.eulerAngles.y, 1);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheDanceFloorsSpeedUpgradeCostsItsLevelsPriceWhenAfforded()
+	{
+		Boot(Den(State(1, "2005", 6f, 5f)), 0, 60);
+		DanceFloor floor = (DanceFloor)Piece(1);
+		Drag(World(6f, 5f), World(10f, 5f));
+		Assert.True(floor.GetComponent<Rigidbody>().isKinematic); // as its prefab has it, after the drag
+		for (int i = 0; i < 2; i++) // the two tips on moving furniture
+		{
+			GameStart.Tap(Popup("OK_Dialog").transform.Find("OK"));
+			Host.RunFrames(2);
+		}
+		TapAt(World(10f, 5f));
+
+		foreach (int stars in new[] { 59, 9, 9 })
+		{
+			TapButton("Furniture_Edit", "UpgradeSpeedConfirmation");
+			GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+			Host.RunFrames(2);
+			Assert.Equal(stars, PlayerData.instance.stars);
+		}
+		Assert.Equal(2, floor.upgradeSpeedLevel);
+		Assert.Equal(new[] { true, true, false }, ((Popup_Furniture_Edit)Popup("Furniture_Edit")).upgradeSpeedFills.Select(f => f.activeSelf));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ASavedPieceSpawnsFromItsItemAndStateAndLandsWithItsDustCloud()
+	{
+		FurnitureState saved = State(7, "2001", 5f, 5f);
+		saved.gameRotation = 90f;
+		saved.currentGems = 3;
+		Boot(Den(saved));
+		Furniture piece = Piece(7);
+
+		Assert.Equal(new object[] { 7, "Armchair", 3.0, true }, new object[] { piece.guid, piece.mesh.name, piece.currentGems, piece.wasReleasedFromInventory });
+		Assert.Equal(MonoSingleton<ItemData>.instance.GetItemDefWithDefID("2001").furnitureColorDef.color, piece.mesh.GetComponent<Renderer>().material.GetColor("_Color1"));
+		Assert.Equal(Zone.instance.shadowGroup, piece.shadowObject.transform.parent);
+		Assert.Equal(1, Zone.instance.GetTile(4, 5).furnitureCount);
+
+		GameObject floor = new GameObject("Floor") { tag = "Floors" };
+		piece.OnCollisionEnter(new Collision { transform = floor.transform, relativeVelocity = new Vector3(0f, -4f, 0f) });
+
+		Assert.Single(MonoSingleton<FXManager>.instance.GetComponentsInChildren<ParticleSystem>(), p => p.name.StartsWith("Furniture_Dust_Cloud"));
+		Assert.True(MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("602").isCompleted);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ABunnyTakesASeatAndIsEjectedFromTheInteractingPopupWhoseRowShowsItsEnergy()
+	{
+		Boot(Den(State(1, "2002", 5f, 5f)));
+		Furniture bed = Piece(1);
+		FSMBunny bunny = Bunny("1001", 50f);
+
+		bunny.StartFurnitureInteract(bed, 0);
+		Host.RunFrame();
+
+		Assert.True(bed.isInteracting);
+		Assert.True(MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("604").isCompleted);
+		Assert.True(bed.mesh.GetComponent<Animation>().IsPlaying("interact"));
+		Assert.True(bunny.GetComponent<Animation>().IsPlaying("sit"));
+		TapAt(World(5f, 5f));
+		Popup_Furniture_Interacting popup = (Popup_Furniture_Interacting)Popup("Furniture_Interacting");
+		Assert.True(popup.shown);
+		Button_BunnyInteractItem row = popup.bunnyUIList.Single();
+		Assert.Equal("3.0 energy/min", row.labelGemsPerMinute.text);
+		Assert.StartsWith("Energy: 50", row.labelEnergy.text);
+		Assert.Equal(0.5f, row.progressEnergy.percentage, 2);
+
+		GameStart.Tap(row);
+		Host.RunFrames(2);
+
+		Assert.Equal(0, bed.InteractCount());
+		bed.IncrementInteractSequenceID(); // ends with no seat taken
+		Assert.Null(bunny.interactFurniture);
+		Assert.False(popup.shown);
+		Assert.True(bed.mesh.GetComponent<Animation>().IsPlaying("idle"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void AMineWorksOnceDugAndItsBunnysGemsBuildUpToItsCapForCollect()
+	{
+		Boot(Den(State(1, "2004", 10.5f, 8.5f)), 0);
+		Furniture mine = Piece(1);
+		Assert.False(mine.boxCollider.enabled);
+		foreach (ZoneGridElement tile in new[] { Zone.instance.GetTile(10, 8), Zone.instance.GetTile(11, 8), Zone.instance.GetTile(10, 9), Zone.instance.GetTile(11, 9) })
+			tile.setToRoughDugState();
+		Host.RunFrame();
+		Assert.True(mine.boxCollider.enabled);
+
+		FSMBunny bunny = Bunny("1003", 100f, 500);
+		bunny.StartFurnitureInteract(mine, 0);
+		MonoSingleton<DayCycleManager>.instance.timeMultiplier = 60f;
+		Host.RunSeconds(2f);
+		// Rex: gem multiplier 2, ×1.25 digging, ×1.5 at level 5: 7.5 of the mine's 2 gems a minute.
+		Assert.InRange(mine.currentGems, 14.0, 16.0);
+		Assert.Contains(MonoSingletonNoCreate<AudioManager>.instance.fadeItems, f => f.soundName == "Gem Dig");
+		Host.RunSeconds(10f);
+		Assert.Equal(40.0, mine.currentGems);
+
+		TapAt(World(10.5f, 8.5f));
+		TapButton("Furniture_Interacting", "Collect");
+
+		Assert.Equal(40, PlayerData.instance.gems);
+		Assert.True(mine.currentGems < 1.0);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TimeAwayCreditsEnergyToBunniesOnABedAndGemsFromAMineUntilItsBunnyTires()
+	{
+		Boot(Den(State(1, "2002", 5f, 5f), State(2, "2004", 10.5f, 4.5f)));
+		FSMBunny resting = Bunny("1001", 10f), digging = Bunny("1003", 10f);
+		resting.StartFurnitureInteract(Piece(1), 0);
+		digging.StartFurnitureInteract(Piece(2), 0);
+
+		Piece(1).giveCreditForBunniesOnFurnitureWhileAppClosed(600);
+		Piece(2).giveCreditForBunniesOnFurnitureWhileAppClosed(600);
+
+		// The bed gives 2 and the Lop its own 1 a minute; the Rex digs 200 s on 10 energy at 3 a
+		// minute for 5 gems a minute, then rests the other 400 s at 0.5 a minute.
+		Assert.Equal(40f, resting.energy, 2);
+		Assert.Equal(16.67, Piece(2).currentGems, 1);
+		Assert.Equal(3.33f, digging.energy, 1);
+	}
+
+	[Theory]
+	[InlineData("2001", 0f, 2f)]  // gems: uses 2 energy a minute
+	[InlineData("2002", 1f, 3f)]  // a bed: gives 2 a minute, with the bunny's own 1
+	[InlineData("2005", 1f, 0f)]  // neither
+	public void EnergyPerFurnitureForHalfAMinuteAtDoubleSpeed(string defID, float standardGain, float energy)
+	{
+		Boot(Den());
+		MonoSingleton<DayCycleManager>.instance.timeMultiplier = 2f;
+
+		Assert.Equal(energy, EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(30f, defID, standardGain), 4);
+	}
+
+	private static float[] Alphas(List<GameObject> rows, int row)
+	{
+		GameObject rowObject = rows.Single(r => r.transform.position.y < -row + 0.5f && r.transform.position.y > -row - 0.5f);
+		return rowObject.GetComponent<MeshFilter>().mesh.colors.Where((c, i) => i % 8 == 0).Select(c => c.a).ToArray();
+	}
+
+	[Fact]
+	public void TheGridOverlayHighlightsEachTileByModeAndItsRowsFollowTheCamera()
+	{
+		Boot(Den(State(1, "2001", 5f, 5f)));
+		GridSelectManager grid = MonoSingleton<GridSelectManager>.instance;
+		Zone.instance.SetInteractMode(InteractMode.Fill);
+		grid.ShowGrid();
+
+		Assert.All(grid.gridFillRowInstObjs, r => Assert.True(r.activeSelf));
+		Assert.All(grid.gridDigRowInstObjs, r => Assert.False(r.activeSelf));
+		Assert.Equal(new[] { 0.5f, 0f, 0f, 0f, 0.5f }, Alphas(grid.gridFillRowInstObjs, 5).Skip(3).Take(5));
+		Assert.Equal(0.5f, Alphas(grid.gridDigRowInstObjs, 8)[5]);
+		Assert.Equal(0.25f, Alphas(grid.gridWallpaperRowInstObjs, 5)[0]);
+		Assert.Equal(0f, Alphas(grid.gridWallpaperRowInstObjs, 8)[0]);
+		// Undug rows get a background chunk from the atlas band of their row: row 8 the top band.
+		Mesh chunk = Zone.instance.gridBackgroundChunksGroup.Cast<Transform>().First(t => t.position.y == -8f).GetComponent<MeshFilter>().mesh;
+		Assert.Equal(1f, chunk.uv[0].y, 2);
+
+		Camera camera = MonoSingletonNoCreate<Camera_Underground>.instance.cam;
+		camera.transform.position += new Vector3(0f, -6f, 0f);
+		Host.RunFrame();
+
+		Assert.Equal(new[] { 16f, 17f, 18f }, grid.gridDigRowInstObjs.Skip(11).Select(r => -r.transform.position.y));
+		Assert.Equal(0.5f, Alphas(grid.gridDigRowInstObjs, 18)[0]);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TilesMarkedForDiggingAreSavedAndRestoredOnlyInTheOwnDen()
+	{
+		Boot(Den());
+		foreach (int x in new[] { 4, 5 })
+		{
+			ZoneGridElement tile = Zone.instance.GetTile(x, 9);
+			tile.tag_Dig = true;
+			Zone.instance.digTiles.Add(tile);
+		}
+
+		Replay();
+
+		Assert.Equal(new[] { 4f, 5f }, Zone.instance.digTiles.Select(t => t.position.x).OrderBy(x => x));
+		Assert.True(Zone.instance.GetTile(5, 9).tag_Dig);
+		ZoneGridTaggedList saved = (ZoneGridTaggedList)GlobalDataControl.instance.dataManager.zoneTaggedDataManager.getData();
+		UserControl.socialAccountOfPlayerBeingVisited = new SocialAccount("fb", "2002", "Bob");
+		GlobalDataControl.instance.dataManager.zoneTaggedDataManager.setData(saved);
+		Assert.Empty(GlobalDataControl.instance.dataManager.zoneTaggedDataManager.voItems.serializableItems);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void FurnitureAndTheDanceFloorsPackedStateComeBackAfterARestart()
+	{
+		Boot(Den(State(1, "2001", 3f, 5f), State(2, "2005", 8f, 5f)));
+		DanceFloor floor = (DanceFloor)Piece(2);
+		floor.state = DanceFloorStateEnum.Breeding;
+		floor.timeSinceStartedBreeding = 12.3;
+		floor.musicTrackID = 5;
+		floor.nSpeciesDef = BreedData.instance.GetSpeciesDefWithID("S1");
+		MonoSingleton<DataStateControl>.instance.flushSaveStatesToDisk();
+		DanceFloorState packed = MonoSingletonNoCreate<SaveLoadManager>.instance.LoadGlobalState("ann").globalState.gameData.danceFloorList.serializableItems[2];
+		Assert.Equal(unchecked((int)0xA800000D), packed.state);
+
+		string data = Host.persistentDataPath;
+		GameStart.Restart(data);
+		Assert.True(GameStart.BootToMainMenu());
+		PlayToMain();
+
+		Assert.Equal("2001", Piece(1).itemDef.defID);
+		floor = (DanceFloor)Piece(2);
+		Assert.Equal(new object[] { DanceFloorStateEnum.Breeding, 5, "S1" }, new object[] { floor.state, floor.musicTrackID, floor.nSpeciesDef.defID });
+		Assert.InRange(floor.timeSinceStartedBreeding, 13.0, 20.0);
+		Assert.Empty(Host.exceptions);
+	}
+}
