@@ -20,6 +20,17 @@ public static class DenScene
 		RegisterFurniture("2004", new Vector3(1.8f, 1.8f, 1f), 2, f => BuildMine(f));
 		Host.RegisterPrefab("Furniture/2005", () => BuildFurniture<DanceFloor>("2005", new Vector3(2.8f, 0.8f, 1f), 2, f => BuildDanceFloor((DanceFloor)f)));
 		Host.RegisterPrefab("Furniture/Mesh_2005", () => BuildMesh("2005"));
+		RegisterFurniture("5199", new Vector3(1.8f, 0.8f, 1f), 1, null);
+		Host.RegisterPrefab("Bunnies/Bunny", () => BuildBunny());
+	}
+
+	// A bunny: touched on the world layer, moved by its state machine.
+	private static GameObject BuildBunny()
+	{
+		FSMBunny bunny = GameScenes.Add<FSMBunny>(null, "Bunny");
+		bunny.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
+		bunny.gameObject.AddComponent<SimpleStateMachine>();
+		return bunny.gameObject;
 	}
 
 	private static void RegisterFurniture(string inDefID, Vector3 inSize, int inSeats, System.Action<Furniture> inExtra)
@@ -142,10 +153,36 @@ public static class DenScene
 		zone.fxDiggingPrefab = GameScenes.Add<ParticleSystem>(templates, "FXDigging").gameObject;
 		zone.shader_Tag_Dig = Shader.Find("Tag Dig");
 
+		zone.bunniesGroup = Blank(zone, "Bunnies").transform;
+		zone.plantPatchesGroup = Blank(zone, "PlantPatches").transform;
+		PlantPatch patch = GameScenes.Add<PlantPatch>(zone.plantPatchesGroup, "PlantPatch1");
+		patch.transform.position = new Vector3(10f, -1f, 0f);
+		patch.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.8f, 0.8f, 1f);
+		BuildTutorial(zone, patch);
+
 		GridSelectManager grid = GameScenes.Add<GridSelectManager>(zone, "GridSelectManager");
 		grid.gridRowPrefab = Blank(templates, "GridRow");
 		grid.gridRowPrefab.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[zone.gridSizeX * 8] };
 		grid.gridRowPrefab.AddComponent<MeshRenderer>();
+	}
+
+	// The tutorial: its den is the 4 by 4 tiles of columns 2 to 5, rows 7 to 10; its second room
+	// columns 8 to 11, rows 7 and 8. The store stands on the surface.
+	private static void BuildTutorial(Zone inZone, PlantPatch inPatch)
+	{
+		FSMTutorial tutorial = GameScenes.Add<FSMTutorial>(inZone, "Tutorial");
+		tutorial.gameObject.AddComponent<SimpleStateMachine>();
+		tutorial.gameObject.SetActive(false);
+		for (int y = 7; y < 11; y++)
+			for (int x = 2; x < 6; x++)
+				tutorial.initialDenTiles.Add(new Vector2(x, y));
+		for (int y = 7; y < 9; y++)
+			for (int x = 8; x < 12; x++)
+				tutorial.digRoomTiles.Add(new Vector2(x, y));
+		tutorial.firstPatch = inPatch;
+		tutorial.storeModel = Blank(inZone, "Store");
+		tutorial.storeModel.transform.position = new Vector3(2f, -1f, 0f);
+		inZone.tutorial = tutorial.gameObject;
 	}
 
 	// The world camera's touch layer comes after the HUD's, so popups over the den are touched first.
@@ -198,6 +235,88 @@ public static class DenScene
 
 		Popup_ModeBar_Inventory modeBar = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Furniture", new Vector3(0f, -320f, 0f));
 		modeBar.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 120f, 1f);
+
+		BuildTutorialHud(inHud);
+	}
+
+	/// <summary>
+	/// The HUD's button rows, the tutorial's arrows and the popups the tutorial opens. A HUD button's
+	/// action names the popup it shows.
+	/// </summary>
+	private static void BuildTutorialHud(HUDManager inHud)
+	{
+		inHud.leftButtons = GameScenes.Add<HUD_LeftButtons>(inHud, "LeftButtons");
+		inHud.leftButtons.buttons = AddHudButtons(inHud.leftButtons, -450f, "Quest_Log", "Bug_Log", "Bunny_Collection", "Daily_Bonus");
+		inHud.leftButtons.questLogBtn = inHud.leftButtons.buttons[0];
+		inHud.rightButtons = GameScenes.Add<HUD_RightButtons>(inHud, "RightButtons");
+		inHud.rightButtons.buttons = AddHudButtons(inHud.rightButtons, 450f, "ModeBar_Seed", "ModeBar_Paint", "ModeBar_Digging", "Shop", "Buddy_List");
+		inHud.rightButtons.foodBtn = inHud.rightButtons.buttons[0];
+		inHud.rightButtons.decorateBtn = inHud.rightButtons.buttons[1];
+		inHud.rightButtons.digBtn = inHud.rightButtons.buttons[2];
+
+		Transform templates = Blank(inHud, "Templates").transform;
+		templates.gameObject.SetActive(false);
+		inHud.templatePrefabs = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			TutorialArrow arrow = GameScenes.Add<TutorialArrow>(templates, "TutorialArrow" + (i + 1));
+			arrow.label = GameScenes.Add<TextMesh>(arrow, "Text");
+			inHud.templatePrefabs[i] = arrow.gameObject;
+		}
+
+		Popup_Bunny_Card card = AddPopup<Popup_Bunny_Card>(inHud, "Bunny_Card", new Vector3(0f, 150f, 0f));
+		card.buttonNameEdit = AddButton(card, "NameEdit", 0f);
+		AddPopup<Popup_Bunny_Name>(inHud, "Bunny_Name", new Vector3(0f, 0f, 0f));
+		Popup_ModeBar_Digging digging = AddPopup<Popup_ModeBar_Digging>(inHud, "ModeBar_Digging", new Vector3(0f, -320f, 0f));
+		digging.buttonGo = AddButton(digging, "Go", 150f);
+		digging.buttonCancel = AddButton(digging, "Cancel", -150f);
+		Popup_ModeBar_Paint paint = AddPopup<Popup_ModeBar_Paint>(inHud, "ModeBar_Paint", new Vector3(0f, -320f, 0f));
+		paint.furnitureButton = AddButton(paint, "Furniture", 0f);
+		Popup_ModeBar_Inventory seeds = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Seed", new Vector3(0f, -320f, 0f));
+		seeds.managerOption = "SeedPacket";
+		seeds.scroller = GameScenes.Add<Rubberband_Scroller>(seeds, "Scroller");
+		seeds.scroller.buttonsGroup = Blank(seeds.scroller, "Buttons").transform;
+		Popup_PlantPatch_Edit patch = AddPopup<Popup_PlantPatch_Edit>(inHud, "Object_PlantPatch", new Vector3(0f, 200f, 0f));
+		patch.buttonFinishNow = AddButton(patch, "FinishNow", 150f);
+		patch.labelTimeLeft = GameScenes.Add<TextMesh>(patch, "TimeLeft");
+		AddPopup<Popup_Tutorial_Dialog_No_Ok>(inHud, "Tutorial_Dialog_No_Ok", new Vector3(0f, 250f, 0f));
+		Popup_Store_Categories shop = AddPopup<Popup_Store_Categories>(inHud, "Shop", new Vector3(0f, 0f, 0f));
+		shop.bunniesButton = AddButton(shop, "Bunnies", -300f);
+		shop.foodButton = AddButton(shop, "Food", -150f);
+		shop.furnishingButton = AddButton(shop, "Furnishing", 0f);
+		shop.starsButton = AddButton(shop, "Stars", 150f);
+		shop.closeButton = AddButton(shop, "HideWithTween", 300f);
+		Popup_Store_Category category = AddPopup<Popup_Store_Category>(inHud, "ShopCategory", new Vector3(0f, 0f, 0f));
+		category.buttonBack = AddButton(category, "Back", -300f);
+		category.buttonBuy = AddButton(category, "BuyMode", -150f);
+		category.buttonSell = AddButton(category, "SellMode", 150f);
+		category.buttonClose = AddButton(category, "HideWithTween", 300f);
+		category.backgroundBuySell = Blank(category, "BackgroundBuySell");
+		category.scroller = GameScenes.Add<Rubberband_Scroller>(category, "Scroller");
+		category.scroller.buttonsGroup = Blank(category.scroller, "Buttons").transform;
+		Popup_Store_Buy_Item buy = (Popup_Store_Buy_Item)inHud.GetPopupPrefabWithName("Store_Buy_Item");
+		buy.buttonBuy = buy.GetComponentInChildren<Button>();
+		buy.buttonClose = AddButton(buy, "HideWithTween", 300f);
+		AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
+		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
+		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
+	}
+
+	private static Button[] AddHudButtons(HUD_ButtonGroup inGroup, float inX, params string[] inPopups)
+	{
+		Button[] buttons = new Button[inPopups.Length];
+		for (int i = 0; i < inPopups.Length; i++)
+		{
+			buttons[i] = GameScenes.Add<Button>(inGroup, inPopups[i] + "Button");
+			buttons[i].registerAtStart = true;
+			buttons[i].pressAction = string.Empty;
+			buttons[i].releaseAction = inPopups[i];
+			buttons[i].targetResponder = inGroup;
+			buttons[i].closesParent = false;
+			buttons[i].transform.localPosition = new Vector3(inX, 250f - i * 100f, -1f);
+			buttons[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+		}
+		return buttons;
 	}
 
 	private static T AddPopup<T>(HUDManager inHud, string inName, Vector3 inPosition) where T : Popup

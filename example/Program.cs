@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The start: plays Unity's part for the game. It starts the game server stand-in on 127.0.0.1,
 /// registers the scenes, loads the first one and runs frames, tapping Play on the main menu as a
-/// player would, until the Main scene has finished its init.
+/// player would, until the Main scene has finished its init, then until the tutorial has entered its first step.
 /// </summary>
 public static class Program
 {
@@ -22,6 +22,12 @@ public static class Program
 		GameScenes.Register(server.GatewayUrl, server.AssetUrl);
 
 		bool reached = Run(60f);
+		if (reached)
+		{
+			// A new player's tutorial enters its first step once Main runs.
+			Host.RunUntil(() => TutorialStep() != string.Empty || MonoSingleton<TutorialManager>.instance.tutorialCompleted, 10f);
+			Console.WriteLine(MonoSingleton<TutorialManager>.instance.tutorialCompleted ? "Tutorial completed." : "Tutorial step: " + TutorialStep());
+		}
 		server.Stop();
 		Console.WriteLine(reached ? "Main scene ready." : "The Main scene was not reached.");
 		return reached ? 0 : 1;
@@ -41,6 +47,11 @@ public static class Program
 		Host.Release();
 
 		return Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), inTimeoutSeconds);
+	}
+
+	public static string TutorialStep()
+	{
+		return Zone.instance.tutorial.GetComponent<SimpleStateMachine>().currentStateName;
 	}
 
 	private static string FindRepositoryRoot()

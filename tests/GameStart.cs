@@ -32,7 +32,11 @@ public static class GameStart
 		}
 	}
 
-	public static void Restart(string inDataFolder = null)
+	/// <summary>
+	/// inWithTutorial: the Main scene runs the first-session tutorial, as for a new player; else
+	/// its tutorial is left out, so other jobs are tried without it.
+	/// </summary>
+	public static void Restart(string inDataFolder = null, bool inWithTutorial = false)
 	{
 		RestoreStatics();
 		Host.Reset();
@@ -42,6 +46,8 @@ public static class GameStart
 		Server.Gateway.Clear();
 		Server.Gateway.ChartVersion = "1";
 		GameScenes.Register(Server.GatewayUrl, Server.AssetUrl);
+		if (!inWithTutorial)
+			Host.RegisterScene("5_Main", () => { DenScene.BuildMain(); GameObject.Find("Main/Zone").GetComponent<Zone>().tutorial = null; });
 	}
 
 	public static string NewDataFolder()

@@ -37,7 +37,7 @@ public class QuestAndCollectionTests
 		Host.RunFrame();
 
 		Button_QuestItem[] rows = log.scroller.buttonsGroup.GetComponentsInChildren<Button_QuestItem>();
-		Assert.Equal(new[] { "Good Neighbour", "Cosy Den" }, rows.Select(r => r.labelName.text));
+		Assert.Equal(new[] { "Good Neighbour", "Cosy Den", "Welcome Home" }, rows.Select(r => r.labelName.text));
 		Button_QuestItem friends = rows[0], den = rows[1];
 		Assert.Equal(new object[] { "5", true, false }, new object[] { friends.labelGemNum.text, friends.iconStars.activeSelf, friends.iconGems.activeSelf });
 		Assert.Equal(new object[] { "25", false, true, "120" }, new object[] { den.labelGemNum.text, den.iconStars.activeSelf, den.iconGems.activeSelf, den.labelXPNum.text });
@@ -54,7 +54,7 @@ public class QuestAndCollectionTests
 
 		GameStart.Tap(friends.buttonCollect);
 		Assert.Equal(new[] { 5, 17, 50 }, new[] { PlayerData.instance.stars, PlayerData.instance.gems, PlayerData.instance.experience });
-		Assert.Equal(new[] { "Cosy Den" }, log.scroller.buttonsGroup.GetComponentsInChildren<Button_QuestItem>().Select(r => r.labelName.text));
+		Assert.Equal(new[] { "Cosy Den", "Welcome Home" }, log.scroller.buttonsGroup.GetComponentsInChildren<Button_QuestItem>().Select(r => r.labelName.text));
 		Assert.Empty(Host.exceptions);
 	}
 

@@ -4,6 +4,8 @@
 public static class AnalyticsControl
 {
 	public static bool recordAnalytics = true;
+	// Off while the tutorial shows its own dialogs and cards.
+	public static bool recordModalAndCardAnalytics = true;
 
 	private static int _openModals;
 
@@ -20,8 +22,22 @@ public static class AnalyticsControl
 		_openModals = System.Math.Max(0, _openModals - 1);
 	}
 
+	/// <summary>
+	/// Forgets the modals counted while they were not recorded.
+	/// </summary>
+	public static void flushModal()
+	{
+		_openModals = 0;
+	}
+
+	public static void flushCard()
+	{
+	}
+
 	public static void trackModal(string inPage, bool inIsScreen)
 	{
+		if (!recordModalAndCardAnalytics)
+			return;
 		trackEvent(inPage + "#modal" + _openModals);
 	}
 

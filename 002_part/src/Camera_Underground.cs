@@ -13,7 +13,34 @@ public class Camera_Underground : MonoSingletonNoCreate<Camera_Underground>
 	public float minY = -30f;
 	public float maxY = -5f;
 
+	public float gameControlSpeed = 8f;
+	public bool gameControlled { get; private set; }
+
 	private int _topVisibleLayerId;
+	private Vector3 _gameControlledPosition;
+
+	// What the camera moves by.
+	public Transform parentTransform
+	{
+		get { return cam.transform; }
+	}
+
+	/// <summary>
+	/// The game takes the camera to inPosition, at once when inInstantSnap; the player's border
+	/// drags don't move it until ReleaseGameControl.
+	/// </summary>
+	public void SetGameControlledPosition(Vector3 inPosition, bool inInstantSnap = false)
+	{
+		gameControlled = true;
+		_gameControlledPosition = inPosition;
+		if (inInstantSnap)
+			cam.transform.position = inPosition;
+	}
+
+	public void ReleaseGameControl()
+	{
+		gameControlled = false;
+	}
 
 	private void Start()
 	{
@@ -27,7 +54,7 @@ public class Camera_Underground : MonoSingletonNoCreate<Camera_Underground>
 
 	public void ProcessBorderDrag(Vector2 inScreenPos)
 	{
-		if (!IsInDragBorder(inScreenPos))
+		if (gameControlled || !IsInDragBorder(inScreenPos))
 			return;
 		Vector3 position = cam.transform.position;
 		position.y = Mathf.Clamp(position.y + (inScreenPos.y < dragBorder ? -1f : 1f) * scrollSpeed * Time.deltaTime, minY, maxY);
@@ -42,6 +69,8 @@ public class Camera_Underground : MonoSingletonNoCreate<Camera_Underground>
 
 	private void Update()
 	{
+		if (gameControlled)
+			cam.transform.position = Vector3.MoveTowards(cam.transform.position, _gameControlledPosition, gameControlSpeed * Time.deltaTime);
 		int layerId = TopVisibleLayerId();
 		if (layerId != _topVisibleLayerId)
 		{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BVModels;
 using UnityEngine;
 
@@ -6,7 +7,7 @@ using UnityEngine;
 /// adds half its base value to what it sells for. Seated on furniture, it gains energy there (a
 /// bed) or spends it to earn gems (a mine), and it leaves a mine when its energy runs out.
 /// </summary>
-public class FSMBunny : MonoBehaviour
+public class FSMBunny : Touchable
 {
 	public const int ExperiencePerLevel = 100;
 
@@ -22,6 +23,31 @@ public class FSMBunny : MonoBehaviour
 	public bool ejectMe;
 	public Furniture interactFurniture;
 	public int interactNodeID = -1;
+	// The tiles still to walk while its machine is in "Move To Point".
+	public List<ZoneGridElement> goalPath = new List<ZoneGridElement>();
+	public float walkSpeed = 2f;
+
+	private void Start()
+	{
+		TouchRegister("World");
+	}
+
+	private void OnDestroy()
+	{
+		TouchUnregister();
+	}
+
+	/// <summary>
+	/// A tapped bunny is selected and shows its card, when the tutorial allows it.
+	/// </summary>
+	public override bool TouchRelease()
+	{
+		if (!MonoSingleton<TutorialManager>.instance.allowBunnyCard)
+			return false;
+		Zone.instance.selectedBunny = this;
+		HUDManager.instance.ShowPopup("Bunny_Card");
+		return true;
+	}
 
 	public static int GetLevelFromExperienceAmt(int inExperience)
 	{
@@ -125,6 +151,9 @@ public class FSMBunny : MonoBehaviour
 
 	private void Update()
 	{
+		SimpleStateMachine machine = GetComponent<SimpleStateMachine>();
+		if (machine != null && machine.currentStateName == "Move To Point")
+			WalkGoalPath(machine);
 		if (interactFurniture == null || ejectMe)
 			return;
 		if (updateBunnyEnergyFromFurnitureInteraction(Time.deltaTime, false))
@@ -132,6 +161,19 @@ public class FSMBunny : MonoBehaviour
 			ejectMe = true;
 			interactFurniture.EjectBunnyAtID(interactNodeID);
 		}
+	}
+
+	private void WalkGoalPath(SimpleStateMachine inMachine)
+	{
+		if (goalPath == null || goalPath.Count == 0)
+		{
+			inMachine.ForceExitCurrentState();
+			return;
+		}
+		Vector3 target = new Vector3(goalPath[0].position.x, -goalPath[0].position.y, transform.position.z);
+		transform.position = Vector3.MoveTowards(transform.position, target, walkSpeed * Time.deltaTime);
+		if (transform.position == target)
+			goalPath.RemoveAt(0);
 	}
 
 	public BunnyState getState()

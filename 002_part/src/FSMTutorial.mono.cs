@@ -1468,14 +1468,14 @@ public class FSMTutorial : SimpleState
 
                 if (furn != null)
                 {
-                    // Waits for the first piece of furniture holding at least one gem. The stage
-                    // moves to 2, so the dialog is queued at most once per entry even if several
-                    // items qualify.
+                    // Waits for the first piece of furniture holding at least one gem. The loop
+                    // stops there, so the dialog is queued once even if several items qualify.
                     if (furn.currentGems >= 1)
                     {
                         ShowDialogBoxWithText(LocalizationData.GetString("4356"), "/tutorial#MiningGems");
                         currentStateTime = 0;
                         gemCollectStage = 2;
+                        break;
                     }
                 }
             }            

@@ -14,6 +14,10 @@ public class HUDManager : MonoBehaviour
 	public bool showOnlyRareSilhouettes = false;
 	// Shown over a piece of furniture dragged where it cannot go.
 	public GameObject globalIconRejectDrag;
+	public HUD_LeftButtons leftButtons;
+	public HUD_RightButtons rightButtons;
+	// Objects the HUD copies, such as the tutorial's arrows.
+	public GameObject[] templatePrefabs = new GameObject[0];
 
 	private Popup _activePopup;
 
@@ -32,6 +36,34 @@ public class HUDManager : MonoBehaviour
 
 		Debug.LogError("Popup " + inName + " not found");
 		return null;
+	}
+
+	public GameObject GetTemplatePrefabWithName(string inName)
+	{
+		foreach (GameObject template in templatePrefabs)
+		{
+			if (template.name == inName)
+				return template;
+		}
+
+		Debug.LogError("Template " + inName + " not found");
+		return null;
+	}
+
+	public void HideActivePopup()
+	{
+		if (_activePopup != null && _activePopup.shown)
+			_activePopup.Hide();
+	}
+
+	/// <summary>
+	/// Forgets the popup shown last, closing it first when inHide.
+	/// </summary>
+	public void ClearActivePopup(bool inHide)
+	{
+		if (inHide && _activePopup != null && _activePopup.shown)
+			_activePopup.InstantHide();
+		_activePopup = null;
 	}
 
 	public void ShowPopup(string inName)

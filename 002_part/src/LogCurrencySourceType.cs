@@ -2,5 +2,6 @@ public enum LogCurrencySourceType
 {
 	RealMoney,
 	Store,
-	GemLode
+	GemLode,
+	Tutorial
 }

@@ -84,6 +84,15 @@ public class PlayerData
 	/// <summary>
 	/// Each new level reached shows the level-up popup in turn when asked to.
 	/// </summary>
+	/// <summary>
+	/// The experience still needed to reach inLevel.
+	/// </summary>
+	public int GetExperienceNeededForLevel(int inLevel)
+	{
+		LevelDef levelDef = levelDefs.Find(l => l.level == inLevel);
+		return levelDef == null ? 0 : Math.Max(0, levelDef.requiredExperience - experience);
+	}
+
 	public void AddExperience(int inAmount, bool inShowLevelUp)
 	{
 		int oldLevel = level;

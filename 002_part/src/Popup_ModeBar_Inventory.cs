@@ -11,6 +11,7 @@ public class Popup_ModeBar_Inventory : Popup
 	public string managerOption = "Furniture";
 	public float slotWidth = 120f;
 	public List<string> slotDefIDs = new List<string>();
+	public Rubberband_Scroller scroller;
 
 	private Furniture _draggedPiece;
 	private float _pressX;

@@ -8,12 +8,16 @@ public class Popup_Quest_Items : Popup
 {
 	public Rubberband_Scroller scroller;
 	public Button_QuestItem rowTemplate;
+	// After the tutorial, the arrow at the quest log button, hidden once the log is opened.
+	public TutorialArrow arrow;
 
 	private List<Button_QuestItem> _rows = new List<Button_QuestItem>();
 
 	public override void Show()
 	{
 		base.Show();
+		if (arrow != null)
+			arrow.gameObject.SetActive(false);
 		RefreshQuestButtons();
 	}
 

@@ -10,6 +10,13 @@ public class Popup_Store_Buy_Item : Popup
 	public bool sellMode;
 	public bool levelUpMode;
 	public TextMesh labelName;
+	public Button buttonBuy;
+	public Button buttonClose;
+
+	public bool isActive
+	{
+		get { return shown; }
+	}
 
 	public override void Show()
 	{

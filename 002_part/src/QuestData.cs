@@ -43,6 +43,14 @@ public class QuestData : MonoSingleton<QuestData>
 	}
 
 	/// <summary>
+	/// Counts towards the quest inDefID alone, as the tutorial's steps do.
+	/// </summary>
+	public void IncrementSingleQuestWithID(string inDefID, int inAmount, int inGuid)
+	{
+		IncrementQuestWithID(inDefID, inAmount, inGuid);
+	}
+
+	/// <summary>
 	/// Takes back what the object inGuid counted towards the quest, unless it is completed.
 	/// </summary>
 	public void DecrementQuestWithID(string inDefID, int inGuid)

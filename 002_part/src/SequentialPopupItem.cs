@@ -13,6 +13,8 @@ public class SequentialPopupItem
 	public SequentialPopupType seqType;
 	public string titleText = string.Empty;
 	public string dialogText = string.Empty;
+	// The analytics event of the dialog, recorded when it is shown.
+	public string analyticURI = string.Empty;
 	public string buttonText = string.Empty;
 	public int value;
 	public bool saveMe = true;

@@ -77,8 +77,18 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 			friendGift.dialogText = _shownItem.dialogText;
 			friendGift.isStars = _shownItem.seqType == SequentialPopupType.StarGiftFromFriend;
 		}
+		if (!string.IsNullOrEmpty(_shownItem.analyticURI))
+			AnalyticsControl.trackEvent(_shownItem.analyticURI);
 		if (_shownPopup != null)
 			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
+	}
+
+	/// <summary>
+	/// Nothing is queued or shown.
+	/// </summary>
+	public bool IsInactive()
+	{
+		return _shownItem == null && itemQueue.Count == 0;
 	}
 
 	private static string GetPopupName(SequentialPopupType inType)

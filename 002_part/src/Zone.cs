@@ -21,6 +21,12 @@ public class Zone : MonoBehaviour
 	public ZoneLayer[] layers = new ZoneLayer[0];
 
 	public Transform furnitureGroup;
+	public Transform bunniesGroup;
+	public Transform plantPatchesGroup;
+	public FSMBunny selectedBunny;
+	public PlantPatch selectedPlantPatch;
+	// The tutorial's state machine, run by TutorialManager while the tutorial is not completed.
+	public GameObject tutorial;
 	public Transform shadowGroup;
 	public Transform hudGroup;
 	public Transform tilesGroup;
@@ -94,6 +100,39 @@ public class Zone : MonoBehaviour
 		if (x < 0 || x >= gridSizeX || y >= gridSizeY)
 			return null;
 		return y < 0 ? skyGridElement : zoneGrid.grid[x, y];
+	}
+
+	/// <summary>
+	/// The shortest walk over tiles that are not obstacles from column inX, row inY to inGoalX,
+	/// inGoalY, the start left out; empty when there is none.
+	/// </summary>
+	public List<ZoneGridElement> AStarSearch(int inX, int inY, int inGoalX, int inGoalY)
+	{
+		List<ZoneGridElement> path = new List<ZoneGridElement>();
+		ZoneGridElement start = GetTile(inX, inY);
+		ZoneGridElement goal = GetTile(inGoalX, inGoalY);
+		if (start == null || goal == null || start == skyGridElement || goal == skyGridElement)
+			return path;
+		Dictionary<ZoneGridElement, ZoneGridElement> cameFrom = new Dictionary<ZoneGridElement, ZoneGridElement>();
+		Queue<ZoneGridElement> open = new Queue<ZoneGridElement>();
+		cameFrom[start] = null;
+		open.Enqueue(start);
+		while (open.Count > 0 && !cameFrom.ContainsKey(goal))
+		{
+			ZoneGridElement tile = open.Dequeue();
+			int x = (int)tile.position.x, y = (int)tile.position.y;
+			foreach (ZoneGridElement next in new ZoneGridElement[] { GetTile(x + 1, y), GetTile(x - 1, y), GetTile(x, y + 1), y > 0 ? GetTile(x, y - 1) : null })
+			{
+				if (next != null && !next.aStarObstacle && !cameFrom.ContainsKey(next))
+				{
+					cameFrom[next] = tile;
+					open.Enqueue(next);
+				}
+			}
+		}
+		for (ZoneGridElement tile = cameFrom.ContainsKey(goal) ? goal : null; tile != null && tile != start; tile = cameFrom[tile])
+			path.Insert(0, tile);
+		return path;
 	}
 
 	public void SetInteractMode(InteractMode inMode)

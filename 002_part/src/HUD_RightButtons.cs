@@ -1,0 +1,15 @@
+/// <summary>
+/// The HUD's buttons on the right: food, decorate, dig and two more; each can be enabled or
+/// disabled.
+/// </summary>
+public class HUD_RightButtons : HUD_ButtonGroup
+{
+	public Button foodBtn;
+	public Button decorateBtn;
+	public Button digBtn;
+
+	public void SetEnable(bool inFood, bool inDecorate, bool inDig, bool inFourth, bool inFifth)
+	{
+		SetEnableAt(inFood, inDecorate, inDig, inFourth, inFifth);
+	}
+}

@@ -1,0 +1,6 @@
+public enum PlantPatchCurrentState
+{
+	Empty,
+	GrowingPlant,
+	Grown
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Shown over a dance floor holding two bunnies: Start begins their breeding.
+/// </summary>
+public class Popup_Breed_Start : Popup
+{
+	public DanceFloor danceFloor;
+}

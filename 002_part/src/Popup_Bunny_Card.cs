@@ -1,0 +1,7 @@
+/// <summary>
+/// The card of the selected bunny; its name button opens the naming popup.
+/// </summary>
+public class Popup_Bunny_Card : Popup
+{
+	public Button buttonNameEdit;
+}
