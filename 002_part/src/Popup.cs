@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -48,6 +50,35 @@ public class Popup : ButtonResponder
 	/// </summary>
 	public virtual void Exit_Popup()
 	{
+	}
+
+	/// <summary>
+	/// The list's rows are made again from the template, one for each item, set up before they show.
+	/// </summary>
+	protected void RebuildRows<TRow, TItem>(List<TRow> inRows, TRow inTemplate, Rubberband_Scroller inScroller, IEnumerable<TItem> inItems, Action<TRow, TItem> inSetUp) where TRow : Button_RubberBandBase
+	{
+		foreach (TRow row in inRows)
+		{
+			if (row == null)
+				continue;
+			row.transform.parent = null;
+			Destroy(row.gameObject);
+		}
+		inRows.Clear();
+
+		foreach (TItem item in inItems)
+		{
+			GameObject rowObject = (GameObject)Instantiate(inTemplate.gameObject);
+			rowObject.name = "Row" + inRows.Count.ToString("00");
+			rowObject.transform.parent = inScroller.buttonsGroup;
+			TRow row = rowObject.GetComponent<TRow>();
+			inSetUp(row, item);
+			row.scroller = inScroller;
+			rowObject.SetActive(true);
+			inRows.Add(row);
+		}
+		inScroller.RearrangeButtons();
+		UpdateUI();
 	}
 
 	public override void ButtonRelease(string inAction)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The player's bug collection, a row for each pattern.
@@ -21,26 +20,7 @@ public class Popup_Bugs : Popup
 	public override void Show()
 	{
 		base.Show();
-		foreach (Button_BugItem row in _rows)
-		{
-			row.transform.parent = null;
-			Destroy(row.gameObject);
-		}
-		_rows.Clear();
-
-		foreach (BugPatternDef pattern in BugData.instance.patternDefs)
-		{
-			GameObject rowObject = (GameObject)Instantiate(rowTemplate.gameObject);
-			rowObject.name = "Row" + _rows.Count.ToString("00");
-			rowObject.transform.parent = scroller.buttonsGroup;
-			Button_BugItem row = rowObject.GetComponent<Button_BugItem>();
-			row.patternID = pattern.patternID;
-			row.scroller = scroller;
-			rowObject.SetActive(true);
-			_rows.Add(row);
-		}
-		scroller.RearrangeButtons();
-		UpdateUI();
+		RebuildRows(_rows, rowTemplate, scroller, BugData.instance.patternDefs, (row, pattern) => row.patternID = pattern.patternID);
 	}
 
 	public override void UpdateUI()

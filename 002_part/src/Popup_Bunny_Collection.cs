@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The bunnies the player has collected, a row for each species.
@@ -21,32 +20,18 @@ public class Popup_Bunny_Collection : Popup
 	public override void Show()
 	{
 		base.Show();
-		foreach (Button_BunnyCollection row in _rows)
-		{
-			row.transform.parent = null;
-			Destroy(row.gameObject);
-		}
-		_rows.Clear();
-
 		// A row for each species that a bunny item of the items chart is of.
+		List<InventoryItemDef> speciesItems = new List<InventoryItemDef>();
 		foreach (InventoryItemDef itemDef in MonoSingleton<ItemData>.instance.bunnyDefs)
 		{
-			BreedSpeciesDef speciesDef = BreedData.instance.GetSpeciesDefWithID(itemDef.bunnySpeciesID);
-			if (speciesDef == null || _rows.Exists(r => r.speciesDef == speciesDef))
-				continue;
-
-			GameObject rowObject = (GameObject)Instantiate(rowTemplate.gameObject);
-			rowObject.name = "Row" + _rows.Count.ToString("00");
-			rowObject.transform.parent = scroller.buttonsGroup;
-			Button_BunnyCollection row = rowObject.GetComponent<Button_BunnyCollection>();
-			row.itemDef = itemDef;
-			row.speciesDef = speciesDef;
-			row.scroller = scroller;
-			rowObject.SetActive(true);
-			_rows.Add(row);
+			if (BreedData.instance.GetSpeciesDefWithID(itemDef.bunnySpeciesID) != null && !speciesItems.Exists(d => d.bunnySpeciesID == itemDef.bunnySpeciesID))
+				speciesItems.Add(itemDef);
 		}
-		scroller.RearrangeButtons();
-		UpdateUI();
+		RebuildRows(_rows, rowTemplate, scroller, speciesItems, (row, itemDef) =>
+		{
+			row.itemDef = itemDef;
+			row.speciesDef = BreedData.instance.GetSpeciesDefWithID(itemDef.bunnySpeciesID);
+		});
 	}
 
 	public override void UpdateUI()

@@ -19,31 +19,7 @@ public class Popup_Quest_Items : Popup
 
 	public void RefreshQuestButtons()
 	{
-		foreach (Button_QuestItem row in _rows)
-		{
-			if (row == null)
-				continue;
-			row.transform.parent = null;
-			Destroy(row.gameObject);
-		}
-		_rows.Clear();
-
-		foreach (QuestDef quest in MonoSingleton<QuestData>.instance.playerQuestDefs)
-		{
-			if (quest.isSubQuest != "-1")
-				continue;
-
-			GameObject rowObject = (GameObject)Instantiate(rowTemplate.gameObject);
-			rowObject.name = "Row" + _rows.Count.ToString("00");
-			rowObject.transform.parent = scroller.buttonsGroup;
-			Button_QuestItem row = rowObject.GetComponent<Button_QuestItem>();
-			row.questDef = quest;
-			row.scroller = scroller;
-			rowObject.SetActive(true);
-			_rows.Add(row);
-		}
-		scroller.RearrangeButtons();
-		UpdateUI();
+		RebuildRows(_rows, rowTemplate, scroller, MonoSingleton<QuestData>.instance.playerQuestDefs.FindAll(q => q.isSubQuest == "-1"), (row, quest) => row.questDef = quest);
 	}
 
 	public override void UpdateUI()
