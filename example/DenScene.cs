@@ -266,7 +266,8 @@ public static class DenScene
 
 		Popup_Bunny_Card card = AddPopup<Popup_Bunny_Card>(inHud, "Bunny_Card", new Vector3(0f, 150f, 0f));
 		card.buttonNameEdit = AddButton(card, "NameEdit", 0f);
-		AddPopup<Popup_Bunny_Name>(inHud, "Bunny_Name", new Vector3(0f, 0f, 0f));
+		Popup_Bunny_Name bunnyName = AddPopup<Popup_Bunny_Name>(inHud, "Bunny_Name", new Vector3(0f, 0f, 0f));
+		AddButton(bunnyName, "OK", 0f);
 		Popup_ModeBar_Digging digging = AddPopup<Popup_ModeBar_Digging>(inHud, "ModeBar_Digging", new Vector3(0f, -320f, 0f));
 		digging.buttonGo = AddButton(digging, "Go", 150f);
 		digging.buttonCancel = AddButton(digging, "Cancel", -150f);
@@ -300,6 +301,8 @@ public static class DenScene
 		AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
 		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
 		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
+		Popup_Debug debug = AddPopup<Popup_Debug>(inHud, "Debug", new Vector3(0f, 0f, 0f));
+		AddButton(debug, "Tutorial:Skip", 0f);
 	}
 
 	private static Button[] AddHudButtons(HUD_ButtonGroup inGroup, float inX, params string[] inPopups)

@@ -4,4 +4,11 @@
 public class Popup_Bunny_Card : Popup
 {
 	public Button buttonNameEdit;
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "NameEdit")
+			HUDManager.instance.ShowPopup("Bunny_Name", false, true);
+		base.ButtonRelease(inAction);
+	}
 }
