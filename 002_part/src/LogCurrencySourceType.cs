@@ -1,4 +1,7 @@
 public enum LogCurrencySourceType
 {
-	RealMoney
+	RealMoney,
+	Store,
+	GemLode,
+	Tutorial
 }

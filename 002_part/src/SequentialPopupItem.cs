@@ -13,12 +13,17 @@ public class SequentialPopupItem
 	public SequentialPopupType seqType;
 	public string titleText = string.Empty;
 	public string dialogText = string.Empty;
+	// The analytics event of the dialog, recorded when it is shown.
+	public string analyticURI = string.Empty;
 	public string buttonText = string.Empty;
 	public int value;
 	public bool saveMe = true;
 	public bool closeOnOkReleased = true;
 	public Action okReleasedCallback;
 	public GiftDef giftDef;
+	// A Yes/No dialog answers its target responder, as "Yes" or "No" followed by the option.
+	public ButtonResponder targetResponder;
+	public string yesNoOption = string.Empty;
 	public QuestDef questDef;
 	public DeltaRemoteSerializable<SeqPopUpState> serializer;
 
