@@ -104,7 +104,7 @@ public class DeveloperTests
 
 		Assert.True(error.shown);
 		Assert.Contains("NetworkControl.sendData", error.labelDialogText.text);
-		GameStart.Tap(error.transform.Find("Close"));
+		GameStart.Tap(error.transform.Find("OK"));
 		Assert.False(error.shown);
 		Assert.Single(Metrics().Skip(logged), l => l.StartsWith("ERR|ClientError|"));
 

@@ -60,6 +60,14 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 		Popup_Daily_Bonus dailyBonus = _shownPopup as Popup_Daily_Bonus;
 		if (dailyBonus != null)
 			dailyBonus.currentDailyItem = _shownItem.value;
+		Popup_YesNo_Dialog yesNo = _shownPopup as Popup_YesNo_Dialog;
+		if (yesNo != null)
+		{
+			yesNo.dialogText = _shownItem.dialogText;
+			yesNo.yesNoOption = _shownItem.yesNoOption;
+			yesNo.yesNoResponder = _shownItem.targetResponder;
+			yesNo.isSequential = true;
+		}
 		Popup_Gift gift = _shownPopup as Popup_Gift;
 		if (gift != null)
 			gift.giftDef = _shownItem.giftDef;
@@ -69,8 +77,18 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 			friendGift.dialogText = _shownItem.dialogText;
 			friendGift.isStars = _shownItem.seqType == SequentialPopupType.StarGiftFromFriend;
 		}
+		if (!string.IsNullOrEmpty(_shownItem.analyticURI))
+			AnalyticsControl.trackEvent(_shownItem.analyticURI);
 		if (_shownPopup != null)
 			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
+	}
+
+	/// <summary>
+	/// Nothing is queued or shown.
+	/// </summary>
+	public bool IsInactive()
+	{
+		return _shownItem == null && itemQueue.Count == 0;
 	}
 
 	private static string GetPopupName(SequentialPopupType inType)
@@ -87,6 +105,9 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 				return "Star_Gift_To_Share";
 			case SequentialPopupType.DailyBonus:
 				return "Daily_Bonus";
+			case SequentialPopupType.SplashSingleButton:
+			case SequentialPopupType.SplashAlertNoCloseButton:
+				return "Splash_Dialog";
 			case SequentialPopupType.TutorialDialogNoOk:
 				return "Tutorial_Dialog_No_Ok";
 			default:

@@ -1,0 +1,371 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Unity's part for the den: what the Main scene holds (the world camera and its touch layer, the
+/// zone with its grid overlay, the furniture control and effects), the den's popups under the HUD,
+/// and the furniture prefabs under Resources (Furniture/ and the item id; their meshes at
+/// Furniture/Mesh_ and the item id). Art is blank; the children the prefabs' fields name are blank
+/// children.
+/// </summary>
+public static class DenScene
+{
+	public const string WorldLayer = "World";
+
+	public static void RegisterPrefabs()
+	{
+		RegisterFurniture("2001", new Vector3(1.8f, 0.8f, 1f), 1, null);
+		RegisterFurniture("2002", new Vector3(1.8f, 0.8f, 1f), 1, null);
+		RegisterFurniture("2003", new Vector3(2.8f, 0.8f, 1f), 2, null);
+		RegisterFurniture("2004", new Vector3(1.8f, 1.8f, 1f), 2, f => BuildMine(f));
+		Host.RegisterPrefab("Furniture/2005", () => BuildFurniture<DanceFloor>("2005", new Vector3(2.8f, 0.8f, 1f), 2, f => BuildDanceFloor((DanceFloor)f)));
+		Host.RegisterPrefab("Furniture/Mesh_2005", () => BuildMesh("2005"));
+		RegisterFurniture("5199", new Vector3(1.8f, 0.8f, 1f), 1, null);
+		Host.RegisterPrefab("Bunnies/Bunny", () => BuildBunny());
+	}
+
+	// A bunny: touched on the world layer, moved by its state machine.
+	private static GameObject BuildBunny()
+	{
+		FSMBunny bunny = GameScenes.Add<FSMBunny>(null, "Bunny");
+		bunny.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
+		bunny.gameObject.AddComponent<SimpleStateMachine>();
+		return bunny.gameObject;
+	}
+
+	private static void RegisterFurniture(string inDefID, Vector3 inSize, int inSeats, System.Action<Furniture> inExtra)
+	{
+		Host.RegisterPrefab("Furniture/" + inDefID, () => BuildFurniture<Furniture>(inDefID, inSize, inSeats, inExtra));
+		Host.RegisterPrefab("Furniture/Mesh_" + inDefID, () => BuildMesh(inDefID));
+	}
+
+	private static GameObject Blank(Component inParent, string inName)
+	{
+		return GameScenes.Add<Transform>(inParent, inName).gameObject;
+	}
+
+	private static GameObject BuildFurniture<T>(string inDefID, Vector3 inSize, int inSeats, System.Action<Furniture> inExtra) where T : Furniture
+	{
+		T furniture = GameScenes.Add<T>(null, "Furniture_" + inDefID);
+		furniture.gameObject.AddComponent<BoxCollider>().size = inSize;
+		furniture.gameObject.AddComponent<Rigidbody>();
+		furniture.furnitureMeshResource = "Mesh_" + inDefID;
+		furniture.shadowObject = Blank(furniture, "Shadow");
+		furniture.interactive = true;
+		furniture.draggable = true;
+		furniture.animOnIdle = "idle";
+		furniture.animOnInteract = "interact";
+		furniture.audioInteractStart = "bv_furniInteractStart";
+		furniture.audioInteractStop = "bv_furniInteractStop";
+		furniture.interactNodes = new FurnitureInteractNode[inSeats];
+		for (int i = 0; i < inSeats; i++)
+		{
+			Transform seat = Blank(furniture, "Seat" + i).transform;
+			seat.localPosition = new Vector3(i - (inSeats - 1) / 2f, 0f, -0.5f);
+			furniture.interactNodes[i] = new FurnitureInteractNode { interactNode = seat, anims = new[] { new FurnitureInteractNodeAnim { staticAnim = "sit" } } };
+		}
+		furniture.rotatorNodes = new[] { new FurnitureInteractRotator { objName = "Spinner", rotateOnlyWhenInteract = true, speed = new Vector3(0f, 90f, 0f) } };
+		if (inExtra != null)
+			inExtra(furniture);
+		return furniture.gameObject;
+	}
+
+	// A dance floor lies still on the floor: its body does not fall.
+	private static void BuildDanceFloor(DanceFloor inFloor)
+	{
+		inFloor.eggLocator = Blank(inFloor, "EggLocator").transform;
+		inFloor.GetComponent<Rigidbody>().isKinematic = true;
+	}
+
+	// The mine's sparkle chunks and its eight gem spawns.
+	private static void BuildMine(Furniture inMine)
+	{
+		inMine.isAMine = true;
+		inMine.animOnInteract = string.Empty;
+		inMine.interactNodes[0].anims[0].staticAnim = "gem";
+		inMine.interactNodes[1].anims[0].staticAnim = "gem";
+		Transform templates = Blank(inMine, "Templates").transform;
+		templates.gameObject.SetActive(false);
+		inMine.mineSparkly = Blank(templates, "MineSparkly");
+		foreach (string chunk in new[] { "Chunk1", "Chunk2", "Chunk3", "Chunk4" })
+			Blank(inMine.mineSparkly.transform, chunk);
+		MineGemSpawns spawns = GameScenes.Add<MineGemSpawns>(templates, "MineGemSpawns");
+		spawns.gemSpawns = new ParticleSystem[8];
+		for (int i = 0; i < 8; i++)
+			spawns.gemSpawns[i] = GameScenes.Add<ParticleSystem>(spawns, "Gem" + i);
+		inMine.mineGemSpawns = spawns.gameObject;
+	}
+
+	private static GameObject BuildMesh(string inDefID)
+	{
+		GameObject mesh = Blank(null, "Mesh_" + inDefID);
+		mesh.AddComponent<MeshRenderer>();
+		Animation animation = mesh.AddComponent<Animation>();
+		foreach (string clip in new[] { "idle", "interact" })
+			animation.AddClip(new AnimationClip(), clip);
+		Blank(mesh.GetComponent<Transform>(), "Spinner");
+		return mesh;
+	}
+
+	/// <summary>
+	/// The den as the Main scene holds it: the world camera looks at rows 0 to 11 of a grid of 16
+	/// columns and 40 rows; rows 0 to 6 are dug out.
+	/// </summary>
+	public static void BuildMain()
+	{
+		MainSceneControl main = GameScenes.Add<MainSceneControl>(null, "Main");
+		main.monoSingletonInitList = new List<MonoSingletonNoCreateMB>();
+		Transform templates = Blank(main, "Templates").transform;
+		templates.gameObject.SetActive(false);
+
+		Camera camera = GameScenes.Add<Camera>(main, "WorldCamera");
+		camera.transform.position = new Vector3(7.5f, -5.5f, -10f);
+		camera.orthographicSize = 6f;
+		Camera_Underground underground = camera.gameObject.AddComponent<Camera_Underground>();
+		underground.cam = camera;
+		main.monoSingletonInitList.Add(underground);
+		main.monoSingletonInitList.Add(GameScenes.Add<FurnitureControl>(main, "FurnitureControl"));
+		AddWorldTouchLayer(camera);
+
+		FXManager fx = GameScenes.Add<FXManager>(main, "FXManager");
+		foreach (string effect in new[] { "Furniture_Dust_Cloud", "Bunny_Dust_Cloud", "Coin_Explode" })
+			fx.fxList.Add(new FXEffectItem { name = effect, particleSystemPrefab = GameScenes.Add<ParticleSystem>(templates, effect).gameObject });
+
+		Zone zone = GameScenes.Add<Zone>(main, "Zone");
+		zone.furnitureGroup = Blank(zone, "Furniture").transform;
+		zone.shadowGroup = Blank(zone, "Shadows").transform;
+		zone.hudGroup = Blank(zone, "HUD").transform;
+		zone.tilesGroup = Blank(zone, "Tiles").transform;
+		zone.gridDigSquareGroup = Blank(zone, "GridDigSquares").transform;
+		zone.gridFillSquareGroup = Blank(zone, "GridFillSquares").transform;
+		zone.gridBackgroundChunksGroup = Blank(zone, "GridBackgroundChunks").transform;
+		zone.dugTileType = new TileType { name = "Dug", prefab = Blank(templates, "DugTile"), roomType = TileRoomType.HasFloor };
+		GameObject groundTile = Blank(templates, "GroundTile");
+		Blank(groundTile.transform, "colliderObject").AddComponent<BoxCollider>();
+		zone.groundTileType = new TileType { name = "Ground", prefab = groundTile, aStarObstacle = true };
+		zone.layers = new ZoneLayer[5];
+		for (int i = 0; i < zone.layers.Length; i++)
+			zone.layers[i] = new ZoneLayer { name = "Layer" + i, mat = new Material(Shader.Find("Background")) };
+		zone.tagPrefab = Blank(templates, "Tag");
+		zone.tagPrefab.AddComponent<MeshRenderer>();
+		zone.crackPrefab = Blank(templates, "Crack");
+		zone.crackPrefab.AddComponent<MeshRenderer>();
+		zone.fxDiggingPrefab = GameScenes.Add<ParticleSystem>(templates, "FXDigging").gameObject;
+		zone.shader_Tag_Dig = Shader.Find("Tag Dig");
+
+		zone.bunniesGroup = Blank(zone, "Bunnies").transform;
+		zone.plantPatchesGroup = Blank(zone, "PlantPatches").transform;
+		PlantPatch patch = GameScenes.Add<PlantPatch>(zone.plantPatchesGroup, "PlantPatch1");
+		patch.transform.position = new Vector3(10f, -1f, 0f);
+		patch.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.8f, 0.8f, 1f);
+		BuildTutorial(zone, patch);
+
+		GridSelectManager grid = GameScenes.Add<GridSelectManager>(zone, "GridSelectManager");
+		grid.gridRowPrefab = Blank(templates, "GridRow");
+		grid.gridRowPrefab.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[zone.gridSizeX * 8] };
+		grid.gridRowPrefab.AddComponent<MeshRenderer>();
+	}
+
+	// The tutorial: its den is the 4 by 4 tiles of columns 2 to 5, rows 7 to 10; its second room
+	// columns 8 to 11, rows 7 and 8. The store stands on the surface.
+	private static void BuildTutorial(Zone inZone, PlantPatch inPatch)
+	{
+		FSMTutorial tutorial = GameScenes.Add<FSMTutorial>(inZone, "Tutorial");
+		tutorial.gameObject.AddComponent<SimpleStateMachine>();
+		tutorial.gameObject.SetActive(false);
+		for (int y = 7; y < 11; y++)
+			for (int x = 2; x < 6; x++)
+				tutorial.initialDenTiles.Add(new Vector2(x, y));
+		for (int y = 7; y < 9; y++)
+			for (int x = 8; x < 12; x++)
+				tutorial.digRoomTiles.Add(new Vector2(x, y));
+		tutorial.firstPatch = inPatch;
+		tutorial.storeModel = Blank(inZone, "Store");
+		tutorial.storeModel.transform.position = new Vector3(2f, -1f, 0f);
+		inZone.tutorial = tutorial.gameObject;
+	}
+
+	// The world camera's touch layer comes after the HUD's, so popups over the den are touched first.
+	private static void AddWorldTouchLayer(Camera inCamera)
+	{
+		InputManager input = MonoSingletonNoCreate<InputManager>.instance;
+		if (input == null)
+			return;
+		List<InputManager.TouchLayer> layers = new List<InputManager.TouchLayer>(input.touchLayers);
+		layers.RemoveAll(l => l.name == WorldLayer);
+		layers.Add(new InputManager.TouchLayer { name = WorldLayer, camera = inCamera });
+		input.touchLayers = layers.ToArray();
+		foreach (InputManager.TouchLayerSet set in input.touchLayerSets)
+		{
+			if (set.name == "Normal" && System.Array.IndexOf(set.layerNames, WorldLayer) < 0)
+				set.layerNames = new List<string>(set.layerNames) { WorldLayer }.ToArray();
+		}
+	}
+
+	/// <summary>
+	/// The den's popups under the HUD: the furniture edit popup, the popup of the bunnies on a piece,
+	/// the furniture mode bar, and the icon shown over a piece that cannot go where it is dragged.
+	/// </summary>
+	public static void BuildPopups(HUDManager inHud)
+	{
+		inHud.globalIconRejectDrag = Blank(inHud, "IconRejectDrag");
+		inHud.globalIconRejectDrag.SetActive(false);
+
+		Popup_Furniture_Edit edit = AddPopup<Popup_Furniture_Edit>(inHud, "Furniture_Edit", new Vector3(0f, -250f, 0f));
+		edit.ReturnToInventoryButton = AddButton(edit, "ReturnToInventory", -300f);
+		AddButton(edit, "Sell", -180f);
+		edit.upgradeSpeedButton = AddButton(edit, "UpgradeSpeedConfirmation", 300f);
+		edit.upgradeSpeedFills = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+			edit.upgradeSpeedFills[i] = Blank(edit, "SpeedFill" + i);
+		edit.sliderRotation = GameScenes.Add<Slider_Rotation>(edit, "SliderRotation");
+		edit.sliderRotation.transform.localPosition = new Vector3(60f, 0f, -1f);
+		edit.sliderRotation.gameObject.AddComponent<BoxCollider>().size = new Vector3(320f, 40f, 1f);
+		edit.sliderRotation.knob = Blank(edit.sliderRotation, "Knob").transform;
+
+		Popup_Furniture_Interacting interacting = AddPopup<Popup_Furniture_Interacting>(inHud, "Furniture_Interacting", new Vector3(0f, 200f, 0f));
+		interacting.spriteBubble = GameScenes.Add<exSpriteBorder>(interacting, "Bubble");
+		interacting.labelAmount = GameScenes.Add<TextMesh>(interacting, "Amount");
+		interacting.groupTitleLabel = Blank(interacting, "TitleGroup").transform;
+		interacting.groupBunnyUIList = Blank(interacting, "BunnyRows").transform;
+		interacting.groupGemEarning = Blank(interacting, "GemEarning");
+		interacting.buttonCollect = AddButton(interacting.groupGemEarning.GetComponent<Transform>(), interacting, "Collect", 250f);
+		AddButton(interacting, "ReturnToInventory", -250f);
+		interacting.prefabBunnyUI = BuildBunnyRow(interacting);
+
+		Popup_ModeBar_Inventory modeBar = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Furniture", new Vector3(0f, -320f, 0f));
+		modeBar.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 120f, 1f);
+
+		BuildTutorialHud(inHud);
+	}
+
+	/// <summary>
+	/// The HUD's button rows, the tutorial's arrows and the popups the tutorial opens. A HUD button's
+	/// action names the popup it shows.
+	/// </summary>
+	private static void BuildTutorialHud(HUDManager inHud)
+	{
+		inHud.leftButtons = GameScenes.Add<HUD_LeftButtons>(inHud, "LeftButtons");
+		inHud.leftButtons.buttons = AddHudButtons(inHud.leftButtons, -450f, "Quest_Log", "Bug_Log", "Bunny_Collection", "Daily_Bonus");
+		inHud.leftButtons.questLogBtn = inHud.leftButtons.buttons[0];
+		inHud.rightButtons = GameScenes.Add<HUD_RightButtons>(inHud, "RightButtons");
+		inHud.rightButtons.buttons = AddHudButtons(inHud.rightButtons, 450f, "ModeBar_Seed", "ModeBar_Paint", "ModeBar_Digging", "Shop", "Buddy_List");
+		inHud.rightButtons.foodBtn = inHud.rightButtons.buttons[0];
+		inHud.rightButtons.decorateBtn = inHud.rightButtons.buttons[1];
+		inHud.rightButtons.digBtn = inHud.rightButtons.buttons[2];
+
+		Transform templates = Blank(inHud, "Templates").transform;
+		templates.gameObject.SetActive(false);
+		inHud.templatePrefabs = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			TutorialArrow arrow = GameScenes.Add<TutorialArrow>(templates, "TutorialArrow" + (i + 1));
+			arrow.label = GameScenes.Add<TextMesh>(arrow, "Text");
+			inHud.templatePrefabs[i] = arrow.gameObject;
+		}
+
+		Popup_Bunny_Card card = AddPopup<Popup_Bunny_Card>(inHud, "Bunny_Card", new Vector3(0f, 150f, 0f));
+		card.buttonNameEdit = AddButton(card, "NameEdit", 0f);
+		Popup_Bunny_Name bunnyName = AddPopup<Popup_Bunny_Name>(inHud, "Bunny_Name", new Vector3(0f, 0f, 0f));
+		AddButton(bunnyName, "OK", 0f);
+		Popup_ModeBar_Digging digging = AddPopup<Popup_ModeBar_Digging>(inHud, "ModeBar_Digging", new Vector3(0f, -320f, 0f));
+		digging.buttonGo = AddButton(digging, "Go", 150f);
+		digging.buttonCancel = AddButton(digging, "Cancel", -150f);
+		Popup_ModeBar_Paint paint = AddPopup<Popup_ModeBar_Paint>(inHud, "ModeBar_Paint", new Vector3(0f, -320f, 0f));
+		paint.furnitureButton = AddButton(paint, "Furniture", 0f);
+		Popup_ModeBar_Inventory seeds = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Seed", new Vector3(0f, -320f, 0f));
+		seeds.managerOption = "SeedPacket";
+		seeds.scroller = GameScenes.Add<Rubberband_Scroller>(seeds, "Scroller");
+		seeds.scroller.buttonsGroup = Blank(seeds.scroller, "Buttons").transform;
+		Popup_PlantPatch_Edit patch = AddPopup<Popup_PlantPatch_Edit>(inHud, "Object_PlantPatch", new Vector3(0f, 200f, 0f));
+		patch.buttonFinishNow = AddButton(patch, "FinishNow", 150f);
+		patch.labelTimeLeft = GameScenes.Add<TextMesh>(patch, "TimeLeft");
+		AddPopup<Popup_Tutorial_Dialog_No_Ok>(inHud, "Tutorial_Dialog_No_Ok", new Vector3(0f, 250f, 0f));
+		Popup_Store_Categories shop = AddPopup<Popup_Store_Categories>(inHud, "Shop", new Vector3(0f, 0f, 0f));
+		shop.bunniesButton = AddButton(shop, "Bunnies", -300f);
+		shop.foodButton = AddButton(shop, "Food", -150f);
+		shop.furnishingButton = AddButton(shop, "Furnishing", 0f);
+		shop.starsButton = AddButton(shop, "Stars", 150f);
+		shop.closeButton = AddButton(shop, "HideWithTween", 300f);
+		Popup_Store_Category category = AddPopup<Popup_Store_Category>(inHud, "ShopCategory", new Vector3(0f, 0f, 0f));
+		category.buttonBack = AddButton(category, "Back", -300f);
+		category.buttonBuy = AddButton(category, "BuyMode", -150f);
+		category.buttonSell = AddButton(category, "SellMode", 150f);
+		category.buttonClose = AddButton(category, "HideWithTween", 300f);
+		category.backgroundBuySell = Blank(category, "BackgroundBuySell");
+		category.scroller = GameScenes.Add<Rubberband_Scroller>(category, "Scroller");
+		category.scroller.buttonsGroup = Blank(category.scroller, "Buttons").transform;
+		Popup_Store_Buy_Item buy = (Popup_Store_Buy_Item)inHud.GetPopupPrefabWithName("Store_Buy_Item");
+		buy.buttonBuy = buy.GetComponentInChildren<Button>();
+		buy.buttonClose = AddButton(buy, "HideWithTween", 300f);
+		AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
+		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
+		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
+	}
+
+	private static Button[] AddHudButtons(HUD_ButtonGroup inGroup, float inX, params string[] inPopups)
+	{
+		Button[] buttons = new Button[inPopups.Length];
+		for (int i = 0; i < inPopups.Length; i++)
+		{
+			buttons[i] = GameScenes.Add<Button>(inGroup, inPopups[i] + "Button");
+			buttons[i].registerAtStart = true;
+			buttons[i].pressAction = string.Empty;
+			buttons[i].releaseAction = inPopups[i];
+			buttons[i].targetResponder = inGroup;
+			buttons[i].closesParent = false;
+			buttons[i].transform.localPosition = new Vector3(inX, 250f - i * 100f, -1f);
+			buttons[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+		}
+		return buttons;
+	}
+
+	private static T AddPopup<T>(HUDManager inHud, string inName, Vector3 inPosition) where T : Popup
+	{
+		T popup = GameScenes.Add<T>(inHud, inName);
+		popup.gameObject.SetActive(false);
+		popup.transform.localPosition = inPosition;
+		popup.titleLabel = GameScenes.Add<TextMesh>(popup, "Title");
+		return popup;
+	}
+
+	private static Button AddButton(Popup inPopup, string inAction, float inX)
+	{
+		return AddButton(inPopup.transform, inPopup, inAction, inX);
+	}
+
+	private static Button AddButton(Transform inParent, Popup inPopup, string inAction, float inX)
+	{
+		Button button = GameScenes.Add<Button>(inParent, inAction);
+		button.registerAtStart = true;
+		button.pressAction = string.Empty;
+		button.releaseAction = inAction;
+		button.parent_Responder = inPopup;
+		button.closesParent = false;
+		button.transform.localPosition = new Vector3(inX, 0f, -1f);
+		button.gameObject.AddComponent<BoxCollider>().size = new Vector3(100f, 40f, 1f);
+		return button;
+	}
+
+	// A row of the bunnies popup; tapping its Eject button sends the bunny off the piece.
+	private static GameObject BuildBunnyRow(Popup_Furniture_Interacting inPopup)
+	{
+		Button_BunnyInteractItem row = GameScenes.Add<Button_BunnyInteractItem>(inPopup, "BunnyRow");
+		row.gameObject.SetActive(false);
+		row.registerAtStart = true;
+		row.pressAction = string.Empty;
+		row.releaseAction = "Eject";
+		row.closesParent = false;
+		row.targetResponder = row;
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(400f, 60f, 1f);
+		row.labelName = GameScenes.Add<TextMesh>(row, "Name");
+		row.labelEnergy = GameScenes.Add<TextMesh>(row, "Energy");
+		row.labelGemsPerMinute = GameScenes.Add<TextMesh>(row, "PerMinute");
+		row.progressEnergy = GameScenes.Add<ProgressBar>(row, "EnergyBar");
+		row.progressEnergy.fillBar = Blank(row.progressEnergy, "Fill").transform;
+		row.iconEarnEnergy = Blank(row, "IconEnergy");
+		row.iconEarnGems = Blank(row, "IconGems");
+		row.iconLoader = GameScenes.Add<TextureLoader>(row, "Icon");
+		return row.gameObject;
+	}
+}
