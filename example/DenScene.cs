@@ -301,8 +301,6 @@ public static class DenScene
 		AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
 		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
 		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
-		Popup_Debug debug = AddPopup<Popup_Debug>(inHud, "Debug", new Vector3(0f, 0f, 0f));
-		AddButton(debug, "Tutorial:Skip", 0f);
 	}
 
 	private static Button[] AddHudButtons(HUD_ButtonGroup inGroup, float inX, params string[] inPopups)

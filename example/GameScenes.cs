@@ -92,7 +92,9 @@ public static class GameScenes
 		DebugManager debug = Add<DebugManager>(core, "DebugManager");
 		debug.releaseMode = inEnvironment == "prod";
 		debug.showDebugButton = true;
-		Button debugButton = AddButton(debug, "DebugButton", "Debug", Add<PopupOpener>(core, "PopupOpener"), null);
+		HUD_ButtonGroup debugGroup = Add<HUD_ButtonGroup>(core, "DebugButtonGroup");
+		Button debugButton = AddButton(debug, "DebugButton", "Debug", debugGroup, null);
+		debugGroup.buttons = new Button[] { debugButton };
 		debugButton.transform.localPosition = new Vector3(450f, 330f, 0f);
 		debugButton.gameObject.SetActive(false);
 		debug.objectDebug = debugButton.gameObject;

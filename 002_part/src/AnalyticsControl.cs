@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public static class AnalyticsControl
 {
 	public static bool recordAnalytics = true;
+	// Off while the tutorial shows its own dialogs and cards.
 	public static bool recordModalAndCardAnalytics = true;
 
 	private const byte TypeEvent = 0, TypeModal = 1, TypeCard = 2;
