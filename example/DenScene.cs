@@ -132,6 +132,9 @@ public static class DenScene
 			fx.fxList.Add(new FXEffectItem { name = effect, particleSystemPrefab = GameScenes.Add<ParticleSystem>(templates, effect).gameObject });
 
 		Zone zone = GameScenes.Add<Zone>(main, "Zone");
+		BoxCollider ground = zone.gameObject.AddComponent<BoxCollider>();
+		ground.center = new Vector3(zone.gridSizeX / 2f - 0.5f, 0.5f - zone.gridSizeY / 2f, 2f);
+		ground.size = new Vector3(zone.gridSizeX, zone.gridSizeY, 0.1f);
 		zone.furnitureGroup = Blank(zone, "Furniture").transform;
 		zone.shadowGroup = Blank(zone, "Shadows").transform;
 		zone.hudGroup = Blank(zone, "HUD").transform;
@@ -166,18 +169,18 @@ public static class DenScene
 		grid.gridRowPrefab.AddComponent<MeshRenderer>();
 	}
 
-	// The tutorial: its den is the 4 by 4 tiles of columns 2 to 5, rows 7 to 10; its second room
-	// columns 8 to 11, rows 7 and 8. The store stands on the surface.
+	// The tutorial: its den is the 8 by 2 tiles of columns 1 to 8, rows 7 and 8, in view of its
+	// camera; its second room columns 10 to 13, rows 7 and 8. The store stands on the surface.
 	private static void BuildTutorial(Zone inZone, PlantPatch inPatch)
 	{
 		FSMTutorial tutorial = GameScenes.Add<FSMTutorial>(inZone, "Tutorial");
 		tutorial.gameObject.AddComponent<SimpleStateMachine>();
 		tutorial.gameObject.SetActive(false);
-		for (int y = 7; y < 11; y++)
-			for (int x = 2; x < 6; x++)
+		for (int y = 7; y < 9; y++)
+			for (int x = 1; x < 9; x++)
 				tutorial.initialDenTiles.Add(new Vector2(x, y));
 		for (int y = 7; y < 9; y++)
-			for (int x = 8; x < 12; x++)
+			for (int x = 10; x < 14; x++)
 				tutorial.digRoomTiles.Add(new Vector2(x, y));
 		tutorial.firstPatch = inPatch;
 		tutorial.storeModel = Blank(inZone, "Store");
@@ -241,7 +244,7 @@ public static class DenScene
 
 	/// <summary>
 	/// The HUD's button rows, the tutorial's arrows and the popups the tutorial opens. A HUD button's
-	/// action names the popup it shows.
+	/// action names the popup it shows (Food: the seed bar on food).
 	/// </summary>
 	private static void BuildTutorialHud(HUDManager inHud)
 	{
@@ -249,7 +252,7 @@ public static class DenScene
 		inHud.leftButtons.buttons = AddHudButtons(inHud.leftButtons, -450f, "Quest_Log", "Bug_Log", "Bunny_Collection", "Daily_Bonus");
 		inHud.leftButtons.questLogBtn = inHud.leftButtons.buttons[0];
 		inHud.rightButtons = GameScenes.Add<HUD_RightButtons>(inHud, "RightButtons");
-		inHud.rightButtons.buttons = AddHudButtons(inHud.rightButtons, 450f, "ModeBar_Seed", "ModeBar_Paint", "ModeBar_Digging", "Shop", "Buddy_List");
+		inHud.rightButtons.buttons = AddHudButtons(inHud.rightButtons, 450f, "Food", "ModeBar_Paint", "ModeBar_Digging", "Shop", "Buddy_List");
 		inHud.rightButtons.foodBtn = inHud.rightButtons.buttons[0];
 		inHud.rightButtons.decorateBtn = inHud.rightButtons.buttons[1];
 		inHud.rightButtons.digBtn = inHud.rightButtons.buttons[2];
@@ -275,6 +278,7 @@ public static class DenScene
 		paint.furnitureButton = AddButton(paint, "Furniture", 0f);
 		Popup_ModeBar_Inventory seeds = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Seed", new Vector3(0f, -320f, 0f));
 		seeds.managerOption = "SeedPacket";
+		seeds.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 120f, 1f);
 		seeds.scroller = GameScenes.Add<Rubberband_Scroller>(seeds, "Scroller");
 		seeds.scroller.buttonsGroup = Blank(seeds.scroller, "Buttons").transform;
 		Popup_PlantPatch_Edit patch = AddPopup<Popup_PlantPatch_Edit>(inHud, "Object_PlantPatch", new Vector3(0f, 200f, 0f));

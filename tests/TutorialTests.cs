@@ -42,10 +42,38 @@ public class TutorialTests
 		}
 	}
 
-	private static void TapWorld(Transform inTarget)
+	private static void TapWorld(Vector3 inScreen)
 	{
-		Host.Press(MonoSingletonNoCreate<Camera_Underground>.instance.cam.WorldToScreenPoint(inTarget.position));
+		Host.Press(inScreen);
 		Host.RunFrame();
+		Host.Release();
+		Host.RunFrame();
+	}
+
+	private static Vector3 OnScreen(Vector3 inWorld)
+	{
+		return MonoSingletonNoCreate<Camera_Underground>.instance.cam.WorldToScreenPoint(inWorld);
+	}
+
+	private static Vector3 OnScreen(float inX, float inRow)
+	{
+		return OnScreen(new Vector3(inX, -inRow, 0f));
+	}
+
+	// A touch pressed at the first point, moved a frame each tenth of the way to the others and
+	// released at the last.
+	private static void Drag(params Vector3[] inPoints)
+	{
+		Host.Press(inPoints[0]);
+		Host.RunFrame();
+		for (int i = 1; i < inPoints.Length; i++)
+		{
+			for (int step = 1; step <= 10; step++)
+			{
+				Host.Move(Vector3.Lerp(inPoints[i - 1], inPoints[i], step / 10f));
+				Host.RunFrame();
+			}
+		}
 		Host.Release();
 		Host.RunFrame();
 	}
@@ -79,7 +107,7 @@ public class TutorialTests
 		TutorialArrow arrow = Tutorial().arrow;
 		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == bunny.transform, 5f));
 		Assert.True(Host.RunUntil(() => bunny.GetComponent<SimpleStateMachine>().currentStateName == string.Empty, 20f));
-		TapWorld(bunny.transform);
+		TapWorld(OnScreen(bunny.transform.position));
 		Popup_Bunny_Card card = Popup<Popup_Bunny_Card>("Bunny_Card");
 		Assert.True(card.shown);
 		Host.RunFrames(2);
@@ -106,7 +134,31 @@ public class TutorialTests
 		Assert.True(digging.shown);
 		CloseDialogs(1);
 		Assert.True(digging.buttonGo.disabled && digging.buttonCancel.disabled);
+
+		// Row 7 of the den marked by a drag, row 8 tile by tile, one tapped off and on again: Go
+		// comes on once every den tile is marked.
+		Drag(OnScreen(1f, 7f), OnScreen(8f, 7f));
+		Assert.Equal(8, Zone.instance.digTiles.Count);
+		Assert.True(Zone.instance.GetTile(6, 7).tag_Dig && !Zone.instance.GetTile(9, 7).tag_Dig);
+		for (int x = 1; x <= 8; x++)
+			TapWorld(OnScreen(x, 8f));
+		TapWorld(OnScreen(8f, 8f));
+		Assert.True(digging.buttonGo.disabled);
+		TapWorld(OnScreen(8f, 8f));
+		Host.RunFrame();
+		Assert.False(digging.buttonGo.disabled);
 		Assert.Equal(new[] { "StartTutorial", "ShowPortal", "NameBunny", "DigDenBegin" }, steps);
+		GameStart.Tap(digging.buttonGo);
+		Assert.False(digging.shown);
+		Assert.Equal(InteractMode.Normal, Zone.instance.interactMode);
+
+		// The bunny digs out a tile an energy until it has none.
+		Assert.True(Host.RunUntil(() => reach("OutOfEnergy"), 5f));
+		Assert.True(Host.RunUntil(() => bunny.energy < 1f, 20f));
+		Assert.Equal(9, Tutorial().initialDenTiles.FindAll(t => Zone.instance.GetTile((int)t.x, (int)t.y).digState == DigStateEnum.Rough).Count);
+		Assert.Equal(7, Zone.instance.digTiles.Count);
+		CloseDialogs(1);
+		Assert.Equal(new[] { "StartTutorial", "ShowPortal", "NameBunny", "DigDenBegin", "OutOfEnergy" }, steps);
 	}
 
 	[Fact]

@@ -5,11 +5,13 @@ using UnityEngine;
 /// <summary>
 /// A bunny in the garden. A bunny gains a level every ExperiencePerLevel points, and each level
 /// adds half its base value to what it sells for. Seated on furniture, it gains energy there (a
-/// bed) or spends it to earn gems (a mine), and it leaves a mine when its energy runs out.
+/// bed) or spends it to earn gems (a mine), and it leaves a mine when its energy runs out. Off the
+/// furniture it digs out the tiles the player marked, DigEnergyPerTile each.
 /// </summary>
 public class FSMBunny : Touchable
 {
 	public const int ExperiencePerLevel = 100;
+	public const float DigEnergyPerTile = 1f;
 
 	public int guid;
 	public int experience;
@@ -26,6 +28,11 @@ public class FSMBunny : Touchable
 	// The tiles still to walk while its machine is in "Move To Point".
 	public List<ZoneGridElement> goalPath = new List<ZoneGridElement>();
 	public float walkSpeed = 2f;
+	// Of a tile's hit points, what it digs away a second; the tile it digs, from beside it.
+	public float digPerSecond = 1f;
+	public ZoneGridElement digTile;
+
+	private float _nextDigSearch;
 
 	private void Start()
 	{
@@ -154,6 +161,8 @@ public class FSMBunny : Touchable
 		SimpleStateMachine machine = GetComponent<SimpleStateMachine>();
 		if (machine != null && machine.currentStateName == "Move To Point")
 			WalkGoalPath(machine);
+		else if (interactFurniture == null && machine != null)
+			Dig(machine);
 		if (interactFurniture == null || ejectMe)
 			return;
 		if (updateBunnyEnergyFromFurnitureInteraction(Time.deltaTime, false))
@@ -161,6 +170,65 @@ public class FSMBunny : Touchable
 			ejectMe = true;
 			interactFurniture.EjectBunnyAtID(interactNodeID);
 		}
+	}
+
+	/// <summary>
+	/// Once the player has left dig mode, an idle bunny with the energy walks beside the nearest
+	/// marked tile it can reach, then digs it out; a tile whose mark is taken off is left.
+	/// </summary>
+	private void Dig(SimpleStateMachine inMachine)
+	{
+		if (digTile != null && !digTile.tag_Dig)
+		{
+			digTile.isBeingWorkedOn = false;
+			digTile.SetFXDigging(false);
+			digTile = null;
+		}
+		if (inMachine.currentStateName.Length > 0)
+			return;
+		if (digTile == null)
+		{
+			if (Zone.instance.interactMode != InteractMode.Dig && energy >= DigEnergyPerTile && Zone.instance.digTiles.Count > 0 && Time.time >= _nextDigSearch)
+				FindDigTile(inMachine);
+			return;
+		}
+		digTile.SetFXDigging(true);
+		digTile.hp -= digPerSecond * Time.deltaTime;
+		if (digTile.hp > 0f)
+			return;
+		digTile.isBeingWorkedOn = false;
+		Zone.instance.DigOut(digTile);
+		digTile = null;
+		SubEnergy(DigEnergyPerTile);
+	}
+
+	private void FindDigTile(SimpleStateMachine inMachine)
+	{
+		Zone zone = Zone.instance;
+		int x = Mathf.RoundToInt(transform.position.x), y = Mathf.RoundToInt(-transform.position.y);
+		List<ZoneGridElement> nearest = null;
+		_nextDigSearch = Time.time + 0.5f;
+		foreach (ZoneGridElement tile in zone.digTiles)
+		{
+			int tileX = (int)tile.position.x, tileY = (int)tile.position.y;
+			foreach (ZoneGridElement side in new ZoneGridElement[] { zone.GetTile(tileX - 1, tileY), zone.GetTile(tileX + 1, tileY), zone.GetTile(tileX, tileY - 1), zone.GetTile(tileX, tileY + 1) })
+			{
+				if (tile.isBeingWorkedOn || side == null || side == zone.skyGridElement || side.aStarObstacle)
+					continue;
+				bool here = side.position.x == x && side.position.y == y;
+				List<ZoneGridElement> path = here ? new List<ZoneGridElement>() : zone.AStarSearch(x, y, (int)side.position.x, (int)side.position.y);
+				if ((here || path.Count > 0) && (nearest == null || path.Count < nearest.Count))
+				{
+					nearest = path;
+					digTile = tile;
+				}
+			}
+		}
+		if (digTile == null)
+			return;
+		digTile.isBeingWorkedOn = true;
+		goalPath = nearest;
+		inMachine.SetState("Move To Point");
 	}
 
 	private void WalkGoalPath(SimpleStateMachine inMachine)

@@ -1,6 +1,6 @@
 /// <summary>
 /// The HUD's buttons on the right: food, decorate, dig and two more; each can be enabled or
-/// disabled.
+/// disabled. The food button (action Food) opens the seed bar on the food the player has.
 /// </summary>
 public class HUD_RightButtons : HUD_ButtonGroup
 {
@@ -11,5 +11,13 @@ public class HUD_RightButtons : HUD_ButtonGroup
 	public void SetEnable(bool inFood, bool inDecorate, bool inDig, bool inFourth, bool inFifth)
 	{
 		SetEnableAt(inFood, inDecorate, inDig, inFourth, inFifth);
+	}
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "Food")
+			((Popup_ModeBar_Inventory)HUDManager.instance.GetPopupPrefabWithName("ModeBar_Seed")).ShowOption("Plant");
+		else
+			base.ButtonRelease(inAction);
 	}
 }

@@ -1,15 +1,84 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// A patch of the garden where a seed grows into food.
+/// A patch of the garden where a seed grows into food, in growthTime seconds unless paused. A tap
+/// (while it may be touched) selects an empty patch and opens the seed bar, shows a growing one's
+/// popup, and picks a grown plant into the inventory.
 /// </summary>
 public class PlantPatch : Touchable
 {
+	public const string PickQuestID = "242";
+	// The tutorial's planting lessons, each counted by one planting, in turn.
+	public static readonly string[] PlantQuestIDs = { "701", "269" };
+
 	public PlantPatchCurrentState state = PlantPatchCurrentState.Empty;
 	public bool paused;
-	public int growthTime;
+	public int growthTime = 120;
+	public float timeSincePlanted;
+	public InventoryItemDef plantDef;
+
+	private bool _touchable = true;
+
+	private void Start()
+	{
+		TouchRegister("World");
+	}
+
+	private void OnDestroy()
+	{
+		TouchUnregister();
+	}
 
 	public void SetTouchable(bool inTouchable)
 	{
+		_touchable = inTouchable;
+	}
+
+	public float timeLeft
+	{
+		get { return Mathf.Max(0f, growthTime - timeSincePlanted); }
+	}
+
+	public void Plant(InventoryItemDef inPlantDef)
+	{
+		plantDef = inPlantDef;
+		timeSincePlanted = 0f;
+		state = PlantPatchCurrentState.GrowingPlant;
+		string quest = Array.Find(PlantQuestIDs, q => !MonoSingleton<QuestData>.instance.IsQuestComplete(q));
+		if (quest != null)
+			MonoSingleton<QuestData>.instance.IncrementQuestWithID(quest);
+	}
+
+	public void FinishGrowing()
+	{
+		timeSincePlanted = growthTime;
+		state = PlantPatchCurrentState.Grown;
+	}
+
+	public override bool TouchRelease()
+	{
+		if (!_touchable)
+			return false;
+		if (state == PlantPatchCurrentState.Grown)
+		{
+			PlayerData.instance.AddToInventory(plantDef.defID);
+			MonoSingleton<QuestData>.instance.IncrementQuestWithID(PickQuestID);
+			plantDef = null;
+			state = PlantPatchCurrentState.Empty;
+			return true;
+		}
+		HUDManager.instance.ShowPopup(state == PlantPatchCurrentState.Empty ? "ModeBar_Seed" : "Object_PlantPatch");
+		Zone.instance.selectedPlantPatch = this;
+		return true;
+	}
+
+	private void Update()
+	{
+		if (state != PlantPatchCurrentState.GrowingPlant || paused)
+			return;
+		timeSincePlanted += Time.deltaTime;
+		if (timeSincePlanted >= growthTime)
+			state = PlantPatchCurrentState.Grown;
 	}
 }

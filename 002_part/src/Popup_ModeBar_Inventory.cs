@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The mode bar of the owned pieces of furniture, a slot each, left to right in the order of the
-/// items chart. A piece dragged out of its slot leaves the inventory and is dragged into the den as
-/// a new piece; the bar hides while a piece is dragged.
+/// The inventory's mode bar, a slot each, left to right in the order of the items chart, for the
+/// kind of item its managerOption names. Furniture: the owned pieces; a piece dragged out of its
+/// slot leaves the inventory and is dragged into the den as a new piece, the bar hidden meanwhile.
+/// SeedPacket: the plants to grow; a tap plants one in the selected patch. Plant: the food owned;
+/// one dragged onto a bunny feeds it.
 /// </summary>
 public class Popup_ModeBar_Inventory : Popup
 {
@@ -13,8 +15,31 @@ public class Popup_ModeBar_Inventory : Popup
 	public List<string> slotDefIDs = new List<string>();
 	public Rubberband_Scroller scroller;
 
+	public const string FeedQuestID = "243";
+
 	private Furniture _draggedPiece;
 	private float _pressX;
+	private string _ownOption;
+
+	/// <summary>
+	/// Shows the bar on another kind of item; once closed it is on its own again.
+	/// </summary>
+	public void ShowOption(string inOption)
+	{
+		if (_ownOption == null)
+			_ownOption = managerOption;
+		managerOption = inOption;
+		HUDManager.instance.ShowPopup(name);
+	}
+
+	public override void Exit_Popup()
+	{
+		base.Exit_Popup();
+		if (_ownOption != null)
+			managerOption = _ownOption;
+		_ownOption = null;
+		Zone.instance.selectedPlantPatch = null;
+	}
 
 	public override void Show()
 	{
@@ -38,12 +63,33 @@ public class Popup_ModeBar_Inventory : Popup
 	private void UpdateSlots()
 	{
 		slotDefIDs.Clear();
-		foreach (InventoryItemDef itemDef in MonoSingleton<ItemData>.instance.furnitureDefs)
+		ItemData items = MonoSingleton<ItemData>.instance;
+		foreach (InventoryItemDef itemDef in managerOption == "Furniture" ? items.furnitureDefs : items.veggieDefs)
 		{
 			InventoryItem owned = PlayerData.instance.GetInventoryItem(itemDef.defID);
-			if (owned != null && owned.ownedNumber > 0)
+			if (managerOption == "SeedPacket" || (owned != null && owned.ownedNumber > 0))
 				slotDefIDs.Add(itemDef.defID);
 		}
+		if (scroller == null)
+			return;
+		while (scroller.buttonsGroup.childCount > 0)
+		{
+			Transform slot = scroller.buttonsGroup.GetChild(0);
+			slot.parent = null;
+			Destroy(slot.gameObject);
+		}
+		for (int i = 0; i < slotDefIDs.Count; i++)
+		{
+			Transform slot = new GameObject(slotDefIDs[i]).transform;
+			slot.parent = scroller.buttonsGroup;
+			slot.position = transform.position + new Vector3((i + 0.5f - slotDefIDs.Count / 2f) * slotWidth, 0f, 0f);
+		}
+	}
+
+	private string PressedSlot()
+	{
+		int slot = Mathf.FloorToInt((_pressX - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
+		return slot < 0 || slot >= slotDefIDs.Count ? null : slotDefIDs[slot];
 	}
 
 	// The slot is the one pressed, before the touch moved.
@@ -53,13 +99,24 @@ public class Popup_ModeBar_Inventory : Popup
 		return true;
 	}
 
+	public override bool TouchRelease()
+	{
+		PlantPatch patch = Zone.instance.selectedPlantPatch;
+		string defID = PressedSlot();
+		if (managerOption != "SeedPacket" || patch == null || defID == null || patch.state != PlantPatchCurrentState.Empty)
+			return false;
+		patch.Plant(MonoSingleton<ItemData>.instance.GetItemDefWithDefID(defID));
+		Hide();
+		return true;
+	}
+
 	public override void TouchDragStart()
 	{
-		int slot = Mathf.FloorToInt((_pressX - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
-		if (slot < 0 || slot >= slotDefIDs.Count)
+		string defID = PressedSlot();
+		if (defID == null || managerOption != "Furniture")
 			return;
-		PlayerData.instance.RemoveFromInventory(slotDefIDs[slot]);
-		_draggedPiece = FurnitureDataControl.instance.SpawnFurniture(slotDefIDs[slot], Vector3.zero);
+		PlayerData.instance.RemoveFromInventory(defID);
+		_draggedPiece = FurnitureDataControl.instance.SpawnFurniture(defID, Vector3.zero);
 		_draggedPiece.Init();
 		_draggedPiece.TouchDragStart();
 	}
@@ -75,5 +132,25 @@ public class Popup_ModeBar_Inventory : Popup
 		if (_draggedPiece != null)
 			_draggedPiece.TouchDragRelease(inPos);
 		_draggedPiece = null;
+		string defID = PressedSlot();
+		if (managerOption == "Plant" && defID != null)
+			Feed(MonoSingleton<ItemData>.instance.GetItemDefWithDefID(defID));
+	}
+
+	// The food goes to the bunny it is dropped on, giving it the food's energy.
+	private void Feed(InventoryItemDef inFood)
+	{
+		Vector3 point = MonoSingletonNoCreate<Camera_Underground>.instance.cam.ScreenToWorldPoint(GetTouchPos(false));
+		foreach (Transform bunnyTransform in Zone.instance.bunniesGroup)
+		{
+			Bounds bounds = bunnyTransform.GetComponent<Collider>().bounds;
+			if (point.x < bounds.min.x || point.x > bounds.max.x || point.y < bounds.min.y || point.y > bounds.max.y)
+				continue;
+			bunnyTransform.GetComponent<FSMBunny>().AddEnergy(inFood.plantGiveEnergy, true, true);
+			PlayerData.instance.RemoveFromInventory(inFood.defID);
+			MonoSingleton<QuestData>.instance.IncrementQuestWithID(FeedQuestID);
+			UpdateSlots();
+			return;
+		}
 	}
 }

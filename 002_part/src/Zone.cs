@@ -4,9 +4,11 @@ using UnityEngine;
 /// <summary>
 /// The player's underground garden: its grid of tiles (row 0 at the top, a tile's world position
 /// is x, -row), what the player is doing in it and what is selected. The first rows are the
-/// surface; the rows down to dugRows start dug out, the rest is ground to dig.
+/// surface; the rows down to dugRows start dug out, the rest is ground to dig. In dig mode a tap on
+/// the ground marks its tile for digging or takes the mark off, and a drag does so to each tile it
+/// crosses as to the first.
 /// </summary>
-public class Zone : MonoBehaviour
+public class Zone : Touchable
 {
 	public static Zone instance { get; private set; }
 
@@ -46,6 +48,7 @@ public class Zone : MonoBehaviour
 	public ZoneGrid zoneGrid;
 
 	private Touchable _selectedTouchable;
+	private bool _marking;
 
 	private void Awake()
 	{
@@ -55,6 +58,12 @@ public class Zone : MonoBehaviour
 	private void Start()
 	{
 		Init();
+		TouchRegister("World");
+	}
+
+	private void OnDestroy()
+	{
+		TouchUnregister();
 	}
 
 	/// <summary>
@@ -133,6 +142,62 @@ public class Zone : MonoBehaviour
 		for (ZoneGridElement tile = cameFrom.ContainsKey(goal) ? goal : null; tile != null && tile != start; tile = cameFrom[tile])
 			path.Insert(0, tile);
 		return path;
+	}
+
+	/// <summary>
+	/// The tile becomes dug out: open ground that bunnies walk on.
+	/// </summary>
+	public void DigOut(ZoneGridElement inTile)
+	{
+		inTile.setToRoughDugState();
+		MarkTile(inTile, false);
+		inTile.SetFXDigging(false);
+		inTile.cTileType = dugTileType;
+		inTile.aStarObstacle = dugTileType.aStarObstacle;
+		inTile.collisionType = dugTileType.collisionType;
+		Destroy(inTile.tileObject);
+		inTile.tileObject = (GameObject)Object.Instantiate(dugTileType.prefab, new Vector3(inTile.position.x, -inTile.position.y, 0f), Quaternion.identity);
+		inTile.tileObject.transform.parent = tilesGroup;
+		MonoSingleton<GridSelectManager>.instance.UpdateRow((int)inTile.position.y);
+	}
+
+	public override bool TouchPress()
+	{
+		draggable = interactMode == InteractMode.Dig;
+		ZoneGridElement tile = TileAtTouch();
+		if (!draggable || tile == null)
+			return false;
+		_marking = !tile.tag_Dig;
+		MarkTile(tile, _marking);
+		return true;
+	}
+
+	public override void TouchDrag()
+	{
+		ZoneGridElement tile = TileAtTouch();
+		if (tile != null)
+			MarkTile(tile, _marking);
+	}
+
+	private ZoneGridElement TileAtTouch()
+	{
+		Vector2 position = GetTouchPos(true);
+		return GetTile(Mathf.RoundToInt(position.x), Mathf.RoundToInt(-position.y));
+	}
+
+	/// <summary>
+	/// Only ground still to dig, below the surface, takes a mark.
+	/// </summary>
+	public void MarkTile(ZoneGridElement inTile, bool inMark)
+	{
+		if (inTile.tag_Dig == inMark || (inMark && (inTile == skyGridElement || !inTile.allowDigging || inTile.digState != DigStateEnum.Dig)))
+			return;
+		inTile.tag_Dig = inMark;
+		if (inMark)
+			digTiles.Add(inTile);
+		else
+			digTiles.Remove(inTile);
+		inTile.SetDigSiteColor(inMark, inTile.digState == DigStateEnum.Dig);
 	}
 
 	public void SetInteractMode(InteractMode inMode)
