@@ -281,6 +281,9 @@ public static class DenScene
 		seeds.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 120f, 1f);
 		seeds.scroller = GameScenes.Add<Rubberband_Scroller>(seeds, "Scroller");
 		seeds.scroller.buttonsGroup = Blank(seeds.scroller, "Buttons").transform;
+		seeds.scroller.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 100f, 0.1f);
+		seeds.scroller.buttonSize = 100f;
+		seeds.scroller.transform.localPosition = Vector3.zero;
 		Popup_PlantPatch_Edit patch = AddPopup<Popup_PlantPatch_Edit>(inHud, "Object_PlantPatch", new Vector3(0f, 200f, 0f));
 		patch.buttonFinishNow = AddButton(patch, "FinishNow", 150f);
 		patch.labelTimeLeft = GameScenes.Add<TextMesh>(patch, "TimeLeft");

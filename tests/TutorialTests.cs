@@ -84,7 +84,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ANewPlayersTutorialShowsThePortalThenNamesTheBunnyThenDigsTheDen()
+	public void ANewPlayersTutorialShowsThePortalNamesTheBunnyDigsTheDenGrowsAndFeedsACarrotAndFinishesTheDen()
 	{
 		GameStart.Restart(null, true);
 		PlayToMain();
@@ -158,7 +158,57 @@ public class TutorialTests
 		Assert.Equal(9, Tutorial().initialDenTiles.FindAll(t => Zone.instance.GetTile((int)t.x, (int)t.y).digState == DigStateEnum.Rough).Count);
 		Assert.Equal(7, Zone.instance.digTiles.Count);
 		CloseDialogs(1);
-		Assert.Equal(new[] { "StartTutorial", "ShowPortal", "NameBunny", "DigDenBegin", "OutOfEnergy" }, steps);
+
+		// A carrot planted in the patch up top: the patch, then the leftmost seed, pointed at.
+		Assert.True(Host.RunUntil(() => reach("PlantCarrot"), 5f));
+		CloseDialogs(1);
+		PlantPatch patch = Tutorial().firstPatch;
+		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == patch.transform, 5f));
+		TapWorld(OnScreen(patch.transform.position));
+		Popup_ModeBar_Inventory seeds = Popup<Popup_ModeBar_Inventory>("ModeBar_Seed");
+		Assert.True(seeds.shown && seeds.managerOption == "SeedPacket");
+		Host.RunFrame();
+		Transform carrotSeed = arrow.follow2DTransform;
+		Assert.Equal("3001", carrotSeed.name);
+		GameStart.Tap(carrotSeed);
+		Assert.Equal(PlantPatchCurrentState.GrowingPlant, patch.state);
+		Assert.False(seeds.shown);
+
+		// Picked once finished with a star, after a tap on the growing patch.
+		Assert.True(Host.RunUntil(() => reach("PickCarrot"), 5f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == patch.transform, 5f));
+		TapWorld(OnScreen(patch.transform.position));
+		Popup_PlantPatch_Edit patchPopup = Popup<Popup_PlantPatch_Edit>("Object_PlantPatch");
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == patchPopup.buttonFinishNow.transform, 5f));
+		Assert.Equal(PlantPatchCurrentState.GrowingPlant, patch.state);
+		GameStart.Tap(patchPopup.buttonFinishNow);
+		GameStart.Tap(HUDManager.instance.GetPopupPrefabWithName("YesNo_Dialog").transform.Find("Yes"));
+		Assert.Equal(PlantPatchCurrentState.Grown, patch.state);
+		Assert.Equal(10, PlayerData.instance.stars);
+		Assert.True(Host.RunUntil(() => !patchPopup.shown && arrow.follow3DTransform == patch.transform, 5f));
+		TapWorld(OnScreen(patch.transform.position));
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("3001").ownedNumber);
+
+		// Fed to the bunny from the food bar, then the bunny finishes the den.
+		Assert.True(Host.RunUntil(() => reach("FeedCarrot") && arrow.follow2DTransform == HUDManager.instance.rightButtons.foodBtn.transform, 5f));
+		Assert.Equal(new[] { true, false, false, false, false }, Enabled(HUDManager.instance.rightButtons));
+		GameStart.Tap(HUDManager.instance.rightButtons.foodBtn);
+		Assert.True(seeds.shown && seeds.managerOption == "Plant");
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform != null && arrow.follow2DTransform.name == "3001", 5f));
+		Assert.True(Host.RunUntil(() => Vector2.Distance(MonoSingletonNoCreate<Camera_Underground>.instance.parentTransform.position, new Vector2(3f, -2.55f)) < 0.1f, 5f));
+		Drag(HUDCamera.instance.camera.WorldToScreenPoint(arrow.follow2DTransform.position), OnScreen(bunny.transform.position));
+		Assert.Null(PlayerData.instance.GetInventoryItem("3001"));
+		Assert.True(Host.RunUntil(() => reach("DigDenEnd"), 5f));
+		Assert.False(seeds.shown);
+		Assert.True(Host.RunUntil(() => Tutorial().initialDenTiles.TrueForAll(t => Zone.instance.GetTile((int)t.x, (int)t.y).digState == DigStateEnum.Rough), 20f));
+		Assert.Equal(10f, bunny.energy);
+		CloseDialogs(2);
+		Assert.Equal(2, PlayerData.instance.level);
+		Assert.True(Host.RunUntil(() => Step() != "DigDenEnd", 5f));
+		Assert.True(MonoSingleton<QuestData>.instance.IsQuestComplete("702"));
+		Assert.Equal(new[] { "StartTutorial", "ShowPortal", "NameBunny", "DigDenBegin", "OutOfEnergy", "PlantCarrot", "PickCarrot", "FeedCarrot", "DigDenEnd" }, steps.GetRange(0, 9));
+		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]

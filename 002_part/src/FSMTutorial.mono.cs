@@ -1306,13 +1306,13 @@ public class FSMTutorial : SimpleState
         // text popup when tiles are revealed
         if (digEndStage == 0)
         {
-            // The initial den counts as dug once no tile in initialDenTiles is still Rough. Until
+            // The initial den counts as dug once every tile in initialDenTiles is Rough. Until
             // that is true, this stage keeps polling every frame.
             bool probablyReloaded = true;
 
             foreach (Vector2 tileCoord in initialDenTiles)
             {
-                if (Zone.instance.GetTile((int)tileCoord.x, (int)tileCoord.y).digState == DigStateEnum.Rough)
+                if (Zone.instance.GetTile((int)tileCoord.x, (int)tileCoord.y).digState != DigStateEnum.Rough)
                 {
                     probablyReloaded = false;
                     break;
@@ -2785,7 +2785,7 @@ public class FSMTutorial : SimpleState
 
                 foreach (Vector2 tileCoord in digRoomTiles)
                 {
-                    if (Zone.instance.GetTile((int)tileCoord.x, (int)tileCoord.y).digState == DigStateEnum.Rough)
+                    if (Zone.instance.GetTile((int)tileCoord.x, (int)tileCoord.y).digState != DigStateEnum.Rough)
                     {
                         allDig = false;
                         break;
@@ -2845,8 +2845,7 @@ public class FSMTutorial : SimpleState
                     arrow.gameObject.SetActive(false);
                 }
 
-                // Once all room tiles are no longer Rough, the step moves to stage 7 to complete
-                // the quest.
+                // Once all room tiles are Rough, the step moves to stage 7 to complete the quest.
                 if (allDig == true)
                 {
                     arrow.gameObject.SetActive(false);

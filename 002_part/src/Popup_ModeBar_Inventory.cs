@@ -78,21 +78,27 @@ public class Popup_ModeBar_Inventory : Popup
 			slot.parent = null;
 			Destroy(slot.gameObject);
 		}
-		for (int i = 0; i < slotDefIDs.Count; i++)
-		{
-			Transform slot = new GameObject(slotDefIDs[i]).transform;
-			slot.parent = scroller.buttonsGroup;
-			slot.position = transform.position + new Vector3((i + 0.5f - slotDefIDs.Count / 2f) * slotWidth, 0f, 0f);
-		}
+		foreach (string defID in slotDefIDs)
+			new GameObject(defID).transform.parent = scroller.buttonsGroup;
+		scroller.RearrangeButtons();
 	}
 
+	// The slot pressed: in a scroller, the slot laid out under the press.
 	private string PressedSlot()
 	{
-		int slot = Mathf.FloorToInt((_pressX - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
-		return slot < 0 || slot >= slotDefIDs.Count ? null : slotDefIDs[slot];
+		if (scroller != null)
+		{
+			foreach (Transform slot in scroller.buttonsGroup)
+			{
+				if (Mathf.Abs(slot.position.x - _pressX) <= scroller.buttonSize / 2f)
+					return slot.name;
+			}
+			return null;
+		}
+		int index = Mathf.FloorToInt((_pressX - transform.position.x) / slotWidth + slotDefIDs.Count / 2f);
+		return index < 0 || index >= slotDefIDs.Count ? null : slotDefIDs[index];
 	}
 
-	// The slot is the one pressed, before the touch moved.
 	public override bool TouchPress()
 	{
 		_pressX = GetTouchPos(true).x;
