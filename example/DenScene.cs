@@ -21,14 +21,17 @@ public static class DenScene
 		Host.RegisterPrefab("Furniture/2005", () => BuildFurniture<DanceFloor>("2005", new Vector3(2.8f, 0.8f, 1f), 2, f => BuildDanceFloor((DanceFloor)f)));
 		Host.RegisterPrefab("Furniture/Mesh_2005", () => BuildMesh("2005"));
 		RegisterFurniture("5199", new Vector3(1.8f, 0.8f, 1f), 1, null);
+		RegisterFurniture("5218", new Vector3(1.8f, 0.8f, 1f), 1, null);
 		Host.RegisterPrefab("Bunnies/Bunny", () => BuildBunny());
 	}
 
-	// A bunny: touched on the world layer, moved by its state machine.
+	// A bunny: touched and lifted on the world layer, in front of the furniture it stands on, moved by
+	// its state machine.
 	private static GameObject BuildBunny()
 	{
 		FSMBunny bunny = GameScenes.Add<FSMBunny>(null, "Bunny");
-		bunny.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
+		bunny.draggable = true;
+		bunny.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 2f);
 		bunny.gameObject.AddComponent<SimpleStateMachine>();
 		return bunny.gameObject;
 	}
@@ -167,7 +170,7 @@ public static class DenScene
 	}
 
 	// The tutorial: its den is the 4 by 4 tiles of columns 2 to 5, rows 7 to 10; its second room
-	// columns 8 to 11, rows 7 and 8. The store stands on the surface.
+	// columns 8 to 11, rows 7 and 8. The store stands on the surface; its button opens the store.
 	private static void BuildTutorial(Zone inZone, PlantPatch inPatch)
 	{
 		FSMTutorial tutorial = GameScenes.Add<FSMTutorial>(inZone, "Tutorial");
@@ -182,6 +185,16 @@ public static class DenScene
 		tutorial.firstPatch = inPatch;
 		tutorial.storeModel = Blank(inZone, "Store");
 		tutorial.storeModel.transform.position = new Vector3(2f, -1f, 0f);
+		Button store = GameScenes.Add<Button>(tutorial.storeModel.transform, "StoreButton");
+		store.transform.localPosition = Vector3.zero;
+		store.registerAtStart = true;
+		store.usesTouchLayerName = WorldLayer;
+		store.pressAction = string.Empty;
+		store.releaseAction = "Shop";
+		store.targetResponder = HUDManager.instance.rightButtons;
+		store.closesParent = false;
+		store.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
+		tutorial.storeModelButton = store.gameObject;
 		inZone.tutorial = tutorial.gameObject;
 	}
 
@@ -294,15 +307,69 @@ public static class DenScene
 		category.buttonClose = AddButton(category, "HideWithTween", 300f);
 		category.backgroundBuySell = Blank(category, "BackgroundBuySell");
 		category.scroller = GameScenes.Add<Rubberband_Scroller>(category, "Scroller");
+		category.scroller.transform.localPosition = new Vector3(0f, -150f, 0f);
+		category.scroller.buttonSize = 120f;
+		category.scroller.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 130f, 0.1f);
 		category.scroller.buttonsGroup = Blank(category.scroller, "Buttons").transform;
+		category.scroller.buttonsGroup.localPosition = Vector3.zero;
+		category.rowTemplate = BuildStoreRow(category);
 		Popup_Store_Buy_Item buy = (Popup_Store_Buy_Item)inHud.GetPopupPrefabWithName("Store_Buy_Item");
-		buy.buttonBuy = buy.GetComponentInChildren<Button>();
+		buy.buttonBuy = buy.transform.Find("Buy").GetComponent<Button>();
 		buy.buttonClose = AddButton(buy, "HideWithTween", 300f);
-		AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
+		Popup_Breed_Start breedStart = AddPopup<Popup_Breed_Start>(inHud, "Object_BreedStart", new Vector3(0f, 200f, 0f));
+		AddButton(breedStart, "Start", 150f);
+		AddButton(inHud.GetPopupPrefabWithName("Quest_Log"), "HideWithTween", 300f).transform.localPosition = new Vector3(300f, 280f, -1f);
 		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
 		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
 		Popup_Debug debug = AddPopup<Popup_Debug>(inHud, "Debug", new Vector3(0f, 0f, 0f));
 		AddButton(debug, "Tutorial:Skip", 0f);
+	}
+
+	// A row of a store category: the item's icon, name, price and tags; tapped, it opens the item's
+	// page.
+	private static Button_Store BuildStoreRow(Popup_Store_Category inCategory)
+	{
+		Button_Store row = GameScenes.Add<Button_Store>(inCategory, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(110f, 110f, 1f);
+		row.targetResponder = row;
+		row.pressAction = string.Empty;
+		row.releaseAction = "Buy";
+		row.closesParent = false;
+		row.iconQuad = GameScenes.Add<MeshRenderer>(row, "Icon").gameObject;
+		row.iconHabitatLoader = GameScenes.Add<TextureLoader>(row, "Habitat");
+		row.labelName = Label(row, "Name");
+		row.labelPrice = Label(row, "Price");
+		foreach (string part in new[] { "Gem", "Star", "Cash", "Sale", "New", "Clearance", "Bonus", "LevelLock", "Owned", "Energy" })
+			GameScenes.Add<exSprite>(row, part);
+		row.iconGem = row.transform.Find("Gem").gameObject;
+		row.iconStar = row.transform.Find("Star").gameObject;
+		row.iconCash = row.transform.Find("Cash").gameObject;
+		row.iconSale = row.transform.Find("Sale").gameObject;
+		row.iconNew = row.transform.Find("New").gameObject;
+		row.iconClearance = row.transform.Find("Clearance").gameObject;
+		row.iconBonus = row.transform.Find("Bonus").gameObject;
+		row.bonusAmountName = Label(row.iconBonus.transform, "Amount");
+		row.bonusAmountType = Label(row.iconBonus.transform, "Type");
+		row.groupLevelLock = row.transform.Find("LevelLock").gameObject;
+		row.iconLevelLock = row.groupLevelLock.GetComponent<exSprite>();
+		row.labelLevelLock = Label(row.groupLevelLock.transform, "Level");
+		row.groupOwnedNumber = row.transform.Find("Owned").gameObject;
+		row.labelOwnedNumber = Label(row.groupOwnedNumber.transform, "Number");
+		row.groupEnergy = row.transform.Find("Energy").gameObject;
+		row.labelEnergy = Label(row.groupEnergy.transform, "Amount");
+		row.iconInteractMoney = GameScenes.Add<exSprite>(row, "Money");
+		row.iconInteractEnergy = GameScenes.Add<exSprite>(row, "EnergyIcon");
+		row.bonusAmountIcon = row.gameObject.AddComponent<Bonus_Amount_Icon>();
+		row.bonusAmountIcon.buttonStore = row;
+		return row;
+	}
+
+	private static TextMesh Label(Component inParent, string inName)
+	{
+		TextMesh label = GameScenes.Add<TextMesh>(inParent, inName);
+		label.gameObject.AddComponent<MeshRenderer>();
+		return label;
 	}
 
 	private static Button[] AddHudButtons(HUD_ButtonGroup inGroup, float inX, params string[] inPopups)

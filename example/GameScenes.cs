@@ -236,7 +236,7 @@ public static class GameScenes
 		existing.iconGCOld = Blank(existing, "IconGCOld");
 		AddButton(existing, "Facebook", "Facebook", null, existing);
 
-		AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth");
+		AddCloseButton(AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth"), "Close", new Vector3(0f, -100f, -1f));
 		AddPopup<Popup_Screenshot>(inHud, "Screenshot");
 
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");

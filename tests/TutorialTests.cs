@@ -55,6 +55,226 @@ public class TutorialTests
 		return System.Array.ConvertAll(inGroup.buttons, b => !b.disabled);
 	}
 
+	private static Vector3 Screen(Vector3 inWorld)
+	{
+		return MonoSingletonNoCreate<Camera_Underground>.instance.cam.WorldToScreenPoint(inWorld);
+	}
+
+	private static void Drag(Vector3 inFrom, Vector3 inTo)
+	{
+		Host.Press(inFrom);
+		Host.RunFrame();
+		Host.Move(Vector3.Lerp(inFrom, inTo, 0.5f));
+		Host.RunFrame();
+		Host.Move(inTo);
+		Host.RunFrames(2);
+		Host.Release();
+		Host.RunFrames(2);
+	}
+
+	private static void TapAt(Vector3 inWorld)
+	{
+		Host.Press(Screen(inWorld));
+		Host.RunFrame();
+		Host.Release();
+		Host.RunFrame();
+	}
+
+	private static FSMBunny BunnyOf(string inDefID)
+	{
+		return System.Array.Find(Zone.instance.bunniesGroup.GetComponentsInChildren<FSMBunny>(), b => b.itemDef.defID == inDefID);
+	}
+
+	private static Furniture PieceOf(string inDefID)
+	{
+		return System.Array.Find(Zone.instance.furnitureGroup.GetComponentsInChildren<Furniture>(), f => f.itemDef.defID == inDefID);
+	}
+
+	// A save in which the tutorial's steps up to the den's end are done (and the second carrot and the
+	// second room, which other steps teach): the named bunny, the gem dig, an armchair that has earned
+	// gems, and the dance floor.
+	private static void SaveAfterTheDen()
+	{
+		QuestStateList quests = new QuestStateList();
+		foreach (string quest in new[] { "697", "698", "699", "700", "701", "242", "243", "702", "269", "573" })
+			quests.serializableItems[quests.serializableItems.Count + 1] = new QuestState { guid = quests.serializableItems.Count + 1, defID = quest, progress = 1, isCompleted = true };
+		GameState game = new GameState { questList = quests, guidControl = new GuidControl { lastAssignedGUID = 20 }, furnitureList = new FurnitureStateList(), danceFloorList = new DanceFloorStateList(), bunnyList = new BunnyStateList() };
+		game.furnitureList.serializableItems[1] = new FurnitureState { guid = 1, furnitureDefID = "2004", tilePos = new BVVector3(4.5f, -4.5f, 0f), rotation = new BVQuaternion { w = 1f } };
+		game.furnitureList.serializableItems[2] = new FurnitureState { guid = 2, furnitureDefID = "2001", tilePos = new BVVector3(1f, -6f, 0f), rotation = new BVQuaternion { w = 1f }, currentGems = 3 };
+		game.furnitureList.serializableItems[3] = new FurnitureState { guid = 3, furnitureDefID = "2005", tilePos = new BVVector3(9f, -6f, 0f), rotation = new BVQuaternion { w = 1f } };
+		game.bunnyList.serializableItems[4] = new BunnyState { guid = 4, bunnyDefID = "4706", name = "Hoppy", energy = 100f, position = new BVVector3(7f, -3f, 0f), interactFurnitureGuid = -1 };
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", gameData = game };
+		state.playerData = new PlayerDataObj { gems = 100, stars = 11, experience = 200, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+	}
+
+	[Fact]
+	public void FromTheGemDigToTheFinishAPlayerMinesShopsBreedsHatchesPlacesTheGiftAndBounces()
+	{
+		GameStart.Restart(null, true);
+		SaveAfterTheDen();
+		PlayToMain();
+		List<string> steps = new List<string>();
+		System.Func<string, bool> reach = s => { if (Step() != string.Empty && !steps.Contains(Step())) steps.Add(Step()); return Step() == s; };
+		Camera_Underground camera = MonoSingletonNoCreate<Camera_Underground>.instance;
+
+		// The gem dig: the arrow points at it; the bunny lifted onto it goes to work.
+		Assert.True(Host.RunUntil(() => reach("InteractGemDig"), 5f));
+		TutorialArrow arrow = Tutorial().arrow;
+		Furniture mine = PieceOf("2004");
+		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == mine.transform, 2f));
+		Assert.Equal(new[] { false, false, false, false, false }, Enabled(HUDManager.instance.rightButtons));
+		FSMBunny hoppy = BunnyOf("4706");
+		Drag(Screen(hoppy.transform.position), Screen(mine.transform.position));
+		Assert.Equal(mine, hoppy.interactFurniture);
+
+		// Two pieces hold gems: one dialog, then the arrow at the gem dig, whose gems the player collects.
+		Assert.True(Host.RunUntil(() => reach("GemCollect"), 2f));
+		Assert.True(Host.RunUntil(() => !MonoSingleton<SequentialPopupManager>.instance.IsInactive(), 2f));
+		Assert.Single(MonoSingleton<SequentialPopupManager>.instance.itemQueue);
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == mine.transform && mine.currentGems >= 1, 60f));
+		TapAt(mine.transform.position + new Vector3(0.8f, 0f, 0f));
+		GameStart.Tap(Popup<Popup_Furniture_Interacting>("Furniture_Interacting").buttonCollect);
+		Assert.True(PlayerData.instance.gems > 100);
+
+		// A visitor comes through the portal and walks into the den; three dialogs.
+		Assert.True(Host.RunUntil(() => reach("PortalBunny"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => reach("FollowBunny"), 5f));
+		Assert.True(Vector2.Distance(camera.parentTransform.position, new Vector2(14f, 1f)) < 0.5f);
+		CloseDialogs(1);
+		CloseDialogs(3);
+
+		// The quest log: only its button is enabled and pointed at.
+		Assert.True(Host.RunUntil(() => reach("QuestLog"), 2f));
+		Assert.Equal(new[] { true, false, false, false }, Enabled(HUDManager.instance.leftButtons));
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.leftButtons.questLogBtn.transform, 2f));
+		GameStart.Tap(HUDManager.instance.leftButtons.questLogBtn);
+		CloseDialogs(1);
+		GameStart.Tap(Popup<Popup_Quest_Items>("Quest_Log").transform.Find("HideWithTween"));
+
+		// Shopping: the camera goes up to the store, whose model opens it; only the furnishing
+		// category, then only the lesson's item, which the player buys.
+		Assert.True(Host.RunUntil(() => reach("HowToShop"), 2f));
+		CloseDialogs(1);
+		// The step gives level 3, whose popup the player closes.
+		Assert.Equal(3, PlayerData.instance.level);
+		GameStart.Tap(Popup<Popup_Level_Up>("Level_Up").transform.Find("Close"));
+		Assert.True(Host.RunUntil(() => arrow.follow3DTransform == Tutorial().storeModel.transform, 10f));
+		Assert.True(MonoSingleton<TutorialManager>.instance.IsLearningHowToShop());
+		TapAt(Tutorial().storeModel.transform.position);
+		Popup_Store_Categories shop = Popup<Popup_Store_Categories>("Shop");
+		Assert.True(shop.shown);
+		Host.RunFrame();
+		Assert.True(shop.bunniesButton.disabled && !shop.closeButton.gameObject.activeSelf);
+		Assert.Same(shop.furnishingButton.transform, arrow.follow2DTransform);
+		GameStart.Tap(shop.furnishingButton);
+		Popup_Store_Category category = Popup<Popup_Store_Category>("ShopCategory");
+		Assert.True(category.shown);
+		CloseDialogs(1);
+		Host.RunFrame();
+		Transform lessonRow = category.scroller.buttonsGroup.GetChild(0);
+		Assert.Same(lessonRow, arrow.follow2DTransform);
+		Assert.Equal("5218", lessonRow.GetComponent<Button_Store>().itemDef.defID);
+		GameStart.Tap(lessonRow);
+		Popup_Store_Buy_Item buy = Popup<Popup_Store_Buy_Item>("Store_Buy_Item");
+		Host.RunFrame();
+		Assert.Same(buy.buttonBuy.transform, arrow.follow2DTransform);
+		GameStart.Tap(buy.buttonBuy);
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("5218").ownedNumber);
+
+		// The new piece is found in the furniture mode bar, through the decorate button.
+		Assert.True(Host.RunUntil(() => reach("FindFurnitureInventory"), 2f));
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.rightButtons.decorateBtn.transform, 10f));
+		Assert.Equal(new[] { false, true, false, false, false }, Enabled(HUDManager.instance.rightButtons));
+		GameStart.Tap(HUDManager.instance.rightButtons.decorateBtn);
+		Host.RunFrame();
+		Popup_ModeBar_Paint paint = Popup<Popup_ModeBar_Paint>("ModeBar_Paint");
+		Assert.Same(paint.furnitureButton.transform, arrow.follow2DTransform);
+		GameStart.Tap(paint.furnitureButton);
+		Drag(HUDCamera.instance.camera.WorldToScreenPoint(Popup<Popup>("ModeBar_Furniture").transform.position), Screen(new Vector3(13f, -6f, 0f)));
+		Assert.NotNull(PieceOf("5218"));
+		CloseDialogs(2);
+
+		// Breeding: the quest log, then the bunnies lifted onto the dance floor, which starts the dance.
+		Assert.True(Host.RunUntil(() => reach("StartBreeding"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.leftButtons.questLogBtn.transform, 2f));
+		GameStart.Tap(HUDManager.instance.leftButtons.questLogBtn);
+		CloseDialogs(1);
+		GameStart.Tap(Popup<Popup_Quest_Items>("Quest_Log").transform.Find("HideWithTween"));
+		CloseDialogs(1);
+		DanceFloor floor = (DanceFloor)PieceOf("2005");
+		Assert.True(Host.RunUntil(() => arrow.follow3DTransform == floor.transform, 10f));
+		Assert.True(MonoSingleton<TutorialManager>.instance.allowUseDancefloor);
+		Assert.True(Host.RunUntil(() => Vector2.Distance(camera.parentTransform.position, new Vector2(9f, -3.5f)) < 0.01f, 5f));
+		FSMBunny visitor = BunnyOf("4708");
+		Drag(Screen(hoppy.transform.position), Screen(floor.transform.position - new Vector3(0.5f, 0f, 0f)));
+		Drag(Screen(visitor.transform.position), Screen(floor.transform.position + new Vector3(0.5f, 0f, 0f)));
+		Assert.Equal(2, floor.InteractCount());
+		CloseDialogs(1);
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		Assert.True(Popup<Popup_Breed_Start>("Object_BreedStart").shown);
+		GameStart.Tap(Popup<Popup_Breed_Start>("Object_BreedStart").transform.Find("Start"));
+		Assert.Equal(DanceFloorStateEnum.Breeding, floor.state);
+
+		// The dance finished now for stars lays an egg, which hatches into a baby when tapped.
+		Assert.True(Host.RunUntil(() => reach("FinishBreeding"), 2f));
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		Popup_Breeding breeding = Popup<Popup_Breeding>("Object_Breeding");
+		Assert.True(breeding.shown);
+		CloseDialogs(1);
+		Host.RunFrame();
+		Assert.Same(breeding.buttonFinishNow.transform, arrow.follow2DTransform);
+		int stars = PlayerData.instance.stars;
+		GameStart.Tap(breeding.buttonFinishNow);
+		GameStart.Tap(Popup<Popup_YesNo_Dialog>("YesNo_Dialog").transform.Find("Yes"));
+		// Half an hour of dancing left: three stars.
+		Assert.Equal(stars - 3, PlayerData.instance.stars);
+		Assert.True(floor.hasEgg);
+		Assert.True(Host.RunUntil(() => reach("BabyBunny"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.follow3DTransform == floor.transform && arrow.gameObject.activeSelf, 5f));
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		Assert.Equal(3, Zone.instance.bunniesGroup.childCount);
+		Assert.True(Popup<Popup_Bunny_Birth>("Bunny_Birth").shown);
+		CloseDialogs(1);
+		GameStart.Tap(Popup<Popup>("Bunny_Birth").transform.Find("Close"));
+
+		// The gift: a mini trampoline, placed and bounced on.
+		Assert.True(Host.RunUntil(() => reach("GetGiftFromPeck"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => Popup<Popup_Gift>("Gift").shown, 2f));
+		GameStart.Tap(Popup<Popup_Gift>("Gift").transform.Find("OK"));
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("5199").ownedNumber);
+		Assert.True(Host.RunUntil(() => reach("PlaceTramp"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.rightButtons.decorateBtn.transform, 2f));
+		GameStart.Tap(HUDManager.instance.rightButtons.decorateBtn);
+		GameStart.Tap(paint.furnitureButton);
+		Drag(HUDCamera.instance.camera.WorldToScreenPoint(Popup<Popup>("ModeBar_Furniture").transform.position), Screen(new Vector3(13f, -4f, 0f)));
+		Furniture tramp = PieceOf("5199");
+		Assert.NotNull(tramp);
+		Assert.True(Host.RunUntil(() => reach("InteractTramp"), 2f));
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => arrow.follow3DTransform == tramp.transform, 2f));
+		Drag(Screen(hoppy.transform.position), Screen(tramp.transform.position));
+		CloseDialogs(2);
+
+		// The finish: every button back, the quest log pointed at, the ads told.
+		Assert.True(Host.RunUntil(() => reach("Finish"), 2f));
+		Host.RunFrames(2);
+		Assert.True(MonoSingleton<TutorialManager>.instance.tutorialCompleted);
+		Assert.False(Zone.instance.tutorial.activeSelf);
+		Assert.Equal(new[] { true, true, true, true, true }, Enabled(HUDManager.instance.rightButtons));
+		Assert.Equal(new[] { true, true, true, true }, Enabled(HUDManager.instance.leftButtons));
+		Assert.Same(HUDManager.instance.leftButtons.questLogBtn.transform, arrow.follow2DTransform);
+		Assert.Equal(1, MonoSingleton<SponsorPaySDK>.instance.tutorialFinishedReports);
+		Assert.Equal(new[] { "StartTutorial", "InteractGemDig", "GemCollect", "PortalBunny", "FollowBunny", "QuestLog", "HowToShop", "FindFurnitureInventory", "StartBreeding", "FinishBreeding", "BabyBunny", "GetGiftFromPeck", "PlaceTramp", "InteractTramp", "Finish" }, steps);
+		Assert.Empty(Host.exceptions);
+	}
+
 	[Fact]
 	public void ANewPlayersTutorialShowsThePortalThenNamesTheBunnyThenDigsTheDen()
 	{

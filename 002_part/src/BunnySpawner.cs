@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using BVModels;
 using UnityEngine;
 
 /// <summary>
@@ -18,5 +20,28 @@ public class BunnySpawner : MonoSingleton<BunnySpawner>
 		bunny.energy = inProps.energy;
 		BunnyDataControl.instance.dataManager.addChild(bunny);
 		return bunny;
+	}
+
+	/// <summary>
+	/// The saved bunnies come back: the wandering ones where they stood, the seated ones on their
+	/// seat.
+	/// </summary>
+	public void LoadBunnies(BunnyStateList inWandering, BunnyInteractingList inSeated)
+	{
+		List<BunnyState> states = new List<BunnyState>();
+		if (inWandering != null)
+			states.AddRange(inWandering.serializableItems.Values);
+		if (inSeated != null)
+			states.AddRange(inSeated.serializableItems.Values);
+		foreach (BunnyState state in states)
+		{
+			FSMBunny bunny = SpawnBunny(new BunnySpawnProps { guid = state.guid, tilePos = new Vector2(state.position.x, state.position.y), bunnyDefID = state.bunnyDefID, experience = state.experience });
+			bunny.energy = state.energy;
+			if (!string.IsNullOrEmpty(state.name))
+				bunny.name = state.name;
+			Furniture furniture;
+			if (FurnitureDataControl.furnitureLookUpCache.TryGetValue(state.interactFurnitureGuid, out furniture))
+				bunny.StartFurnitureInteract(furniture, state.interactiveNodeIdx);
+		}
 	}
 }

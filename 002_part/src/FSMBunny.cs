@@ -27,6 +27,8 @@ public class FSMBunny : Touchable
 	public List<ZoneGridElement> goalPath = new List<ZoneGridElement>();
 	public float walkSpeed = 2f;
 
+	private Vector3 _liftedFrom;
+
 	private void Start()
 	{
 		TouchRegister("World");
@@ -47,6 +49,47 @@ public class FSMBunny : Touchable
 		Zone.instance.selectedBunny = this;
 		HUDManager.instance.ShowPopup("Bunny_Card");
 		return true;
+	}
+
+	/// <summary>
+	/// Lifted by the player, the bunny leaves its seat and follows the touch.
+	/// </summary>
+	public override void TouchDragStart()
+	{
+		_liftedFrom = transform.position;
+		if (interactFurniture != null)
+			interactFurniture.EjectBunnyAtID(interactNodeID);
+		GetComponent<SimpleStateMachine>().ForceExitCurrentState();
+	}
+
+	public override void TouchDrag()
+	{
+		Vector2 point = GetTouchPos(true);
+		transform.position = new Vector3(point.x, point.y, transform.position.z);
+	}
+
+	/// <summary>
+	/// Dropped on a piece of furniture with a free seat, the bunny takes the seat nearest the drop;
+	/// dropped anywhere else, it goes back to where it was lifted.
+	/// </summary>
+	public override void TouchDragRelease(Vector2 inPos)
+	{
+		foreach (Transform trans in Zone.instance.furnitureGroup)
+		{
+			Furniture furniture = trans.GetComponent<Furniture>();
+			if (furniture == null || !furniture.interactive || !furniture.boxCollider.enabled)
+				continue;
+			Bounds bounds = furniture.boxCollider.bounds;
+			if (inPos.x < bounds.min.x || inPos.x > bounds.max.x || inPos.y < bounds.min.y || inPos.y > bounds.max.y)
+				continue;
+			int node = furniture.GetFreeNodeID(new Vector3(inPos.x, inPos.y, 0f));
+			if (node >= 0)
+			{
+				StartFurnitureInteract(furniture, node);
+				return;
+			}
+		}
+		transform.position = _liftedFrom;
 	}
 
 	public static int GetLevelFromExperienceAmt(int inExperience)

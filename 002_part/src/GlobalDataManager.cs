@@ -38,6 +38,7 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		GlobalDataControl.instance.lastStateTs = voItems.lastSystemTime;
 		Zone.instance.Init();
 		FurnitureDataControl.instance.LoadDen(inGame.furnitureList, inGame.danceFloorList);
+		MonoSingleton<BunnySpawner>.instance.LoadBunnies(inGame.bunnyList, inGame.bunnyInteractingList);
 		zoneTaggedDataManager.applyDigZones(MonoSingleton<GridSelectManager>.instance.UpdateAllRows);
 	}
 

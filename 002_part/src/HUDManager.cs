@@ -73,7 +73,8 @@ public class HUDManager : MonoBehaviour
 
 	/// <summary>
 	/// inHideActivePopup closes the popup shown last; inOnTop moves the popup in front of every
-	/// other shown popup, so it is drawn and touched first.
+	/// other shown popup, far enough that its buttons stand in front of the other's rows, so it is
+	/// drawn and touched first.
 	/// </summary>
 	public void ShowPopup(string inName, bool inHideActivePopup, bool inOnTop = false)
 	{
@@ -90,7 +91,7 @@ public class HUDManager : MonoBehaviour
 			foreach (Popup other in GetComponentsInChildren<Popup>())
 			{
 				if (other != popup && other.shown && other.transform.localPosition.z <= position.z)
-					position.z = other.transform.localPosition.z - 1f;
+					position.z = other.transform.localPosition.z - 10f;
 			}
 			popup.transform.localPosition = position;
 		}

@@ -1,6 +1,7 @@
 /// <summary>
 /// The HUD's buttons on the right: food, decorate, dig and two more; each can be enabled or
-/// disabled.
+/// disabled. The store model in the den opens the store through them too, while the tutorial
+/// allows it.
 /// </summary>
 public class HUD_RightButtons : HUD_ButtonGroup
 {
@@ -11,5 +12,12 @@ public class HUD_RightButtons : HUD_ButtonGroup
 	public void SetEnable(bool inFood, bool inDecorate, bool inDig, bool inFourth, bool inFifth)
 	{
 		SetEnableAt(inFood, inDecorate, inDig, inFourth, inFifth);
+	}
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "Shop" && !MonoSingleton<TutorialManager>.instance.allowOpenStore)
+			return;
+		base.ButtonRelease(inAction);
 	}
 }

@@ -4,4 +4,14 @@
 public class Popup_Breed_Start : Popup
 {
 	public DanceFloor danceFloor;
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "Start")
+		{
+			danceFloor.StartBreeding();
+			InstantHide();
+		}
+		base.ButtonRelease(inAction);
+	}
 }

@@ -4,4 +4,11 @@
 public class Popup_ModeBar_Paint : Popup
 {
 	public Button furnitureButton;
+
+	public override void ButtonRelease(string inAction)
+	{
+		if (inAction == "Furniture")
+			HUDManager.instance.ShowPopup("ModeBar_Furniture");
+		base.ButtonRelease(inAction);
+	}
 }

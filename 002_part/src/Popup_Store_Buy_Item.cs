@@ -1,10 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The page of one store item: its name and price; Buy buys it, or in sell mode sells one.
+/// The page of one store item: its name and price; Buy buys it, or in sell mode sells one. The
+/// first purchase completes its quest.
 /// </summary>
 public class Popup_Store_Buy_Item : Popup
 {
+	public const string FirstPurchaseQuestID = "252";
+
 	public InventoryItemDef itemDef;
 	public InventoryItem sellItem;
 	public bool sellMode;
@@ -38,7 +41,13 @@ public class Popup_Store_Buy_Item : Popup
 			InstantHide();
 		}
 		else if (inAction == "Buy")
-			PlayerData.instance.BuyItem(itemDef, bought => { if (bought) InstantHide(); });
+			PlayerData.instance.BuyItem(itemDef, bought =>
+			{
+				if (!bought)
+					return;
+				MonoSingleton<QuestData>.instance.IncrementQuestWithID(FirstPurchaseQuestID);
+				InstantHide();
+			});
 		base.ButtonRelease(inAction);
 	}
 }

@@ -37,6 +37,9 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 			// The screenshot-share bonus carries its stars, given when its dialog closes.
 			if (_shownItem.seqType == SequentialPopupType.StarRewardFromFacebookLike)
 				PlayerData.instance.AddStars(_shownItem.value);
+			// A gift is given when its popup closes: its stars, gems and item.
+			if (_shownItem.seqType == SequentialPopupType.Gift && _shownItem.giftDef != null)
+				GiveGift(_shownItem.giftDef);
 			itemQueue.Remove(_shownItem);
 			GlobalDataControl.instance.dataManager.seqPopUpDataManager.removeChild(_shownItem);
 			_shownItem = null;
@@ -81,6 +84,14 @@ public class SequentialPopupManager : MonoSingleton<SequentialPopupManager>
 			AnalyticsControl.trackEvent(_shownItem.analyticURI);
 		if (_shownPopup != null)
 			HUDManager.instance.ShowPopup(_shownPopup.name, false, true);
+	}
+
+	private static void GiveGift(GiftDef inGift)
+	{
+		PlayerData.instance.AddStars(inGift.giveStars);
+		PlayerData.instance.AddGems(inGift.giveGems);
+		if (inGift.GetGiftID() != "-1")
+			PlayerData.instance.AddToInventory(inGift.GetGiftID());
 	}
 
 	/// <summary>

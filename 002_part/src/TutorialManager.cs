@@ -8,6 +8,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 	public const string FinalQuestID = "704";
 
 	public bool tutorialCompleted;
+	// The step the Main scene's tutorial runs.
 	public string currentLesson = string.Empty;
 	// Off while a lesson marks tiles that must not stay marked.
 	public bool saveMarkedTiles = true;
@@ -79,5 +80,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 			tutorialCompleted = true;
 		if (Zone.instance != null && Zone.instance.tutorial != null && Zone.instance.tutorial.activeSelf == tutorialCompleted)
 			Zone.instance.tutorial.SetActive(!tutorialCompleted);
+		if (!tutorialCompleted && Zone.instance != null && Zone.instance.tutorial != null)
+			currentLesson = Zone.instance.tutorial.GetComponent<SimpleStateMachine>().currentStateName;
 	}
 }
