@@ -91,15 +91,15 @@ public class TutorialTests
 	}
 
 	// A save in which the tutorial's steps up to the den's end are done (and the second carrot and the
-	// second room, which other steps teach): the named bunny, the gem dig, an armchair that has earned
-	// gems, and the dance floor.
+	// second room, which other steps teach): the named bunny, the gem dig and an armchair that have
+	// earned gems, and the dance floor.
 	private static void SaveAfterTheDen()
 	{
 		QuestStateList quests = new QuestStateList();
 		foreach (string quest in new[] { "697", "698", "699", "700", "701", "242", "243", "702", "269", "573" })
 			quests.serializableItems[quests.serializableItems.Count + 1] = new QuestState { guid = quests.serializableItems.Count + 1, defID = quest, progress = 1, isCompleted = true };
 		GameState game = new GameState { questList = quests, guidControl = new GuidControl { lastAssignedGUID = 20 }, furnitureList = new FurnitureStateList(), danceFloorList = new DanceFloorStateList(), bunnyList = new BunnyStateList() };
-		game.furnitureList.serializableItems[1] = new FurnitureState { guid = 1, furnitureDefID = "2004", tilePos = new BVVector3(4.5f, -4.5f, 0f), rotation = new BVQuaternion { w = 1f } };
+		game.furnitureList.serializableItems[1] = new FurnitureState { guid = 1, furnitureDefID = "2004", tilePos = new BVVector3(4.5f, -4.5f, 0f), rotation = new BVQuaternion { w = 1f }, currentGems = 2 };
 		game.furnitureList.serializableItems[2] = new FurnitureState { guid = 2, furnitureDefID = "2001", tilePos = new BVVector3(1f, -6f, 0f), rotation = new BVQuaternion { w = 1f }, currentGems = 3 };
 		game.furnitureList.serializableItems[3] = new FurnitureState { guid = 3, furnitureDefID = "2005", tilePos = new BVVector3(9f, -6f, 0f), rotation = new BVQuaternion { w = 1f } };
 		game.bunnyList.serializableItems[4] = new BunnyState { guid = 4, bunnyDefID = "4706", name = "Hoppy", energy = 100f, position = new BVVector3(7f, -3f, 0f), interactFurnitureGuid = -1 };
