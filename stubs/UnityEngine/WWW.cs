@@ -10,7 +10,9 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient();
+		// A new connection for each request: a pooled one that the server has dropped would have the
+		// client send the request again, and the server see it twice.
+		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { PooledConnectionLifetime = TimeSpan.Zero });
 		volatile bool done;
 		byte[] data;
 		string failure;
