@@ -321,8 +321,6 @@ public static class DenScene
 		AddButton(inHud.GetPopupPrefabWithName("Quest_Log"), "HideWithTween", 300f).transform.localPosition = new Vector3(300f, 280f, -1f);
 		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
 		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
-		Popup_Debug debug = AddPopup<Popup_Debug>(inHud, "Debug", new Vector3(0f, 0f, 0f));
-		AddButton(debug, "Tutorial:Skip", 0f);
 	}
 
 	// A row of a store category: the item's icon, name, price and tags; tapped, it opens the item's

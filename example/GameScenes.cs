@@ -11,14 +11,15 @@ public static class GameScenes
 	public const string ChartVersionFolder = "v1";
 
 	/// <summary>
-	/// Also sets what the device's store sells.
+	/// Also sets what the device's store sells. Outside "prod" the build is a developer's one, with
+	/// the debug button.
 	/// </summary>
-	public static void Register(string inGatewayUrl, string inAssetUrl)
+	public static void Register(string inGatewayUrl, string inAssetUrl, string inEnvironment = "prod")
 	{
 		Host.RegisterScene("0_InitIntro", () => BuildInitIntro());
 		Host.RegisterScene("1_Intro", () => BuildIntro());
 		Host.RegisterScene("2_Control", () => Add<ControlSceneControl>(null, "Control").monoSingletonInitList = new List<MonoSingletonNoCreateMB>());
-		Host.RegisterScene("3_Core", () => BuildCore(inGatewayUrl, inAssetUrl));
+		Host.RegisterScene("3_Core", () => BuildCore(inGatewayUrl, inAssetUrl, inEnvironment));
 		Host.RegisterScene("4_MainMenu", () => BuildMainMenu());
 		Host.RegisterScene("5_Main", () => DenScene.BuildMain());
 		DenScene.RegisterPrefabs();
@@ -71,14 +72,14 @@ public static class GameScenes
 		return splash.gameObject;
 	}
 
-	private static void BuildCore(string inGatewayUrl, string inAssetUrl)
+	private static void BuildCore(string inGatewayUrl, string inAssetUrl, string inEnvironment)
 	{
 		CoreSceneControl core = Add<CoreSceneControl>(null, "Core");
 		List<MonoSingletonNoCreateMB> inits = new List<MonoSingletonNoCreateMB>();
 		core.monoSingletonInitList = inits;
 
 		ConfControl conf = Add<ConfControl>(core, "ConfControl");
-		conf.environment = "prod";
+		conf.environment = inEnvironment;
 		conf.gatewayURL = inGatewayUrl;
 		conf.assetURL = inAssetUrl + "/";
 		conf.versionFolder = ChartVersionFolder;
@@ -89,8 +90,14 @@ public static class GameScenes
 		inits.Add(conf);
 
 		DebugManager debug = Add<DebugManager>(core, "DebugManager");
-		debug.releaseMode = true;
-		debug.objectDebug = Blank(debug, "DebugButton");
+		debug.releaseMode = inEnvironment == "prod";
+		debug.showDebugButton = true;
+		HUD_ButtonGroup debugGroup = Add<HUD_ButtonGroup>(core, "DebugButtonGroup");
+		Button debugButton = AddButton(debug, "DebugButton", "Debug", debugGroup, null);
+		debugGroup.buttons = new Button[] { debugButton };
+		debugButton.transform.localPosition = new Vector3(450f, 330f, 0f);
+		debugButton.gameObject.SetActive(false);
+		debug.objectDebug = debugButton.gameObject;
 		debug.debugHelper = Add<exDebugHelper>(debug, "DebugHelper");
 		inits.Add(debug);
 
@@ -183,6 +190,7 @@ public static class GameScenes
 		Popup_Error_Dialog error = AddPopup<Popup_Error_Dialog>(inHud, "Error_Dialog");
 		error.labelDialogText = Add<TextMesh>(error, "DialogText");
 		AddCloseButton(error, "OK", new Vector3(0f, -100f, -1f));
+		BuildDebug(inHud);
 
 		Popup_YesNo_Dialog yesNo = AddPopup<Popup_YesNo_Dialog>(inHud, "YesNo_Dialog");
 		yesNo.labelDialogText = Add<TextMesh>(yesNo, "DialogText");
@@ -200,8 +208,13 @@ public static class GameScenes
 		switchUser.scroller.buttonsGroup = Blank(switchUser.scroller, "Buttons").transform;
 		switchUser.rowTemplate = BuildSwitchUserRow(switchUser);
 
-		foreach (string name in new string[] { "Loading", "Buddy_List", "Buddy_List_Offline", "Account_Settings" })
+		foreach (string name in new string[] { "Loading", "Buddy_List_Offline", "Account_Settings" })
 			AddPopup<Popup>(inHud, name);
+
+		Popup_Buddy_Items buddies = AddPopup<Popup_Buddy_Items>(inHud, "Buddy_List");
+		buddies.scroller = AddScroller(buddies);
+		buddies.rowTemplate = BuildBuddyRow(buddies);
+		AddCloseButton(buddies, "Close", new Vector3(250f, 300f, -1f));
 
 		Popup_Description generic = AddPopup<Popup_Description>(inHud, "Generic_Dialog");
 		generic.labelDialogText = Add<TextMesh>(generic, "DialogText");
@@ -234,7 +247,8 @@ public static class GameScenes
 		Popup_Existing_User existing = AddPopup<Popup_Existing_User>(inHud, "MM_Existing_User");
 		existing.iconGC = Blank(existing, "IconGC");
 		existing.iconGCOld = Blank(existing, "IconGCOld");
-		AddButton(existing, "Facebook", "Facebook", null, existing);
+		AddButton(existing, "Facebook", "Facebook", null, existing).transform.localPosition = new Vector3(-100f, -100f, -1f);
+		AddButton(existing, "GameCenter", "GameCenter", null, existing).transform.localPosition = new Vector3(100f, -100f, -1f);
 
 		AddCloseButton(AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth"), "Close", new Vector3(0f, -100f, -1f));
 		AddPopup<Popup_Screenshot>(inHud, "Screenshot");
@@ -242,6 +256,34 @@ public static class GameScenes
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");
 		html.gameObject.AddComponent<BoxCollider>().size = new Vector3(600f, 400f, 1f);
 		html.fullScreenCloseButton = AddCloseButton(html, "Close", new Vector3(250f, 150f, -1f)).gameObject;
+	}
+
+	// The developer panel: a button for each action it answers, four to a row.
+	private static void BuildDebug(HUDManager inHud)
+	{
+		Popup_Debug panel = AddPopup<Popup_Debug>(inHud, "Debug");
+		string[] actions = { "Time:1X", "Time:15X", "Time:50X", "Time:5000X", "Tutorial:Skip", "Level:Plus", "Level:Minus", "Month:Plus", "Month:Minus", "Debug:On", "Debug:Off", "Cheat:GetRichQuick", "Give:Gems", "Give:Stars", "Cheat:FreeEnergy", "Give:Inventory", "NewSaleSil", "AllBreeding", "OnlyRareBreeding", "LastNormRareBreeding" };
+		Button[] buttons = new Button[actions.Length];
+		for (int i = 0; i < actions.Length; i++)
+		{
+			buttons[i] = AddButton(panel, actions[i], actions[i], null, panel);
+			buttons[i].transform.localPosition = new Vector3(-300f + i % 4 * 200f, 250f - i / 4 * 80f, -1f);
+		}
+		panel.buttonTime1X = buttons[0];
+		panel.buttonTime15X = buttons[1];
+		panel.buttonTime50X = buttons[2];
+		panel.buttonTime5000X = buttons[3];
+		panel.buttonCurrMonthPlus = buttons[7];
+		panel.buttonCurrMonthMinus = buttons[8];
+		Add<TextMesh>(buttons[7], "Month");
+		Add<TextMesh>(buttons[8], "Month");
+		panel.buttonFreeEnergy = buttons[14];
+		panel.newSaleSilText = Add<TextMesh>(buttons[16], "State");
+		panel.allBreedingSilText = Add<TextMesh>(buttons[17], "State");
+		panel.rareBreedingSilText = Add<TextMesh>(buttons[18], "State");
+		panel.lastNormRareSilText = Add<TextMesh>(buttons[19], "State");
+		panel.currDateLabel = Add<TextMesh>(panel, "CurrMonth");
+		panel.birthAnnoucementUI = Blank(panel, "BirthAnnouncement");
 	}
 
 	private static Rubberband_Scroller AddScroller(Component inParent)
@@ -384,6 +426,29 @@ public static class GameScenes
 		row.buttonCollect = AddButton(row, "Collect", "Collect", row, null);
 		row.buttonCollect.transform.localPosition = new Vector3(150f, 0f, -1f);
 		row.buttonDebugComplete = AddButton(row, "DebugComplete", "DEBUG:COMPLETE", row, null).gameObject;
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
+		return row;
+	}
+
+	private static Button_BuddyItem BuildBuddyRow(Popup_Buddy_Items inPopup)
+	{
+		Button_BuddyItem row = Add<Button_BuddyItem>(inPopup, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.pressAction = string.Empty;
+		row.releaseAction = string.Empty;
+		row.spriteUserIcon = Add<exSprite>(row, "UserIcon");
+		row.spriteUserIcon.gameObject.AddComponent<MeshRenderer>();
+		row.levelIcon = Add<exSprite>(row, "LevelIcon");
+		row.iconFacebook = Blank(row, "IconFacebook");
+		row.iconGameCenter = Blank(row, "IconGameCenter");
+		row.labelUserName = Add<TextMesh>(row, "UserName");
+		row.labelUserLevel = Add<TextMesh>(row, "UserLevel");
+		row.nameFitToBox = row.labelUserName.gameObject.AddComponent<TextFitToBox>();
+		row.nameFitToBox.label = row.labelUserName;
+		row.buttonGift = AddButton(row, "Gift", "Gift", row, null).gameObject;
+		row.buttonGift.transform.localPosition = new Vector3(100f, 0f, -1f);
+		row.buttonVisit = AddButton(row, "Visit", "Visit", row, null).gameObject;
+		row.buttonVisit.transform.localPosition = new Vector3(200f, 0f, -1f);
 		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
 		return row;
 	}

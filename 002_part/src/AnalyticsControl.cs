@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Screens and events the player visits, recorded in the metrics batch while analytics are on.
+/// Screens and events the player visits, recorded in the metrics batch while analytics are on. A
+/// screen (a modal, or a card) is recorded when it is left, with how long it was shown.
 /// </summary>
 public static class AnalyticsControl
 {
@@ -7,47 +10,86 @@ public static class AnalyticsControl
 	// Off while the tutorial shows its own dialogs and cards.
 	public static bool recordModalAndCardAnalytics = true;
 
-	private static int _openModals;
+	private const byte TypeEvent = 0, TypeModal = 1, TypeCard = 2;
+
+	private static URIObj _modal;
+	private static URIObj _card;
+	// The modals covered by the one shown now, the latest on top.
+	private static Stack<URIObj> _coveredModals = new Stack<URIObj>();
+
+	public static void trackEvent(string inEvent)
+	{
+		Record(Visit(inEvent, TypeEvent));
+	}
 
 	/// <summary>
-	/// A modal dialog opened over the screen; trackModal records the page it shows.
+	/// The screen shown now; the modal or card shown before it is left.
+	/// </summary>
+	public static void trackModal(string inURI, bool inIsCard)
+	{
+		if (inIsCard)
+		{
+			flushCard();
+			_card = Visit(inURI, TypeCard);
+		}
+		else
+		{
+			flushModal();
+			_modal = Visit(inURI, TypeModal);
+		}
+	}
+
+	/// <summary>
+	/// The modal shown now stays open under the next one.
 	/// </summary>
 	public static void pushModal()
 	{
-		_openModals++;
-	}
-
-	public static void popModal()
-	{
-		_openModals = System.Math.Max(0, _openModals - 1);
+		if (_modal != null)
+			_coveredModals.Push(_modal);
+		_modal = null;
 	}
 
 	/// <summary>
-	/// Forgets the modals counted while they were not recorded.
+	/// The modal shown now is left and the one it covered is shown again.
 	/// </summary>
+	public static void popModal()
+	{
+		flushModal();
+		_modal = _coveredModals.Count > 0 ? _coveredModals.Pop() : null;
+	}
+
 	public static void flushModal()
 	{
-		_openModals = 0;
+		Leave(_modal);
+		_modal = null;
 	}
 
 	public static void flushCard()
 	{
+		Leave(_card);
+		_card = null;
 	}
 
-	public static void trackModal(string inPage, bool inIsScreen)
+	private static URIObj Visit(string inURI, byte inType)
 	{
-		if (!recordModalAndCardAnalytics)
-			return;
-		trackEvent(inPage + "#modal" + _openModals);
+		URIObj uri = new URIObj();
+		uri.init(inURI, inType, inType == TypeCard);
+		return uri;
 	}
 
-	public static void trackEvent(string inEvent)
+	private static void Leave(URIObj inVisit)
+	{
+		if (inVisit == null || !recordModalAndCardAnalytics)
+			return;
+		inVisit.calculateDuration();
+		Record(inVisit);
+	}
+
+	private static void Record(URIObj inVisit)
 	{
 		if (!recordAnalytics || MonoSingletonNoCreate<NetworkControl>.instance == null)
 			return;
 
-		URIObj uri = new URIObj();
-		uri.init(inEvent, 0);
-		MonoSingletonNoCreate<NetworkControl>.instance.addActionLog(uri.getURIFormatted());
+		MonoSingletonNoCreate<NetworkControl>.instance.addActionLog(inVisit.getURIFormatted());
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (no Unity on this machine): WWW (real HTTP on a background task; file:// reads the file).
+// Stand-in of the Unity engine (no Unity on this machine): WWW (real HTTP on a background task; file:// reads the file; Host.urlAnswers answers the addresses it holds).
 using System;
 using System.IO;
 using System.Net;
@@ -10,7 +10,9 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient();
+		// A new connection for each request: a pooled one that the server has dropped would have the
+		// client send the request again, and the server see it twice.
+		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { PooledConnectionLifetime = TimeSpan.Zero });
 		volatile bool done;
 		byte[] data;
 		string failure;
@@ -21,6 +23,16 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
+			foreach (var answer in Host.urlAnswers)
+			{
+				if (url.StartsWith(answer.Key))
+				{
+					data = answer.Value(url);
+					failure = data == null ? "404 Not Found" : null;
+					done = true;
+					return;
+				}
+			}
 			Task.Run(() => Fetch(url, form));
 		}
 
