@@ -250,7 +250,7 @@ public static class GameScenes
 		AddButton(existing, "Facebook", "Facebook", null, existing).transform.localPosition = new Vector3(-100f, -100f, -1f);
 		AddButton(existing, "GameCenter", "GameCenter", null, existing).transform.localPosition = new Vector3(100f, -100f, -1f);
 
-		AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth");
+		AddCloseButton(AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth"), "Close", new Vector3(0f, -100f, -1f));
 		AddPopup<Popup_Screenshot>(inHud, "Screenshot");
 
 		Popup_HTML html = AddPopup<Popup_HTML>(inHud, "HTML");

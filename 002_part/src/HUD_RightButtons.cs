@@ -1,6 +1,7 @@
 /// <summary>
 /// The HUD's buttons on the right: food, decorate, dig and two more; each can be enabled or
-/// disabled. The food button (action Food) opens the seed bar on the food the player has.
+/// disabled. The food button (action Food) opens the seed bar on the food the player has. The
+/// store model in the den opens the store through them too, while the tutorial allows it.
 /// </summary>
 public class HUD_RightButtons : HUD_ButtonGroup
 {
@@ -15,6 +16,8 @@ public class HUD_RightButtons : HUD_ButtonGroup
 
 	public override void ButtonRelease(string inAction)
 	{
+		if (inAction == "Shop" && !MonoSingleton<TutorialManager>.instance.allowOpenStore)
+			return;
 		if (inAction == "Food")
 			((Popup_ModeBar_Inventory)HUDManager.instance.GetPopupPrefabWithName("ModeBar_Seed")).ShowOption("Plant");
 		else
