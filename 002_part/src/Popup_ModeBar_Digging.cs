@@ -44,6 +44,8 @@ public class Popup_ModeBar_Digging : Popup
 	public override void Exit_Popup()
 	{
 		base.Exit_Popup();
+		if (Zone.instance == null)
+			return;
 		Zone.instance.SetInteractMode(InteractMode.Normal);
 		MonoSingleton<GridSelectManager>.instance.HideGrid();
 	}

@@ -38,7 +38,8 @@ public class Popup_ModeBar_Inventory : Popup
 		if (_ownOption != null)
 			managerOption = _ownOption;
 		_ownOption = null;
-		Zone.instance.selectedPlantPatch = null;
+		if (Zone.instance != null)
+			Zone.instance.selectedPlantPatch = null;
 	}
 
 	public override void Show()

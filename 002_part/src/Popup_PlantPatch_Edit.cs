@@ -47,6 +47,7 @@ public class Popup_PlantPatch_Edit : Popup
 	public override void Exit_Popup()
 	{
 		base.Exit_Popup();
-		Zone.instance.selectedPlantPatch = null;
+		if (Zone.instance != null)
+			Zone.instance.selectedPlantPatch = null;
 	}
 }
