@@ -403,16 +403,87 @@ public class TutorialTests
 		Assert.Empty(Host.exceptions);
 	}
 
+	// A save in which the tutorial's quests given are complete, its bunny tired in the den.
+	private static void SaveWithQuestsDone(params string[] inQuests)
+	{
+		QuestStateList quests = new QuestStateList();
+		foreach (string quest in inQuests)
+			quests.serializableItems[quests.serializableItems.Count + 1] = new QuestState { guid = quests.serializableItems.Count + 1, defID = quest, progress = 1, isCompleted = true };
+		BunnyStateList bunnies = new BunnyStateList();
+		bunnies.serializableItems[900] = new BunnyState { guid = 900, bunnyDefID = "4706", name = "Hoppy", energy = 0.5f, position = new BVVector3(6f, -6f, 0f), interactFurnitureGuid = -1 };
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", gameData = new GameState { questList = quests, bunnyList = bunnies } };
+		state.playerData = new PlayerDataObj { stars = 3, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+	}
+
+	private static readonly string[] QuestsBeforeTheSecondCarrot = { "697", "698", "699", "700", "701", "242", "243", "702", "245", "246", "247", "248", "703" };
+
+	[Fact]
+	public void OnAReloadAfterTheQuestLogTheSecondCarrotIsPlantedThroughThePatchAndItsSeed()
+	{
+		GameStart.Restart(null, true);
+		SaveWithQuestsDone(QuestsBeforeTheSecondCarrot);
+		PlayToMain();
+		Assert.True(Host.RunUntil(() => Step() == "PlantCarrot2", 5f));
+		PlantPatch patch = Tutorial().firstPatch;
+		TutorialArrow arrow = Tutorial().arrow;
+		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == patch.transform, 5f));
+		TapAt(patch.transform.position);
+		Host.RunFrame();
+		Assert.Equal("3001", arrow.follow2DTransform.name);
+		GameStart.Tap(arrow.follow2DTransform);
+		Assert.Equal(PlantPatchCurrentState.GrowingPlant, patch.state);
+		Assert.True(Host.RunUntil(() => Step() == "HowToShop", 5f));
+		Assert.True(MonoSingleton<QuestData>.instance.IsQuestComplete("269"));
+		Assert.False(Popup<Popup_ModeBar_Inventory>("ModeBar_Seed").shown);
+		Assert.Equal(3, PlayerData.instance.level);
+	}
+
+	[Fact]
+	public void OnAReloadAfterTheGiftTheSecondRoomIsMarkedAndDugByTheRestedBunny()
+	{
+		GameStart.Restart(null, true);
+		List<string> quests = new List<string>(QuestsBeforeTheSecondCarrot) { "269", "251", "254", "261", "572", "266", "267" };
+		SaveWithQuestsDone(quests.ToArray());
+		PlayToMain();
+		Assert.True(Host.RunUntil(() => Step() == "DigAnotherRoom", 5f));
+		FSMBunny hoppy = BunnyOf("4706");
+		Assert.Equal("Hoppy", hoppy.name);
+		CloseDialogs(1);
+		// Out of the planting steps the patch takes no touch.
+		TapAt(Tutorial().firstPatch.transform.position);
+		Assert.False(Popup<Popup_ModeBar_Inventory>("ModeBar_Seed").shown);
+		TutorialArrow arrow = Tutorial().arrow;
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.leftButtons.questLogBtn.transform, 5f));
+		GameStart.Tap(HUDManager.instance.leftButtons.questLogBtn);
+		CloseDialogs(1);
+		GameStart.Tap(Popup<Popup_Quest_Items>("Quest_Log").transform.Find("HideWithTween"));
+		Assert.True(Host.RunUntil(() => arrow.follow2DTransform == HUDManager.instance.rightButtons.digBtn.transform, 5f));
+		GameStart.Tap(HUDManager.instance.rightButtons.digBtn);
+		CloseDialogs(1);
+		Assert.True(Host.RunUntil(() => Vector2.Distance(MonoSingletonNoCreate<Camera_Underground>.instance.parentTransform.position, new Vector2(9f, -4f)) < 0.1f, 5f));
+		Assert.Equal(hoppy.maxEnergy, hoppy.energy);
+
+		Popup_ModeBar_Digging digging = Popup<Popup_ModeBar_Digging>("ModeBar_Digging");
+		Drag(Screen(Tile(10f, 7f)), Screen(Tile(13f, 7f)));
+		Host.RunFrame();
+		Assert.True(digging.buttonGo.disabled);
+		Drag(Screen(Tile(10f, 8f)), Screen(Tile(13f, 8f)));
+		Host.RunFrame();
+		Assert.False(digging.buttonGo.disabled);
+		GameStart.Tap(digging.buttonGo);
+		Assert.True(Host.RunUntil(() => Step() != "DigAnotherRoom", 20f));
+		Assert.True(Tutorial().digRoomTiles.TrueForAll(t => Zone.instance.GetTile((int)t.x, (int)t.y).digState == DigStateEnum.Rough));
+		Assert.Equal(hoppy.maxEnergy - 8f, hoppy.energy);
+		Assert.True(MonoSingleton<QuestData>.instance.IsQuestComplete("573"));
+		Assert.Empty(Host.exceptions);
+	}
+
 	[Fact]
 	public void OnAReloadStepsWhoseQuestIsCompleteAreSkippedAndTheDebugPanelsSkipEndsTheTutorial()
 	{
 		GameStart.Restart(null, true);
-		QuestStateList quests = new QuestStateList();
-		foreach (string quest in new[] { "697", "698" })
-			quests.serializableItems[quests.serializableItems.Count + 1] = new QuestState { guid = quests.serializableItems.Count + 1, defID = quest, progress = 1, isCompleted = true };
-		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", gameData = new GameState { questList = quests } };
-		state.playerData = new PlayerDataObj { stars = 3, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
-		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+		SaveWithQuestsDone("697", "698");
 		PlayToMain();
 
 		Assert.True(Host.RunUntil(() => Step() == "DigDenBegin", 5f));
