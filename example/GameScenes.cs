@@ -396,7 +396,7 @@ public static class GameScenes
 		int[] gems = { 0, 2, 0, 4, 0, 6, 0 };
 		for (int i = 0; i < stars.Length; i++)
 			daily.bonusRewards.Add(new Popup_Daily_Bonus_Reward_Item { giveStars = stars[i], giveGems = gems[i], iconName = stars[i] > 0 ? "icn_shop_item_stars" : "icn_shop_item_gems" });
-		AddButton(daily, "Collect", "HideInstant", null, daily);
+		AddButton(daily, "Collect", "HideInstant", null, daily).transform.localPosition = new Vector3(0f, -200f, -1f);
 	}
 
 	private static Button_QuestItem BuildQuestRow(Popup_Quest_Items inPopup)
