@@ -353,4 +353,98 @@ public class TutorialTests
 		Assert.True(MonoSingleton<TutorialManager>.instance.allowBunnyCard && MonoSingleton<TutorialManager>.instance.allowOpenStore);
 		Assert.False(Tutorial().arrow.gameObject.activeSelf);
 	}
+
+	// A den without the tutorial: a dance floor with two bunnies seated on it, a second one whose
+	// dance has a second left, a third bunny standing by.
+	private static void SaveDanceFloors()
+	{
+		GameState game = new GameState { guidControl = new GuidControl { lastAssignedGUID = 20 }, furnitureList = new FurnitureStateList(), danceFloorList = new DanceFloorStateList(), bunnyList = new BunnyStateList(), bunnyInteractingList = new BunnyInteractingList() };
+		game.furnitureList.serializableItems[1] = new FurnitureState { guid = 1, furnitureDefID = "2005", tilePos = new BVVector3(4f, -6f, 0f), rotation = new BVQuaternion { w = 1f } };
+		game.furnitureList.serializableItems[2] = new FurnitureState { guid = 2, furnitureDefID = "2005", tilePos = new BVVector3(10f, -6f, 0f), rotation = new BVQuaternion { w = 1f } };
+		game.danceFloorList.serializableItems[2] = new DanceFloorState { guid = 2, state = int.MinValue | 1799, speciesId = "S2", eggReservedGuid = 9 };
+		for (int i = 0; i < 2; i++)
+			game.bunnyInteractingList.serializableItems[3 + i] = new BunnyState { guid = 3 + i, bunnyDefID = "4706", energy = 100f, position = new BVVector3(0f, 0f, 0f), interactFurnitureGuid = 1, interactiveNodeIdx = i };
+		game.bunnyList.serializableItems[5] = new BunnyState { guid = 5, bunnyDefID = "4708", energy = 100f, position = new BVVector3(7f, -6f, 0f), interactFurnitureGuid = -1 };
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", gameData = game, lastSystemTime = EpochUtils.getNowUTCSeconds() };
+		state.playerData = new PlayerDataObj { stars = 2, tutorialCompleted = true, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+	}
+
+	[Fact]
+	public void ADanceFloorOpensItsBreedingPopupsOnlyWhenAllowedAndItsDanceEndsWithAnEggWhenItsTimeIsUp()
+	{
+		GameStart.Restart();
+		SaveDanceFloors();
+		PlayToMain();
+		Host.RunFrames(3);
+		DanceFloor floor = FurnitureDataControl.furnitureLookUpCache[1] as DanceFloor;
+		DanceFloor late = FurnitureDataControl.furnitureLookUpCache[2] as DanceFloor;
+		Assert.Equal(2, floor.InteractCount());
+
+		// The dance that was still on when the den was saved ends: an egg, which hatches a Rex.
+		Assert.True(Host.RunUntil(() => late.hasEgg, 2f));
+		Assert.Equal(DanceFloorStateEnum.Idle, late.state);
+		TapAt(late.transform.position + new Vector3(1.2f, 0f, 0f));
+		Assert.True(Popup<Popup_Bunny_Birth>("Bunny_Birth").shown);
+		FSMBunny baby = System.Array.Find(Zone.instance.bunniesGroup.GetComponentsInChildren<FSMBunny>(), b => b.guid == 9);
+		Assert.Equal("S2", baby.itemDef.bunnySpeciesID);
+		GameStart.Tap(Popup<Popup>("Bunny_Birth").transform.Find("Close"));
+
+		MonoSingleton<TutorialManager>.instance.allowUseDancefloor = false;
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		Assert.False(Popup<Popup_Breed_Start>("Object_BreedStart").shown);
+
+		MonoSingleton<TutorialManager>.instance.allowUseDancefloor = true;
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		GameStart.Tap(Popup<Popup_Breed_Start>("Object_BreedStart").transform.Find("Start"));
+		Assert.Equal(DanceFloorStateEnum.Breeding, floor.state);
+		Assert.True(MonoSingleton<QuestData>.instance.IsQuestComplete(DanceFloor.StartBreedingQuestID));
+		// Three stars to finish now; the player has two: no question is asked.
+		TapAt(floor.transform.position + new Vector3(1.2f, 0f, 0f));
+		GameStart.Tap(Popup<Popup_Breeding>("Object_Breeding").buttonFinishNow);
+		Assert.False(Popup<Popup_YesNo_Dialog>("YesNo_Dialog").shown);
+		Assert.Equal(2, PlayerData.instance.stars);
+
+		// A bunny lifted off the floor and dropped on bare ground goes back where it was lifted.
+		FSMBunny dancer = floor.interactNodes[0].currentInteractingBunny;
+		Vector3 seat = dancer.transform.position;
+		Drag(Screen(seat), Screen(new Vector3(13f, -4f, 0f)));
+		Assert.Equal(seat, dancer.transform.position);
+		Assert.Null(dancer.interactFurniture);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheStoreModelOpensTheStoreOnlyWhenAllowedAndACategoryListsItsItemsToBuyOrTheOwnedOnesToSell()
+	{
+		GameStart.Restart();
+		PlayToMain();
+		PlayerData.instance.AddToInventory("2002");
+		Transform store = GameObject.Find("Main/Zone/Store").transform;
+		MonoSingletonNoCreate<Camera_Underground>.instance.SetGameControlledPosition(new Vector3(1f, 2.2f, -5.6f), true);
+		Host.RunFrame();
+
+		MonoSingleton<TutorialManager>.instance.allowOpenStore = false;
+		TapAt(store.position);
+		Popup_Store_Categories shop = Popup<Popup_Store_Categories>("Shop");
+		Assert.False(shop.shown);
+		MonoSingleton<TutorialManager>.instance.allowOpenStore = true;
+		TapAt(store.position);
+		Assert.True(shop.shown);
+
+		GameStart.Tap(shop.furnishingButton);
+		Popup_Store_Category category = Popup<Popup_Store_Category>("ShopCategory");
+		System.Func<string[]> rows = () =>
+		{
+			string[] shown = System.Array.ConvertAll(category.scroller.buttonsGroup.GetComponentsInChildren<Button_Store>(true), r => r.itemDef.defID + (r.sellMode ? "sell" : ""));
+			System.Array.Sort(shown, string.CompareOrdinal);
+			return shown;
+		};
+		Assert.Equal(new[] { "2001", "2002", "2003", "5199", "5218" }, rows());
+		GameStart.Tap(category.buttonSell);
+		Assert.Equal(new[] { "2002sell" }, rows());
+		GameStart.Tap(category.buttonBack);
+		Assert.True(shop.shown && !category.shown);
+		Assert.Empty(Host.exceptions);
+	}
 }
