@@ -177,8 +177,7 @@ public static class GameScenes
 
 	private static void BuildHud(HUDManager inHud)
 	{
-		// Splash_Dialog shows over the splash screen, on its touch layer; the warning stands in front
-		// of the other popups.
+		// Splash_Dialog shows over the splash screen, on its touch layer.
 		foreach (string name in new string[] { "OK_Dialog", "Warning", "Splash_Dialog" })
 		{
 			Popup_OK_Dialog ok = AddPopup<Popup_OK_Dialog>(inHud, name);
@@ -186,8 +185,6 @@ public static class GameScenes
 			Button okButton = AddButton(ok, "OK", "OK", null, ok);
 			okButton.usesTouchLayerName = name == "Splash_Dialog" ? "SplashScreen" : "HUD";
 			ok.labelButton = Add<TextMesh>(okButton, "Label");
-			if (name == "Warning")
-				ok.transform.localPosition = new Vector3(0f, 0f, -5f);
 		}
 
 		Popup_Error_Dialog error = AddPopup<Popup_Error_Dialog>(inHud, "Error_Dialog");
