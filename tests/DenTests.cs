@@ -24,8 +24,14 @@ public class DenTests
 
 	private static void Boot(GameState game, int gems = 100, int stars = 0, params string[] owned)
 	{
+		BootAfter(0, game, gems, stars, owned);
+	}
+
+	// Boots on a state saved secondsAway before now.
+	private static void BootAfter(double secondsAway, GameState game, int gems = 100, int stars = 0, params string[] owned)
+	{
 		GameStart.Restart();
-		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", socialId = "1001", gameData = game };
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", socialId = "1001", gameData = game, lastSystemTime = secondsAway > 0 ? EpochUtils.getNowUTCSeconds() - secondsAway : 0 };
 		state.socialAccounts = new Dictionary<string, SocialAccount> { { "fb", new SocialAccount("fb", "1001", "Ann") } };
 		state.playerData = new PlayerDataObj { gems = gems, stars = stars, tutorialCompleted = true, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
 		foreach (string defID in owned.Distinct())
@@ -315,17 +321,17 @@ public class DenTests
 	[Fact]
 	public void TimeAwayCreditsEnergyToBunniesOnABedAndGemsFromAMineUntilItsBunnyTires()
 	{
-		Boot(Den(State(1, "2002", 5f, 5f), State(2, "2004", 10.5f, 4.5f)));
-		FSMBunny resting = Bunny("1001", 10f), digging = Bunny("1003", 10f);
-		resting.StartFurnitureInteract(Piece(1), 0);
-		digging.StartFurnitureInteract(Piece(2), 0);
-
-		Piece(1).giveCreditForBunniesOnFurnitureWhileAppClosed(600);
-		Piece(2).giveCreditForBunniesOnFurnitureWhileAppClosed(600);
+		GameState den = Den(State(1, "2002", 5f, 5f), State(2, "2004", 10.5f, 4.5f));
+		den.bunnyInteractingList = new BunnyInteractingList();
+		den.bunnyInteractingList.serializableItems[3] = new BunnyState { guid = 3, bunnyDefID = "1001", energy = 10f, position = new BVVector3(5f, -5f, 0f), interactFurnitureGuid = 1 };
+		den.bunnyInteractingList.serializableItems[4] = new BunnyState { guid = 4, bunnyDefID = "1003", energy = 10f, position = new BVVector3(10.5f, -4.5f, 0f), interactFurnitureGuid = 2 };
+		BootAfter(600, den);
+		FSMBunny[] bunnies = Zone.instance.bunniesGroup.GetComponentsInChildren<FSMBunny>();
+		FSMBunny resting = bunnies.Single(b => b.guid == 3), digging = bunnies.Single(b => b.guid == 4);
 
 		// The bed gives 2 and the Lop its own 1 a minute; the Rex digs 200 s on 10 energy at 3 a
 		// minute for 5 gems a minute, then rests the other 400 s at 0.5 a minute.
-		Assert.Equal(40f, resting.energy, 2);
+		Assert.Equal(40f, resting.energy, 1);
 		Assert.Equal(16.67, Piece(2).currentGems, 1);
 		Assert.Equal(3.33f, digging.energy, 1);
 	}

@@ -54,8 +54,6 @@ public class FurnitureDataControl
 			dataManager.addChild(furniture);
 		}
 		dataManager.applyDanceFloorDeltaTime();
-		foreach (Furniture furniture in furnitureLookUpCache.Values)
-			furniture.giveCreditForBunniesOnFurnitureWhileAppClosed();
 	}
 
 	/// <summary>

@@ -39,6 +39,9 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		Zone.instance.Init();
 		FurnitureDataControl.instance.LoadDen(inGame.furnitureList, inGame.danceFloorList);
 		MonoSingleton<BunnySpawner>.instance.LoadBunnies(inGame.bunnyList, inGame.bunnyInteractingList);
+		// The bunnies left on furniture while the game was closed are credited once they are back.
+		foreach (Furniture furniture in FurnitureDataControl.furnitureLookUpCache.Values)
+			furniture.giveCreditForBunniesOnFurnitureWhileAppClosed();
 		zoneTaggedDataManager.applyDigZones(MonoSingleton<GridSelectManager>.instance.UpdateAllRows);
 	}
 

@@ -87,9 +87,6 @@ public class PlayerData
 	}
 
 	/// <summary>
-	/// Each new level reached shows the level-up popup in turn when asked to.
-	/// </summary>
-	/// <summary>
 	/// The experience still needed to reach inLevel.
 	/// </summary>
 	public int GetExperienceNeededForLevel(int inLevel)
@@ -98,6 +95,9 @@ public class PlayerData
 		return levelDef == null ? 0 : Math.Max(0, levelDef.requiredExperience - experience);
 	}
 
+	/// <summary>
+	/// Each new level reached shows the level-up popup in turn when asked to.
+	/// </summary>
 	public void AddExperience(int inAmount, bool inShowLevelUp)
 	{
 		int oldLevel = level;
