@@ -139,6 +139,7 @@ public static class DenScene
 		ground.center = new Vector3(zone.gridSizeX / 2f - 0.5f, 0.5f - zone.gridSizeY / 2f, 2f);
 		ground.size = new Vector3(zone.gridSizeX, zone.gridSizeY, 0.1f);
 		zone.furnitureGroup = Blank(zone, "Furniture").transform;
+		zone.furnitureSpawns = new[] { new FurnitureSpawn { furnitureID = "2004", tilePos = new Vector2(4.5f, -4.5f) }, new FurnitureSpawn { furnitureID = "2005", tilePos = new Vector2(9f, -6f) } };
 		zone.shadowGroup = Blank(zone, "Shadows").transform;
 		zone.hudGroup = Blank(zone, "HUD").transform;
 		zone.tilesGroup = Blank(zone, "Tiles").transform;

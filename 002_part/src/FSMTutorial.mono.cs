@@ -1861,6 +1861,7 @@ public class FSMTutorial : SimpleState
         if (PlayerData.instance.level < 3)
             PlayerData.instance.AddExperience(PlayerData.instance.GetExperienceNeededForLevel(3), true);
 
+        PlayerData.instance.AddGems(700);
         LoggingControl.logCurrencyAction(LogCurrencyType.Gems, 700, PlayerData.instance.gems, LogCurrencySourceType.Tutorial, LogCurrencySourceId.None, "-1");
     }
     // EXITS
@@ -1879,13 +1880,16 @@ public class FSMTutorial : SimpleState
 
         enterState();
 
-        // Grants level 3 and logs the gem grant again if PlantCarrot2_Exit was skipped, for
-        // example on a reload.
+        // Grants level 3 and the shopping gems if PlantCarrot2_Exit was skipped, for example on
+        // a reload.
         if (PlayerData.instance.level < 3)
             PlayerData.instance.AddExperience(PlayerData.instance.GetExperienceNeededForLevel(3), true);
 
         if (PlayerData.instance.gems < 700)
+        {
+            PlayerData.instance.AddGems(700);
             LoggingControl.logCurrencyAction(LogCurrencyType.Gems, 700, PlayerData.instance.gems, LogCurrencySourceType.Tutorial, LogCurrencySourceId.None, "-1");
+        }
     }
 
     public void HowToShop()

@@ -27,7 +27,7 @@ public class FurnitureDataControl
 
 	/// <summary>
 	/// Pieces left on the furniture group (a den loaded before) are let go first; after a time away
-	/// the dance floors move on by it.
+	/// the dance floors move on by it. A den never saved gets the zone's starting pieces.
 	/// </summary>
 	public void LoadDen(FurnitureStateList inFurniture, DanceFloorStateList inDanceFloors)
 	{
@@ -54,6 +54,15 @@ public class FurnitureDataControl
 			dataManager.addChild(furniture);
 		}
 		dataManager.applyDanceFloorDeltaTime();
+		if (inFurniture != null)
+			return;
+		foreach (FurnitureSpawn spawn in Zone.instance.furnitureSpawns)
+		{
+			Furniture furniture = SpawnFurniture(spawn.furnitureID, spawn.tilePos);
+			furniture.wasReleasedFromInventory = true;
+			furniture.Init();
+			dataManager.addChild(furniture);
+		}
 	}
 
 	/// <summary>

@@ -23,6 +23,8 @@ public class Zone : Touchable
 	public ZoneLayer[] layers = new ZoneLayer[0];
 
 	public Transform furnitureGroup;
+	// The pieces a new den starts with, placed where the tutorial looks for them.
+	public FurnitureSpawn[] furnitureSpawns = new FurnitureSpawn[0];
 	public Transform bunniesGroup;
 	public Transform plantPatchesGroup;
 	public FSMBunny selectedBunny;
@@ -206,14 +208,15 @@ public class Zone : Touchable
 	}
 
 	/// <summary>
-	/// A selected piece of furniture shows its edit popup, or the popup of the bunnies on it.
+	/// A selected piece of furniture shows its edit popup, or the popup of the bunnies on it; a
+	/// bunny's card closes.
 	/// </summary>
 	public void SelectTouchable(Touchable inTouchable)
 	{
 		_selectedTouchable = inTouchable;
 		Furniture furniture = inTouchable as Furniture;
 		selectedFurniture = furniture != null ? furniture.transform : null;
-		foreach (string popupName in new string[] { "Furniture_Edit", "Furniture_Interacting" })
+		foreach (string popupName in new string[] { "Furniture_Edit", "Furniture_Interacting", "Bunny_Card" })
 		{
 			Popup popup = HUDManager.instance.GetPopupPrefabWithName(popupName);
 			if (popup != null && popup.shown)
