@@ -460,6 +460,23 @@ public class TutorialTests
 
 	// A den without the tutorial: a dance floor with two bunnies seated on it, a second one whose
 	// dance has a second left, a third bunny standing by.
+	[Fact]
+	public void TheGemCollectStepTellsOfTheMinedGemsOnceWhenSeveralPiecesHoldThem()
+	{
+		GameStart.Restart(null, true);
+		SaveWithQuestsDone("697", "698", "699", "700", "701", "242", "243", "702", "245");
+		PlayToMain();
+		Assert.True(Host.RunUntil(() => Step() == "GemCollect", 5f));
+		Furniture[] pieces = Zone.instance.furnitureGroup.GetComponentsInChildren<Furniture>();
+		Assert.True(pieces.Length > 1);
+		foreach (Furniture piece in pieces)
+			piece.currentGems = 2;
+
+		Host.RunFrames(3);
+
+		Assert.Single(MonoSingleton<SequentialPopupManager>.instance.itemQueue, item => item.dialogText == LocalizationData.GetString("4356"));
+	}
+
 	private static void SaveDanceFloors()
 	{
 		GameState game = new GameState { guidControl = new GuidControl { lastAssignedGUID = 20 }, furnitureList = new FurnitureStateList(), danceFloorList = new DanceFloorStateList(), bunnyList = new BunnyStateList(), bunnyInteractingList = new BunnyInteractingList() };
