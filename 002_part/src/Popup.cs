@@ -57,15 +57,7 @@ public class Popup : ButtonResponder
 	/// </summary>
 	protected void RebuildRows<TRow, TItem>(List<TRow> inRows, TRow inTemplate, Rubberband_Scroller inScroller, IEnumerable<TItem> inItems, Action<TRow, TItem> inSetUp) where TRow : Button_RubberBandBase
 	{
-		foreach (TRow row in inRows)
-		{
-			if (row == null)
-				continue;
-			row.transform.parent = null;
-			Destroy(row.gameObject);
-		}
-		inRows.Clear();
-
+		ClearRows(inRows);
 		foreach (TItem item in inItems)
 		{
 			GameObject rowObject = (GameObject)Instantiate(inTemplate.gameObject);
@@ -78,7 +70,18 @@ public class Popup : ButtonResponder
 			inRows.Add(row);
 		}
 		inScroller.RearrangeButtons();
-		UpdateUI();
+	}
+
+	protected void ClearRows<TRow>(List<TRow> inRows) where TRow : Button_RubberBandBase
+	{
+		foreach (TRow row in inRows)
+		{
+			if (row == null)
+				continue;
+			row.transform.parent = null;
+			Destroy(row.gameObject);
+		}
+		inRows.Clear();
 	}
 
 	public override void ButtonRelease(string inAction)

@@ -21,6 +21,7 @@ public class Popup_Bugs : Popup
 	{
 		base.Show();
 		RebuildRows(_rows, rowTemplate, scroller, BugData.instance.patternDefs, (row, pattern) => row.patternID = pattern.patternID);
+		UpdateUI();
 	}
 
 	public override void UpdateUI()

@@ -32,6 +32,7 @@ public class Popup_Bunny_Collection : Popup
 			row.itemDef = itemDef;
 			row.speciesDef = BreedData.instance.GetSpeciesDefWithID(itemDef.bunnySpeciesID);
 		});
+		UpdateUI();
 	}
 
 	public override void UpdateUI()

@@ -24,6 +24,7 @@ public class Popup_Quest_Items : Popup
 	public void RefreshQuestButtons()
 	{
 		RebuildRows(_rows, rowTemplate, scroller, MonoSingleton<QuestData>.instance.playerQuestDefs.FindAll(q => q.isSubQuest == "-1"), (row, quest) => row.questDef = quest);
+		UpdateUI();
 	}
 
 	public override void UpdateUI()

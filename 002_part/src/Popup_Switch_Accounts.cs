@@ -23,31 +23,16 @@ public class Popup_Switch_Accounts : Popup
 
 	public void ClearButtons()
 	{
-		foreach (Button_SwitchUserItem row in _rows)
-		{
-			if (row == null)
-				continue;
-			row.transform.parent = null;
-			Destroy(row.gameObject);
-		}
-		_rows.Clear();
+		ClearRows(_rows);
 	}
 
 	public void RefreshAccountButtons()
 	{
-		foreach (GlobalStateSaveData save in MonoSingletonNoCreate<SaveLoadManager>.instance.LoadAllGlobalStates())
+		RebuildRows(_rows, rowTemplate, scroller, MonoSingletonNoCreate<SaveLoadManager>.instance.LoadAllGlobalStates(), (row, save) =>
 		{
-			GameObject rowObject = (GameObject)Instantiate(rowTemplate.gameObject);
-			rowObject.name = "Row" + _rows.Count.ToString("00");
-			rowObject.transform.parent = scroller.buttonsGroup;
-			Button_SwitchUserItem row = rowObject.GetComponent<Button_SwitchUserItem>();
 			row.saveData = save;
 			row.parentPopupSwitchAccounts = this;
-			row.scroller = scroller;
-			rowObject.SetActive(true);
-			_rows.Add(row);
-		}
-		scroller.RearrangeButtons();
+		});
 	}
 
 	public int GetAccountCount()
