@@ -163,6 +163,7 @@ public static class DenScene
 		zone.bunniesGroup = Blank(zone, "Bunnies").transform;
 		zone.plantPatchesGroup = Blank(zone, "PlantPatches").transform;
 		PlantPatch patch = GameScenes.Add<PlantPatch>(zone.plantPatchesGroup, "PlantPatch1");
+		patch.guid = 1;
 		patch.transform.position = new Vector3(10f, -1f, 0f);
 		patch.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.8f, 0.8f, 1f);
 		BuildTutorial(zone, patch);
@@ -289,8 +290,7 @@ public static class DenScene
 		Popup_ModeBar_Digging digging = AddPopup<Popup_ModeBar_Digging>(inHud, "ModeBar_Digging", new Vector3(0f, -320f, 0f));
 		digging.buttonGo = AddButton(digging, "Go", 150f);
 		digging.buttonCancel = AddButton(digging, "Cancel", -150f);
-		Popup_ModeBar_Paint paint = AddPopup<Popup_ModeBar_Paint>(inHud, "ModeBar_Paint", new Vector3(0f, -320f, 0f));
-		paint.furnitureButton = AddButton(paint, "Furniture", 0f);
+		BuildDecorating(inHud);
 		Popup_ModeBar_Inventory seeds = AddPopup<Popup_ModeBar_Inventory>(inHud, "ModeBar_Seed", new Vector3(0f, -320f, 0f));
 		seeds.managerOption = "SeedPacket";
 		seeds.gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 120f, 1f);
@@ -330,6 +330,40 @@ public static class DenScene
 		AddButton(inHud.GetPopupPrefabWithName("Quest_Log"), "HideWithTween", 300f).transform.localPosition = new Vector3(300f, 280f, -1f);
 		Popup_Breeding breeding = AddPopup<Popup_Breeding>(inHud, "Object_Breeding", new Vector3(0f, 200f, 0f));
 		breeding.buttonFinishNow = AddButton(breeding, "FinishNow", 150f);
+	}
+
+	// The decorating bar: its furniture button, and a row for each decoration item, whose option
+	// fills tiles through the filling bar, or paints them in wallpaper mode.
+	private static void BuildDecorating(HUDManager inHud)
+	{
+		Popup_ModeBar_Paint paint = AddPopup<Popup_ModeBar_Paint>(inHud, "ModeBar_Paint", new Vector3(0f, -320f, 0f));
+		paint.furnitureButton = AddButton(paint, "Furniture", -420f);
+		paint.scroller = GameScenes.Add<Rubberband_Scroller>(paint, "Scroller");
+		paint.scroller.transform.localPosition = new Vector3(60f, 0f, 0f);
+		paint.scroller.buttonSize = 100f;
+		paint.scroller.gameObject.AddComponent<BoxCollider>().size = new Vector3(700f, 110f, 0.1f);
+		paint.scroller.buttonsGroup = Blank(paint.scroller, "Buttons").transform;
+		paint.scroller.buttonsGroup.localPosition = Vector3.zero;
+		Button_PaintSelectItem row = GameScenes.Add<Button_PaintSelectItem>(paint, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(90f, 90f, 1f);
+		row.parent_Responder = paint;
+		row.pressAction = string.Empty;
+		row.closesParent = false;
+		row.icon = GameScenes.Add<exSprite>(row, "Icon");
+		row.groupPrice = Blank(row, "Price");
+		row.labelPrice = Label(row.groupPrice.transform, "Amount");
+		row.groupLevel = Blank(row, "Level");
+		row.labelLevel = Label(row.groupLevel.transform, "Amount");
+		paint.rowTemplate = row;
+		paint.options = new[]
+		{
+			new Popup_ModeBar_Option { name = "ModeBar_Filling", inventoryType = InventoryType.Decoration, decorationType = DecorationType.Fill, isDrilldown = true, interactMode = InteractMode.Fill },
+			new Popup_ModeBar_Option { name = "Paint", inventoryType = InventoryType.Decoration, decorationType = DecorationType.Paint, interactMode = InteractMode.Wallpaper },
+			new Popup_ModeBar_Option { name = "Clear", inventoryType = InventoryType.Decoration, decorationType = DecorationType.Clear, interactMode = InteractMode.Wallpaper }
+		};
+		Popup_ModeBar_Filling filling = AddPopup<Popup_ModeBar_Filling>(inHud, "ModeBar_Filling", new Vector3(0f, -320f, 0f));
+		AddButton(filling, "Close", 0f);
 	}
 
 	// A row of a store category: the item's icon, name, price and tags; tapped, it opens the item's

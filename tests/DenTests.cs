@@ -56,6 +56,16 @@ public class DenTests
 		PlayToMain();
 	}
 
+	// Quits (the state is saved as Main is left) and starts again on the same device.
+	private static void Restart()
+	{
+		SceneControl.LoadScene(TTScene.MainMenu);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.MainMenu), 30f));
+		GameStart.Restart(Host.persistentDataPath);
+		Assert.True(GameStart.BootToMainMenu());
+		PlayToMain();
+	}
+
 	private static Vector3 World(float x, float row)
 	{
 		return MonoSingletonNoCreate<Camera_Underground>.instance.cam.WorldToScreenPoint(new Vector3(x, -row, 0f));
@@ -231,6 +241,10 @@ public class DenTests
 		}
 		Assert.Equal(2, floor.upgradeSpeedLevel);
 		Assert.Equal(new[] { true, true, false }, ((Popup_Furniture_Edit)Popup("Furniture_Edit")).upgradeSpeedFills.Select(f => f.activeSelf));
+
+		Restart();
+		Assert.Equal(2, ((DanceFloor)Piece(1)).upgradeSpeedLevel);
+		Assert.Equal(9, PlayerData.instance.stars);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -425,6 +439,109 @@ public class DenTests
 		floor = (DanceFloor)Piece(2);
 		Assert.Equal(new object[] { DanceFloorStateEnum.Breeding, 5, "S1" }, new object[] { floor.state, floor.musicTrackID, floor.nSpeciesDef.defID });
 		Assert.InRange(floor.timeSinceStartedBreeding, 13.0, 20.0);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void DugAndHalfDugTilesAndTheirMarksComeBackAfterARestart()
+	{
+		GameState den = Den();
+		den.bunnyList = new BunnyStateList();
+		den.bunnyList.serializableItems[5] = new BunnyState { guid = 5, bunnyDefID = "4708", energy = 100f, position = new BVVector3(2f, -6f, 0f), interactFurnitureGuid = -1 };
+		Boot(den);
+		GameStart.Tap(HUDManager.instance.rightButtons.digBtn);
+		TapAt(World(2f, 7f));
+		TapAt(World(2f, 8f));
+		TapButton("ModeBar_Digging", "Go");
+		ZoneGridElement dug = Zone.instance.GetTile(2, 7), half = Zone.instance.GetTile(2, 8);
+		Assert.True(Host.RunUntil(() => dug.digState == DigStateEnum.Rough && half.hp < 1f, 20f));
+
+		Restart();
+		dug = Zone.instance.GetTile(2, 7);
+		half = Zone.instance.GetTile(2, 8);
+		Assert.Equal(new object[] { DigStateEnum.Rough, 0f, false }, new object[] { dug.digState, dug.hp, dug.aStarObstacle });
+		Assert.Equal(DigStateEnum.Dig, half.digState);
+		Assert.InRange(half.hp, 0.01f, 0.99f);
+		Assert.Equal(new[] { half }, Zone.instance.digTiles);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void APlantedPatchGrowsOnAfterARestart()
+	{
+		Boot(Den());
+		PlantPatch patch = Zone.instance.plantPatchesGroup.GetComponentInChildren<PlantPatch>();
+		TapAt(World(10f, 1f));
+		GameStart.Tap(((Popup_ModeBar_Inventory)Popup("ModeBar_Seed")).scroller.buttonsGroup.Find("3001"));
+		Host.RunFrames(10);
+		float grown = patch.timeSincePlanted;
+
+		Restart();
+		patch = Zone.instance.plantPatchesGroup.GetComponentInChildren<PlantPatch>();
+		Assert.Equal(new object[] { PlantPatchCurrentState.GrowingPlant, "3001" }, new object[] { patch.state, patch.plantDef.defID });
+		Assert.InRange(patch.timeSincePlanted, grown, grown + 1f);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ALaidEggWaitsOnItsFloorAfterARestartUntilItHatches()
+	{
+		GameState den = Den(State(2, "2005", 9f, 5f));
+		den.danceFloorList.serializableItems[2] = new DanceFloorState { guid = 2, state = int.MinValue | 1799, speciesId = "S2", eggReservedGuid = 9 };
+		Boot(den);
+		DanceFloor floor = (DanceFloor)Piece(2);
+		Assert.True(Host.RunUntil(() => floor.hasEgg, 3f));
+
+		Restart();
+		floor = (DanceFloor)Piece(2);
+		Assert.True(floor.hasEgg);
+		Assert.Equal(9, floor.eggLocator.GetChild(0).GetComponent<Egg>().guid);
+		TapAt(World(10.2f, 5f));
+		Assert.True(Popup("Bunny_Birth").shown);
+		Restart();
+		Assert.False(((DanceFloor)Piece(2)).hasEgg);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TheDecorateBarFillsAndPaintsDugTilesForTheirPriceAndTheyStaySoAfterARestart()
+	{
+		GameStart.Restart();
+		GlobalState state = new GlobalState { bvId = "ann", saveAlias = "Ann", gameData = Den() };
+		state.playerData = new PlayerDataObj { gems = 50, experience = 900, tutorialCompleted = true, inventory = new InventoryList(), bugCollectionList = new BugCollectionList() };
+		new GameObject("Save").AddComponent<SaveLoadManager>().SaveGlobalState(state);
+		Assert.True(GameStart.BootToMainMenu());
+		PlayToMain();
+		GameStart.Tap(HUDManager.instance.rightButtons.decorateBtn);
+		Popup_ModeBar_Paint bar = (Popup_ModeBar_Paint)Popup("ModeBar_Paint");
+		System.Func<string, Transform> row = defID => bar.scroller.buttonsGroup.GetComponentsInChildren<Button_PaintSelectItem>().Single(r => r.itemDef.defID == defID).transform;
+
+		GameStart.Tap(row("4004")); // Gold Paint: from level 6
+		Assert.Equal(InteractMode.Normal, Zone.instance.interactMode);
+		GameStart.Tap(row("4002"));
+		Assert.True(Popup("ModeBar_Filling").shown);
+		Assert.True(MonoSingleton<GridSelectManager>.instance.gridFillRowInstObjs[0].activeSelf);
+		TapAt(World(5f, 5f));
+		TapAt(World(5f, 9f)); // ground
+		TapAt(World(5f, 1f)); // the surface
+		TapButton("ModeBar_Filling", "Close");
+		Assert.Equal(InteractMode.Normal, Zone.instance.interactMode);
+		Assert.Equal(48, PlayerData.instance.gems);
+
+		GameStart.Tap(HUDManager.instance.rightButtons.decorateBtn);
+		GameStart.Tap(row("4003"));
+		Assert.Equal(InteractMode.Wallpaper, Zone.instance.interactMode);
+		foreach (float x in new[] { 6f, 7f, 11f })
+			TapAt(World(x, 5f));
+		Assert.Equal(8, PlayerData.instance.gems); // short of gems for the third
+		GameStart.Tap(row("4001"));
+		TapAt(World(7f, 5f));
+
+		Restart();
+		ZoneGridElement[] tiles = new[] { 5, 6, 7, 11 }.Select(x => Zone.instance.GetTile(x, 5)).ToArray();
+		Assert.Equal(new object[] { DigStateEnum.Dig, 1f, true }, new object[] { tiles[0].digState, tiles[0].hp, tiles[0].aStarObstacle });
+		Assert.Equal(new[] { null, "4003", null, null }, tiles.Select(t => t.prettyWallDef == null ? null : t.prettyWallDef.defID));
+		Assert.Equal(8, PlayerData.instance.gems);
 		Assert.Empty(Host.exceptions);
 	}
 }

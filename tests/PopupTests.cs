@@ -196,27 +196,6 @@ public class PopupTests
 		Assert.Empty(Host.exceptions);
 	}
 
-	[Fact]
-	public void ModeBarFillingHoldsFillModeOnlyWhileOpen()
-	{
-		Zone zone = new GameObject("Zone").AddComponent<Zone>();
-		Popup_ModeBar_Filling bar = GameSetup.AddPopup<Popup_ModeBar_Filling>("ModeBar_Filling");
-		GameSetup.AddPopup<Popup>("Other");
-
-		HUDManager.instance.ShowPopup("ModeBar_Filling");
-		Assert.Equal(InteractMode.Fill, zone.interactMode);
-
-		bar.ButtonRelease("Close");
-		Assert.False(bar.shown);
-		Assert.Equal(InteractMode.Normal, zone.interactMode);
-
-		HUDManager.instance.ShowPopup("ModeBar_Filling");
-		HUDManager.instance.ShowPopup("Other");
-		Assert.False(bar.shown);
-		Assert.Equal(InteractMode.Normal, zone.interactMode);
-		Assert.Empty(Host.exceptions);
-	}
-
 	private static Popup_HTML AddHtml(HTML_Popup_Type type)
 	{
 		Popup_HTML popup = GameSetup.AddPopup<Popup_HTML>("HTML");

@@ -122,12 +122,18 @@ public class DanceFloor : Furniture
 	{
 		state = DanceFloorStateEnum.Idle;
 		timeSinceStartedBreeding = 0;
-		Egg egg = new GameObject("Egg").AddComponent<Egg>();
-		egg.guid = reservedEggGuid;
-		egg.transform.parent = eggLocator;
-		egg.transform.localPosition = Vector3.zero;
+		PlaceEgg(reservedEggGuid);
 		MonoSingleton<QuestData>.instance.IncrementQuestWithID(FinishBreedingQuestID);
 		FurnitureDataControl.instance.autoSave(this);
+	}
+
+	public void PlaceEgg(int inGuid)
+	{
+		Egg egg = new GameObject("Egg").AddComponent<Egg>();
+		egg.guid = inGuid;
+		egg.danceFloorGuid = guid;
+		egg.transform.parent = eggLocator;
+		egg.transform.localPosition = Vector3.zero;
 	}
 
 	/// <summary>
@@ -138,6 +144,7 @@ public class DanceFloor : Furniture
 		Transform egg = eggLocator.GetChild(0);
 		InventoryItemDef bunnyDef = MonoSingleton<ItemData>.instance.itemDefs.Find(d => d.itemType == InventoryType.Bunny && d.bunnySpeciesID == nSpeciesDef.defID);
 		MonoSingleton<BunnySpawner>.instance.SpawnBunny(new BunnySpawnProps { guid = egg.GetComponent<Egg>().guid, tilePos = transform.position, bunnyDefID = bunnyDef.defID });
+		EggDataControl.instance.dataManager.removeChild(egg.GetComponent<Egg>());
 		egg.parent = null;
 		Destroy(egg.gameObject);
 		HUDManager.instance.ShowPopup("Bunny_Birth");

@@ -6,4 +6,5 @@ using UnityEngine;
 public class Egg : MonoBehaviour
 {
 	public int guid;
+	public int danceFloorGuid;
 }

@@ -1,5 +1,3 @@
-using BVModels;
-
 /// <summary>
 /// The saved state of the eggs laid on the dance floors.
 /// </summary>
@@ -7,7 +5,7 @@ public class EggDataControl
 {
 	private static EggDataControl _instance;
 
-	public BaseDataManager<EggStateList> dataManager = new BaseDataManager<EggStateList>(null);
+	public EggDataManager dataManager = new EggDataManager();
 
 	public static EggDataControl instance
 	{

@@ -67,11 +67,12 @@ public class FurnitureDataControl
 
 	/// <summary>
 	/// The dance floor's state as FurnitureDataManager packs it: breeding seconds in bits 0-18, the
-	/// music track in bits 27-30, breeding in bit 31.
+	/// speed level in bits 19-26, the music track in bits 27-30, breeding in bit 31.
 	/// </summary>
 	private static void ApplyDanceFloorState(DanceFloor inFloor, DanceFloorState inState)
 	{
 		inFloor.timeSinceStartedBreeding = inState.state & 0x7FFFF;
+		inFloor.upgradeSpeedLevel = (inState.state >> 19) & 0xFF;
 		inFloor.musicTrackID = (inState.state >> 27) & 0xF;
 		inFloor.state = inState.state < 0 ? DanceFloorStateEnum.Breeding : DanceFloorStateEnum.Idle;
 		inFloor.nSpeciesDef = BreedData.instance.GetSpeciesDefWithID(inState.speciesId);

@@ -236,10 +236,12 @@ public class FurnitureDataManager : BaseDataManager<FurnitureStateList>
             {
                 int _state = 0;
                 // Packs the floor state into one int. Bits 0-18 hold breeding seconds rounded up;
-                // the mask wraps anything above 524287. Bits 27-30 hold the low 4 bits of
-                // musicTrackID, and bit 31 is the breeding flag. For example, 12.3 s, track 5 and
-                // breeding give 13 | 0x28000000 | 0x80000000 = 0xA800000D.
+                // the mask wraps anything above 524287. Bits 19-26 hold the speed upgrade level,
+                // bits 27-30 the low 4 bits of musicTrackID, and bit 31 is the breeding flag. For
+                // example, 12.3 s, speed level 1, track 5 and breeding give
+                // 13 | 0x80000 | 0x28000000 | 0x80000000 = 0xA808000D.
                 _state |= (int)Math.Ceiling(df.timeSinceStartedBreeding) & 0x7FFFF;
+                _state |= (df.upgradeSpeedLevel & 0xFF) << 19;
                 _state |= (df.musicTrackID & 0xF) << 27;
 
                 if (df.state == DanceFloorStateEnum.Breeding)

@@ -9,6 +9,8 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 {
 	public SeqPopUpStateDataManager seqPopUpDataManager = new SeqPopUpStateDataManager();
 	public ZoneGridTaggedDataManager zoneTaggedDataManager = new ZoneGridTaggedDataManager();
+	public ZoneGridDataManager zoneDataManager = new ZoneGridDataManager();
+	public PlantPatchDataManager plantPatchDataManager;
 
 	public GlobalDataManager() : base(null)
 	{
@@ -27,7 +29,8 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 	}
 
 	/// <summary>
-	/// In the Main scene, the den's tiles, furniture and dig marks come from the state.
+	/// In the Main scene, the den's tiles, plant patches, furniture, eggs and dig marks come from the
+	/// state.
 	/// </summary>
 	private void LoadDen(GameState inGame)
 	{
@@ -37,7 +40,14 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 			return;
 		GlobalDataControl.instance.lastStateTs = voItems.lastSystemTime;
 		Zone.instance.Init();
+		zoneDataManager.setData(inGame.zoneList);
+		zoneDataManager.applyTiles();
+		plantPatchDataManager = new PlantPatchDataManager(Zone.instance.plantPatchesGroup);
+		plantPatchDataManager.setData(inGame.plantPatchList);
+		plantPatchDataManager.applyPatches();
 		FurnitureDataControl.instance.LoadDen(inGame.furnitureList, inGame.danceFloorList);
+		EggDataControl.instance.dataManager.setData(inGame.eggList);
+		EggDataControl.instance.dataManager.applyEggs();
 		MonoSingleton<BunnySpawner>.instance.LoadBunnies(inGame.bunnyList, inGame.bunnyInteractingList);
 		// The bunnies left on furniture while the game was closed are credited once they are back.
 		foreach (Furniture furniture in FurnitureDataControl.furnitureLookUpCache.Values)
@@ -78,6 +88,9 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 			FurnitureDataManager furniture = FurnitureDataControl.instance.dataManager;
 			voItems.gameData.furnitureList = (FurnitureStateList)furniture.getData(skipParseChildren);
 			voItems.gameData.danceFloorList = (DanceFloorStateList)furniture.getDanceFloorData();
+			voItems.gameData.eggList = (EggStateList)EggDataControl.instance.dataManager.getData(skipParseChildren);
+			voItems.gameData.zoneList = (ZoneGridStateList)zoneDataManager.getData(skipParseChildren);
+			voItems.gameData.plantPatchList = (PlantPatchStateList)plantPatchDataManager.getData(skipParseChildren);
 			voItems.gameData.zoneTaggedList = (ZoneGridTaggedList)zoneTaggedDataManager.getData(skipParseChildren);
 			voItems.gameData.bunnyList = (BunnyStateList)BunnyDataControl.instance.dataManager.getData(skipParseChildren);
 			voItems.gameData.bunnyInteractingList = (BunnyInteractingList)BunnyInteractingDataControl.instance.dataManager.getData(skipParseChildren);

@@ -1,4 +1,5 @@
 using System;
+using BVModels;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,8 @@ public class PlantPatch : Touchable
 	// The tutorial's planting lessons, each counted by one planting, in turn.
 	public static readonly string[] PlantQuestIDs = { "701", "269" };
 
+	// Set in the scene: the patch's entry in the saved state.
+	public int guid;
 	public PlantPatchCurrentState state = PlantPatchCurrentState.Empty;
 	public bool paused;
 	public int growthTime = 120;
@@ -54,6 +57,22 @@ public class PlantPatch : Touchable
 	{
 		timeSincePlanted = growthTime;
 		state = PlantPatchCurrentState.Grown;
+	}
+
+	public PlantPatchState getState()
+	{
+		return new PlantPatchState { guid = guid, plantDefId = plantDef != null ? plantDef.defID : null, growthTime = growthTime, timeSincePlanted = timeSincePlanted };
+	}
+
+	public void setState(PlantPatchState inState)
+	{
+		plantDef = MonoSingleton<ItemData>.instance.GetItemDefWithDefID(inState.plantDefId);
+		growthTime = inState.growthTime;
+		timeSincePlanted = (float)inState.timeSincePlanted;
+		if (plantDef == null)
+			state = PlantPatchCurrentState.Empty;
+		else
+			state = timeSincePlanted < growthTime ? PlantPatchCurrentState.GrowingPlant : PlantPatchCurrentState.Grown;
 	}
 
 	public override bool TouchRelease()

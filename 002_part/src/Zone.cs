@@ -29,6 +29,8 @@ public class Zone : Touchable
 	public Transform plantPatchesGroup;
 	public FSMBunny selectedBunny;
 	public PlantPatch selectedPlantPatch;
+	// The decoration item that taps on tiles put on in fill or wallpaper mode.
+	public InventoryItemDef selectedDecoration;
 	// The tutorial's state machine, run by TutorialManager while the tutorial is not completed.
 	public GameObject tutorial;
 	public Transform shadowGroup;
@@ -154,11 +156,27 @@ public class Zone : Touchable
 		inTile.setToRoughDugState();
 		MarkTile(inTile, false);
 		inTile.SetFXDigging(false);
-		inTile.cTileType = dugTileType;
-		inTile.aStarObstacle = dugTileType.aStarObstacle;
-		inTile.collisionType = dugTileType.collisionType;
+		SetTileType(inTile, dugTileType);
+	}
+
+	/// <summary>
+	/// The dug tile is filled back: ground to dig again, its paint gone.
+	/// </summary>
+	public void FillIn(ZoneGridElement inTile)
+	{
+		inTile.digState = DigStateEnum.Dig;
+		inTile.hp = inTile.maxHP;
+		inTile.isPrettyWall = false;
+		SetTileType(inTile, groundTileType);
+	}
+
+	private void SetTileType(ZoneGridElement inTile, TileType inTileType)
+	{
+		inTile.cTileType = inTileType;
+		inTile.aStarObstacle = inTileType.aStarObstacle;
+		inTile.collisionType = inTileType.collisionType;
 		Destroy(inTile.tileObject);
-		inTile.tileObject = (GameObject)Object.Instantiate(dugTileType.prefab, new Vector3(inTile.position.x, -inTile.position.y, 0f), Quaternion.identity);
+		inTile.tileObject = (GameObject)Object.Instantiate(inTileType.prefab, new Vector3(inTile.position.x, -inTile.position.y, 0f), Quaternion.identity);
 		inTile.tileObject.transform.parent = tilesGroup;
 		MonoSingleton<GridSelectManager>.instance.UpdateRow((int)inTile.position.y);
 	}
@@ -167,6 +185,8 @@ public class Zone : Touchable
 	{
 		draggable = interactMode == InteractMode.Dig;
 		ZoneGridElement tile = TileAtTouch();
+		if ((interactMode == InteractMode.Fill || interactMode == InteractMode.Wallpaper) && tile != null)
+			return Decorate(tile);
 		if (!draggable || tile == null)
 			return false;
 		_marking = !tile.tag_Dig;
@@ -202,9 +222,40 @@ public class Zone : Touchable
 		inTile.SetDigSiteColor(inMark, inTile.digState == DigStateEnum.Dig);
 	}
 
+	/// <summary>
+	/// In fill mode a dug tile the fill highlight allows is filled back; in wallpaper mode a dug
+	/// tile takes the selected paint, or Clear takes its paint off. Each is paid its cost in gems.
+	/// </summary>
+	private bool Decorate(ZoneGridElement inTile)
+	{
+		bool fill = interactMode == InteractMode.Fill;
+		if (inTile == skyGridElement || inTile.digState != DigStateEnum.Rough || (fill && (!inTile.allowDigging || inTile.furnitureCount > 0 || !inTile.allowFilling)))
+			return false;
+		if (selectedDecoration == null || !PlayerData.instance.CanAfford(null, false, selectedDecoration.storeCost, 0, null))
+			return false;
+		PlayerData.instance.gems -= selectedDecoration.storeCost;
+		if (fill)
+			FillIn(inTile);
+		else
+		{
+			inTile.isPrettyWall = selectedDecoration.decorationType == DecorationType.Paint;
+			if (inTile.isPrettyWall)
+				inTile.prettyWallDef = selectedDecoration;
+		}
+		MonoSingleton<DataStateControl>.instance.flushSaveStatesToDisk();
+		return true;
+	}
+
+	/// <summary>
+	/// The grid overlay shows the highlights of any mode but Normal.
+	/// </summary>
 	public void SetInteractMode(InteractMode inMode)
 	{
 		interactMode = inMode;
+		if (inMode == InteractMode.Normal)
+			MonoSingleton<GridSelectManager>.instance.HideGrid();
+		else
+			MonoSingleton<GridSelectManager>.instance.ShowGrid();
 	}
 
 	/// <summary>
