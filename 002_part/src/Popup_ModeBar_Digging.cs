@@ -14,7 +14,6 @@ public class Popup_ModeBar_Digging : Popup
 	{
 		base.Show();
 		Zone.instance.SetInteractMode(InteractMode.Dig);
-		MonoSingleton<GridSelectManager>.instance.ShowGrid();
 	}
 
 	/// <summary>
@@ -47,6 +46,5 @@ public class Popup_ModeBar_Digging : Popup
 		if (Zone.instance == null)
 			return;
 		Zone.instance.SetInteractMode(InteractMode.Normal);
-		MonoSingleton<GridSelectManager>.instance.HideGrid();
 	}
 }
