@@ -311,6 +311,13 @@ public static class GameScenes
 		buy.labelName = Add<TextMesh>(buy, "Name");
 		AddButton(buy, "Buy", "Buy", null, buy);
 
+		// What is short and the currency packs, over the popup that asked.
+		Popup_Upsell upsell = AddPopup<Popup_Upsell>(inHud, "Upsell");
+		upsell.labelDialogText = Add<TextMesh>(upsell, "DialogText");
+		upsell.scroller = AddScroller(upsell);
+		upsell.rowTemplate = BuildUpsellRow(upsell);
+		AddCloseButton(upsell, "Close", new Vector3(250f, 300f, -1f));
+
 		Popup_Quest_Items questLog = AddPopup<Popup_Quest_Items>(inHud, "Quest_Log");
 		questLog.scroller = AddScroller(questLog);
 		questLog.rowTemplate = BuildQuestRow(questLog);
@@ -426,6 +433,22 @@ public static class GameScenes
 		row.buttonCollect = AddButton(row, "Collect", "Collect", row, null);
 		row.buttonCollect.transform.localPosition = new Vector3(150f, 0f, -1f);
 		row.buttonDebugComplete = AddButton(row, "DebugComplete", "DEBUG:COMPLETE", row, null).gameObject;
+		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
+		return row;
+	}
+
+	// A currency pack: its name and price; tapped, it is bought.
+	private static Button_Upsell BuildUpsellRow(Popup_Upsell inPopup)
+	{
+		Button_Upsell row = Add<Button_Upsell>(inPopup, "RowTemplate");
+		row.gameObject.SetActive(false);
+		row.pressAction = string.Empty;
+		row.releaseAction = "Buy";
+		row.targetResponder = row;
+		row.closesParent = false;
+		row.labelName = Add<TextMesh>(row, "Name");
+		row.labelPrice = Add<TextMesh>(row, "Price");
+		row.iconLoader = AddIcon(row, "Icon");
 		row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 110f, 1f);
 		return row;
 	}

@@ -235,6 +235,35 @@ public class DenTests
 	}
 
 	[Fact]
+	public void ShortOfStarsTheSpeedUpgradeOffersThePacksAndAsksAgainOnceOneIsPaid()
+	{
+		Boot(Den(State(1, "2005", 6f, 5f)), 0, 0);
+		TapAt(World(6f, 5f));
+		Popup_Upsell upsell = (Popup_Upsell)Popup("Upsell");
+		foreach (bool paid in new[] { false, true })
+		{
+			TapButton("Furniture_Edit", "UpgradeSpeedConfirmation");
+			GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+			Host.RunFrames(2);
+			Assert.True(upsell.shown);
+			Assert.Equal("Not enough Stars! You need 1 more.", upsell.labelDialogText.text);
+			Button_Upsell[] rows = upsell.scroller.buttonsGroup.GetComponentsInChildren<Button_Upsell>();
+			Assert.Equal(new[] { "500 Stars", "1,200 Stars", "100 Gems" }, rows.Select(r => r.labelName.text));
+			if (paid)
+				Unibill.UnibillHost.CompleteNextPurchase();
+			GameStart.Tap(rows[0]);
+			Host.RunFrames(2);
+			Assert.Equal(paid, Popup("YesNo_Dialog").shown);
+		}
+
+		GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+		Host.RunFrames(2);
+		Assert.Equal(499, PlayerData.instance.stars);
+		Assert.Equal(1, ((DanceFloor)Piece(1)).upgradeSpeedLevel);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ASavedPieceSpawnsFromItsItemAndStateAndLandsWithItsDustCloud()
 	{
 		FurnitureState saved = State(7, "2001", 5f, 5f);

@@ -210,11 +210,22 @@ public class PlayerData
 	}
 
 	/// <summary>
-	/// Whether the player has the gems and stars.
+	/// Whether the player has the gems and stars. If not, inShowPopup tells what is short and offers
+	/// the currency packs; inGetMore is called back once a pack bought covers it.
 	/// </summary>
 	public bool CanAfford(object inItem, bool inShowPopup, int inGems, int inStars, Action inGetMore)
 	{
-		return gems >= inGems && stars >= inStars;
+		if (gems >= inGems && stars >= inStars)
+			return true;
+		if (inShowPopup)
+		{
+			Popup_Upsell popup = (Popup_Upsell)HUDManager.instance.GetPopupPrefabWithName("Upsell");
+			popup.gemsNeeded = inGems;
+			popup.starsNeeded = inStars;
+			popup.getMore = inGetMore;
+			HUDManager.instance.ShowPopup("Upsell", false, true);
+		}
+		return false;
 	}
 
 	/// <summary>
