@@ -26,10 +26,13 @@ public static class DenScene
 	}
 
 	// A bunny: touched and lifted on the world layer, in front of the furniture it stands on, moved by
-	// its state machine.
+	// its state machine; its clips are the idle one and the seats' still ones.
 	private static GameObject BuildBunny()
 	{
 		FSMBunny bunny = GameScenes.Add<FSMBunny>(null, "Bunny");
+		Animation animation = bunny.gameObject.AddComponent<Animation>();
+		foreach (string clip in new[] { "idle", "sit", "gem", "read" })
+			animation.AddClip(new AnimationClip(), clip);
 		bunny.draggable = true;
 		bunny.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 2f);
 		bunny.gameObject.AddComponent<SimpleStateMachine>();

@@ -319,6 +319,22 @@ public class DenTests
 	}
 
 	[Fact]
+	public void ABunnyLiftedOntoABedPlaysTheSeatsStillClip()
+	{
+		GameState den = Den(State(1, "2002", 5f, 5f));
+		den.bunnyList = new BunnyStateList();
+		den.bunnyList.serializableItems[3] = new BunnyState { guid = 3, bunnyDefID = "1001", energy = 50f, position = new BVVector3(9f, -5f, 0f), interactFurnitureGuid = -1 };
+		Boot(den);
+		FSMBunny bunny = Zone.instance.bunniesGroup.GetComponentInChildren<FSMBunny>();
+
+		Drag(World(9f, 5f), World(5f, 5f));
+
+		Assert.Same(Piece(1), bunny.interactFurniture);
+		Assert.True(bunny.GetComponent<Animation>().IsPlaying("sit"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void AMineWorksOnceDugAndItsBunnysGemsBuildUpToItsCapForCollect()
 	{
 		Boot(Den(State(1, "2004", 10.5f, 8.5f)), 0);
