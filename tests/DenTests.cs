@@ -427,6 +427,31 @@ public class DenTests
 	}
 
 	[Fact]
+	public void APieceHeldAtTheBottomThenTopEdgeScrollsTheViewAndEveryRowInViewHasItsOverlayRow()
+	{
+		Boot(Den(State(1, "2001", 5f, 5f)));
+		Camera camera = MonoSingletonNoCreate<Camera_Underground>.instance.cam;
+		GridSelectManager grid = MonoSingleton<GridSelectManager>.instance;
+		Vector3 bottom = new Vector3(World(5f, 5f).x, 20f, 0f);
+		Host.Press(World(5f, 5f));
+		Host.RunFrame();
+		Host.Move(Vector3.Lerp(World(5f, 5f), bottom, 0.5f));
+		Host.RunFrame();
+		foreach (float edge in new[] { 20f, Screen.height - 20f })
+		{
+			Host.Move(new Vector3(bottom.x, edge, 0f));
+			Assert.True(Host.RunUntil(() => edge < 60f ? camera.transform.position.y <= -14.5f : camera.transform.position.y >= -5f, 5f));
+			int topRow = Mathf.RoundToInt(-camera.transform.position.y - camera.orthographicSize);
+			HashSet<int> inView = Enumerable.Range(topRow, 13).Where(r => r >= grid.ignoreTopRowCount).ToHashSet();
+			Assert.Contains(edge < 60f ? 15 : 1, inView);
+			Assert.Subset(grid.gridDigRowInstObjs.Select(r => Mathf.RoundToInt(-r.transform.position.y)).ToHashSet(), inView);
+		}
+		Host.Release();
+		Host.RunFrames(2);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void TilesMarkedForDiggingAreSavedAndRestoredOnlyInTheOwnDen()
 	{
 		Boot(Den());

@@ -28,7 +28,7 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 	public static int MAX_ROWS_IN_VIEW = 14;
 	/// <summary>
 	/// Top grid row the pooled row objects start from; moveMeshRow sets it to the negated layer id,
-	/// which is never less than 2.
+	/// never less than ignoreTopRowCount, the row the pool starts at.
 	/// </summary>
 	private int startRow = 0;
 	//these are the ignored rows you never see in the game
@@ -120,13 +120,13 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 		// is clamped at the top or bottom of the grid.
 		int prevRow = startRow;
 
-		// Layer ids are zero or negative going down; Min with -2 clamps them so startRow is never
-		// above 2.
-		startRow = (Mathf.Min( newTopVisibleLayerId, -2 )) * -1;
+		// Layer ids are zero or negative going down; the clamp keeps startRow from going above the
+		// pool's first row.
+		startRow = (Mathf.Min( newTopVisibleLayerId, -ignoreTopRowCount )) * -1;
 		
 		if (scrollingUp)
 		{
-			if (prevRow <= 2)
+			if (prevRow <= ignoreTopRowCount)
 				return;
 			
 			if (startRow + MAX_ROWS_IN_VIEW >= Zone.instance.gridSizeY - ignoreBottomRowCount)
@@ -138,7 +138,7 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			if (prevRow + MAX_ROWS_IN_VIEW >= Zone.instance.gridSizeY - ignoreBottomRowCount)
 				return;
 			
-			if (prevRow <= 2 && startRow <= 2) 
+			if (prevRow <= ignoreTopRowCount && startRow <= ignoreTopRowCount) 
 				return;
 		}
 
