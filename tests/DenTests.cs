@@ -249,6 +249,35 @@ public class DenTests
 	}
 
 	[Fact]
+	public void ShortOfStarsTheSpeedUpgradeOffersThePacksAndAsksAgainOnceOneIsPaid()
+	{
+		Boot(Den(State(1, "2005", 6f, 5f)), 0, 0);
+		TapAt(World(6f, 5f));
+		Popup_Upsell upsell = (Popup_Upsell)Popup("Upsell");
+		foreach (bool paid in new[] { false, true })
+		{
+			TapButton("Furniture_Edit", "UpgradeSpeedConfirmation");
+			GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+			Host.RunFrames(2);
+			Assert.True(upsell.shown);
+			Assert.Equal("Not enough Stars! You need 1 more.", upsell.labelDialogText.text);
+			Button_Upsell[] rows = upsell.scroller.buttonsGroup.GetComponentsInChildren<Button_Upsell>();
+			Assert.Equal(new[] { "500 Stars", "1,200 Stars", "100 Gems" }, rows.Select(r => r.labelName.text));
+			if (paid)
+				Unibill.UnibillHost.CompleteNextPurchase();
+			GameStart.Tap(rows[0]);
+			Host.RunFrames(2);
+			Assert.Equal(paid, Popup("YesNo_Dialog").shown);
+		}
+
+		GameStart.Tap(Popup("YesNo_Dialog").transform.Find("Yes"));
+		Host.RunFrames(2);
+		Assert.Equal(499, PlayerData.instance.stars);
+		Assert.Equal(1, ((DanceFloor)Piece(1)).upgradeSpeedLevel);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ASavedPieceSpawnsFromItsItemAndStateAndLandsWithItsDustCloud()
 	{
 		FurnitureState saved = State(7, "2001", 5f, 5f);
@@ -300,6 +329,22 @@ public class DenTests
 		Assert.Null(bunny.interactFurniture);
 		Assert.False(popup.shown);
 		Assert.True(bed.mesh.GetComponent<Animation>().IsPlaying("idle"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void ABunnyLiftedOntoABedPlaysTheSeatsStillClip()
+	{
+		GameState den = Den(State(1, "2002", 5f, 5f));
+		den.bunnyList = new BunnyStateList();
+		den.bunnyList.serializableItems[3] = new BunnyState { guid = 3, bunnyDefID = "1001", energy = 50f, position = new BVVector3(9f, -5f, 0f), interactFurnitureGuid = -1 };
+		Boot(den);
+		FSMBunny bunny = Zone.instance.bunniesGroup.GetComponentInChildren<FSMBunny>();
+
+		Drag(World(9f, 5f), World(5f, 5f));
+
+		Assert.Same(Piece(1), bunny.interactFurniture);
+		Assert.True(bunny.GetComponent<Animation>().IsPlaying("sit"));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -392,6 +437,31 @@ public class DenTests
 
 		Assert.Equal(new[] { 16f, 17f, 18f }, grid.gridDigRowInstObjs.Skip(11).Select(r => -r.transform.position.y));
 		Assert.Equal(0.5f, Alphas(grid.gridDigRowInstObjs, 18)[0]);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void APieceHeldAtTheBottomThenTopEdgeScrollsTheViewAndEveryRowInViewHasItsOverlayRow()
+	{
+		Boot(Den(State(1, "2001", 5f, 5f)));
+		Camera camera = MonoSingletonNoCreate<Camera_Underground>.instance.cam;
+		GridSelectManager grid = MonoSingleton<GridSelectManager>.instance;
+		Vector3 bottom = new Vector3(World(5f, 5f).x, 20f, 0f);
+		Host.Press(World(5f, 5f));
+		Host.RunFrame();
+		Host.Move(Vector3.Lerp(World(5f, 5f), bottom, 0.5f));
+		Host.RunFrame();
+		foreach (float edge in new[] { 20f, Screen.height - 20f })
+		{
+			Host.Move(new Vector3(bottom.x, edge, 0f));
+			Assert.True(Host.RunUntil(() => edge < 60f ? camera.transform.position.y <= -14.5f : camera.transform.position.y >= -5f, 5f));
+			int topRow = Mathf.RoundToInt(-camera.transform.position.y - camera.orthographicSize);
+			HashSet<int> inView = Enumerable.Range(topRow, 13).Where(r => r >= grid.ignoreTopRowCount).ToHashSet();
+			Assert.Contains(edge < 60f ? 15 : 1, inView);
+			Assert.Subset(grid.gridDigRowInstObjs.Select(r => Mathf.RoundToInt(-r.transform.position.y)).ToHashSet(), inView);
+		}
+		Host.Release();
+		Host.RunFrames(2);
 		Assert.Empty(Host.exceptions);
 	}
 
