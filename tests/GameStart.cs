@@ -65,6 +65,18 @@ public static class GameStart
 		return Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.MainMenu), 30f);
 	}
 
+	/// <summary>
+	/// The day's bonus, which the day's first login brings, collected once it shows.
+	/// </summary>
+	public static bool CollectDailyBonus()
+	{
+		Popup bonus = HUDManager.instance.GetPopupPrefabWithName("Daily_Bonus");
+		if (!Host.RunUntil(() => bonus.shown, 10f))
+			return false;
+		Tap(bonus.transform.Find("Collect"));
+		return true;
+	}
+
 	public static void Tap(Component inTarget)
 	{
 		Host.Press(HUDCamera.instance.camera.WorldToScreenPoint(inTarget.transform.position));

@@ -129,25 +129,21 @@ public class GatewayTests
 	}
 
 	[Fact]
-	public void AGiftInALoginReplyGoesToTheServerMessagesThenIsVerifiedAndCredited()
+	public void TheStartLogsInSoTheDaysBonusAndAFriendsGiftOnceVerifiedShow()
 	{
+		string gift = "{\"sNet\":\"fb\",\"sId\":\"fb-bob\",\"gToNet\":\"fb\",\"gToSid\":\"fb-ann\",\"gT\":0,\"gV\":5}";
+		GameStart.Server.Gateway.Handle(new Dictionary<string, string> { ["c"] = "sg", ["j"] = gift }, new Dictionary<string, byte[]>());
 		SocialPlayer.PlayAsAnn();
-		NetworkControl net = MonoSingletonNoCreate<NetworkControl>.instance;
 		int stars = PlayerData.instance.stars;
-		net.sendGift("fb", "fb-ann", 0, 5);
-		Assert.True(Host.RunUntil(() => GameStart.Server.Commands.Contains("sg"), 10f));
 
-		net.login();
-
-		Assert.True(Host.RunUntil(() => PlayerData.instance.stars == stars + 5, 10f));
-		Assert.Equal(new[] { "sg", "li", "vg" }, GameStart.Server.Commands.SkipWhile(c => c != "sg"));
-		// The day's first login also brought the daily bonus, shown first.
-		Popup_Daily_Bonus daily = (Popup_Daily_Bonus)HUDManager.instance.GetPopupPrefabWithName("Daily_Bonus");
-		Assert.True(Host.RunUntil(() => daily.shown, 5f));
-		GameStart.Tap(daily.transform.Find("Collect"));
+		// The day's first login brought the daily bonus, shown first.
+		Assert.True(GameStart.CollectDailyBonus());
 		Popup_Gift_From_Friend popup = (Popup_Gift_From_Friend)HUDManager.instance.GetPopupPrefabWithName("Gift_From_Friend");
 		Assert.True(Host.RunUntil(() => popup.shown, 5f));
 		Assert.Equal(new object[] { "A friend sent you 5 stars!", true, false }, new object[] { popup.labelDialogText.text, popup.iconStar.activeSelf, popup.iconGem.activeSelf });
+		Assert.Equal(stars + 10, PlayerData.instance.stars);
+		Assert.Equal(new[] { "li", "vg" }, GameStart.Server.Commands.Where(c => c == "li" || c == "vg"));
+		Assert.True(GameStart.Server.Requests.Single(r => r.Command == "li").Json["isSl"].GetValue<bool>());
 		Assert.Empty(Host.exceptions);
 	}
 }

@@ -39,26 +39,20 @@ public class ServerMessageTests
 	[Fact]
 	public void TheFirstLoginOfADayOpensThatDaysBonusAndCollectGivesItsReward()
 	{
-		DateTime day = new DateTime(2024, 5, 1);
-		GameStart.Server.Gateway.Clock = () => day;
 		Popup_Daily_Bonus popup = Popup<Popup_Daily_Bonus>("Daily_Bonus");
-		Button collect = popup.transform.Find("Collect").GetComponent<Button>();
 		int stars = PlayerData.instance.stars, gems = PlayerData.instance.gems;
 
-		Login(1f);
-		Assert.False(popup.shown);
-		Host.RunSeconds(2f);
-		Assert.True(popup.shown);
-		GameStart.Tap(collect);
+		// The start's login was the day's first.
+		Assert.True(GameStart.CollectDailyBonus());
 		Host.RunFrames(3);
 		Login(3f);
 		Assert.False(popup.shown);
 		Assert.Equal(stars + 5, PlayerData.instance.stars);
 
-		day = day.AddDays(1);
+		DateTime tomorrow = DateTime.UtcNow.AddDays(1);
+		GameStart.Server.Gateway.Clock = () => tomorrow;
 		Login(3f);
-		Assert.True(popup.shown);
-		GameStart.Tap(collect);
+		Assert.True(GameStart.CollectDailyBonus());
 		Host.RunFrames(3);
 		Assert.Equal(new[] { stars + 5, gems + 2 }, new[] { PlayerData.instance.stars, PlayerData.instance.gems });
 		Assert.Empty(Host.exceptions);

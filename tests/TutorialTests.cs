@@ -150,6 +150,9 @@ public class TutorialTests
 		Assert.Equal("4706", hoppy.itemDef.defID);
 		Assert.True(MonoSingleton<QuestData>.instance.IsQuestComplete("697"));
 
+		// The start's login of the local-only player brought the day's bonus: five stars.
+		Assert.Contains("ali", GameStart.Server.Commands);
+		Assert.True(GameStart.CollectDailyBonus());
 		CloseDialogs(2);
 		TutorialArrow arrow = Tutorial().arrow;
 		Assert.True(Host.RunUntil(() => arrow.gameObject.activeSelf && arrow.follow3DTransform == hoppy.transform, 5f));
@@ -222,7 +225,7 @@ public class TutorialTests
 		GameStart.Tap(patchPopup.buttonFinishNow);
 		GameStart.Tap(Popup<Popup>("YesNo_Dialog").transform.Find("Yes"));
 		Assert.Equal(PlantPatchCurrentState.Grown, patch.state);
-		Assert.Equal(10, PlayerData.instance.stars);
+		Assert.Equal(15, PlayerData.instance.stars);
 		Assert.True(Host.RunUntil(() => !patchPopup.shown && arrow.follow3DTransform == patch.transform, 5f));
 		TapAt(patch.transform.position);
 		Assert.Equal(1, PlayerData.instance.GetInventoryItem("3001").ownedNumber);

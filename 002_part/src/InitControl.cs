@@ -98,6 +98,11 @@ public class InitControl : MonoSingleton<InitControl>
 	{
 		SceneControl.gameFullyLoaded = true;
 		MonoSingletonNoCreate<SplashScreen>.instance.Hide();
+		// The player's own den logs in, which brings the messages the server holds for the player.
+		if (UserControl.IsMyDen && UserControl.isCurrentPlayerLocalOnly)
+			MonoSingletonNoCreate<NetworkControl>.instance.anonymousLogin();
+		else if (UserControl.IsMyDen)
+			MonoSingletonNoCreate<NetworkControl>.instance.login();
 		_callBack();
 	}
 
