@@ -56,6 +56,7 @@ public class ServerTests
 	public void ALoginKeepsTheSocialAliasItSentAndAVisitGetsTheBuddysSave()
 	{
 		NetworkControl net = SocialPlayer.BootAsAnn();
+		GameStart.Server.Gateway.Clock = () => new DateTime(2024, 5, 1, 12, 0, 0);
 
 		Dictionary<string, object> login = Reply(cb => net.login(cb));
 		Reply(cb => net.login(cb));
@@ -69,6 +70,8 @@ public class ServerTests
 		Dictionary<string, object> visit = Reply(cb => net.login((d, b) => { save = b; cb(d, b); }));
 
 		Assert.Equal("ann", visit["bvId"]);
+		// Both answer the time of the server's clock.
+		Assert.Equal(new[] { 1714564800L, 1714564800L }, new[] { (long)login["ts"], (long)visit["ts"] });
 		Assert.Equal(WWW.EscapeURL("ann's garden"), save);
 		Assert.Equal(new[] { "li", "li", "sd", "vb" }, GameStart.Server.Commands.SkipWhile(c => c != "li"));
 		Assert.Equal("Ann", GameStart.Server.Requests.Last().Json["pN"].ToString());
@@ -116,16 +119,29 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void TheScreenshotAwardIsPendingUntilClaimedAndClaimedOnce()
+	public void TheScreenshotAwardIsClaimedOnceAndItsStarsComeWithTheNextLogin()
 	{
-		NetworkControl net = SocialPlayer.BootAsAnn();
-		Reply(cb => net.login(cb));
+		SocialPlayer.PlayAsAnn();
+		Assert.True(GameStart.CollectDailyBonus());
+		NetworkControl net = MonoSingletonNoCreate<NetworkControl>.instance;
 
 		Assert.True((bool)Reply(cb => net.getScreenshotAwardStatus(cb))["a"]);
 		Assert.True((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
 		Assert.False((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
 		Assert.False((bool)Reply(cb => net.getScreenshotAwardStatus(cb))["a"]);
 		Assert.False((bool)Reply(cb => net.sendIAPTransactionReceipt("stars_pack_500", "t1", "receipt", cb))["v"]);
+		int stars = PlayerData.instance.stars;
+
+		// Back home, the login brings the award, given when its dialog closes.
+		SceneControl.GoHome();
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.MainMenu), 30f));
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Popup_OK_Dialog ok = (Popup_OK_Dialog)HUDManager.instance.GetPopupPrefabWithName("OK_Dialog");
+		Assert.True(Host.RunUntil(() => ok.shown, 30f));
+		Assert.Equal("Thanks for sharing!", ok.titleLabel.text);
+		GameStart.Tap(ok.transform.Find("OK"));
+		Host.RunFrame();
+		Assert.Equal(stars + 5, PlayerData.instance.stars);
 		Assert.Empty(Host.exceptions);
 	}
 

@@ -319,10 +319,12 @@ public class SocialTests
 	{
 		FriendWithGame("fb", "2002", "Bob", 42, 4);
 		string mine = PlayAndLink(6);
+		PlayerData.instance.starGifts = 2;
 		Assert.True(Host.RunUntil(() => MonoSingleton<BuddyControl>.instance.buddyList[0].hasBVille, 10f));
 		HUDManager.instance.ShowPopup("Buddy_List");
 		Popup list = Popup<Popup>("Buddy_List");
 		Assert.True(list.shown);
+		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Gift"));
 
 		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Visit"));
 		Assert.True(Host.RunUntil(() => UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
@@ -335,6 +337,11 @@ public class SocialTests
 		Assert.True(Host.RunUntil(() => !UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
 		Assert.Equal(mine, UserControl.bvIdOfCurrentPlayer);
 		Assert.Equal(6, PlayerData.instance.stars);
+		// Home, the login's blacklist keeps the friend given to today from a second gift.
+		Assert.True(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
+		Host.RunSeconds(3f);
+		Assert.False(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
+		Assert.Equal(new[] { "sg", "vb", "li" }, GameStart.Server.Commands.Where(c => c == "sg" || c == "vb" || c == "li"));
 		Assert.Equal(1, MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("501").progress);
 		Assert.Equal(42, Saved(GameStart.Server.FindAccount(Gateway.SocialKey("fb", "2002")).Body).playerData.stars);
 		Assert.Empty(Host.exceptions);

@@ -17,6 +17,8 @@ namespace StandIn
 		// The pdO summary sent with the last stored state.
 		public JsonObject Summary { get; set; }
 		public bool ScreenshotAwardClaimed { get; set; }
+		// The day of the last gift to each friend, by the friend's key.
+		public Dictionary<string, System.DateTime> GivenTo { get; } = new Dictionary<string, System.DateTime>();
 		// The day of the last login and how many days in a row it ends.
 		public System.DateTime LastLoginDay { get; set; }
 		public int DaysInRun { get; set; }

@@ -10,7 +10,7 @@ namespace StandIn
 {
 	public class Gateway
 	{
-		const int MessageTypeDailyBonus = 3, MessageTypeGift = 5, DaysInBonusWeek = 7;
+		const int MessageTypeDailyBonus = 3, MessageTypeScreenshotBonus = 4, MessageTypeGift = 5, MessageTypeGiftBlackList = 7, DaysInBonusWeek = 7;
 		readonly object sync = new object();
 		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		readonly Dictionary<string, List<JsonNode>> inbox = new Dictionary<string, List<JsonNode>>();
@@ -41,11 +41,7 @@ namespace StandIn
 		public void Push(string key, int type, JsonNode message)
 		{
 			lock (sync)
-			{
-				if (!inbox.ContainsKey(key))
-					inbox[key] = new List<JsonNode>();
-				inbox[key].Add(new JsonObject { ["cMt"] = type, ["cMm"] = message });
-			}
+				Queue(key, type, message);
 		}
 
 		public Account FindAccount(string key)
@@ -107,7 +103,7 @@ namespace StandIn
 					case "li":
 						a = Get(key, true, pN, bvId, aliases);
 						r["bvId"] = a.Id;
-						r["ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+						r["ts"] = Now();
 						cM = Login(a);
 						ids = a.Identities.Count > 0 ? Identities(a) : null;
 						break;
@@ -123,7 +119,7 @@ namespace StandIn
 						if (c == "vb" && a != null)
 						{
 							r["bvId"] = a.Id;
-							r["ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+							r["ts"] = Now();
 						}
 						break;
 					case "sd":
@@ -199,6 +195,9 @@ namespace StandIn
 							inbox[to] = new List<JsonNode>();
 						inbox[to].Add(new JsonObject { ["cMt"] = MessageTypeGift, ["cMm"] = new JsonObject { ["gFromNet"] = S(j, "sNet"), ["gFromSid"] = S(j, "sId"), ["gT"] = j["gT"]?.DeepClone(), ["gV"] = j["gV"]?.DeepClone(), ["gId"] = gId } });
 						gifts[gId] = false;
+						a = Get(key, false, null);
+						if (a != null)
+							a.GivenTo[to] = Clock().Date;
 						r["gId"] = gId;
 						break;
 					case "vg":
@@ -229,11 +228,14 @@ namespace StandIn
 						break;
 					case "sSsS":
 					case "sSsA":
-						// The screenshot-share award: pending until claimed, claimed once.
+						// The screenshot-share award: pending until claimed, claimed once; its stars come with the next login.
 						a = Get(key, false, null);
 						r["a"] = a != null && !a.ScreenshotAwardClaimed;
-						if (c == "sSsA" && a != null)
+						if (c == "sSsA" && a != null && !a.ScreenshotAwardClaimed)
+						{
 							a.ScreenshotAwardClaimed = true;
+							Queue(a.Keys[0], MessageTypeScreenshotBonus, new JsonObject { ["cMBl"] = 1 });
+						}
 						break;
 					case "sde":
 						debugLogs.Add(body ?? "");
@@ -283,7 +285,8 @@ namespace StandIn
 			return a;
 		}
 
-		// On the first login of a day the daily bonus for the day's place in the run of days (1 to 7, then again).
+		// On the first login of a day the daily bonus for the day's place in the run of days (1 to 7, then again);
+		// on each, the friends the account gave a gift to that day, who may not be given another.
 		string Login(Account a)
 		{
 			DateTime today = Clock().Date;
@@ -291,11 +294,25 @@ namespace StandIn
 			{
 				a.DaysInRun = a.LastLoginDay == today.AddDays(-1) ? a.DaysInRun % DaysInBonusWeek + 1 : 1;
 				a.LastLoginDay = today;
-				if (!inbox.ContainsKey(a.Keys[0]))
-					inbox[a.Keys[0]] = new List<JsonNode>();
-				inbox[a.Keys[0]].Add(new JsonObject { ["cMt"] = MessageTypeDailyBonus, ["cMm"] = new JsonObject { ["cMBl"] = a.DaysInRun } });
+				Queue(a.Keys[0], MessageTypeDailyBonus, new JsonObject { ["cMBl"] = a.DaysInRun });
 			}
+			JsonArray given = new JsonArray(a.GivenTo.Where(g => g.Value == today).Select(g => (JsonNode)new JsonObject { ["dSiNet"] = g.Key.Substring(0, g.Key.IndexOf('|')), ["dSiD"] = g.Key.Substring(g.Key.IndexOf('|') + 1) }).ToArray());
+			if (given.Count > 0)
+				Queue(a.Keys[0], MessageTypeGiftBlackList, given);
 			return TakeMessages(a);
+		}
+
+		void Queue(string key, int type, JsonNode message)
+		{
+			if (!inbox.ContainsKey(key))
+				inbox[key] = new List<JsonNode>();
+			inbox[key].Add(new JsonObject { ["cMt"] = type, ["cMm"] = message });
+		}
+
+		// The server's clock in Unix seconds.
+		long Now()
+		{
+			return (long)(Clock() - DateTime.UnixEpoch).TotalSeconds;
 		}
 
 		// The pending client messages of every key of the account, as a JSON list, then cleared; null when none.
