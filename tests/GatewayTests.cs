@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using BVModels;
 using StandIn;
 using UnityEngine;
@@ -144,6 +145,21 @@ public class GatewayTests
 		Assert.Equal(stars + 10, PlayerData.instance.stars);
 		Assert.Equal(new[] { "li", "vg" }, GameStart.Server.Commands.Where(c => c == "li" || c == "vg"));
 		Assert.True(GameStart.Server.Requests.Single(r => r.Command == "li").Json["isSl"].GetValue<bool>());
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void StarGiftsAwardedAtTheStartShowTheirPopupWhoseButtonOpensTheFriendList()
+	{
+		GameStart.Server.Gateway.Push(Gateway.SocialKey("fb", "fb-ann"), 2, new JsonObject { ["cMnS"] = 3 });
+		SocialPlayer.PlayAsAnn();
+		int starGifts = PlayerData.instance.starGifts;
+
+		Popup toShare = HUDManager.instance.GetPopupPrefabWithName("Star_Gift_To_Share");
+		Assert.True(Host.RunUntil(() => toShare.shown, 5f));
+		Assert.Equal(starGifts + 3, PlayerData.instance.starGifts);
+		GameStart.Tap(toShare.transform.Find("FriendList"));
+		Assert.True(HUDManager.instance.GetPopupPrefabWithName("Buddy_List").shown);
 		Assert.Empty(Host.exceptions);
 	}
 }

@@ -55,6 +55,10 @@ public class GiftingControl : MonoSingletonNoCreate<GiftingControl>
 	public void addAward(int inStarGifts)
 	{
 		PlayerData.instance.starGifts += inStarGifts;
+		SequentialPopupItem item = new SequentialPopupItem();
+		item.seqType = SequentialPopupType.StarGiftToShare;
+		item.value = inStarGifts;
+		MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(item);
 	}
 
 	private static string FriendName(Dictionary<string, object> inGift)
