@@ -108,12 +108,11 @@ public class DeveloperTests
 		Assert.False(error.shown);
 		Assert.Single(Metrics().Skip(logged), l => l.StartsWith("ERR|ClientError|"));
 
-		// The debug logs go to the developers, each list in its own request.
-		DebugManager debug = MonoSingletonNoCreate<DebugManager>.instance;
-		debug.logs.AddRange(new[] { "first ", "second" });
-		debug.logsWithStackTraces.Add("trace");
+		// The game's log lines go to the developers, each list in its own request, the second with the stacks.
 		MonoSingletonNoCreate<NetworkControl>.instance.sendDebugLogToDevs();
 		Assert.True(Host.RunUntil(() => GameStart.Server.Gateway.DebugLogs.Count == 2, 10f));
-		Assert.Equal(new[] { WWW.EscapeURL("first second"), "trace" }, GameStart.Server.Gateway.DebugLogs.OrderBy(l => l != WWW.EscapeURL("first second")));
+		List<string> sent = GameStart.Server.Gateway.DebugLogs.Select(WWW.UnEscapeURL).OrderBy(l => l.Length).ToList();
+		Assert.All(sent, l => Assert.Contains("*** handleException\n", l));
+		Assert.Contains("at DebugManager.handleClientException", sent[1]);
 	}
 }

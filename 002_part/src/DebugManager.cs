@@ -127,6 +127,7 @@ public class DebugManager : MonoSingletonNoCreate<DebugManager>
 		// a null list.
 		logs				= new List<string>();
 		logsWithStackTraces = new List<string>();
+		Application.logMessageReceived += OnLogMessageReceived;
 		
 		// The global listener volume is muted rather than each source, so every sound stays silent
 		// even if it plays.
@@ -134,6 +135,15 @@ public class DebugManager : MonoSingletonNoCreate<DebugManager>
 		{
 			AudioListener.volume = 0.0f;
 		}
+	}
+
+	// Each line the game logs, while the lists exist.
+	private void OnLogMessageReceived(string condition, string stackTrace, LogType type)
+	{
+		if (logs == null || logsWithStackTraces == null)
+			return;
+		logs.Add(condition + "\n");
+		logsWithStackTraces.Add(condition + "\n" + stackTrace + "\n");
 	}
 
 	/// <summary>

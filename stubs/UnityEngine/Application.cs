@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (no Unity on this machine): Application.
+// Stand-in of the Unity engine (no Unity on this machine): Application, with the log callback Debug raises.
 using System.IO;
 
 namespace UnityEngine
@@ -18,6 +18,19 @@ namespace UnityEngine
 			}
 		}
 
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		public static event LogCallback logMessageReceived;
+
 		public static void OpenURL(string url) { Host.openedUrls.Add(url); }
+
+		internal static void RaiseLog(string condition, LogType type)
+		{
+			LogCallback handler = logMessageReceived;
+			if (handler != null)
+				handler(condition, new System.Diagnostics.StackTrace(2).ToString(), type);
+		}
+
+		internal static void ForgetLogCallbacks() { logMessageReceived = null; }
 	}
 }

@@ -103,6 +103,7 @@ namespace UnityEngine
 			deviceModel = "test device";
 			systemMemorySize = 2048;
 			AudioListener.volume = 1f;
+			Application.ForgetLogCallbacks();
 			PlayerPrefs.Forget();
 		}
 
