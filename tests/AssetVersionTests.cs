@@ -30,7 +30,7 @@ public class AssetVersionTests
 		Assert.Contains("Get Connected", File.ReadAllText(Path.Combine(data, "Charts", "QuestsChart.txt")));
 		Assert.True(File.Exists(Path.Combine(data, "Bundles", "CSVCharts1.unity3d")));
 		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
-		Assert.Equal(new[] { 22, 34, 4, 7 }, new[] { MonoSingleton<ItemData>.instance.itemDefs.Count, MonoSingleton<QuestData>.instance.playerQuestDefs.Count, MonoSingleton<QuestData>.instance.giftDefs.Count, PlayerData.instance.levelDefs.Count });
+		Assert.Equal(new[] { 22, 34, 4, 41 }, new[] { MonoSingleton<ItemData>.instance.itemDefs.Count, MonoSingleton<QuestData>.instance.playerQuestDefs.Count, MonoSingleton<QuestData>.instance.giftDefs.Count, PlayerData.instance.levelDefs.Count });
 		Assert.Empty(Host.exceptions);
 
 		File.WriteAllText(chart, "ID,en\n4419,Cached\n");

@@ -69,6 +69,10 @@ public class DeveloperTests
 		Assert.Equal(new[] { "On", "On", "Off" }, new[] { panel.allBreedingSilText.text, panel.rareBreedingSilText.text, panel.lastNormRareSilText.text });
 		press("NewSaleSil");
 		Assert.True(HUDManager.instance.showNewSaleSilhouette);
+		// Level+ goes up to the cap, level 40, and no further.
+		for (int i = player.level; i <= 40; i++)
+			press("Level:Plus");
+		Assert.Equal(40, player.level);
 		Assert.Empty(Host.exceptions);
 	}
 
