@@ -167,7 +167,10 @@ public class TutorialTests
 		Assert.True(naming.shown);
 		Host.RunFrames(2);
 		Assert.False(arrow.gameObject.activeSelf);
-		naming.typedName = "Hoppy";
+		// An empty name is refused; the name typed on the keyboard is taken.
+		GameStart.Tap(naming.transform.Find("OK"));
+		Assert.True(naming.shown);
+		Host.Type("Hoppy");
 		GameStart.Tap(naming.transform.Find("OK"));
 		Assert.Equal("Hoppy", hoppy.name);
 

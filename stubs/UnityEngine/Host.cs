@@ -104,6 +104,7 @@ namespace UnityEngine
 			systemMemorySize = 2048;
 			AudioListener.volume = 1f;
 			Application.ForgetLogCallbacks();
+			TouchScreenKeyboard.open = null;
 			PlayerPrefs.Forget();
 		}
 
@@ -134,6 +135,13 @@ namespace UnityEngine
 		public static void Move(Vector3 screenPosition) { SetMouse(screenPosition, nextMouseDown); }
 
 		public static void Release() { SetMouse(nextMousePosition, false); }
+
+		// Types into the on-screen keyboard open last, replacing its text.
+		public static void Type(string text)
+		{
+			if (TouchScreenKeyboard.open != null)
+				TouchScreenKeyboard.open.text = text;
+		}
 
 		public static void RunFrames(int n)
 		{
