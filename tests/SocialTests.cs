@@ -129,13 +129,15 @@ public class SocialTests
 		Relaunch();
 		Popup existing = Popup<Popup>("MM_Existing_User");
 		Popup_Error_No_Account noAccount = Popup<Popup_Error_No_Account>("MM_Error_No_Account");
+		// A new device: the main menu reads the texts as soon as their chart is in.
+		Assert.True(Host.RunUntil(() => LocalizationData.GetString("4170") != "4170", 5f));
 
 		FacebookHost.SetUser("3003", "Cid", "Moss");
 		FacebookHost.pictures["3003"] = GameServer.BlankImage;
 		HUDManager.instance.ShowPopup("MM_Existing_User");
 		Tap(existing, "Facebook");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
-		Assert.Equal("Cid Moss", noAccount.labelUserName.text);
+		Assert.Equal(new[] { "Cid Moss", "We could not find a saved game for this account." }, new[] { noAccount.labelUserName.text, noAccount.labelErrorMessage.text });
 		Assert.True(Host.RunUntil(() => noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture != null, 10f));
 		Assert.Equal(GameServer.BlankImage, ((Texture2D)noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture).EncodeToPNG());
 		Assert.False(FB.IsLoggedIn);

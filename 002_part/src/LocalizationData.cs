@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -26,6 +27,20 @@ public class LocalizationData
 			}
 			return _instance;
 		}
+	}
+
+	/// <summary>
+	/// On a device without the chart (a first run), fetches it from the asset server and reads it
+	/// as soon as it is in.
+	/// </summary>
+	public IEnumerator LoadChartIfMissing()
+	{
+		if (_strings.Count > 0 || !InternetConnectionControl.canAttemptServerCall())
+			yield break;
+		WWW www = new WWW(ConfControl.AssetURL + "/" + ConfControl.VersionFolder + "/charts/LocalizationChart.txt");
+		yield return www;
+		if (string.IsNullOrEmpty(www.error) && _strings.Count == 0)
+			LoadChart(www.text);
 	}
 
 	public SystemLanguage currentLanguage

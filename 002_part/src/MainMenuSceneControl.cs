@@ -50,6 +50,7 @@ public class MainMenuSceneControl : BaseSceneControl
 			}
 		}
 
+		StartCoroutine(LocalizationData.instance.LoadChartIfMissing());
 		ShowSaveOfLastPlayer();
 		MonoSingletonNoCreate<SplashScreen>.instance.Hide();
 	}
