@@ -199,6 +199,7 @@ public static class GameScenes
 
 		Popup_Switch_Accounts switchUser = AddPopup<Popup_Switch_Accounts>(inHud, "MM_Switch_User");
 		AddButton(switchUser, "Edit", "Edit", null, switchUser).transform.localPosition = new Vector3(0f, 300f, -1f);
+		AddButton(switchUser, "ExistingUser", "ExistingUser", null, switchUser).transform.localPosition = new Vector3(-200f, 300f, -1f);
 		AddCloseButton(switchUser, "Close", new Vector3(200f, 300f, -1f));
 		switchUser.scroller = Add<Rubberband_Scroller>(switchUser, "Scroller");
 		switchUser.scroller.isVertical = true;
@@ -249,6 +250,7 @@ public static class GameScenes
 		existing.iconGCOld = Blank(existing, "IconGCOld");
 		AddButton(existing, "Facebook", "Facebook", null, existing).transform.localPosition = new Vector3(-100f, -100f, -1f);
 		AddButton(existing, "GameCenter", "GameCenter", null, existing).transform.localPosition = new Vector3(100f, -100f, -1f);
+		AddCloseButton(existing, "Close", new Vector3(250f, 150f, -1f));
 
 		AddCloseButton(AddPopup<Popup_Bunny_Birth>(inHud, "Bunny_Birth"), "Close", new Vector3(0f, -100f, -1f));
 		AddPopup<Popup_Screenshot>(inHud, "Screenshot");

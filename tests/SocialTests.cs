@@ -35,6 +35,16 @@ public class SocialTests
 		GameStart.Tap(inPopup.transform.Find(inButton));
 	}
 
+	// The existing-user popup, from the switch-user popup the main menu opens.
+	private static Popup ExistingUser()
+	{
+		Popup switchUser = Popup<Popup>("MM_Switch_User");
+		if (!switchUser.shown)
+			GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/SwitchUser").transform);
+		Tap(switchUser, "ExistingUser");
+		return Popup<Popup>("MM_Existing_User");
+	}
+
 	// From the main menu's Play into the Main scene, as the player shown there.
 	private static void Play()
 	{
@@ -127,15 +137,13 @@ public class SocialTests
 	{
 		string linked = PlayAndLink(9);
 		Relaunch();
-		Popup existing = Popup<Popup>("MM_Existing_User");
 		Popup_Error_No_Account noAccount = Popup<Popup_Error_No_Account>("MM_Error_No_Account");
 		// A new device: the main menu reads the texts as soon as their chart is in.
 		Assert.True(Host.RunUntil(() => LocalizationData.GetString("4170") != "4170", 5f));
 
 		FacebookHost.SetUser("3003", "Cid", "Moss");
 		FacebookHost.pictures["3003"] = GameServer.BlankImage;
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "Facebook");
+		Tap(ExistingUser(), "Facebook");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
 		Assert.Equal(new[] { "Cid Moss", "We could not find a saved game for this account." }, new[] { noAccount.labelUserName.text, noAccount.labelErrorMessage.text });
 		Assert.True(Host.RunUntil(() => noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture != null, 10f));
@@ -144,8 +152,7 @@ public class SocialTests
 		Tap(noAccount, "OK");
 
 		FacebookHost.SetUser("1001", "Ann", "Smith");
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "Facebook");
+		Tap(ExistingUser(), "Facebook");
 		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
 		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
 
@@ -163,19 +170,20 @@ public class SocialTests
 		Host.gameCenterName = "Dot";
 		Host.gameCenterPicture = GameServer.BlankImage;
 		Assert.True(GameStart.BootToMainMenu());
-		Popup existing = Popup<Popup>("MM_Existing_User");
 		Popup_Error_No_Account noAccount = Popup<Popup_Error_No_Account>("MM_Error_No_Account");
 
-		HUDManager.instance.ShowPopup("MM_Existing_User");
+		Popup existing = ExistingUser();
 		Tap(existing, "GameCenter");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
 		Assert.Equal("Dot", noAccount.labelUserName.text);
 		Assert.Equal(GameServer.BlankImage, ((Texture2D)noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture).EncodeToPNG());
 		Tap(noAccount, "OK");
+		// Left on the existing-user popup, the player closes it, then opens it again.
+		Tap(existing, "Close");
+		Assert.False(existing.shown);
 
 		FriendWithGame("gc", "G:7", "Dot", 11, 2);
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "GameCenter");
+		Tap(ExistingUser(), "GameCenter");
 		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
 		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
 

@@ -55,6 +55,9 @@ public class Popup_Switch_Accounts : Popup
 			editMode = !editMode;
 			UpdateUI();
 		}
+		// A game kept on the server is restored with Facebook or Game Center from the existing-user popup.
+		if (inAction == "ExistingUser")
+			HUDManager.instance.ShowPopup("MM_Existing_User", false, true);
 		base.ButtonRelease(inAction);
 	}
 
