@@ -96,6 +96,15 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AFriendSigningInOnTheirOwnDeviceLinksTheirGame()
+	{
+		FacebookHost.SetUser("2002", "Bob", "Jones");
+		PlayAndLink();
+		Assert.True(UserControl.VerifySocialAccount("fb", "2002"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void AFacebookAccountLinkedToAnotherGameIsRefusedWithItsMessage()
 	{
 		string first = PlayAndLink();

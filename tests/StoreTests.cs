@@ -237,6 +237,16 @@ public class StoreTests
 		Assert.Equal(new[] { startStars + stars, startGems + gems }, new[] { PlayerData.instance.stars, PlayerData.instance.gems });
 		Assert.Equal("Purchase", dialog.titleLabel.text);
 		Assert.Equal("Thank you! Your purchase is complete.", dialog.labelDialogText.text);
+
+		// A product the store no longer lists is refused, and the completion let through goes with it.
+		Unibill.PurchasableItem product = Unibill.UnibillHost.products.Find(p => p.Id == productID);
+		Unibill.UnibillHost.products.Remove(product);
+		Unibill.UnibillHost.CompleteNextPurchase();
+		GameStart.Tap(row);
+		Unibill.UnibillHost.products.Add(product);
+		GameStart.Tap(row);
+		Assert.Equal(new[] { startStars + stars, startGems + gems }, new[] { PlayerData.instance.stars, PlayerData.instance.gems });
+		Assert.Equal("Purchase failed", dialog.titleLabel.text);
 		Assert.Empty(Host.exceptions);
 	}
 

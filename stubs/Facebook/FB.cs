@@ -62,7 +62,7 @@ namespace Facebook.Unity
 			else if (!query.StartsWith("/me"))
 				result = new FacebookResult(new Dictionary<string, object>(), "unknown query " + query);
 			else
-				result = new FacebookResult(Fields(Person(FacebookHost.userId, FacebookHost.firstName, FacebookHost.lastName), Asked(query)), null);
+				result = new FacebookResult(Fields(Person(FacebookHost.userId, FacebookHost.firstName, FacebookHost.lastName, true), Asked(query)), null);
 			if (callback != null)
 				callback(result);
 		}
@@ -93,13 +93,14 @@ namespace Facebook.Unity
 				callback(new FacebookResult(answer, null));
 		}
 
-		static Dictionary<string, object> Person(string id, string first, string last)
+		// The signed-in user's friends are listed, theirs are not (the user may be among them).
+		static Dictionary<string, object> Person(string id, string first, string last, bool withFriends)
 		{
 			List<object> friends = new List<object>();
-			if (id == FacebookHost.userId)
+			if (withFriends)
 			{
 				foreach (var f in FacebookHost.friends)
-					friends.Add(Person(f.id, f.firstName, f.lastName));
+					friends.Add(Person(f.id, f.firstName, f.lastName, false));
 			}
 			return new Dictionary<string, object>
 			{

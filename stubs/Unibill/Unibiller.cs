@@ -27,10 +27,11 @@ namespace Unibill
 
 		public static void initiatePurchase(string productId)
 		{
-			// A product the store does not list cannot be bought.
+			// A product the store does not list cannot be bought; the completion a test let through
+			// belongs to this purchase all the same.
 			PurchasableItem item = UnibillHost.products.Find(p => p.Id == productId);
 			UnibillHost.purchasesAsked.Add(productId);
-			if (item == null || !UnibillHost.TakeCompletion())
+			if (!UnibillHost.TakeCompletion() || item == null)
 			{
 				if (onPurchaseFailed != null)
 					onPurchaseFailed(item ?? new PurchasableItem(productId, string.Empty));
