@@ -35,6 +35,16 @@ public class SocialTests
 		GameStart.Tap(inPopup.transform.Find(inButton));
 	}
 
+	// The existing-user popup, from the switch-user popup the main menu opens.
+	private static Popup ExistingUser()
+	{
+		Popup switchUser = Popup<Popup>("MM_Switch_User");
+		if (!switchUser.shown)
+			GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/SwitchUser").transform);
+		Tap(switchUser, "ExistingUser");
+		return Popup<Popup>("MM_Existing_User");
+	}
+
 	// From the main menu's Play into the Main scene, as the player shown there.
 	private static void Play()
 	{
@@ -86,6 +96,15 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AFriendSigningInOnTheirOwnDeviceLinksTheirGame()
+	{
+		FacebookHost.SetUser("2002", "Bob", "Jones");
+		PlayAndLink();
+		Assert.True(UserControl.VerifySocialAccount("fb", "2002"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void AFacebookAccountLinkedToAnotherGameIsRefusedWithItsMessage()
 	{
 		string first = PlayAndLink();
@@ -127,23 +146,22 @@ public class SocialTests
 	{
 		string linked = PlayAndLink(9);
 		Relaunch();
-		Popup existing = Popup<Popup>("MM_Existing_User");
 		Popup_Error_No_Account noAccount = Popup<Popup_Error_No_Account>("MM_Error_No_Account");
+		// A new device: the main menu reads the texts as soon as their chart is in.
+		Assert.True(Host.RunUntil(() => LocalizationData.GetString("4170") != "4170", 5f));
 
 		FacebookHost.SetUser("3003", "Cid", "Moss");
 		FacebookHost.pictures["3003"] = GameServer.BlankImage;
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "Facebook");
+		Tap(ExistingUser(), "Facebook");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
-		Assert.Equal("Cid Moss", noAccount.labelUserName.text);
+		Assert.Equal(new[] { "Cid Moss", "We could not find a saved game for this account." }, new[] { noAccount.labelUserName.text, noAccount.labelErrorMessage.text });
 		Assert.True(Host.RunUntil(() => noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture != null, 10f));
 		Assert.Equal(GameServer.BlankImage, ((Texture2D)noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture).EncodeToPNG());
 		Assert.False(FB.IsLoggedIn);
 		Tap(noAccount, "OK");
 
 		FacebookHost.SetUser("1001", "Ann", "Smith");
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "Facebook");
+		Tap(ExistingUser(), "Facebook");
 		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
 		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
 
@@ -161,19 +179,20 @@ public class SocialTests
 		Host.gameCenterName = "Dot";
 		Host.gameCenterPicture = GameServer.BlankImage;
 		Assert.True(GameStart.BootToMainMenu());
-		Popup existing = Popup<Popup>("MM_Existing_User");
 		Popup_Error_No_Account noAccount = Popup<Popup_Error_No_Account>("MM_Error_No_Account");
 
-		HUDManager.instance.ShowPopup("MM_Existing_User");
+		Popup existing = ExistingUser();
 		Tap(existing, "GameCenter");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
 		Assert.Equal("Dot", noAccount.labelUserName.text);
 		Assert.Equal(GameServer.BlankImage, ((Texture2D)noAccount.spriteUserIcon.GetComponent<Renderer>().material.mainTexture).EncodeToPNG());
 		Tap(noAccount, "OK");
+		// Left on the existing-user popup, the player closes it, then opens it again.
+		Tap(existing, "Close");
+		Assert.False(existing.shown);
 
 		FriendWithGame("gc", "G:7", "Dot", 11, 2);
-		HUDManager.instance.ShowPopup("MM_Existing_User");
-		Tap(existing, "GameCenter");
+		Tap(ExistingUser(), "GameCenter");
 		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
 		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
 
@@ -319,10 +338,12 @@ public class SocialTests
 	{
 		FriendWithGame("fb", "2002", "Bob", 42, 4);
 		string mine = PlayAndLink(6);
+		PlayerData.instance.starGifts = 2;
 		Assert.True(Host.RunUntil(() => MonoSingleton<BuddyControl>.instance.buddyList[0].hasBVille, 10f));
 		HUDManager.instance.ShowPopup("Buddy_List");
 		Popup list = Popup<Popup>("Buddy_List");
 		Assert.True(list.shown);
+		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Gift"));
 
 		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Visit"));
 		Assert.True(Host.RunUntil(() => UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
@@ -335,6 +356,11 @@ public class SocialTests
 		Assert.True(Host.RunUntil(() => !UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
 		Assert.Equal(mine, UserControl.bvIdOfCurrentPlayer);
 		Assert.Equal(6, PlayerData.instance.stars);
+		// Home, the login's blacklist keeps the friend given to today from a second gift.
+		Assert.True(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
+		Host.RunSeconds(3f);
+		Assert.False(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
+		Assert.Equal(new[] { "sg", "vb", "li" }, GameStart.Server.Commands.Where(c => c == "sg" || c == "vb" || c == "li"));
 		Assert.Equal(1, MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("501").progress);
 		Assert.Equal(42, Saved(GameStart.Server.FindAccount(Gateway.SocialKey("fb", "2002")).Body).playerData.stars);
 		Assert.Empty(Host.exceptions);
