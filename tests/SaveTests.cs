@@ -113,7 +113,8 @@ public class SaveTests
 
 		Assert.True(File.Exists(Batch("globalStateB.txt")));
 		Assert.True(Host.RunUntil(() => Requests("sd").Length > 1, 10f));
-		Assert.Equal(new[] { 1, 2 }, Requests("sd").Select(r => Sent(r).playerData.stars));
+		// The two are under way at once, so they may come in either order.
+		Assert.Equal(new[] { 1, 2 }, Requests("sd").Select(r => Sent(r).playerData.stars).OrderBy(s => s));
 		Assert.False(Host.RunUntil(() => Requests("sd").Length > 2, 1f));
 		Assert.True(File.Exists(Batch("globalStateA.txt")));
 		Assert.Empty(Host.exceptions);
