@@ -23,8 +23,6 @@ public class ZoneGridDataManager : BaseDataManager<ZoneGridStateList>
 	public void applyTiles()
 	{
 		serializableItems.Clear();
-		if (Zone.instance.zoneGrid == null)
-			return;
 		foreach (ZoneGridElement tile in Zone.instance.zoneGrid.grid)
 		{
 			ZoneGridState state;
