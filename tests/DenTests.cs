@@ -554,6 +554,19 @@ public class DenTests
 	}
 
 	[Fact]
+	public void APlantSownBeforeACloseLongerThanItsGrowthTimeIsGrownOnReturn()
+	{
+		GameState den = Den();
+		den.plantPatchList = new PlantPatchStateList();
+		den.plantPatchList.serializableItems[1] = new PlantPatchState { guid = 1, plantDefId = "3001", growthTime = 120, timeSincePlanted = 10 };
+		BootAfter(200, den);
+		Assert.Equal(PlantPatchCurrentState.Grown, Zone.instance.plantPatchesGroup.GetComponentInChildren<PlantPatch>().state);
+		TapAt(World(10f, 1f));
+		Assert.Equal(1, PlayerData.instance.GetInventoryItem("3001").ownedNumber);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ALaidEggWaitsOnItsFloorAfterARestartUntilItHatches()
 	{
 		GameState den = Den(State(2, "2005", 9f, 5f));

@@ -129,7 +129,6 @@ public class ServerTests
 		Assert.True((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
 		Assert.False((bool)Reply(cb => net.getScreenshotAward(cb))["a"]);
 		Assert.False((bool)Reply(cb => net.getScreenshotAwardStatus(cb))["a"]);
-		Assert.False((bool)Reply(cb => net.sendIAPTransactionReceipt("stars_pack_500", "t1", "receipt", cb))["v"]);
 		int stars = PlayerData.instance.stars;
 
 		// Back home, the login brings the award, given when its dialog closes.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using BVModels;
 using Facebook.Unity;
 using StandIn;
@@ -164,6 +165,8 @@ public class SocialTests
 		Tap(ExistingUser(), "Facebook");
 		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
 		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		// The den comes up clear of the main menu's popups.
+		Assert.False(Popup<Popup>("MM_Switch_User").shown || Popup<Popup>("MM_Existing_User").shown);
 
 		Assert.Equal(linked, UserControl.bvIdOfCurrentPlayer);
 		Assert.Equal(9, PlayerData.instance.stars);
@@ -221,11 +224,11 @@ public class SocialTests
 		Assert.Equal(new[] { "Dan Lee", "Bob Jones" }, buddies.buddyList.Select(b => b.displayName));
 		SceneControl.LoadScene(TTScene.MainMenu);
 
-		Relaunch(folder);
-		Play();
+		// Relaunched the same day, entering the den asks for the list, which comes from the cache.
 		FacebookHost.friends.RemoveAt(0);
 		int logIns = FacebookHost.logIns;
-		Facebook.RequestBuddyList();
+		Relaunch(folder);
+		Play();
 		Assert.Equal(new[] { "Dan Lee", "Bob Jones" }, MonoSingleton<BuddyControl>.instance.buddyList.Select(b => b.displayName));
 		Assert.Equal(logIns, FacebookHost.logIns);
 
@@ -307,7 +310,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void TheFriendListFromAGiftPopupShowsAFriendsRowWhoseGiftSendsOneStarGiftOnly()
+	public void TheFriendListFromAGiftPopupShowsAFriendsRowWhoseGiftSendsOneStarGiftOnlyNamingTheSender()
 	{
 		FriendWithGame("fb", "2002", "Bob", 3, 4);
 		PlayAndLink();
@@ -330,6 +333,18 @@ public class SocialTests
 		GatewayRequest gift = GameStart.Server.Requests.Single(r => r.Command == "sg");
 		Assert.Equal(new[] { "fb", "2002", "1" }, new[] { "gToNet", "gToSid", "gV" }.Select(k => gift.Json[k].ToString()));
 		Assert.Equal(1, PlayerData.instance.starGifts);
+
+		// The friend restores their game on their own device: the gift names who sent it.
+		SceneControl.LoadScene(TTScene.MainMenu);
+		Relaunch();
+		FacebookHost.SetUser("2002", "Bob", "Jones");
+		FacebookHost.AddFriend("1001", "Ann", "Smith");
+		Tap(ExistingUser(), "Facebook");
+		Tap(Popup<Popup>("MM_Confirm_Account"), "Yes");
+		Assert.True(GameStart.CollectDailyBonus());
+		Popup_Gift_From_Friend received = Popup<Popup_Gift_From_Friend>("Gift_From_Friend");
+		Assert.True(Host.RunUntil(() => received.shown, 10f));
+		Assert.Equal("Ann Smith sent you 1 stars!", received.labelDialogText.text);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -337,30 +352,40 @@ public class SocialTests
 	public void VisitingAFriendFromTheRowShowsTheFriendsSavedDenAndGoingHomeShowsTheOwnOneUnchanged()
 	{
 		FriendWithGame("fb", "2002", "Bob", 42, 4);
-		string mine = PlayAndLink(6);
-		PlayerData.instance.starGifts = 2;
-		Assert.True(Host.RunUntil(() => MonoSingleton<BuddyControl>.instance.buddyList[0].hasBVille, 10f));
-		HUDManager.instance.ShowPopup("Buddy_List");
+		string folder = Host.persistentDataPath;
+		string mine = PlayAndLink();
+		// Two star gifts awarded, which the next login brings.
+		GameStart.Server.Gateway.Push(Gateway.SocialKey("fb", "1001"), 2, new JsonObject { ["cMnS"] = 2 });
+		SceneControl.LoadScene(TTScene.MainMenu);
+		Relaunch(folder);
+		Play();
+		Tap(Popup<Popup>("Star_Gift_To_Share"), "FriendList");
 		Popup list = Popup<Popup>("Buddy_List");
+		Assert.True(Host.RunUntil(() => MonoSingleton<BuddyControl>.instance.buddyList[0].hasBVille, 10f));
 		Assert.True(list.shown);
 		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Gift"));
+		int stars = PlayerData.instance.stars;
 
 		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Visit"));
 		Assert.True(Host.RunUntil(() => UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
 		Assert.Contains("vb", GameStart.Server.Commands);
 		Assert.Equal(42, PlayerData.instance.stars);
 		MonoSingleton<DataStateControl>.instance.flushLatestSaveStates();
-		Assert.Equal(new[] { 6 }, MonoSingletonNoCreate<SaveLoadManager>.instance.LoadAllGlobalStates().Select(g => g.globalState.playerData.stars));
+		Assert.Equal(new[] { stars }, MonoSingletonNoCreate<SaveLoadManager>.instance.LoadAllGlobalStates().Select(g => g.globalState.playerData.stars));
 
+		// One more star gift awarded: home, its popup lists the friend again, and the login's blacklist
+		// keeps the friend given to today from a second gift.
+		GameStart.Server.Gateway.Push(Gateway.SocialKey("fb", "1001"), 2, new JsonObject { ["cMnS"] = 1 });
 		SceneControl.GoHome();
 		Assert.True(Host.RunUntil(() => !UserControl.IsVisitingBuddy && SceneControl.gameFullyLoaded, 30f));
 		Assert.Equal(mine, UserControl.bvIdOfCurrentPlayer);
-		Assert.Equal(6, PlayerData.instance.stars);
-		// Home, the login's blacklist keeps the friend given to today from a second gift.
-		Assert.True(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
-		Host.RunSeconds(3f);
-		Assert.False(MonoSingletonNoCreate<GiftingControl>.instance.canGiftToPlayer("fb", "2002"));
-		Assert.Equal(new[] { "sg", "vb", "li" }, GameStart.Server.Commands.Where(c => c == "sg" || c == "vb" || c == "li"));
+		Assert.Equal(stars, PlayerData.instance.stars);
+		Tap(Popup<Popup>("Star_Gift_To_Share"), "FriendList");
+		Assert.True(list.shown);
+		GameStart.Tap(list.transform.Find("Scroller/Buttons/Row00/Gift"));
+		Host.RunSeconds(0.5f);
+		Assert.Equal(2, PlayerData.instance.starGifts);
+		Assert.Equal(new[] { "sg", "vb", "li" }, GameStart.Server.Commands.Where(c => c == "sg" || c == "vb" || c == "li").Skip(1));
 		Assert.Equal(1, MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("501").progress);
 		Assert.Equal(42, Saved(GameStart.Server.FindAccount(Gateway.SocialKey("fb", "2002")).Body).playerData.stars);
 		Assert.Empty(Host.exceptions);

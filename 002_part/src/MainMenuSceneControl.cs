@@ -79,11 +79,14 @@ public class MainMenuSceneControl : BaseSceneControl
 	}
 
 	/// <summary>
-	/// The player's game is on the server, not on this device.
+	/// The player's game is on the server, not on this device: the existing-user popup it was chosen
+	/// from, and the switch-user popup under it, close before the load.
 	/// </summary>
 	public void LoadMainSceneFromAlreadyExistingAccount()
 	{
 		UserControl.cachedSaveFileOfCurrPlayer = null;
+		HUDManager.instance.GetPopupPrefabWithName("MM_Existing_User").InstantHide();
+		HUDManager.instance.GetPopupPrefabWithName("MM_Switch_User").InstantHide();
 		LoadMainScene();
 	}
 }

@@ -68,7 +68,8 @@ public class PlantPatch : Touchable
 	{
 		plantDef = MonoSingleton<ItemData>.instance.GetItemDefWithDefID(inState.plantDefId);
 		growthTime = inState.growthTime;
-		timeSincePlanted = (float)inState.timeSincePlanted;
+		// A plant grows on while the game is closed, from the time the state was last saved.
+		timeSincePlanted = (float)(inState.timeSincePlanted + Math.Max(0d, EpochUtils.getNowUTCSeconds() - GlobalDataControl.instance.lastStateTs));
 		if (plantDef == null)
 			state = PlantPatchCurrentState.Empty;
 		else

@@ -191,11 +191,13 @@ namespace StandIn
 					case "sg":
 						string gId = Guid.NewGuid().ToString("N");
 						string to = SocialKey(S(j, "gToNet"), S(j, "gToSid"));
+						a = Get(key, false, null);
+						// The sender as the friend knows them: its social account on the friend's network, else as sent.
+						JsonObject from = a?.Identities.Values.FirstOrDefault(i => S(i, "dSiNet") == S(j, "gToNet")) ?? new JsonObject { ["dSiNet"] = S(j, "sNet"), ["dSiD"] = S(j, "sId") };
 						if (!inbox.ContainsKey(to))
 							inbox[to] = new List<JsonNode>();
-						inbox[to].Add(new JsonObject { ["cMt"] = MessageTypeGift, ["cMm"] = new JsonObject { ["gFromNet"] = S(j, "sNet"), ["gFromSid"] = S(j, "sId"), ["gT"] = j["gT"]?.DeepClone(), ["gV"] = j["gV"]?.DeepClone(), ["gId"] = gId } });
+						inbox[to].Add(new JsonObject { ["cMt"] = MessageTypeGift, ["cMm"] = new JsonObject { ["gFromNet"] = S(from, "dSiNet"), ["gFromSid"] = S(from, "dSiD"), ["gT"] = j["gT"]?.DeepClone(), ["gV"] = j["gV"]?.DeepClone(), ["gId"] = gId } });
 						gifts[gId] = false;
-						a = Get(key, false, null);
 						if (a != null)
 							a.GivenTo[to] = Clock().Date;
 						r["gId"] = gId;
