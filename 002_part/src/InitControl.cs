@@ -100,12 +100,14 @@ public class InitControl : MonoSingleton<InitControl>
 		MonoSingletonNoCreate<SplashScreen>.instance.Hide();
 		// The player's own den logs in, which brings the messages the server holds for the player, and
 		// asks for the friend list (the day's cache, else Facebook).
-		if (UserControl.IsMyDen && UserControl.isCurrentPlayerLocalOnly)
-			MonoSingletonNoCreate<NetworkControl>.instance.anonymousLogin();
-		else if (UserControl.IsMyDen)
-			MonoSingletonNoCreate<NetworkControl>.instance.login();
 		if (UserControl.IsMyDen)
+		{
+			if (UserControl.isCurrentPlayerLocalOnly)
+				MonoSingletonNoCreate<NetworkControl>.instance.anonymousLogin();
+			else
+				MonoSingletonNoCreate<NetworkControl>.instance.login();
 			MonoSingletonNoCreate<FacebookControl>.instance.RequestBuddyList();
+		}
 		_callBack();
 	}
 
