@@ -45,6 +45,16 @@ public class AssetVersionTests
 		Assert.True(PlayToMain());
 		Assert.Equal("Unpacking...", LocalizationData.GetString("4419"));
 		Assert.Equal("CSVCharts=CSVCharts2", File.ReadAllLines(Path.Combine(data, "versions.txt"))[0]);
+
+		// A new version whose items chart does not come in: the one cached on the device is read and kept.
+		GameStart.Restart(data);
+		GameStart.Server.Gateway.ChartVersion = "3";
+		GameStart.BootToMainMenu();
+		Host.urlAnswers[ConfControl.AssetURL + "/" + ConfControl.VersionFolder + "/charts/ItemsChart.txt"] = url => null;
+		GameStart.Tap(GameObject.Find("MainMenu/MainMenuButtons/Play").transform);
+		Assert.True(Host.RunUntil(() => SceneControl.HasSceneInitFinished(TTScene.Main), 30f));
+		Assert.Equal(22, MonoSingleton<ItemData>.instance.itemDefs.Count);
+		Assert.Contains("Armchair", File.ReadAllText(Path.Combine(data, "Charts", "ItemsChart.txt")));
 		Assert.Empty(Host.exceptions);
 	}
 

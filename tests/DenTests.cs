@@ -278,6 +278,21 @@ public class DenTests
 	}
 
 	[Fact]
+	public void AFloorAtTopSpeedCannotBeUpgradedButASlowerOneSelectedNextCan()
+	{
+		GameState den = Den(State(1, "2005", 4f, 5f), State(2, "2005", 10f, 5f));
+		den.danceFloorList.serializableItems[1] = new DanceFloorState { guid = 1, state = 3 << 19 };
+		Boot(den);
+		Button upgrade = ((Popup_Furniture_Edit)Popup("Furniture_Edit")).upgradeSpeedButton;
+
+		TapAt(World(4f, 5f));
+		Assert.True(upgrade.disabled);
+		TapAt(World(10f, 5f));
+		Assert.False(upgrade.disabled);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ASavedPieceSpawnsFromItsItemAndStateAndLandsWithItsDustCloud()
 	{
 		FurnitureState saved = State(7, "2001", 5f, 5f);
@@ -468,13 +483,16 @@ public class DenTests
 	[Fact]
 	public void TilesMarkedForDiggingAreSavedAndRestoredOnlyInTheOwnDen()
 	{
-		Boot(Den());
-		foreach (int x in new[] { 4, 5 })
-		{
-			ZoneGridElement tile = Zone.instance.GetTile(x, 9);
-			tile.tag_Dig = true;
-			Zone.instance.digTiles.Add(tile);
-		}
+		// A mark saved for a tile the grid no longer has comes before the mark of tile (4, 9).
+		GameState den = Den();
+		den.zoneTaggedList = new ZoneGridTaggedList();
+		den.zoneTaggedList.serializableItems[999] = new ZoneGridTag { guid = 999, position = new BVVector3(0f, 99f, 0f) };
+		den.zoneTaggedList.serializableItems[149] = new ZoneGridTag { guid = 149, position = new BVVector3(4f, 9f, 0f) };
+		Boot(den);
+		Assert.True(Zone.instance.GetTile(4, 9).tag_Dig);
+		ZoneGridElement tile = Zone.instance.GetTile(5, 9);
+		tile.tag_Dig = true;
+		Zone.instance.digTiles.Add(tile);
 
 		Replay();
 

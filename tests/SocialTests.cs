@@ -152,6 +152,11 @@ public class SocialTests
 		Assert.True(Host.RunUntil(() => LocalizationData.GetString("4170") != "4170", 5f));
 
 		FacebookHost.SetUser("3003", "Cid", "Moss");
+		// At first Facebook has no picture of the player; the next try asks for it again.
+		Tap(ExistingUser(), "Facebook");
+		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));
+		Host.RunFrames(5);
+		Tap(noAccount, "OK");
 		FacebookHost.pictures["3003"] = GameServer.BlankImage;
 		Tap(ExistingUser(), "Facebook");
 		Assert.True(Host.RunUntil(() => noAccount.shown, 10f));

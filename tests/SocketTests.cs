@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -31,6 +32,14 @@ public class SocketTests
 	}
 
 	[Fact]
+	public void AsyncTcpClientConnectFailsOnAHostThatDoesNotResolve()
+	{
+		var client = new AsyncTcpClient("no-such-host.invalid", 1, "hello garden\n");
+
+		Assert.Throws<AggregateException>(() => Task.Run(() => client.Connect()).Wait(10000));
+	}
+
+	[Fact]
 	public void SBSocketWritesALineAndReadsTheAnswer()
 	{
 		var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -42,7 +51,10 @@ public class SocketTests
 			{
 				var reader = new StreamReader(peer.GetStream());
 				var writer = new StreamWriter(peer.GetStream()) { AutoFlush = true };
-				writer.WriteLine("answer to " + reader.ReadLine());
+				string line = reader.ReadLine();
+				writer.Write("answer to ");
+				Thread.Sleep(100); // the rest of the line comes in a second packet
+				writer.WriteLine(line);
 				Thread.Sleep(500);
 			}
 		});

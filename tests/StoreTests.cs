@@ -196,6 +196,12 @@ public class StoreTests
 		Assert.True(popup.sellMode);
 		Assert.Equal(new[] { 420, 1 }, new[] { PlayerData.instance.gems, PlayerData.instance.GetInventoryItem("2001").ownedNumber });
 		Assert.False(popup.shown);
+
+		// On sale, the Rex costs the 8 stars its row shows, not its 10.
+		PlayerData.instance.experience = 900;
+		PlayerData.instance.stars = 9;
+		TapRowThenBuy(StoreRow(Def("1003")));
+		Assert.Equal(new[] { 1, 1 }, new[] { PlayerData.instance.stars, PlayerData.instance.GetInventoryItem("1003").ownedNumber });
 		Assert.Empty(Host.exceptions);
 	}
 

@@ -116,6 +116,7 @@ public class TouchTests
 		GameSetup.Tap(0f, 0f);
 
 		Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(toggles, toggle => toggle.pressed));
+		Assert.Equal(new[] { "press:PressedA", "press:PressedB" }, responder.actions); // setting a toggle releases nothing
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -269,6 +270,21 @@ public class TouchTests
 		Assert.Equal(-140f, list.buttonsGroup.localPosition.x, 1);
 		Assert.Equal(new[] { true, true, true, true, false, false, false, false }, RowsShown(list));
 		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void AVerticalListOfThreeColumnsPutsEachButtonInItsOwnPlace()
+	{
+		Rubberband_Scroller list = AddList(6);
+		list.isVertical = true;
+		list.buttonRows = 3;
+		list.gameObject.SetActive(true);
+		Host.RunFrame();
+
+		var columns = new float[6];
+		for (int i = 0; i < 6; i++)
+			columns[i] = list.buttonsGroup.GetChild(i).localPosition.x;
+		Assert.Equal(new[] { -42f, 42f, 126f, -42f, 42f, 126f }, columns);
 	}
 
 	[Fact]

@@ -30,8 +30,8 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 	}
 
     /// <summary>
-    /// On the second call the cached assets are reapplied and the callback runs at once. On the
-    /// first call only the callbacks are stored, and loading starts elsewhere.
+    /// On the second call the assets already handed to their targets stay and the callback runs at
+    /// once. On the first call only the callbacks are stored, and loading starts elsewhere.
     /// </summary>
     public void init(System.Action callBack, System.Action failureCallBack, bool offLine)
     {
@@ -166,7 +166,8 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
                     cAssetItem.targetTexture2DMaterial.SetTexture(cAssetItem.targetTexture2DMaterialParam, cAssetItem.loadedTexture2DAsset);
 				}
 
-				if (cAssetItem.targetAudioClipControllerID != string.Empty)
+				// Clips already handed out stay with their items; a later pass has none to give.
+				if (cAssetItem.targetAudioClipControllerID != string.Empty && cAssetItem.loadedAudioClipAsset != null)
 				{
 					AudioController audioController = null;
 					audioController = SingletonMonoBehaviour<AudioController>.Instance;
@@ -356,13 +357,10 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 		Debug.Log("ReloadChartVersions: Local Monthly Chart version = " + localCSV_Month + " vs conf Monthly chart version =" + MonoSingletonNoCreate<ConfControl>.instance.GetMonthlyVersion());
 		Debug.Log("Device month settings: " + currMonth);
 
-		if (refreshCSV)
-		{
-			saveList.Add("MonthlyChartVersion=" + currMonth);
-			// versions.txt is only rewritten when charts refresh, so the new bundle names are not
-			// kept otherwise.
-			MonoSingletonNoCreate<SaveLoadManager>.instance.saveFile(Application.persistentDataPath + MonoSingletonNoCreate<SaveLoadManager>.instance.dirSlash + "versions.txt", saveList.ToArray(), false);
-		}
+		// versions.txt is rewritten each time, so new bundle names are kept even when the charts
+		// do not refresh.
+		saveList.Add("MonthlyChartVersion=" + currMonth);
+		MonoSingletonNoCreate<SaveLoadManager>.instance.saveFile(Application.persistentDataPath + MonoSingletonNoCreate<SaveLoadManager>.instance.dirSlash + "versions.txt", saveList.ToArray(), false);
 
 		StartCoroutine(ProcessCSVFiles(refreshCSV));
 	}
@@ -473,6 +471,13 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 		WWW www = new WWW (url);
 		yield return www;
 
+		// A failed download keeps the chart cached on the device.
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			yield return base.StartCoroutine(downloadLocalCSV(csv));
+			yield break;
+		}
+
 		// Add throws if the same chart name appears twice in csvFiles.
 		csvDic.Add (csv, www.text);
 
@@ -512,7 +517,15 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 				// This path is for executing code within the editor. 
 				csvDic = new Dictionary<string, string> ();
 
-				downloadLocalCSV(csv);
+				// Outside play nothing runs coroutines, so the read is driven here until the file is in.
+				IEnumerator localCSV = downloadLocalCSV(csv);
+				while (localCSV.MoveNext())
+				{
+					WWW www = localCSV.Current as WWW;
+					while (www != null && !www.isDone)
+					{
+					}
+				}
 				if (csvDic.ContainsKey(csv))
 					returnStr = csvDic[csv];
 				else

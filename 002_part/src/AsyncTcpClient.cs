@@ -120,19 +120,17 @@ public class AsyncTcpClient
 		}
 		catch
 		{
-			// Once the count reaches the number of addresses, nothing is sent; a lower count still
-			// falls through to Write.
+			// BeginConnect over the address array reports its final failure once, after every
+			// address was tried, so nothing is sent.
 			Interlocked.Increment(ref failedConnectionCount);
-			if (failedConnectionCount >= addresses.Length)
-			{
-				Debug.Log("***^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^ failed");
+			Debug.Log("***^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^ failed");
 
-				return;
-			}
+			return;
 		}
 
 		Debug.Log("***^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^ SENDING!   " + _dataToSend);
-		Write(_dataToSend);
+		if (_dataToSend != null)
+			Write(_dataToSend);
 	}
 
 	private void ReadCallback(IAsyncResult result)
@@ -166,7 +164,15 @@ public class AsyncTcpClient
 
 	private void GetHostAddressesCallback(IAsyncResult result)
 	{
-		addresses = Dns.EndGetHostAddresses(result);
+		// A name that does not resolve leaves addresses unset, so Connect fails instead of
+		// waiting forever.
+		try
+		{
+			addresses = Dns.EndGetHostAddresses(result);
+		}
+		catch
+		{
+		}
 
 		((AutoResetEvent)addressesSet).Set();
 	}

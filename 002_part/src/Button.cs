@@ -502,7 +502,7 @@ public class Button : ButtonResponder {
 
 			// Release only occurs when a previous toggle is released.  Never when a toggle is set.
 
-			ReleaseAction();
+			if (pressed) ReleaseAction();
 
 			// The release action is sent before the flip, while pressed still holds its old value.
 			pressed = !pressed;

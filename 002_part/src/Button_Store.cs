@@ -56,8 +56,8 @@ public class Button_Store : Button_RubberBandBase
     }
 
     /// <summary>
-    /// Star-priced items are checked against stars only; everything else against gems at storeCost,
-    /// not saleCost.
+    /// Star-priced items are checked against stars only; everything else against gems. An item on
+    /// sale (status 2) costs its saleCost, the price its row shows.
     /// </summary>
     public bool CanBuy()
     {
@@ -65,14 +65,14 @@ public class Button_Store : Button_RubberBandBase
         {
             if( itemDef.storeStarCost > 0 )
             {
-                if( PlayerData.instance.stars >= itemDef.storeStarCost )
+                if( PlayerData.instance.stars >= ( itemDef.saleStatus == 2 ? itemDef.saleCost : itemDef.storeStarCost ) )
                 {
                     return true;
                 }
             }
             else
             {
-                if( PlayerData.instance.gems >= itemDef.storeCost )
+                if( PlayerData.instance.gems >= ( itemDef.saleStatus == 2 ? itemDef.saleCost : itemDef.storeCost ) )
                 {
                     return true;
                 }
@@ -195,48 +195,48 @@ public class Button_Store : Button_RubberBandBase
                 }
 
                 //mask loading, we want to grab furniture_icon_x_xx_alpha rather than the actual image
-                if(iconTexture == null)
+                // A missing texture leaves iconSet false, so a later UpdateUI finds it; the rest
+                // of the row is still drawn.
+                if(iconTexture != null)
                 {
-                    // A missing texture leaves iconSet false and returns early, so the whole row
-                    // is skipped until a later UpdateUI finds it.
-                    iconSet = false;
-                    return;
-                }
+                    iconMat = new Material( Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Mask Color Tint) (Clipping)" ) );
+                    // Only furniture uses a separate "_alpha" mask; other types use the icon itself as
+                    // the mask.
+                    string maskStr = itemDef.iconName;
+                    if( itemDef.itemType == InventoryType.Furniture )
+                    {
+                        maskStr = itemDef.iconName + "_alpha";
+                    }
 
-                iconMat = new Material( Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Mask Color Tint) (Clipping)" ) );
-                // Only furniture uses a separate "_alpha" mask; other types use the icon itself as
-                // the mask.
-                string maskStr = itemDef.iconName;
-                if( itemDef.itemType == InventoryType.Furniture )
-                {
-                    maskStr = itemDef.iconName + "_alpha";
+                    iconMaskTexture = MonoSingleton<TextureManager>.instance.GetTextureWithID(maskStr);
                 }
-
-                iconMaskTexture = MonoSingleton<TextureManager>.instance.GetTextureWithID(maskStr);
             }
             // A null TextureManager skips material creation, so iconMat here can be from an
             // earlier load.
-            iconMat.SetTexture( "_MainTex", iconTexture );
-
-            Color matColor = Color.white;
-            if( itemDef.itemType == InventoryType.Furniture )
+            if(iconTexture != null)
             {
-                if( itemDef.furnitureColorDef != null )
+                iconMat.SetTexture( "_MainTex", iconTexture );
+
+                Color matColor = Color.white;
+                if( itemDef.itemType == InventoryType.Furniture )
                 {
-                    matColor = itemDef.furnitureColorDef.color;
+                    if( itemDef.furnitureColorDef != null )
+                    {
+                        matColor = itemDef.furnitureColorDef.color;
+                    }
                 }
+
+                iconMat.SetTexture( "_MaskTex", iconMaskTexture );
+                iconMat.SetColor("_Color", matColor);
+
+                // A shared material is set so that the one made here is the one destroyed in
+                // ReleaseMemory.
+                iconQuad.GetComponent<Renderer>().sharedMaterial = iconMat;
+
+                //this is done so that we don't constantly attempt
+                //to fetch for the texture if it returns null
+                iconSet = true;
             }
-
-            iconMat.SetTexture( "_MaskTex", iconMaskTexture );
-            iconMat.SetColor("_Color", matColor);
-
-            // A shared material is set so that the one made here is the one destroyed in
-            // ReleaseMemory.
-            iconQuad.GetComponent<Renderer>().sharedMaterial = iconMat;
-
-            //this is done so that we don't constantly attempt
-            //to fetch for the texture if it returns null
-            iconSet = true;
         }
 
         //icons for furnature
@@ -313,6 +313,10 @@ public class Button_Store : Button_RubberBandBase
             {
                 labelName.text = itemDef.inGameName;
             }
+        }
+        else
+        {
+            labelName.text = itemDef.inGameName;
         }
 
         if( itemDef.itemType == InventoryType.Bunny )
@@ -408,6 +412,12 @@ public class Button_Store : Button_RubberBandBase
                 }
             }
 
+            // The sale price replaces the normal price text before the layout is measured.
+            if( itemDef.saleStatus == 2 && sellMode == false )
+            {
+                labelPrice.text = itemDef.saleCost.ToString( "N0" );
+            }
+
             // The layout is measured only when the label is live, since an inactive renderer has
             // no useful bounds.
             if( labelPrice.gameObject.activeInHierarchy )
@@ -477,13 +487,6 @@ public class Button_Store : Button_RubberBandBase
             iconSale.SetActive( true );
             iconNew.SetActive( false );
             iconClearance.SetActive( false );
-
-            if( sellMode == false )
-            {
-                // Sale price replaces the normal price text, but the icon layout was measured on
-                // the earlier text.
-                labelPrice.text = itemDef.saleCost.ToString( "N0" );
-            }
         }
         else if( itemDef.saleStatus == 3 )
         {

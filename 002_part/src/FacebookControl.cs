@@ -992,8 +992,8 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			
 			Debug.LogWarning("Load Buddy Image");
 			
-			// A body of one byte or less is treated as a failed download. Failures skip to the
-			// next queued id without calling back the large-image requester.
+			// A body of one byte or less is treated as a failed download. Failures call back the
+			// large-image requester with null, then go on to the next queued id.
 			if (www != null && www.error == null && www.bytes != null && www.bytes.Length > 1 && www.texture != null)
 			{
 				// The image is written to the cache before use, so later requests are served from
@@ -1004,12 +1004,12 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			}
 			else
 			{
-				loadNextProfileImage();
+				BuddyImageLoaded(null);
 			}
 		}
 		else
 		{
-			loadNextProfileImage();
+			BuddyImageLoaded(null);
 		}
 	}
 	

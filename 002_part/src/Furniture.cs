@@ -1887,9 +1887,8 @@ public class Furniture : DragObject
 				evt.time = 0f;
 				animSoundComponent.soundName = audioInteract;
 				
-				// Every call adds another event to the shared clip, so repeated interactions pile
-				// up events.
-				if(mesh.GetComponent<Animation>()[animOnInteract] != null)
+				// The clip is shared, so the event is added only when it does not hold one yet.
+				if(mesh.GetComponent<Animation>()[animOnInteract] != null && !System.Array.Exists(mesh.GetComponent<Animation>()[animOnInteract].clip.events, e => e.functionName == evt.functionName))
 					mesh.GetComponent<Animation>()[animOnInteract].clip.AddEvent(evt);
 			}
 		}

@@ -32,7 +32,7 @@ public class FurnitureDataManager : BaseDataManager<FurnitureStateList>
                 if (child != null)
                 {
                     Furniture tFurn = child.GetComponent<Furniture>();
-                    if (tFurn.guid < 1)
+                    if (tFurn == null || tFurn.guid < 1)
                     {
                         continue;
                     }

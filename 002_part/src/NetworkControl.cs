@@ -273,7 +273,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 						if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 						{
 							queryFailCallBack[www](null, string.Empty);
-							queryFailCallBack[www] = null;
+							queryFailCallBack.Remove(www);
 						}
 						yield break;
 					}
@@ -339,10 +339,10 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					}
 					(queryCallBack[hashtable["qId"]] as delegateNetworkData)(obj, empty);
 					// Callbacks are cleared after one use so a repeated reply does nothing.
-					queryCallBack[hashtable["qId"]] = null;
+					queryCallBack.Remove(hashtable["qId"]);
 					if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 					{
-						queryFailCallBack[www] = null;
+						queryFailCallBack.Remove(www);
 					}
 					_sendingErrorMessage = false;
 				}
@@ -407,7 +407,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 				{
 					queryFailCallBack[www](null, string.Empty);
-					queryFailCallBack[www] = null;
+					queryFailCallBack.Remove(www);
 				}
 			}
 			yield break;
@@ -418,7 +418,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 		if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 		{
 			queryFailCallBack[www](null, string.Empty);
-			queryFailCallBack[www] = null;
+			queryFailCallBack.Remove(www);
 		}
 	}
 

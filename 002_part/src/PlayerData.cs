@@ -152,7 +152,8 @@ public class PlayerData
 
 	/// <summary>
 	/// Star store packs are bought with real money through the store; anything else with stars
-	/// (when it has a star price) or gems, once the player's level allows it.
+	/// (when it has a star price) or gems, at its sale price while on sale (status 2), once the
+	/// player's level allows it.
 	/// </summary>
 	public void BuyItem(InventoryItemDef inItemDef, Action<bool> inCallBack)
 	{
@@ -163,7 +164,7 @@ public class PlayerData
 		}
 
 		bool withStars = inItemDef.storeStarCost > 0;
-		int cost = withStars ? inItemDef.storeStarCost : inItemDef.storeCost;
+		int cost = inItemDef.saleStatus == 2 ? inItemDef.saleCost : withStars ? inItemDef.storeStarCost : inItemDef.storeCost;
 		if (level < inItemDef.storeRequiredLevelToBuy || (withStars ? stars : gems) < cost)
 		{
 			inCallBack(false);

@@ -169,6 +169,10 @@ public class Popup_Furniture_Edit : Popup
 				{
 					this.upgradeSpeedButton.Disable(true);
 				}
+				else
+				{
+					this.upgradeSpeedButton.Enable(false);
+				}
 			}
 		}
 	}

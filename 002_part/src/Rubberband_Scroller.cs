@@ -50,7 +50,8 @@ public class Rubberband_Scroller : Touchable
 			colliderSize = boxCollider.size.y;
 		}
 		int num = 0;
-		// Integer division: with 2 rows the column index cycles -1, 0; with 1 row it stays 0.
+		// Integer division: with 2 rows the column index cycles -1, 0, with 3 rows -1, 0, 1; with 1
+		// row it stays 0.
 		int num2 = -buttonRows / 2;
 		System.Collections.Generic.List<Transform> list = new System.Collections.Generic.List<Transform>();
 		foreach (Transform item in buttonsGroup)
@@ -91,7 +92,7 @@ public class Rubberband_Scroller : Touchable
 			}
 			num2++;
 			num++;
-			if (num2 >= buttonRows / 2)
+			if (num2 >= buttonRows - buttonRows / 2)
 			{
 				num2 = -buttonRows / 2;
 			}

@@ -31,10 +31,10 @@ public class SBSocket {
 			// The constructor connects synchronously and blocks the caller until it connects or
 			// throws.
 			_socket = new TcpClient(_hostURL, _port);
-			// Timeouts are in milliseconds, so one millisecond makes blocking sends and reads fail
-			// almost at once.
-			_socket.SendTimeout = 1;
-			_socket.ReceiveTimeout = 1;
+			// Timeouts are in milliseconds: a line that arrives in several packets, or a write
+			// larger than one send buffer, has five seconds to go through.
+			_socket.SendTimeout = 5000;
+			_socket.ReceiveTimeout = 5000;
 			_stream = _socket.GetStream();
 			_writer = new StreamWriter(_stream);
 			_reader = new StreamReader(_stream);

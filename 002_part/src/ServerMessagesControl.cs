@@ -273,6 +273,11 @@ public class ServerMessagesControl : MonoSingletonNoCreate<ServerMessagesControl
 			if(SceneControl.gameFullyLoaded) {
     		MonoSingletonNoCreate<GiftingControl>.instance.processGifts();
 			}
+		} else if(_pendingMessagesFromLock != null && _pendingMessagesFromLock.Count > 0) {
+			// Messages that arrived during the delay wait in the pending list.
+			_clientMessages = _pendingMessagesFromLock;
+			_pendingMessagesFromLock = new List<object>();
+			parseServerMessages();
 		} else if(_processCallBacks != null) {
 			foreach(Action callback in _processCallBacks) {
 				callback();

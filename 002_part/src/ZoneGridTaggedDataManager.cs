@@ -154,9 +154,8 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				foreach (KeyValuePair<int, ZoneGridTag> serializableItem in voItems.serializableItems)
 				{
 					ZoneGridTag value = serializableItem.Value;
-					// The dictionary indexer throws for a guid the grid no longer has, which
-					// aborts the whole loop through the catch.
-					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid[value.guid];
+					// A guid the grid no longer has finds no tile, and its mark is skipped.
+					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid.ContainsKey(value.guid) ? ZoneGrid.zoneLookupByGuid[value.guid] : null;
 					// A mark is restored only if the tile still sits at the saved position and has
 					// not been dug, so stale marks from a changed map are ignored.
 					if (zoneGridElement != null && zoneGridElement.position.x == value.position.x && zoneGridElement.position.y == value.position.y && zoneGridElement.position.z == value.position.z && zoneGridElement.digState == DigStateEnum.Dig)
@@ -197,9 +196,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				{
 					foreach (KeyValuePair<int, ZoneGridTag> serializableItem in voItems.serializableItems)
 					{
-						// Indexing throws for a guid absent from the lookup, e.g. one loaded by
-						// setData but never parsed; the catch then makes getData return null.
-						if (zoneGridElementLookUps[serializableItem.Value.guid] != null)
+						// A guid absent from the lookup, e.g. one loaded by setData but never parsed,
+						// keeps its saved position.
+						if (zoneGridElementLookUps.ContainsKey(serializableItem.Value.guid) && zoneGridElementLookUps[serializableItem.Value.guid] != null)
 						{
 							ZoneGridElement zoneGridElement = zoneGridElementLookUps[serializableItem.Value.guid];
 							serializableItem.Value.position = new BVVector3(zoneGridElement.position.x, zoneGridElement.position.y, zoneGridElement.position.z);

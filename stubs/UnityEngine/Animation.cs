@@ -121,7 +121,7 @@ namespace UnityEngine
 			float from = s.time;
 			s.time += dt;
 			bool ended = s.time >= s.length;
-			foreach (AnimationEvent e in s.clip.events.ToArray())
+			foreach (AnimationEvent e in s.clip.events)
 			{
 				if (e.time >= from && (e.time < s.time || (ended && e.time <= s.length)))
 					SendEvent(e);

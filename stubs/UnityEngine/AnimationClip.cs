@@ -5,10 +5,13 @@ namespace UnityEngine
 {
 	public class AnimationClip : Object
 	{
-		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
 
 		public float length { get; set; } = 1f;
 
-		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+		// A copy of the clip's events, as Unity gives.
+		public AnimationEvent[] events { get { return eventList.ToArray(); } }
+
+		public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
 	}
 }
