@@ -295,28 +295,28 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         // a missing field is not reset, so a counter that was 0 at save time keeps whatever value
         // the target already holds. Negative values are still written: 300 takes two bytes after
         // the header, while -1 takes ten.
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.lastAssignedSingletonGUID;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.lastAssignedZoneGridGUID;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.lastAssignedPlantPatchGridGUID;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
     }
 
@@ -393,22 +393,22 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::BVModels.ZoneGridState)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.ZoneGridState), instance.GetType());
         global::System.Int32 val = instance.guid;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.state;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.props;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         // Only null strings are left out. An empty string is still written as a header plus a zero
         // length, and it reads back as empty, not null.
@@ -433,7 +433,7 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         // Both 0 and -0 compare equal to 0.0 and are skipped, so a negative zero is not saved. NaN
         // compares unequal and is written.
         float fltVal = instance.hp;
-        if(((fltVal) != (0.0)))
+        if(fltVal != 0.0)
         {
             // Fixed32 always takes four bytes after the header, whatever the value.
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Fixed32, dest);
@@ -548,19 +548,18 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState> oVal = instance.serializableItems;
         if(oVal != null)
         {
-            global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState> _fld1 = (Dictionary<int, BVModels.ZoneGridState>)(oVal);
             // Dictionary enumeration order is not defined, so equal content may produce different
             // bytes between saves. The reader does not depend on entry order.
-            using(global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState>.Enumerator _fld2 = _fld1.GetEnumerator())
+            using(global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState>.Enumerator enumerator = oVal.GetEnumerator())
             {
-                while(_fld2.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> _fld3 = _fld2.Current;
+                    global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> entry = enumerator.Current;
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
                     // No object is handed to StartSubItem for an entry. The pair itself is written
                     // by the KeyValuePair overload.
                     global::ProtoBuf.SubItemToken stoken = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-                    Write(_fld3, dest);
+                    Write(entry, dest);
                     ProtoWriter.EndSubItem(stoken, dest);
                 }
             }
@@ -585,7 +584,7 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
                 global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState> oVal = instance.serializableItems;
                 
                 // A new dictionary is made only when the member is null.
-                global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState> _fld = (oVal == null ? new global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState>() : oVal);
+                global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState> items = (oVal == null ? new global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridState>() : oVal);
                         {
                     // The do/while consumes a whole run of consecutive field-1 headers in one
                     // pass, and TryReadFieldHeader leaves any other header for the outer loop. If
@@ -596,20 +595,18 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
                     {
                         // KeyValuePair is an immutable struct, so a default pair goes in and the
                         // filled-in pair comes back as the return value.
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> orig = default(global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState>);
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> arg0 = orig;
                         global::ProtoBuf.SubItemToken stoken = ProtoReader.StartSubItem(source);
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> val = Read(arg0, source);
+                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState> entry = Read(default(global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridState>), source);
                         ProtoReader.EndSubItem(stoken, source);
                         // Add throws ArgumentException when the key is already present. That
                         // covers a key seen earlier in the stream as well as one already in the
                         // dictionary before reading began.
-                        _fld.Add(val.Key, val.Value);
+                        items.Add(entry.Key, entry.Value);
                     } while (source.TryReadFieldHeader(fieldNumber));
                 }
                 // Only a newly created dictionary needs assigning, since an existing one was
                 // filled in place.
-                if (_fld != oVal) instance.serializableItems = _fld;
+                if (items != oVal) instance.serializableItems = items;
             }
                 continue;
 
@@ -637,10 +634,10 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::BVModels.ZoneGridTag)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.ZoneGridTag), instance.GetType());
         global::System.Int32 val = instance.guid;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         global::BVModels.BVVector3 objVal = instance.position;
         if(objVal != null)
@@ -713,15 +710,14 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
         global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag> oVal = instance.serializableItems;
         if(oVal != null)
         {
-            global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag> _fld1 = (Dictionary<int, BVModels.ZoneGridTag>)(oVal);
-            using(global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag>.Enumerator _fld2 = _fld1.GetEnumerator())
+            using(global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag>.Enumerator enumerator = oVal.GetEnumerator())
             {
-                while(_fld2.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> _fld3 = _fld2.Current;
+                    global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> entry = enumerator.Current;
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
                     global::ProtoBuf.SubItemToken stoken = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-                    Write(_fld3, dest);
+                    Write(entry, dest);
                     ProtoWriter.EndSubItem(stoken, dest);
                 }
             }
@@ -745,20 +741,18 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
                 }
                 global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag> oVal = instance.serializableItems;
                 
-                global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag> _fld = (oVal == null ? new global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag>() : oVal);
+                global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag> items = (oVal == null ? new global::System.Collections.Generic.Dictionary<global::System.Int32, global::BVModels.ZoneGridTag>() : oVal);
                         {
                     int fieldNumber = source.FieldNumber;
                     do
                     {
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> orig = default(global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag>);
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> arg0 = orig;
                         global::ProtoBuf.SubItemToken stoken = ProtoReader.StartSubItem(source);
-                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> val = Read(arg0, source);
+                        global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag> entry = Read(default(global::System.Collections.Generic.KeyValuePair<global::System.Int32, global::BVModels.ZoneGridTag>), source);
                         ProtoReader.EndSubItem(stoken, source);
-                        _fld.Add(val.Key, val.Value);
+                        items.Add(entry.Key, entry.Value);
                     } while (source.TryReadFieldHeader(fieldNumber));
                 }
-                if (_fld != oVal) instance.serializableItems = _fld;
+                if (items != oVal) instance.serializableItems = items;
             }
                 continue;
 
@@ -786,16 +780,16 @@ public sealed partial class BVSerializer : global::ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::BVModels.GemState)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.GemState), instance.GetType());
         global::System.Int32 val = instance.guid;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         val = instance.gemId;
-        if(((val)) != (0))
+        if(val != 0)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteInt32((int)val, dest);
+            global::ProtoBuf.ProtoWriter.WriteInt32(val, dest);
         }
         global::BVModels.BVVector3 objVal = instance.position;
         if(objVal != null)

@@ -20,12 +20,10 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					GemState tmp;
-					obj = (tmp = new GemState());
 					// NoteObject registers the new instance with the reader. The instance is
 					// created on the first field, whichever field that is. So registration always
 					// happens before any nested item is read.
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new GemState(), source);
 				}
 				obj.guid = source.ReadInt32();
 			}
@@ -33,9 +31,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					GemState tmp2;
-					obj = (tmp2 = new GemState());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new GemState(), source);
 				}
 				obj.gemId = source.ReadInt32();
 			}
@@ -43,21 +39,18 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					GemState tmp3;
-					obj = (tmp3 = new GemState());
-					ProtoReader.NoteObject(tmp3, source);
+					ProtoReader.NoteObject(obj = new GemState(), source);
 				}
-				GemState target = obj;
 				// The current position is passed to the nested reader so it can fill an existing
 				// object in place. The result is assigned only when non-null, so a sub-message
 				// never clears a position already set.
 				BVVector3 current = obj.position;
 				SubItemToken token = ProtoReader.StartSubItem(source);
-				BVVector3 position = BVSerializer.Read(current, source);
+				BVVector3 position = Read(current, source);
 				ProtoReader.EndSubItem(token, source);
 				if (position != null)
 				{
-					target.position = position;
+					obj.position = position;
 				}
 			}
 			else
@@ -66,9 +59,7 @@ public sealed partial class BVSerializer : TypeModel
 				// extra values are not kept and are gone after the next save.
 				if (obj == null)
 				{
-					GemState tmp4;
-					obj = (tmp4 = new GemState());
-					ProtoReader.NoteObject(tmp4, source);
+					ProtoReader.NoteObject(obj = new GemState(), source);
 				}
 				source.SkipField();
 			}
@@ -77,9 +68,7 @@ public sealed partial class BVSerializer : TypeModel
 		// instance.
 		if (obj == null)
 		{
-			GemState tmp5;
-			obj = (tmp5 = new GemState());
-			ProtoReader.NoteObject(tmp5, source);
+			ProtoReader.NoteObject(obj = new GemState(), source);
 		}
 		return obj;
 	}
@@ -109,7 +98,7 @@ public sealed partial class BVSerializer : TypeModel
 					KeyValuePair<int, GemState> item = enumerator.Current;
 					ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 					SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-					BVSerializer.Write(item, dest);
+					Write(item, dest);
 					ProtoWriter.EndSubItem(token, dest);
 				}
 			}
@@ -124,14 +113,11 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					GemStateList tmp;
-					obj = (tmp = new GemStateList());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new GemStateList(), source);
 				}
-				GemStateList target = obj;
 				// An existing dictionary is reused, not replaced. A new one is created and
 				// assigned only when the field was null.
-				Dictionary<int, GemState> original = target.serializableItems;
+				Dictionary<int, GemState> original = obj.serializableItems;
 				Dictionary<int, GemState> items = original;
 				if (items == null)
 				{
@@ -148,34 +134,29 @@ public sealed partial class BVSerializer : TypeModel
 				// dictionary already holds; nothing is cleared first.
 				do
 				{
-					KeyValuePair<int, GemState> keyValuePair = default(KeyValuePair<int, GemState>);
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<int, GemState> value = BVSerializer.Read(keyValuePair, source);
+					KeyValuePair<int, GemState> value = Read(default(KeyValuePair<int, GemState>), source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, GemState>>)items).Add(value);
 				}
 				while (source.TryReadFieldHeader(fieldNumber));
 				if (original != items)
 				{
-					target.serializableItems = items;
+					obj.serializableItems = items;
 				}
 			}
 			else
 			{
 				if (obj == null)
 				{
-					GemStateList tmp2;
-					obj = (tmp2 = new GemStateList());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new GemStateList(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			GemStateList tmp3;
-			obj = (tmp3 = new GemStateList());
-			ProtoReader.NoteObject(tmp3, source);
+			ProtoReader.NoteObject(obj = new GemStateList(), source);
 		}
 		return obj;
 	}
@@ -191,19 +172,19 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(AudioState), obj.GetType());
 		}
-		float num = obj.musicVolumeSetting;
-		if (num != 0f)
+		float musicVolumeSetting = obj.musicVolumeSetting;
+		if (musicVolumeSetting != 0f)
 		{
 			// A float always uses Fixed32, four bytes whatever the value, so the reader must call
 			// ReadSingle for this field number.
 			ProtoWriter.WriteFieldHeader(1, WireType.Fixed32, dest);
-			ProtoWriter.WriteSingle(num, dest);
+			ProtoWriter.WriteSingle(musicVolumeSetting, dest);
 		}
-		float num2 = obj.soundFXVolumeSetting;
-		if (num2 != 0f)
+		float soundFXVolumeSetting = obj.soundFXVolumeSetting;
+		if (soundFXVolumeSetting != 0f)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.Fixed32, dest);
-			ProtoWriter.WriteSingle(num2, dest);
+			ProtoWriter.WriteSingle(soundFXVolumeSetting, dest);
 		}
 	}
 	private static AudioState Read(AudioState obj, ProtoReader source)
@@ -215,9 +196,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					AudioState tmp;
-					obj = (tmp = new AudioState());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new AudioState(), source);
 				}
 				obj.musicVolumeSetting = source.ReadSingle();
 			}
@@ -225,9 +204,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					AudioState tmp2;
-					obj = (tmp2 = new AudioState());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new AudioState(), source);
 				}
 				obj.soundFXVolumeSetting = source.ReadSingle();
 			}
@@ -235,18 +212,14 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					AudioState tmp3;
-					obj = (tmp3 = new AudioState());
-					ProtoReader.NoteObject(tmp3, source);
+					ProtoReader.NoteObject(obj = new AudioState(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			AudioState tmp4;
-			obj = (tmp4 = new AudioState());
-			ProtoReader.NoteObject(tmp4, source);
+			ProtoReader.NoteObject(obj = new AudioState(), source);
 		}
 		return obj;
 	}
@@ -261,23 +234,23 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(BunnyState), obj.GetType());
 		}
-		int num = obj.guid;
-		if (num != 0)
+		int guid = obj.guid;
+		if (guid != 0)
 		{
 			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(guid, dest);
 		}
-		int num2 = obj.experience;
-		if (num2 != 0)
+		int experience = obj.experience;
+		if (experience != 0)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num2, dest);
+			ProtoWriter.WriteInt32(experience, dest);
 		}
-		float num3 = obj.energy;
-		if (num3 != 0f)
+		float energy = obj.energy;
+		if (energy != 0f)
 		{
 			ProtoWriter.WriteFieldHeader(3, WireType.Fixed32, dest);
-			ProtoWriter.WriteSingle(num3, dest);
+			ProtoWriter.WriteSingle(energy, dest);
 		}
 		// A null string is omitted, but an empty string is still written. It becomes its tag plus
 		// a zero length byte: 0x22 0x00 for field 4.
@@ -300,20 +273,20 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(6, WireType.String, dest);
 			SubItemToken token = ProtoWriter.StartSubItem(position, dest);
-			BVSerializer.Write(position, dest);
+			Write(position, dest);
 			ProtoWriter.EndSubItem(token, dest);
 		}
-		int num4 = obj.interactFurnitureGuid;
-		if (num4 != 0)
+		int interactFurnitureGuid = obj.interactFurnitureGuid;
+		if (interactFurnitureGuid != 0)
 		{
 			ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num4, dest);
+			ProtoWriter.WriteInt32(interactFurnitureGuid, dest);
 		}
-		int num5 = obj.interactiveNodeIdx;
-		if (num5 != 0)
+		int interactiveNodeIdx = obj.interactiveNodeIdx;
+		if (interactiveNodeIdx != 0)
 		{
 			ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num5, dest);
+			ProtoWriter.WriteInt32(interactiveNodeIdx, dest);
 		}
 	}
 	/// <summary>
@@ -329,9 +302,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp;
-					obj = (tmp = new BunnyState());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				obj.guid = source.ReadInt32();
 			}
@@ -339,9 +310,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp2;
-					obj = (tmp2 = new BunnyState());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				obj.experience = source.ReadInt32();
 			}
@@ -349,9 +318,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp3;
-					obj = (tmp3 = new BunnyState());
-					ProtoReader.NoteObject(tmp3, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				obj.energy = source.ReadSingle();
 			}
@@ -359,59 +326,48 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp4;
-					obj = (tmp4 = new BunnyState());
-					ProtoReader.NoteObject(tmp4, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
-				BunnyState target = obj;
 				// The field is assigned only when a non-null string comes back, so a stored name
 				// or id is never replaced with null.
 				string bunnyDefID = source.ReadString();
 				if (bunnyDefID != null)
 				{
-					target.bunnyDefID = bunnyDefID;
+					obj.bunnyDefID = bunnyDefID;
 				}
 			}
 			else if (num == 5)
 			{
 				if (obj == null)
 				{
-					BunnyState tmp5;
-					obj = (tmp5 = new BunnyState());
-					ProtoReader.NoteObject(tmp5, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
-				BunnyState target = obj;
 				string name = source.ReadString();
 				if (name != null)
 				{
-					target.name = name;
+					obj.name = name;
 				}
 			}
 			else if (num == 6)
 			{
 				if (obj == null)
 				{
-					BunnyState tmp6;
-					obj = (tmp6 = new BunnyState());
-					ProtoReader.NoteObject(tmp6, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
-				BunnyState target = obj;
 				BVVector3 current = obj.position;
 				SubItemToken token = ProtoReader.StartSubItem(source);
-				BVVector3 position = BVSerializer.Read(current, source);
+				BVVector3 position = Read(current, source);
 				ProtoReader.EndSubItem(token, source);
 				if (position != null)
 				{
-					target.position = position;
+					obj.position = position;
 				}
 			}
 			else if (num == 7)
 			{
 				if (obj == null)
 				{
-					BunnyState tmp7;
-					obj = (tmp7 = new BunnyState());
-					ProtoReader.NoteObject(tmp7, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				obj.interactFurnitureGuid = source.ReadInt32();
 			}
@@ -419,9 +375,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp8;
-					obj = (tmp8 = new BunnyState());
-					ProtoReader.NoteObject(tmp8, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				obj.interactiveNodeIdx = source.ReadInt32();
 			}
@@ -429,18 +383,14 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyState tmp9;
-					obj = (tmp9 = new BunnyState());
-					ProtoReader.NoteObject(tmp9, source);
+					ProtoReader.NoteObject(obj = new BunnyState(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			BunnyState tmp10;
-			obj = (tmp10 = new BunnyState());
-			ProtoReader.NoteObject(tmp10, source);
+			ProtoReader.NoteObject(obj = new BunnyState(), source);
 		}
 		return obj;
 	}
@@ -464,7 +414,7 @@ public sealed partial class BVSerializer : TypeModel
 					KeyValuePair<int, BunnyState> item = enumerator.Current;
 					ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 					SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-					BVSerializer.Write(item, dest);
+					Write(item, dest);
 					ProtoWriter.EndSubItem(token, dest);
 				}
 			}
@@ -479,12 +429,9 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyStateList tmp;
-					obj = (tmp = new BunnyStateList());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new BunnyStateList(), source);
 				}
-				BunnyStateList target = obj;
-				Dictionary<int, BunnyState> original = target.serializableItems;
+				Dictionary<int, BunnyState> original = obj.serializableItems;
 				Dictionary<int, BunnyState> items = original;
 				if (items == null)
 				{
@@ -493,34 +440,29 @@ public sealed partial class BVSerializer : TypeModel
 				int fieldNumber = source.FieldNumber;
 				do
 				{
-					KeyValuePair<int, BunnyState> keyValuePair = default(KeyValuePair<int, BunnyState>);
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<int, BunnyState> value = BVSerializer.Read(keyValuePair, source);
+					KeyValuePair<int, BunnyState> value = Read(default(KeyValuePair<int, BunnyState>), source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, BunnyState>>)items).Add(value);
 				}
 				while (source.TryReadFieldHeader(fieldNumber));
 				if (original != items)
 				{
-					target.serializableItems = items;
+					obj.serializableItems = items;
 				}
 			}
 			else
 			{
 				if (obj == null)
 				{
-					BunnyStateList tmp2;
-					obj = (tmp2 = new BunnyStateList());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new BunnyStateList(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			BunnyStateList tmp3;
-			obj = (tmp3 = new BunnyStateList());
-			ProtoReader.NoteObject(tmp3, source);
+			ProtoReader.NoteObject(obj = new BunnyStateList(), source);
 		}
 		return obj;
 	}
@@ -540,7 +482,7 @@ public sealed partial class BVSerializer : TypeModel
 					KeyValuePair<int, BunnyState> item = enumerator.Current;
 					ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 					SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-					BVSerializer.Write(item, dest);
+					Write(item, dest);
 					ProtoWriter.EndSubItem(token, dest);
 				}
 			}
@@ -555,12 +497,9 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					BunnyInteractingList tmp;
-					obj = (tmp = new BunnyInteractingList());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new BunnyInteractingList(), source);
 				}
-				BunnyInteractingList target = obj;
-				Dictionary<int, BunnyState> original = target.serializableItems;
+				Dictionary<int, BunnyState> original = obj.serializableItems;
 				Dictionary<int, BunnyState> items = original;
 				if (items == null)
 				{
@@ -569,34 +508,29 @@ public sealed partial class BVSerializer : TypeModel
 				int fieldNumber = source.FieldNumber;
 				do
 				{
-					KeyValuePair<int, BunnyState> keyValuePair = default(KeyValuePair<int, BunnyState>);
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<int, BunnyState> value = BVSerializer.Read(keyValuePair, source);
+					KeyValuePair<int, BunnyState> value = Read(default(KeyValuePair<int, BunnyState>), source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, BunnyState>>)items).Add(value);
 				}
 				while (source.TryReadFieldHeader(fieldNumber));
 				if (original != items)
 				{
-					target.serializableItems = items;
+					obj.serializableItems = items;
 				}
 			}
 			else
 			{
 				if (obj == null)
 				{
-					BunnyInteractingList tmp2;
-					obj = (tmp2 = new BunnyInteractingList());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new BunnyInteractingList(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			BunnyInteractingList tmp3;
-			obj = (tmp3 = new BunnyInteractingList());
-			ProtoReader.NoteObject(tmp3, source);
+			ProtoReader.NoteObject(obj = new BunnyInteractingList(), source);
 		}
 		return obj;
 	}
@@ -606,11 +540,11 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(FurnitureState), obj.GetType());
 		}
-		int num = obj.guid;
-		if (num != 0)
+		int guid = obj.guid;
+		if (guid != 0)
 		{
 			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(guid, dest);
 		}
 		string furnitureDefID = obj.furnitureDefID;
 		if (furnitureDefID != null)
@@ -623,29 +557,29 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
 			SubItemToken token = ProtoWriter.StartSubItem(tilePos, dest);
-			BVSerializer.Write(tilePos, dest);
+			Write(tilePos, dest);
 			ProtoWriter.EndSubItem(token, dest);
 		}
-		float num2 = obj.gameRotation;
-		if (num2 != 0f)
+		float gameRotation = obj.gameRotation;
+		if (gameRotation != 0f)
 		{
 			ProtoWriter.WriteFieldHeader(4, WireType.Fixed32, dest);
-			ProtoWriter.WriteSingle(num2, dest);
+			ProtoWriter.WriteSingle(gameRotation, dest);
 		}
 		BVQuaternion rotation = obj.rotation;
 		if (rotation != null)
 		{
 			ProtoWriter.WriteFieldHeader(5, WireType.String, dest);
 			SubItemToken token2 = ProtoWriter.StartSubItem(rotation, dest);
-			BVSerializer.Write(rotation, dest);
+			Write(rotation, dest);
 			ProtoWriter.EndSubItem(token2, dest);
 		}
 		// currentGems is a double, so it goes out as Fixed64: tag 0x31 ((6<<3)|1) plus 8 bytes.
-		double num3 = obj.currentGems;
-		if (num3 != 0.0)
+		double currentGems = obj.currentGems;
+		if (currentGems != 0.0)
 		{
 			ProtoWriter.WriteFieldHeader(6, WireType.Fixed64, dest);
-			ProtoWriter.WriteDouble(num3, dest);
+			ProtoWriter.WriteDouble(currentGems, dest);
 		}
 		// Booleans are written only when true, so false never appears on disk. A load leaves the
 		// flag at the starting value of a new FurnitureState.
@@ -673,9 +607,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp;
-					obj = (tmp = new FurnitureState());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				obj.guid = source.ReadInt32();
 			}
@@ -683,42 +615,34 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp2;
-					obj = (tmp2 = new FurnitureState());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
-				FurnitureState target = obj;
 				string furnitureDefID = source.ReadString();
 				if (furnitureDefID != null)
 				{
-					target.furnitureDefID = furnitureDefID;
+					obj.furnitureDefID = furnitureDefID;
 				}
 			}
 			else if (num == 3)
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp3;
-					obj = (tmp3 = new FurnitureState());
-					ProtoReader.NoteObject(tmp3, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
-				FurnitureState target = obj;
 				BVVector3 current = obj.tilePos;
 				SubItemToken token = ProtoReader.StartSubItem(source);
-				BVVector3 tilePos = BVSerializer.Read(current, source);
+				BVVector3 tilePos = Read(current, source);
 				ProtoReader.EndSubItem(token, source);
 				if (tilePos != null)
 				{
-					target.tilePos = tilePos;
+					obj.tilePos = tilePos;
 				}
 			}
 			else if (num == 4)
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp4;
-					obj = (tmp4 = new FurnitureState());
-					ProtoReader.NoteObject(tmp4, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				obj.gameRotation = source.ReadSingle();
 			}
@@ -726,29 +650,24 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp5;
-					obj = (tmp5 = new FurnitureState());
-					ProtoReader.NoteObject(tmp5, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
-				FurnitureState target = obj;
 				// As with tilePos, the existing rotation is passed in to be filled, and it is
 				// replaced only by a non-null result.
 				BVQuaternion current = obj.rotation;
 				SubItemToken token2 = ProtoReader.StartSubItem(source);
-				BVQuaternion rotation = BVSerializer.Read(current, source);
+				BVQuaternion rotation = Read(current, source);
 				ProtoReader.EndSubItem(token2, source);
 				if (rotation != null)
 				{
-					target.rotation = rotation;
+					obj.rotation = rotation;
 				}
 			}
 			else if (num == 6)
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp6;
-					obj = (tmp6 = new FurnitureState());
-					ProtoReader.NoteObject(tmp6, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				obj.currentGems = source.ReadDouble();
 			}
@@ -756,9 +675,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp7;
-					obj = (tmp7 = new FurnitureState());
-					ProtoReader.NoteObject(tmp7, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				obj.didSetPlaceQuest = source.ReadBoolean();
 			}
@@ -766,9 +683,7 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp8;
-					obj = (tmp8 = new FurnitureState());
-					ProtoReader.NoteObject(tmp8, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				obj.didSetInteractQuest = source.ReadBoolean();
 			}
@@ -776,18 +691,14 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureState tmp9;
-					obj = (tmp9 = new FurnitureState());
-					ProtoReader.NoteObject(tmp9, source);
+					ProtoReader.NoteObject(obj = new FurnitureState(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			FurnitureState tmp10;
-			obj = (tmp10 = new FurnitureState());
-			ProtoReader.NoteObject(tmp10, source);
+			ProtoReader.NoteObject(obj = new FurnitureState(), source);
 		}
 		return obj;
 	}
@@ -807,7 +718,7 @@ public sealed partial class BVSerializer : TypeModel
 					KeyValuePair<int, FurnitureState> item = enumerator.Current;
 					ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 					SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-					BVSerializer.Write(item, dest);
+					Write(item, dest);
 					ProtoWriter.EndSubItem(token, dest);
 				}
 			}
@@ -822,12 +733,9 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					FurnitureStateList tmp;
-					obj = (tmp = new FurnitureStateList());
-					ProtoReader.NoteObject(tmp, source);
+					ProtoReader.NoteObject(obj = new FurnitureStateList(), source);
 				}
-				FurnitureStateList target = obj;
-				Dictionary<int, FurnitureState> original = target.serializableItems;
+				Dictionary<int, FurnitureState> original = obj.serializableItems;
 				Dictionary<int, FurnitureState> items = original;
 				if (items == null)
 				{
@@ -836,34 +744,29 @@ public sealed partial class BVSerializer : TypeModel
 				int fieldNumber = source.FieldNumber;
 				do
 				{
-					KeyValuePair<int, FurnitureState> keyValuePair = default(KeyValuePair<int, FurnitureState>);
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<int, FurnitureState> value = BVSerializer.Read(keyValuePair, source);
+					KeyValuePair<int, FurnitureState> value = Read(default(KeyValuePair<int, FurnitureState>), source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, FurnitureState>>)items).Add(value);
 				}
 				while (source.TryReadFieldHeader(fieldNumber));
 				if (original != items)
 				{
-					target.serializableItems = items;
+					obj.serializableItems = items;
 				}
 			}
 			else
 			{
 				if (obj == null)
 				{
-					FurnitureStateList tmp2;
-					obj = (tmp2 = new FurnitureStateList());
-					ProtoReader.NoteObject(tmp2, source);
+					ProtoReader.NoteObject(obj = new FurnitureStateList(), source);
 				}
 				source.SkipField();
 			}
 		}
 		if (obj == null)
 		{
-			FurnitureStateList tmp3;
-			obj = (tmp3 = new FurnitureStateList());
-			ProtoReader.NoteObject(tmp3, source);
+			ProtoReader.NoteObject(obj = new FurnitureStateList(), source);
 		}
 		return obj;
 	}
@@ -877,17 +780,17 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(DanceFloorState), obj.GetType());
 		}
-		int num = obj.guid;
-		if (num != 0)
+		int guid = obj.guid;
+		if (guid != 0)
 		{
 			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(guid, dest);
 		}
-		int num2 = obj.state;
-		if (num2 != 0)
+		int state = obj.state;
+		if (state != 0)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num2, dest);
+			ProtoWriter.WriteInt32(state, dest);
 		}
 		string speciesId = obj.speciesId;
 		if (speciesId != null)
@@ -895,11 +798,11 @@ public sealed partial class BVSerializer : TypeModel
 			ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
 			ProtoWriter.WriteString(speciesId, dest);
 		}
-		int num3 = obj.eggReservedGuid;
-		if (num3 != 0)
+		int eggReservedGuid = obj.eggReservedGuid;
+		if (eggReservedGuid != 0)
 		{
 			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num3, dest);
+			ProtoWriter.WriteInt32(eggReservedGuid, dest);
 		}
 	}
 }

@@ -1,6 +1,4 @@
-using Microsoft.CSharp;
 using ProtoBuf;
-using ProtoBuf.Compiler;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
@@ -46,7 +44,6 @@ public sealed partial class BVSerializer : TypeModel
                         {
                             ProtoReader.NoteObject(obj = new DanceFloorState(), reader);
                         }
-                        DanceFloorState DanceFloorState = obj;
                         // A null string leaves any existing speciesId in place instead of clearing
                         // it. When merging into an existing object, an absent or null field keeps
                         // the old value.
@@ -55,7 +52,7 @@ public sealed partial class BVSerializer : TypeModel
                         {
                             continue;
                         }
-                        DanceFloorState.speciesId = speciesId;
+                        obj.speciesId = speciesId;
                         continue;
                     }
                 case 4:
@@ -101,17 +98,16 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(DanceFloorStateList), obj.GetType());
         }
-        var serializableItems = ((DanceFloorStateList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
 
 
                 // WireType.String here means a length-delimited sub-message, not text.
@@ -119,7 +115,7 @@ public sealed partial class BVSerializer : TypeModel
                 // written.
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -276,7 +272,6 @@ public sealed partial class BVSerializer : TypeModel
                         {
                             ProtoReader.NoteObject(obj = new PlantPatchState(), reader);
                         }
-                        PlantPatchState PlantPatchState = obj;
                         // A null result keeps the current plantDefId, in the same way as
                         // speciesId.
                         string plantDefId = reader.ReadString();
@@ -284,7 +279,7 @@ public sealed partial class BVSerializer : TypeModel
                         {
                             continue;
                         }
-                        PlantPatchState.plantDefId = plantDefId;
+                        obj.plantDefId = plantDefId;
                         continue;
                     }
                 case 3:
@@ -361,22 +356,21 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(PlantPatchStateList), obj.GetType());
         }
-        var serializableItems = ((PlantPatchStateList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
 
 
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -534,20 +528,19 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(BugCollectionList), obj.GetType());
         }
-        var serializableItems = ((BugCollectionList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -678,18 +671,17 @@ public sealed partial class BVSerializer : TypeModel
                         {
                             ProtoReader.NoteObject(obj = new BugState(), reader);
                         }
-                        BugState BugState = obj;
                         // The current position is passed in, so an existing vector is read into
                         // rather than replaced. A null result keeps the old position.
                         var position = obj.position;
                         var token = ProtoReader.StartSubItem(reader);
-                        var bVVector = Read(position, reader);
+                        var readPosition = Read(position, reader);
                         ProtoReader.EndSubItem(token, reader);
-                        if (bVVector == null)
+                        if (readPosition == null)
                         {
                             continue;
                         }
-                        BugState.position = bVVector;
+                        obj.position = readPosition;
                         continue;
                     }
             }
@@ -717,22 +709,21 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(BugStateList), obj.GetType());
         }
-        var serializableItems = ((BugStateList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
 
 
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -803,22 +794,21 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(QuestStateList), obj.GetType());
         }
-        var serializableItems = ((QuestStateList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
 
 
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -892,22 +882,21 @@ public sealed partial class BVSerializer : TypeModel
         {
             ThrowUnexpectedSubtype(typeof(EggStateList), obj.GetType());
         }
-        var serializableItems = ((EggStateList)obj).serializableItems;
+        var serializableItems = obj.serializableItems;
         if (serializableItems == null)
         {
             return;
         }
-        var items = serializableItems;
-        using (var enumerator = items.GetEnumerator())
+        using (var enumerator = serializableItems.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                var list = enumerator.Current;
+                var entry = enumerator.Current;
 
 
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 var token = ProtoWriter.StartSubItem(null, writer);
-                Write(list, writer);
+                Write(entry, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }

@@ -14,38 +14,37 @@ public sealed partial class BVSerializer : TypeModel {
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
-                    global::BVModels.EggStateList thingy = obj;
-                    // newItems1 keeps the original reference so the property is only reassigned
-                    // when a fresh dictionary had to be created, leaving an existing dictionary
-                    // owned by the caller untouched.
-                    System.Collections.Generic.Dictionary<int, global::BVModels.EggState> tmpItems1 = thingy.serializableItems, newItems1 = tmpItems1;
-                    if(tmpItems1 == null) tmpItems1 = new System.Collections.Generic.Dictionary<int, global::BVModels.EggState>();
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
+                    // original keeps the reference the object arrived with, so the property is
+                    // only reassigned when a fresh dictionary had to be created, leaving an
+                    // existing dictionary owned by the caller untouched.
+                    System.Collections.Generic.Dictionary<int, global::BVModels.EggState> items = obj.serializableItems, original = items;
+                    if(items == null) items = new System.Collections.Generic.Dictionary<int, global::BVModels.EggState>();
                     // The field number is captured so the loop below keeps consuming consecutive
                     // repeated entries of this same field without going back through the outer
                     // switch.
-                    int tmpFieldNo1 = source.FieldNumber;
-do { var tmp = tmpItems1; global::System.Collections.Generic.KeyValuePair<int, global::BVModels.EggState> tmpValue1 = default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.EggState>);
-global::ProtoBuf.SubItemToken subToken1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                    int fieldNumber = source.FieldNumber;
+do {
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
  // Adding through ICollection calls Dictionary.Add, so a key that appears twice in the stream
  // throws instead of overwriting the earlier entry.
- var tmpPair1 = Read(tmpValue1, source); global::ProtoBuf.ProtoReader.EndSubItem(subToken1, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.EggState>>)tmp).Add(tmpPair1); } while (source.TryReadFieldHeader(tmpFieldNo1));
+ var entry = Read(default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.EggState>), source); global::ProtoBuf.ProtoReader.EndSubItem(token, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.EggState>>)items).Add(entry); } while (source.TryReadFieldHeader(fieldNumber));
 // Only reached after at least one entry was read; a message with no field 1 leaves
 // serializableItems as it was, including null.
-if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.serializableItems = tmpItems1;}
+if(!global::System.Object.ReferenceEquals(original, items)) {obj.serializableItems = items;}
                     break;
                 }
                 default:
                     // The instance is created before skipping an unknown field so that a message
                     // holding only unrecognised fields still produces a non-null result.
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
                     source.SkipField();
                     break;
             }
         }
         // Guarantees a non-null return even for a zero-length message; NoteObject registers the
         // new instance with the reader before any nested data could refer to it.
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.EggStateList(), source);}
         return obj;
     }
     
@@ -59,16 +58,16 @@ if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.seriali
         // Only the exact type is accepted; a subclass would lose its extra fields, so it is
         // rejected with an exception rather than written partially.
         if(obj.GetType() != typeof(global::BVModels.SeqPopUpStateList)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.SeqPopUpStateList), obj.GetType());}
-        global::System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState> tmpItems1 = obj.serializableItems;
+        global::System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState> items = obj.serializableItems;
         // A null dictionary writes nothing, which reads back as an untouched collection, not as an
         // empty one.
-        if(tmpItems1 != null) {
-        foreach(var item in tmpItems1) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
+        if(items != null) {
+        foreach(var item in items) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
 // Passing null to StartSubItem skips reference tracking for the entry, which is a value type and
 // has no identity to track.
-global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
  Write(item, dest);
-global::ProtoBuf.ProtoWriter.EndSubItem(token1, dest);}}
+global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);}}
     }
     
     /// <summary>
@@ -80,28 +79,27 @@ global::ProtoBuf.ProtoWriter.EndSubItem(token1, dest);}}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
-                    global::BVModels.SeqPopUpStateList thingy = obj;
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
                     // Remembers the dictionary the object arrived with so the setter only runs
                     // when a new one was allocated.
-                    System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState> tmpItems1 = thingy.serializableItems, newItems1 = tmpItems1;
-                    if(tmpItems1 == null) tmpItems1 = new System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState>();
-                    int tmpFieldNo1 = source.FieldNumber;
-do { var tmp = tmpItems1; global::System.Collections.Generic.KeyValuePair<int, global::BVModels.SeqPopUpState> tmpValue1 = default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.SeqPopUpState>);
-global::ProtoBuf.SubItemToken subToken1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                    System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState> items = obj.serializableItems, original = items;
+                    if(items == null) items = new System.Collections.Generic.Dictionary<int, global::BVModels.SeqPopUpState>();
+                    int fieldNumber = source.FieldNumber;
+do {
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
  // Each entry is read between StartSubItem and EndSubItem, which bound the reader to that entry's
  // length so a nested read cannot run into the next entry.
- var tmpPair1 = Read(tmpValue1, source); global::ProtoBuf.ProtoReader.EndSubItem(subToken1, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.SeqPopUpState>>)tmp).Add(tmpPair1); } while (source.TryReadFieldHeader(tmpFieldNo1));
-if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.serializableItems = tmpItems1;}
+ var entry = Read(default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.SeqPopUpState>), source); global::ProtoBuf.ProtoReader.EndSubItem(token, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.SeqPopUpState>>)items).Add(entry); } while (source.TryReadFieldHeader(fieldNumber));
+if(!global::System.Object.ReferenceEquals(original, items)) {obj.serializableItems = items;}
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpStateList(), source);}
         return obj;
     }
     
@@ -111,33 +109,33 @@ if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.seriali
     /// </summary>
     private static void Write(global::BVModels.SeqPopUpState obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.SeqPopUpState)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.SeqPopUpState), obj.GetType());}
-        int tmp1 = obj.guid;
+        int guid = obj.guid;
         // Zero is omitted, which means a stored zero is indistinguishable from an absent field;
         // reading into a reused object with a non-zero guid keeps the old value.
-        if (tmp1 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp1, dest);}
-        int tmp2 = obj.seqType;
-        if (tmp2 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, dest);}
-        string tmp3 = obj.questID;
+        if (guid != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(guid, dest);}
+        int seqType = obj.seqType;
+        if (seqType != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(seqType, dest);}
+        string questID = obj.questID;
         // An empty string is still written because only null is skipped, so empty and null survive
         // a round trip as different values.
-        if (tmp3 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp3, dest);}
-        string tmp4 = obj.giftID;
-        if (tmp4 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp4, dest);}
-        string tmp5 = obj.titleText;
-        if (tmp5 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp5, dest);}
-        string tmp6 = obj.dialogText;
-        if (tmp6 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp6, dest);}
-        int tmp7 = obj.value;
+        if (questID != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(questID, dest);}
+        string giftID = obj.giftID;
+        if (giftID != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(giftID, dest);}
+        string titleText = obj.titleText;
+        if (titleText != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(titleText, dest);}
+        string dialogText = obj.dialogText;
+        if (dialogText != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(dialogText, dest);}
+        int value = obj.value;
         // Negative values are written as plain varints, which takes ten bytes each; for example -1
         // costs ten bytes where 1 costs one.
-        if (tmp7 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp7, dest);}
+        if (value != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);}
     }
     /// <summary>
     /// Fields may arrive in any order and a repeated field number simply overwrites the earlier
@@ -148,59 +146,55 @@ global::ProtoBuf.ProtoWriter.WriteInt32(tmp7, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
                     obj.guid = source.ReadInt32();
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
                     obj.seqType = source.ReadInt32();
                     break;
                 }
                 case 3: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
-                    global::BVModels.SeqPopUpState thingy = obj;
-                    string tmp1 = source.ReadString();
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    string value = source.ReadString();
                     // A null result leaves the existing text in place, so reading into a reused
                     // object never clears questID.
-                    if(tmp1 != null) {thingy.questID = tmp1;}
+                    if(value != null) {obj.questID = value;}
                     break;
                 }
                 case 4: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
-                    global::BVModels.SeqPopUpState thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.giftID = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.giftID = value;}
                     break;
                 }
                 case 5: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
-                    global::BVModels.SeqPopUpState thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.titleText = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.titleText = value;}
                     break;
                 }
                 case 6: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
-                    global::BVModels.SeqPopUpState thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.dialogText = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.dialogText = value;}
                     break;
                 }
                 case 7: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
                     // Fields 1, 2 and 7 are assigned unconditionally because an int read always
                     // yields a value.
                     obj.value = source.ReadInt32();
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.SeqPopUpState(), source);}
         return obj;
     }
     
@@ -210,13 +204,13 @@ global::ProtoBuf.ProtoWriter.WriteInt32(tmp7, dest);}
     /// </summary>
     private static void Write(global::BVModels.BVVector2 obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.BVVector2)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.BVVector2), obj.GetType());}
-        float tmp1 = obj.x;
+        float x = obj.x;
         // NaN is not equal to the default, so NaN components are still written.
-        if (tmp1 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp1, dest);}
-        float tmp2 = obj.y;
-        if (tmp2 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp2, dest);}
+        if (x != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(x, dest);}
+        float y = obj.y;
+        if (y != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(y, dest);}
     }
     /// <summary>
     /// Missing components keep the value already in obj, or the type's default when a new instance
@@ -227,22 +221,22 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp2, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
                     obj.x = source.ReadSingle();
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
                     obj.y = source.ReadSingle();
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector2(), source);}
         return obj;
     }
     /// <summary>
@@ -251,15 +245,15 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp2, dest);}
     /// </summary>
     private static void Write(global::BVModels.BVVector3 obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.BVVector3)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.BVVector3), obj.GetType());}
-        float tmp1 = obj.x;
-        if (tmp1 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp1, dest);}
-        float tmp2 = obj.y;
-        if (tmp2 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp2, dest);}
-        float tmp3 = obj.z;
-        if (tmp3 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp3, dest);}
+        float x = obj.x;
+        if (x != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(x, dest);}
+        float y = obj.y;
+        if (y != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(y, dest);}
+        float z = obj.z;
+        if (z != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(z, dest);}
     }
     /// <summary>
     /// Components not present in the stream are not reset, so a reused instance can keep stale
@@ -270,27 +264,27 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp3, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
                     obj.x = source.ReadSingle();
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
                     obj.y = source.ReadSingle();
                     break;
                 }
                 case 3: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
                     obj.z = source.ReadSingle();
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVVector3(), source);}
         return obj;
     }
     /// <summary>
@@ -299,18 +293,18 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp3, dest);}
     /// </summary>
     private static void Write(global::BVModels.BVQuaternion obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.BVQuaternion)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.BVQuaternion), obj.GetType());}
-        float tmp1 = obj.x;
-        if (tmp1 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp1, dest);}
-        float tmp2 = obj.y;
-        if (tmp2 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp2, dest);}
-        float tmp3 = obj.z;
-        if (tmp3 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp3, dest);}
-        float tmp4 = obj.w;
-        if (tmp4 != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Fixed32, dest);
-global::ProtoBuf.ProtoWriter.WriteSingle(tmp4, dest);}
+        float x = obj.x;
+        if (x != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(x, dest);}
+        float y = obj.y;
+        if (y != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(y, dest);}
+        float z = obj.z;
+        if (z != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(z, dest);}
+        float w = obj.w;
+        if (w != default(float)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Fixed32, dest);
+global::ProtoBuf.ProtoWriter.WriteSingle(w, dest);}
     }
     /// <summary>
     /// w is field 4 and defaults to zero when absent, so a fresh instance read from a message
@@ -321,32 +315,32 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp4, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
                     obj.x = source.ReadSingle();
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
                     obj.y = source.ReadSingle();
                     break;
                 }
                 case 3: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
                     obj.z = source.ReadSingle();
                     break;
                 }
                 case 4: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
                     obj.w = source.ReadSingle();
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.BVQuaternion(), source);}
         return obj;
     }
     /// <summary>
@@ -354,20 +348,20 @@ global::ProtoBuf.ProtoWriter.WriteSingle(tmp4, dest);}
     /// </summary>
     private static void Write(global::BVModels.CountState obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.CountState)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.CountState), obj.GetType());}
-        int tmp1 = obj.guid;
-        if (tmp1 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp1, dest);}
-        string tmp2 = obj.defID;
-        if (tmp2 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp2, dest);}
-        int tmp3 = obj.typeID;
-        if (tmp3 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, dest);}
+        int guid = obj.guid;
+        if (guid != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(guid, dest);}
+        string defID = obj.defID;
+        if (defID != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(defID, dest);}
+        int typeID = obj.typeID;
+        if (typeID != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(typeID, dest);}
         // A count of zero is not stored, so after reading into a reused object an old non-zero
         // count survives.
-        int tmp4 = obj.count;
-        if (tmp4 != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
-global::ProtoBuf.ProtoWriter.WriteInt32(tmp4, dest);}
+        int count = obj.count;
+        if (count != default(int)) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
+global::ProtoBuf.ProtoWriter.WriteInt32(count, dest);}
     }
     /// <summary>
     /// The last occurrence of any field wins; unknown fields are skipped so newer data with extra
@@ -378,34 +372,33 @@ global::ProtoBuf.ProtoWriter.WriteInt32(tmp4, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
                     obj.guid = source.ReadInt32();
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
-                    global::BVModels.CountState thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.defID = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.defID = value;}
                     break;
                 }
                 case 3: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
                     obj.typeID = source.ReadInt32();
                     break;
                 }
                 case 4: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
                     obj.count = source.ReadInt32();
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountState(), source);}
         return obj;
     }
     
@@ -415,12 +408,12 @@ global::ProtoBuf.ProtoWriter.WriteInt32(tmp4, dest);}
     /// </summary>
     private static void Write(global::BVModels.CountStateList obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.CountStateList)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.CountStateList), obj.GetType());}
-        global::System.Collections.Generic.Dictionary<int, global::BVModels.CountState> tmpItems1 = obj.serializableItems;
-        if(tmpItems1 != null) {
-        foreach(var item in tmpItems1) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+        global::System.Collections.Generic.Dictionary<int, global::BVModels.CountState> items = obj.serializableItems;
+        if(items != null) {
+        foreach(var item in items) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
  Write(item, dest);
-global::ProtoBuf.ProtoWriter.EndSubItem(token1, dest);}}
+global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);}}
     }
     /// <summary>
     /// A duplicate key within the stream, or one already present in a reused dictionary, makes Add
@@ -431,27 +424,26 @@ global::ProtoBuf.ProtoWriter.EndSubItem(token1, dest);}}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
-                    global::BVModels.CountStateList thingy = obj;
-                    System.Collections.Generic.Dictionary<int, global::BVModels.CountState> tmpItems1 = thingy.serializableItems, newItems1 = tmpItems1;
-                    if(tmpItems1 == null) tmpItems1 = new System.Collections.Generic.Dictionary<int, global::BVModels.CountState>();
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
+                    System.Collections.Generic.Dictionary<int, global::BVModels.CountState> items = obj.serializableItems, original = items;
+                    if(items == null) items = new System.Collections.Generic.Dictionary<int, global::BVModels.CountState>();
                     // Consecutive field-1 headers are consumed here; entries separated by other
                     // fields are still gathered because the outer loop re-enters this case with
                     // the same dictionary.
-                    int tmpFieldNo1 = source.FieldNumber;
-do { var tmp = tmpItems1; global::System.Collections.Generic.KeyValuePair<int, global::BVModels.CountState> tmpValue1 = default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.CountState>);
-global::ProtoBuf.SubItemToken subToken1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
- var tmpPair1 = Read(tmpValue1, source); global::ProtoBuf.ProtoReader.EndSubItem(subToken1, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.CountState>>)tmp).Add(tmpPair1); } while (source.TryReadFieldHeader(tmpFieldNo1));
-if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.serializableItems = tmpItems1;}
+                    int fieldNumber = source.FieldNumber;
+do {
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
+ var entry = Read(default(global::System.Collections.Generic.KeyValuePair<int, global::BVModels.CountState>), source); global::ProtoBuf.ProtoReader.EndSubItem(token, source); ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::BVModels.CountState>>)items).Add(entry); } while (source.TryReadFieldHeader(fieldNumber));
+if(!global::System.Object.ReferenceEquals(original, items)) {obj.serializableItems = items;}
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CountStateList(), source);}
         return obj;
     }
     
@@ -461,15 +453,15 @@ if(!global::System.Object.ReferenceEquals(newItems1, tmpItems1)) {thingy.seriali
     /// </summary>
     private static void Write(global::BVModels.CachedSocialBuddy obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.CachedSocialBuddy)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.CachedSocialBuddy), obj.GetType());}
-        string tmp1 = obj.socialAccountType;
-        if (tmp1 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp1, dest);}
-        string tmp2 = obj.socialId;
-        if (tmp2 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp2, dest);}
-        string tmp3 = obj.@alias;
-        if (tmp3 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp3, dest);}
+        string socialAccountType = obj.socialAccountType;
+        if (socialAccountType != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(socialAccountType, dest);}
+        string socialId = obj.socialId;
+        if (socialId != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(socialId, dest);}
+        string alias = obj.@alias;
+        if (alias != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(alias, dest);}
     }
     /// <summary>
     /// A null string from the reader leaves the current value, so fields are overwritten but never
@@ -480,33 +472,30 @@ global::ProtoBuf.ProtoWriter.WriteString(tmp3, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
-                    global::BVModels.CachedSocialBuddy thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.socialAccountType = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.socialAccountType = value;}
                     break;
                 }
                 case 2: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
-                    global::BVModels.CachedSocialBuddy thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.socialId = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.socialId = value;}
                     break;
                 }
                 case 3: {
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
-                    global::BVModels.CachedSocialBuddy thingy = obj;
-                    string tmp1 = source.ReadString();
-                    if(tmp1 != null) {thingy.@alias = tmp1;}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
+                    string value = source.ReadString();
+                    if(value != null) {obj.@alias = value;}
                     break;
                 }
                 default:
-                    if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
+                    if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
                     source.SkipField();
                     break;
             }
         }
-        if((object)obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
+        if(obj == null) {global::ProtoBuf.ProtoReader.NoteObject(obj = new global::BVModels.CachedSocialBuddy(), source);}
         return obj;
     }
     
@@ -515,16 +504,16 @@ global::ProtoBuf.ProtoWriter.WriteString(tmp3, dest);}
     /// key.
     /// </summary>
     private static void Write(global::System.Collections.Generic.KeyValuePair<string, global::BVModels.SocialAccount> obj, global::ProtoBuf.ProtoWriter dest) {
-        string tmp1 = obj.Key;
-        if(tmp1 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp1, dest);}
-        global::BVModels.SocialAccount tmp2 = obj.Value;
-        if(tmp2 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
+        string key = obj.Key;
+        if(key != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(key, dest);}
+        global::BVModels.SocialAccount value = obj.Value;
+        if(value != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
 // The value is passed to StartSubItem so the writer can track the reference, unlike the list
 // entries which pass null.
-global::ProtoBuf.SubItemToken token2 = global::ProtoBuf.ProtoWriter.StartSubItem(tmp2, dest);
- Write(tmp2, dest);
-global::ProtoBuf.ProtoWriter.EndSubItem(token2, dest);}
+global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(value, dest);
+ Write(value, dest);
+global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);}
     }
     /// <summary>
     /// The pair is immutable, so key and value are collected into locals and a new pair is built at
@@ -538,20 +527,19 @@ global::ProtoBuf.ProtoWriter.EndSubItem(token2, dest);}
         while ((num = source.ReadFieldHeader()) > 0) {
             switch (num) {
                 case 1: {
-		 string tmp1 = source.ReadString();
-                    if(tmp1 != null) {key = tmp1;}
+		 string readKey = source.ReadString();
+                    if(readKey != null) {key = readKey;}
                     break;
                 }
                 case 2: {
-		var tmp1 = val;
-                    var tmp2 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                    var token = global::ProtoBuf.ProtoReader.StartSubItem(source);
                     // The existing value is handed to the nested reader so it is filled in place
                     // when present.
-                    global::BVModels.SocialAccount tmp3 = Read(tmp1, source);
-                    global::ProtoBuf.ProtoReader.EndSubItem(tmp2, source);
+                    global::BVModels.SocialAccount readValue = Read(val, source);
+                    global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                     // A null result from the nested read leaves the previous value in place
                     // instead of clearing it.
-                    if((object)tmp3 != null) {val = tmp3;}
+                    if(readValue != null) {val = readValue;}
                     break;
                 }
                 default:
@@ -570,14 +558,14 @@ global::ProtoBuf.ProtoWriter.EndSubItem(token2, dest);}
     /// </summary>
     private static void Write(global::BVModels.GCBuddy obj, global::ProtoBuf.ProtoWriter dest) {
         if(obj.GetType() != typeof(global::BVModels.GCBuddy)) {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::BVModels.GCBuddy), obj.GetType());}
-        string tmp1 = obj.playerId;
-        if (tmp1 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp1, dest);}
-        string tmp2 = obj.@alias;
-        if (tmp2 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp2, dest);}
-        string tmp3 = obj.network;
-        if (tmp3 != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-global::ProtoBuf.ProtoWriter.WriteString(tmp3, dest);}
+        string playerId = obj.playerId;
+        if (playerId != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(playerId, dest);}
+        string alias = obj.@alias;
+        if (alias != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(alias, dest);}
+        string network = obj.network;
+        if (network != null) {global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
+global::ProtoBuf.ProtoWriter.WriteString(network, dest);}
     }
 }

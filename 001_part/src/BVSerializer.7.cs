@@ -24,12 +24,11 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             buddy = created;
                         }
-                        BVModels.GCBuddy target = buddy;
                         string value = reader.ReadString();
                         // A null read leaves the current value in place, so merging into an
                         // existing buddy never clears a field that is already set.
                         if (value != null)
-                            target.playerId = value;
+                            buddy.playerId = value;
                         continue;
                     }
                     case 2:
@@ -40,10 +39,9 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             buddy = created;
                         }
-                        BVModels.GCBuddy target = buddy;
                         string value = reader.ReadString();
                         if (value != null)
-                            target.alias = value;
+                            buddy.alias = value;
                         continue;
                     }
                     case 3:
@@ -54,10 +52,9 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             buddy = created;
                         }
-                        BVModels.GCBuddy target = buddy;
                         string value = reader.ReadString();
                         if (value != null)
-                            target.network = value;
+                            buddy.network = value;
                         continue;
                     }
                     // Unknown field numbers are skipped, not rejected, so data with extra fields
@@ -136,11 +133,10 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.ZoneGridState current = value;
                         // The nested Read is bracketed by StartSubItem and EndSubItem so it stops
                         // at the end of field 2 and the outer loop resumes after it.
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.ZoneGridState result = Read(current, reader);
+                        BVModels.ZoneGridState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         // A null result keeps the value read so far.
                         if (result != null)
@@ -199,9 +195,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.ZoneGridTag current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.ZoneGridTag result = Read(current, reader);
+                        BVModels.ZoneGridTag result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -256,9 +251,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.GemState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.GemState result = Read(current, reader);
+                        BVModels.GemState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -312,9 +306,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.BunnyState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.BunnyState result = Read(current, reader);
+                        BVModels.BunnyState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -368,9 +361,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.FurnitureState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.FurnitureState result = Read(current, reader);
+                        BVModels.FurnitureState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -424,9 +416,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.DanceFloorState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.DanceFloorState result = Read(current, reader);
+                        BVModels.DanceFloorState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -480,9 +471,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.PlantPatchState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.PlantPatchState result = Read(current, reader);
+                        BVModels.PlantPatchState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -536,9 +526,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.BugCollectableState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.BugCollectableState result = Read(current, reader);
+                        BVModels.BugCollectableState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -592,9 +581,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.BugState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.BugState result = Read(current, reader);
+                        BVModels.BugState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -650,9 +638,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.QuestState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.QuestState result = Read(current, reader);
+                        BVModels.QuestState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -706,9 +693,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.EggState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.EggState result = Read(current, reader);
+                        BVModels.EggState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -762,9 +748,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.SeqPopUpState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.SeqPopUpState result = Read(current, reader);
+                        BVModels.SeqPopUpState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -818,9 +803,8 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                     }
                     case 2:
                     {
-                        BVModels.CountState current = value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        BVModels.CountState result = Read(current, reader);
+                        BVModels.CountState result = Read(value, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         if (result != null)
                             value = result;
@@ -890,10 +874,9 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             account = created;
                         }
-                        BVModels.SocialAccount target = account;
                         string value = reader.ReadString();
                         if (value != null)
-                            target.accountType = value;
+                            account.accountType = value;
                         continue;
                     }
                     case 2:
@@ -904,10 +887,9 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             account = created;
                         }
-                        BVModels.SocialAccount target = account;
                         string value = reader.ReadString();
                         if (value != null)
-                            target.socialId = value;
+                            account.socialId = value;
                         continue;
                     }
                     case 3:
@@ -918,10 +900,9 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             account = created;
                         }
-                        BVModels.SocialAccount target = account;
                         string value = reader.ReadString();
                         if (value != null)
-                            target.userName = value;
+                            account.userName = value;
                         continue;
                     }
                     // An account is created even when only unknown fields are present.
@@ -1036,11 +1017,10 @@ public sealed partial class BVSerializer:ProtoBuf.Meta.TypeModel
                             ProtoBuf.ProtoReader.NoteObject(created, reader);
                             quest = created;
                         }
-                        BVModels.QuestState target = quest;
                         string value = reader.ReadString();
                         // A null read keeps the current defID, so merging never clears it.
                         if (value != null)
-                            target.defID = value;
+                            quest.defID = value;
                         continue;
                     }
                     case 3:

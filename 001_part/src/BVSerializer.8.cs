@@ -18,35 +18,35 @@ public sealed partial class BVSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(EggState), obj.GetType());
 		}
-		int num = obj.guid;
+		int value = obj.guid;
 		// A zero value writes nothing, so on reading it keeps whatever a fresh EggState holds. For
 		// example, guid 300 is written as header byte 0x08 ((1 << 3) | Varint) followed by the
 		// varint 0xAC 0x02, three bytes in all. Under protobuf varint encoding a negative value
 		// takes ten bytes.
-		if (num != 0)
+		if (value != 0)
 		{
 			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(value, dest);
 		}
-		num = obj.danceFloorGuid;
-		if (num != 0)
+		value = obj.danceFloorGuid;
+		if (value != 0)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(value, dest);
 		}
-		num = obj.state;
-		if (num != 0)
+		value = obj.state;
+		if (value != 0)
 		{
 			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
-			ProtoWriter.WriteInt32(num, dest);
+			ProtoWriter.WriteInt32(value, dest);
 		}
-		string text = obj.speciesId;
+		string speciesId = obj.speciesId;
 		// A null speciesId is left out entirely. A non-null string is written as header 34 ((4 <<
 		// 3) | String), then its length, then the UTF-8 bytes.
-		if (text != null)
+		if (speciesId != null)
 		{
 			ProtoWriter.WriteFieldHeader(4, WireType.String, dest);
-			ProtoWriter.WriteString(text, dest);
+			ProtoWriter.WriteString(speciesId, dest);
 		}
 	}
 
@@ -70,27 +70,27 @@ public sealed partial class BVSerializer : TypeModel
 				// with the order in which objects are met.
 				if (obj == null)
 				{
-					EggState val5 = new EggState();
-					ProtoReader.NoteObject(val5, source);
-					obj = val5;
+					EggState created = new EggState();
+					ProtoReader.NoteObject(created, source);
+					obj = created;
 				}
 				obj.guid = source.ReadInt32();
 				break;
 			case 2:
 				if (obj == null)
 				{
-					EggState val4 = new EggState();
-					ProtoReader.NoteObject(val4, source);
-					obj = val4;
+					EggState created = new EggState();
+					ProtoReader.NoteObject(created, source);
+					obj = created;
 				}
 				obj.danceFloorGuid = source.ReadInt32();
 				break;
 			case 3:
 				if (obj == null)
 				{
-					EggState val3 = new EggState();
-					ProtoReader.NoteObject(val3, source);
-					obj = val3;
+					EggState created = new EggState();
+					ProtoReader.NoteObject(created, source);
+					obj = created;
 				}
 				obj.state = source.ReadInt32();
 				break;
@@ -98,16 +98,15 @@ public sealed partial class BVSerializer : TypeModel
 			{
 				if (obj == null)
 				{
-					EggState val2 = new EggState();
-					ProtoReader.NoteObject(val2, source);
-					obj = val2;
+					EggState created = new EggState();
+					ProtoReader.NoteObject(created, source);
+					obj = created;
 				}
-				EggState eggState = obj;
-				string text = source.ReadString();
+				string speciesId = source.ReadString();
 				// A null read leaves any existing speciesId in place instead of clearing it.
-				if (text != null)
+				if (speciesId != null)
 				{
-					eggState.speciesId = text;
+					obj.speciesId = speciesId;
 				}
 				break;
 			}
@@ -116,9 +115,9 @@ public sealed partial class BVSerializer : TypeModel
 			default:
 				if (obj == null)
 				{
-					EggState val = new EggState();
-					ProtoReader.NoteObject(val, source);
-					obj = val;
+					EggState created = new EggState();
+					ProtoReader.NoteObject(created, source);
+					obj = created;
 				}
 				source.SkipField();
 				break;
@@ -127,8 +126,8 @@ public sealed partial class BVSerializer : TypeModel
 		// An empty message still yields a new, registered EggState rather than null.
 		if (obj == null)
 		{
-			EggState eggState2 = obj = new EggState();
-			ProtoReader.NoteObject(eggState2, source);
+			EggState created = obj = new EggState();
+			ProtoReader.NoteObject(created, source);
 		}
 		return obj;
 	}

@@ -145,8 +145,7 @@ public sealed partial class BVSerializer : TypeModel
 		List<string> starTracking = obj.starTracking;
 		if (starTracking != null)
 		{
-			List<string> list = starTracking;
-			foreach (string item in list)
+			foreach (string item in starTracking)
 			{
 				ProtoWriter.WriteFieldHeader(14, WireType.String, dest);
 				ProtoWriter.WriteString(item, dest);
@@ -163,8 +162,7 @@ public sealed partial class BVSerializer : TypeModel
 		Dictionary<string, SocialAccount> socialAccounts = obj.socialAccounts;
 		if (socialAccounts != null)
 		{
-			Dictionary<string, SocialAccount> dictionary = socialAccounts;
-			foreach (KeyValuePair<string, SocialAccount> account in dictionary)
+			foreach (KeyValuePair<string, SocialAccount> account in socialAccounts)
 			{
 				ProtoWriter.WriteFieldHeader(19, WireType.String, dest);
 				// The map entry is written with a null owner object. Each pair is framed as its
@@ -201,7 +199,6 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				PlayerDataObj playerData = obj.playerData;
 				SubItemToken token = ProtoReader.StartSubItem(source);
 				// The existing child is passed in, so nested data is merged into it. The result is
@@ -210,7 +207,7 @@ public sealed partial class BVSerializer : TypeModel
 				ProtoReader.EndSubItem(token, source);
 				if (readPlayerData != null)
 				{
-					target.playerData = readPlayerData;
+					obj.playerData = readPlayerData;
 				}
 				break;
 			}
@@ -222,14 +219,13 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				GameState gameData = obj.gameData;
 				SubItemToken token = ProtoReader.StartSubItem(source);
 				GameState readGameData = Read(gameData, source);
 				ProtoReader.EndSubItem(token, source);
 				if (readGameData != null)
 				{
-					target.gameData = readGameData;
+					obj.gameData = readGameData;
 				}
 				break;
 			}
@@ -241,13 +237,12 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				// ReadString is not expected to return null for a present field. The guard keeps
 				// an existing value if it ever does.
 				if (value != null)
 				{
-					target.gcAlias = value;
+					obj.gcAlias = value;
 				}
 				break;
 			}
@@ -259,11 +254,10 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				if (value != null)
 				{
-					target.gcId = value;
+					obj.gcId = value;
 				}
 				break;
 			}
@@ -275,11 +269,10 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				if (value != null)
 				{
-					target.bvId = value;
+					obj.bvId = value;
 				}
 				break;
 			}
@@ -291,11 +284,10 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				if (value != null)
 				{
-					target.dataVersion = value;
+					obj.dataVersion = value;
 				}
 				break;
 			}
@@ -307,14 +299,13 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				DeviceList devices = obj.devices;
 				SubItemToken token = ProtoReader.StartSubItem(source);
 				DeviceList readDevices = Read(devices, source);
 				ProtoReader.EndSubItem(token, source);
 				if (readDevices != null)
 				{
-					target.devices = readDevices;
+					obj.devices = readDevices;
 				}
 				break;
 			}
@@ -380,8 +371,7 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
-				List<string> starTracking = target.starTracking;
+				List<string> starTracking = obj.starTracking;
 				List<string> original = starTracking;
 				if (starTracking == null)
 				{
@@ -402,7 +392,7 @@ public sealed partial class BVSerializer : TypeModel
 				List<string> replacement = ((original == starTracking) ? null : starTracking);
 				if (replacement != null)
 				{
-					target.starTracking = replacement;
+					obj.starTracking = replacement;
 				}
 				break;
 			}
@@ -414,11 +404,10 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				if (value != null)
 				{
-					target.socialId = value;
+					obj.socialId = value;
 				}
 				break;
 			}
@@ -430,8 +419,7 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
-				Dictionary<string, SocialAccount> socialAccounts = target.socialAccounts;
+				Dictionary<string, SocialAccount> socialAccounts = obj.socialAccounts;
 				Dictionary<string, SocialAccount> original = socialAccounts;
 				if (socialAccounts == null)
 				{
@@ -440,15 +428,12 @@ public sealed partial class BVSerializer : TypeModel
 				int mapFieldNumber = source.FieldNumber;
 				do
 				{
-					Dictionary<string, SocialAccount> accounts = socialAccounts;
 					// Each entry is read into a default pair, so a sub-message with no key or
 					// value still yields a pair. That pair has a null key.
-					KeyValuePair<string, SocialAccount> empty = default(KeyValuePair<string, SocialAccount>);
-					KeyValuePair<string, SocialAccount> pair = empty;
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<string, SocialAccount> readPair = Read(pair, source);
+					KeyValuePair<string, SocialAccount> readPair = Read(default(KeyValuePair<string, SocialAccount>), source);
 					ProtoReader.EndSubItem(token, source);
-					((ICollection<KeyValuePair<string, SocialAccount>>)accounts).Add(readPair);
+					((ICollection<KeyValuePair<string, SocialAccount>>)socialAccounts).Add(readPair);
 				}
 				while (source.TryReadFieldHeader(mapFieldNumber));
 				// The same append-in-place rule applies to the account map as to the lists. An
@@ -457,7 +442,7 @@ public sealed partial class BVSerializer : TypeModel
 				Dictionary<string, SocialAccount> replacement = ((original == socialAccounts) ? null : socialAccounts);
 				if (replacement != null)
 				{
-					target.socialAccounts = replacement;
+					obj.socialAccounts = replacement;
 				}
 				break;
 			}
@@ -469,11 +454,10 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GlobalState target = obj;
 				string value = source.ReadString();
 				if (value != null)
 				{
-					target.saveAlias = value;
+					obj.saveAlias = value;
 				}
 				break;
 			}
@@ -508,8 +492,7 @@ public sealed partial class BVSerializer : TypeModel
 		List<string> deviceList = obj.deviceList;
 		if (deviceList != null)
 		{
-			List<string> list = deviceList;
-			foreach (string item in list)
+			foreach (string item in deviceList)
 			{
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				ProtoWriter.WriteString(item, dest);
@@ -532,8 +515,7 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				DeviceList target = obj;
-				List<string> devices = target.deviceList;
+				List<string> devices = obj.deviceList;
 				List<string> original = devices;
 				if (devices == null)
 				{
@@ -550,7 +532,7 @@ public sealed partial class BVSerializer : TypeModel
 				List<string> replacement = ((original == devices) ? null : devices);
 				if (replacement != null)
 				{
-					target.deviceList = replacement;
+					obj.deviceList = replacement;
 				}
 				break;
 			}
@@ -614,14 +596,13 @@ public sealed partial class BVSerializer : TypeModel
 					ProtoReader.NoteObject(created, source);
 					obj = created;
 				}
-				GameCamera target = obj;
 				BVVector2 position = obj.position;
 				SubItemToken token = ProtoReader.StartSubItem(source);
 				BVVector2 readPosition = Read(position, source);
 				ProtoReader.EndSubItem(token, source);
 				if (readPosition != null)
 				{
-					target.position = readPosition;
+					obj.position = readPosition;
 				}
 				break;
 			}
@@ -727,10 +708,9 @@ public sealed partial class BVSerializer : TypeModel
 		List<GCBuddy> gcBuddyList = obj.gcBuddyList;
 		if (gcBuddyList != null)
 		{
-			List<GCBuddy> buddies = gcBuddyList;
 			// The list is iterated directly, so a null element reaches Write(GCBuddy) and fails on
 			// its GetType check.
-			foreach (GCBuddy buddy in buddies)
+			foreach (GCBuddy buddy in gcBuddyList)
 			{
 				ProtoWriter.WriteFieldHeader(11, WireType.String, dest);
 				SubItemToken buddyToken = ProtoWriter.StartSubItem(buddy, dest);
@@ -743,8 +723,7 @@ public sealed partial class BVSerializer : TypeModel
 		List<CachedSocialBuddy> cachedFacebookBuddyList = obj.cachedFacebookBuddyList;
 		if (cachedFacebookBuddyList != null)
 		{
-			List<CachedSocialBuddy> facebookBuddies = cachedFacebookBuddyList;
-			foreach (CachedSocialBuddy facebookBuddy in facebookBuddies)
+			foreach (CachedSocialBuddy facebookBuddy in cachedFacebookBuddyList)
 			{
 				ProtoWriter.WriteFieldHeader(12, WireType.String, dest);
 				SubItemToken facebookBuddyToken = ProtoWriter.StartSubItem(facebookBuddy, dest);
@@ -755,8 +734,7 @@ public sealed partial class BVSerializer : TypeModel
 		List<CachedSocialBuddy> cachedGameCenterBuddyList = obj.cachedGameCenterBuddyList;
 		if (cachedGameCenterBuddyList != null)
 		{
-			List<CachedSocialBuddy> gameCenterBuddies = cachedGameCenterBuddyList;
-			foreach (CachedSocialBuddy gameCenterBuddy in gameCenterBuddies)
+			foreach (CachedSocialBuddy gameCenterBuddy in cachedGameCenterBuddyList)
 			{
 				ProtoWriter.WriteFieldHeader(13, WireType.String, dest);
 				SubItemToken gameCenterBuddyToken = ProtoWriter.StartSubItem(gameCenterBuddy, dest);
