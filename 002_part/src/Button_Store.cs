@@ -84,21 +84,21 @@ public class Button_Store : Button_RubberBandBase
 
     public override void ButtonRelease(string inAction)
     {
-        bool cancel = true;
+        bool showPopup = true;
         // A bunny below its required level does not open the buy popup unless it has a sale
         // status.
         if( itemDef.itemType == InventoryType.Bunny && PlayerData.instance.level < itemDef.storeRequiredLevelToBuy )
         {
-            cancel = false;
+            showPopup = false;
         }
 
         // Any nonzero sale status opens the popup even for a locked bunny.
         if( itemDef.saleStatus != 0 )
         {
-            cancel = true;
+            showPopup = true;
         }
 
-        if( cancel )
+        if( showPopup )
         {
             // While the shop tutorial runs, only item "5218" may open the popup; other presses
             // return before base handling.
@@ -399,15 +399,15 @@ public class Button_Store : Button_RubberBandBase
                 }
                 else
                 {
-                    int budget = itemDef.storeSellValue;
+                    int sellValue = itemDef.storeSellValue;
                     if(itemDef.itemType == InventoryType.Bunny)
                     {
                         // Bunny sell value depends on the level derived from the sold bunny's
                         // experience.
                         int level = FSMBunny.GetLevelFromExperienceAmt( sellItem.bunnyExperience );
-                        budget = FSMBunny.GetSellValueWithLevel(budget, level);
+                        sellValue = FSMBunny.GetSellValueWithLevel(sellValue, level);
                     }
-                    labelPrice.text = budget.ToString( "N0" );
+                    labelPrice.text = sellValue.ToString( "N0" );
 
                 }
             }
