@@ -394,8 +394,7 @@ public class Button_Store : Button_RubberBandBase
                 if( sellMode == false )
                 {
                     // A cost of zero or below shows "FREE".
-                    string cost = itemDef.storeCost > 0 ? itemDef.storeCost.ToString( "N0" ) : "FREE";
-                    labelPrice.text = cost;
+                    labelPrice.text = itemDef.storeCost > 0 ? itemDef.storeCost.ToString( "N0" ) : "FREE";
                 }
                 else
                 {
