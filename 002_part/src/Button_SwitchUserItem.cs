@@ -68,17 +68,17 @@ public class Button_SwitchUserItem : Button_RubberBandBase
                 UserControl.ClearAllUserData();
             }
 
-            Popup_Switch_Accounts switchPopup2 = (Popup_Switch_Accounts)HUDManager.instance.GetPopupPrefabWithName( "MM_Switch_User" );
-                switchPopup2.ClearButtons();
-                switchPopup2.RefreshAccountButtons();
+            Popup_Switch_Accounts accountsPopup = (Popup_Switch_Accounts)HUDManager.instance.GetPopupPrefabWithName( "MM_Switch_User" );
+                accountsPopup.ClearButtons();
+                accountsPopup.RefreshAccountButtons();
 
                 // With no accounts left, edit mode ends so the popup does not show an empty delete
                 // list.
-                if( switchPopup2.GetAccountCount() <= 0 )
+                if( accountsPopup.GetAccountCount() <= 0 )
                 {
-                    switchPopup2.editMode = false;
+                    accountsPopup.editMode = false;
                 }
-                switchPopup2.UpdateUI();
+                accountsPopup.UpdateUI();
             break;
         case "NoDeleteAccount":
             Debug.Log("NoDeleteAccount");
