@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class EnergyCalculations
 {
-    private static Dictionary<string, float> cachedEneryCalculations = new Dictionary<string, float>();
+    private static Dictionary<string, float> cachedEnergyCalculations = new Dictionary<string, float>();
     public static float getEnergyExhaustedPerSecond(string furnitureId) => EnergyCalculations.getEnergyExhaustedPerSecond(MonoSingleton<ItemData>.instance.GetItemDefWithDefID(furnitureId));
 
     public static float getEnergyExhaustedPerSecond(Furniture furnitureObj) => EnergyCalculations.getEnergyExhaustedPerSecond(furnitureObj.itemDef);
@@ -12,11 +12,11 @@ public class EnergyCalculations
     {
         // The cached rate is the one-second amount, so it keeps the time multiplier in effect when
         // it is first computed. Nothing is cached before the game is fully loaded.
-        if (!EnergyCalculations.cachedEneryCalculations.ContainsKey(furnitureItemDef.defID) && SceneControl.gameFullyLoaded)
-            EnergyCalculations.cachedEneryCalculations[furnitureItemDef.defID] = EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(1f, furnitureItemDef);
+        if (!EnergyCalculations.cachedEnergyCalculations.ContainsKey(furnitureItemDef.defID) && SceneControl.gameFullyLoaded)
+            EnergyCalculations.cachedEnergyCalculations[furnitureItemDef.defID] = EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(1f, furnitureItemDef);
         // Throws KeyNotFoundException if the ID was never cached, e.g. when called before the game
         // has fully loaded.
-        return EnergyCalculations.cachedEneryCalculations[furnitureItemDef.defID];
+        return EnergyCalculations.cachedEnergyCalculations[furnitureItemDef.defID];
     }
 
     public static float calculateAmountOfEnergyTransferedFromSeconds(
