@@ -42,10 +42,10 @@ public class EnergyCalculations
     {
         // Example: 30 seconds at multiplier 2 with 60 energy used per minute gives 30 * 2 * 1 =
         // 60.
-        if ((double)furnitureItemDef.furnitureGemsGainedPerMinute >= 0.0)
+        if (furnitureItemDef.furnitureGemsGainedPerMinute >= 0.0)
             return timeWorked * MonoSingleton<DayCycleManager>.instance.timeMultiplier * (furnitureItemDef.furnitureEnergyUsedPerMinute / 60f);
         // standardGainPerMinute only counts here, when gems per minute is negative.
-        if ((double)furnitureItemDef.furnitureEnergyGainedPerMinute >= 0.0)
+        if (furnitureItemDef.furnitureEnergyGainedPerMinute >= 0.0)
             return timeWorked * MonoSingleton<DayCycleManager>.instance.timeMultiplier * (furnitureItemDef.furnitureEnergyGainedPerMinute / 60f + standardGainPerMinute / 60f);
         // Both per-minute rates are negative, so no energy is counted.
         return 0;
