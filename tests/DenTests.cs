@@ -419,7 +419,7 @@ public class DenTests
 		Boot(Den());
 		MonoSingleton<DayCycleManager>.instance.timeMultiplier = 2f;
 
-		Assert.Equal(energy, EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(30f, defID, standardGain), 4);
+		Assert.Equal(energy, EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(30f, defID, standardGain), 4);
 	}
 
 	private static float[] Alphas(List<GameObject> rows, int row)

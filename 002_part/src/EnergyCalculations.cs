@@ -13,29 +13,29 @@ public class EnergyCalculations
         // The cached rate is the one-second amount, so it keeps the time multiplier in effect when
         // it is first computed. Nothing is cached before the game is fully loaded.
         if (!EnergyCalculations.cachedEnergyCalculations.ContainsKey(furnitureItemDef.defID) && SceneControl.gameFullyLoaded)
-            EnergyCalculations.cachedEnergyCalculations[furnitureItemDef.defID] = EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(1f, furnitureItemDef);
+            EnergyCalculations.cachedEnergyCalculations[furnitureItemDef.defID] = EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(1f, furnitureItemDef);
         // Throws KeyNotFoundException if the ID was never cached, e.g. when called before the game
         // has fully loaded.
         return EnergyCalculations.cachedEnergyCalculations[furnitureItemDef.defID];
     }
 
-    public static float calculateAmountOfEnergyTransferedFromSeconds(
+    public static float calculateAmountOfEnergyTransferredFromSeconds(
       float timeWorked,
       string furnitureId,
       float standardGainPerMinute = 0)
     {
-        return EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(timeWorked, MonoSingleton<ItemData>.instance.GetItemDefWithDefID(furnitureId), standardGainPerMinute);
+        return EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(timeWorked, MonoSingleton<ItemData>.instance.GetItemDefWithDefID(furnitureId), standardGainPerMinute);
     }
 
-    public static float calculateAmountOfEnergyTransferedFromSeconds(
+    public static float calculateAmountOfEnergyTransferredFromSeconds(
       float timeWorked,
       Furniture furnitureObj,
       float standardGainPerMinute = 0)
     {
-        return EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(timeWorked, furnitureObj.itemDef, standardGainPerMinute);
+        return EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(timeWorked, furnitureObj.itemDef, standardGainPerMinute);
     }
 
-    public static float calculateAmountOfEnergyTransferedFromSeconds(
+    public static float calculateAmountOfEnergyTransferredFromSeconds(
       float timeWorked,
       InventoryItemDef furnitureItemDef,
       float standardGainPerMinute = 0)

@@ -183,10 +183,10 @@ public class FSMBunny : Touchable
 		if (furnitureDef.furnitureEnergyGainedPerMinute > 0f)
 		{
 			interactEnergyPerMinute = (int)(furnitureDef.furnitureEnergyGainedPerMinute + breedSpeciesDef.energyGainPerMinute);
-			AddEnergy(EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(inSeconds, interactFurniture, breedSpeciesDef.energyGainPerMinute));
+			AddEnergy(EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(inSeconds, interactFurniture, breedSpeciesDef.energyGainPerMinute));
 			return false;
 		}
-		SubEnergy(EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(inSeconds, interactFurniture, 0f));
+		SubEnergy(EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(inSeconds, interactFurniture, 0f));
 		return energy <= 0f;
 	}
 

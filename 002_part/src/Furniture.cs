@@ -1359,7 +1359,7 @@ public class Furniture : DragObject
 								
 				foreach(FSMBunny bun in existingBunnies)
 				{
-					bun.SubEnergy(EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(timeITookToMaxMine, this, 0));
+					bun.SubEnergy(EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(timeITookToMaxMine, this, 0));
 				}
 				return;
 			}
@@ -1424,7 +1424,7 @@ public class Furniture : DragObject
 				continue;
 			}
 			
-			float result = EnergyCalculations.calculateAmountOfEnergyTransferedFromSeconds(deltaTimeIn, this, curIntBunny.breedSpeciesDef.energyGainPerMinute);
+			float result = EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(deltaTimeIn, this, curIntBunny.breedSpeciesDef.energyGainPerMinute);
 			curIntBunny.AddEnergy(result);
 		}
 	}
