@@ -89,10 +89,10 @@ public class FSMBunny : Touchable
 			Bounds bounds = furniture.boxCollider.bounds;
 			if (inPos.x < bounds.min.x || inPos.x > bounds.max.x || inPos.y < bounds.min.y || inPos.y > bounds.max.y)
 				continue;
-			int node = furniture.GetFreeNodeID(new Vector3(inPos.x, inPos.y, 0f));
-			if (node >= 0)
+			int nodeID = furniture.GetFreeNodeID(new Vector3(inPos.x, inPos.y, 0f));
+			if (nodeID >= 0)
 			{
-				StartFurnitureInteract(furniture, node);
+				StartFurnitureInteract(furniture, nodeID);
 				return;
 			}
 		}
