@@ -305,7 +305,7 @@ public class SocialTests
 
 		Facebook.ShareImage(screenshot, HTML_Popup_Type.FBShareScreenshot);
 		BreedSpeciesDef lop = BreedData.instance.GetSpeciesDefWithID("S1");
-		Facebook.PostBirthAnnoucement(lop, MonoSingleton<ItemData>.instance.GetItemDefWithDefID("1002"));
+		Facebook.PostBirthAnnouncement(lop, MonoSingleton<ItemData>.instance.GetItemDefWithDefID("1002"));
 		Assert.True(Host.RunUntil(() => NativeShare.shared.Count == 2, 10f));
 
 		Assert.Equal(screenshot, NativeShare.shared[0]);

@@ -15,7 +15,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	public String auth_token = string.Empty;
 	public String socialId = string.Empty;
 	public List<CachedSocialBuddy> cachedBuddyList;
-	private BreedSpeciesDef _birthAnnoucementBreedSpeciesDef;
+	private BreedSpeciesDef _birthAnnouncementBreedSpeciesDef;
 	private Texture2D _postImage;
 	private string _imageComment;
 	private HTML_Popup_Type _postImageType;
@@ -26,7 +26,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	private Stack<delegateSocialWaitingForLogin> _callWaitingForLoginFail;
 	private delegateTextureLoaded _getSocialAccountProfileCallBack;
 	private string _largeProfileSocialId;
-	private Stack<string> _texutresToLoadBySocialId;
+	private Stack<string> _texturesToLoadBySocialId;
 
 	public SocialProfile profile {
 		get {return _profile;}
@@ -931,14 +931,14 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	{
 		// The current account's image and a requested large image are cached as "large", all
 		// others as "small", so both sizes can coexist per id.
-		string tgtPath = (isCurrentAccountProfileImage(socialId) ? "large" : "small");
+		string sizeSuffix = (isCurrentAccountProfileImage(socialId) ? "large" : "small");
 		
 		string path = Application.persistentDataPath+MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash+"profilePhotos"+MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash;
 		
 		// A doubled folder segment in the persistent data path is collapsed into one.
 		path = path.Replace(MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash + "Tunnel Town"+MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash+"Tunnel Town", MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash+"Tunnel Town");
 		
-		path = path + MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash + socialId + "_" + tgtPath + ".png";
+		path = path + MonoSingletonNoCreate<SaveLoadManager>.instance._dirSlash + socialId + "_" + sizeSuffix + ".png";
 		
 		return path;
 	}
@@ -955,12 +955,12 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		}
 		else
 		{
-			if(_texutresToLoadBySocialId == null)
+			if(_texturesToLoadBySocialId == null)
 			{
-				_texutresToLoadBySocialId = new Stack<string>();
+				_texturesToLoadBySocialId = new Stack<string>();
 			}
 
-			_texutresToLoadBySocialId.Push(buddySocialId);
+			_texturesToLoadBySocialId.Push(buddySocialId);
 		}
 	}
 	
@@ -974,11 +974,11 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		{
 			// On a cache miss the download uses the id being loaded, which stays set until
 			// loadNextProfileImage clears it.
-			this.StartCoroutine(GetTextureFromFaceook(_loadingTextureSocialId));
+			this.StartCoroutine(GetTextureFromFacebook(_loadingTextureSocialId));
 		}
 	}
 	
-	IEnumerator GetTextureFromFaceook(string buddySocialId)
+	IEnumerator GetTextureFromFacebook(string buddySocialId)
 	{
 		Debug.LogWarning("Get Texture From Facebook: " + buddySocialId);
 		
@@ -1043,13 +1043,13 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		// of re-queuing.
 		_loadingTextureSocialId = string.Empty;
 
-		if(_texutresToLoadBySocialId != null && _texutresToLoadBySocialId.Count > 0)
+		if(_texturesToLoadBySocialId != null && _texturesToLoadBySocialId.Count > 0)
 		{
-			string nextSucialId = _texutresToLoadBySocialId.Pop();
+			string nextSocialId = _texturesToLoadBySocialId.Pop();
 
-			if(!string.IsNullOrEmpty(nextSucialId))
+			if(!string.IsNullOrEmpty(nextSocialId))
 			{
-				LoadBuddyImage(nextSucialId);
+				LoadBuddyImage(nextSocialId);
 			}
 		}
 	}
@@ -1193,18 +1193,18 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		}
 	}
 
-	public void PostBirthAnnoucement(BreedSpeciesDef speciesDef, InventoryItemDef itemDef)
+	public void PostBirthAnnouncement(BreedSpeciesDef speciesDef, InventoryItemDef itemDef)
 	{
 		Debug.Log("*|-* FB.CONTROL PostBirthAnnoucement");
 		SocialControl.ShowLoadingPopup();
-		_birthAnnoucementBreedSpeciesDef = speciesDef;
+		_birthAnnouncementBreedSpeciesDef = speciesDef;
 		
-		string birthAnnoucementURL = GetBirthAnnouncementURL(_birthAnnoucementBreedSpeciesDef, itemDef);
-		Debug.Log("Brith Annoucement URL: " + birthAnnoucementURL);
+		string birthAnnouncementURL = GetBirthAnnouncementURL(_birthAnnouncementBreedSpeciesDef, itemDef);
+		Debug.Log("Brith Annoucement URL: " + birthAnnouncementURL);
 
 		if(InternetConnectionControl.canAttemptVolatileServerCall())
 		{
-			StartCoroutine(GetBirthAnnouncementImage(birthAnnoucementURL));
+			StartCoroutine(GetBirthAnnouncementImage(birthAnnouncementURL));
 		}
 		else
 		{
@@ -1236,11 +1236,11 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		else
 		{
 			SocialControl.HideLoadingPopup();
-			HUDManager.instance.ShowOkPopupLocalized("4404", "4405", "4190", OnMaintanceOkTapped);
+			HUDManager.instance.ShowOkPopupLocalized("4404", "4405", "4190", OnMaintenanceOkTapped);
 		}
 	}
 	
-	private void OnMaintanceOkTapped()
+	private void OnMaintenanceOkTapped()
 	{
 		Debug.Log("** OnMaintanceTapped callback from FacbookControl **\n** There was most likely an issue communicating with the game server **");
 	}
@@ -1295,10 +1295,10 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		else if(imageBeingShared == HTML_Popup_Type.FBShareBirthAnnouncement)
 		{
 			Popup_Bunny_Birth popUp = (Popup_Bunny_Birth)HUDManager.instance.GetPopupPrefabWithName("Bunny_Birth");
-			popUp.OnSuccessfulPost(_birthAnnoucementBreedSpeciesDef);
+			popUp.OnSuccessfulPost(_birthAnnouncementBreedSpeciesDef);
 			// The species is cleared after use, so a later birth-announcement success without a
 			// new post passes null.
-			_birthAnnoucementBreedSpeciesDef = null;
+			_birthAnnouncementBreedSpeciesDef = null;
 		}
 	}		
 	
