@@ -239,8 +239,6 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			return;
 		}
 		
-		string tempStr = string.Empty;
-		
 		if(dataDictionary.ContainsKey("lpTa"))
 		{	
 			Debug.LogError("tieLocalAccountToSocialReturn  =  socialId:" + socialId);
@@ -515,8 +513,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			popUp.socialAccountType = "fb";
 			popUp.socialAccountId = _profile.socialId;
 			
-			delegatePopupClose myDelegate = CloseErrorNoAccount;
-			popUp.subscribeToPopupClose(this, myDelegate);
+			popUp.subscribeToPopupClose(this, CloseErrorNoAccount);
 			
 			HUDManager.instance.ShowPopup("MM_Error_No_Account", false, true);
 			
@@ -526,8 +523,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		{				
 			// The identity token is unescaped and de-processed. Only a non-empty player id from it
 			// leads to the confirm popup; anything else falls through to the failure.
-			string stidDeProcessed = (string)dataDictionary["stST"];
-			Dictionary<string, string> stidDict = SocialTTIdentity.DeProcess(WWW.UnEscapeURL(stidDeProcessed));
+			Dictionary<string, string> stidDict = SocialTTIdentity.DeProcess(WWW.UnEscapeURL((string)dataDictionary["stST"]));
 					
 			if(stidDict != null && stidDict.ContainsKey(ConstantDef.BV_ID))
 			{
@@ -633,8 +629,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		
 		if(FB.IsLoggedIn)
 		{
-			AccessToken aToken = AccessToken.CurrentAccessToken;
-			Debug.Log ("**** Logged in with userId=" + aToken.UserId + " **** ");
+			Debug.Log ("**** Logged in with userId=" + AccessToken.CurrentAccessToken.UserId + " **** ");
 			SetUserInfoAndRequestUserName();
 		}
 		else
@@ -665,7 +660,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			// treated as a fresh or unset timestamp and force a network fetch, as does reaching
 			// the expiry.
 			DateTime lastCacheUpdate = MonoSingleton<DataStateControl>.instance.UpdateTimeElapsedPlayerPref("FacebookBuddyListExpire");
-			double elapsed = (double)EpochUtils.getNowUTCSeconds() - EpochUtils.getSeconds(lastCacheUpdate);
+			double elapsed = EpochUtils.getNowUTCSeconds() - EpochUtils.getSeconds(lastCacheUpdate);
 			
 			if(forceNoCache || elapsed <= 1 || elapsed >= BuddyControl.FULL_LIST_EXPIRE_TIME)
 			{
@@ -1175,8 +1170,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	     	Debug.Log("* key=" + res.Key + " value=" + res.Value);   
 	    } 
 
-		bool userSelectedNoOne = false;
-		userSelectedNoOne = json.ContainsKey("cancelled");
+		bool userSelectedNoOne = json.ContainsKey("cancelled");
 		
 		if(String.IsNullOrEmpty(result.Error) && !userSelectedNoOne)
 		{
@@ -1258,9 +1252,7 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 		string languageFolder = LocalizationData.GetFieldNameFromSystemLanguage(LocalizationData.instance.currentLanguage);
 		// The query suffix is part of the URL, so changing it requests a different address than
 		// earlier downloads.
-		string URLToImage = ConfControl.AssetURL + "/birthAnnouncements/" + languageFolder + "/" + nameNotWithSpace + "_0" + itemDef.bunnyColorID + ".jpg" + "?5";
-		
-		return URLToImage;
+		return ConfControl.AssetURL + "/birthAnnouncements/" + languageFolder + "/" + nameNotWithSpace + "_0" + itemDef.bunnyColorID + ".jpg" + "?5";
 	}
 	
 	public void ShareImage (string pathToImageToShare, HTML_Popup_Type typeOfScreenshotPopup)
