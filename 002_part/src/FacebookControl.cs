@@ -739,15 +739,15 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 			cachedBuddyList = new List<CachedSocialBuddy>();
 		}
 		
-		List<FacebookPlayerObj> parsedBuddy = new List<FacebookPlayerObj>();
+		List<FacebookPlayerObj> parsedBuddies = new List<FacebookPlayerObj>();
 
 		foreach(CachedSocialBuddy item in cachedBuddyList)
 		{
-			parsedBuddy.Add(new FacebookPlayerObj(item.socialId, item.alias));
+			parsedBuddies.Add(new FacebookPlayerObj(item.socialId, item.alias));
 		}
 
-		Debug.Log("FacebookControl.ParseBuddiesFromCache() " + parsedBuddy.Count);
-		MonoSingleton<BuddyControl>.instance.facebookBuddies = parsedBuddy;
+		Debug.Log("FacebookControl.ParseBuddiesFromCache() " + parsedBuddies.Count);
+		MonoSingleton<BuddyControl>.instance.facebookBuddies = parsedBuddies;
 	}
 	
 	// Callback Functions
@@ -876,37 +876,37 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	{
 		Debug.LogWarning("FACEBOOK - parse api buddies : " + friendList.Count);
 
-		List<FacebookPlayerObj> parsedBuddy = new List<FacebookPlayerObj>();			
+		List<FacebookPlayerObj> parsedBuddies = new List<FacebookPlayerObj>();			
 		
 		foreach(string key in friendList.Keys)
 		{
 			Debug.Log("Friend Key: " + key);
 			Debug.Log("Friend: " + friendList[key]); 
 			
-			Dictionary<string, object> newObj = new Dictionary<string, object>();
-			newObj.Add(key, friendList[key]);
+			Dictionary<string, object> friendEntry = new Dictionary<string, object>();
+			friendEntry.Add(key, friendList[key]);
 			
-			FacebookPlayerObj buddy = new FacebookPlayerObj(newObj);
+			FacebookPlayerObj buddy = new FacebookPlayerObj(friendEntry);
 			
-			parsedBuddy.Add(buddy);					
+			parsedBuddies.Add(buddy);					
 		}		
 		
-		MonoSingleton<BuddyControl>.instance.facebookBuddies = (parsedBuddy);
+		MonoSingleton<BuddyControl>.instance.facebookBuddies = (parsedBuddies);
 	}
 
 	private void ParseFacebookFriends(List<object> friendList)
 	{
 		Debug.LogWarning("FACEBOOK - parse api buddies : " + friendList.Count);
 		
-		List<FacebookPlayerObj> parsedBuddy = new List<FacebookPlayerObj>();			
+		List<FacebookPlayerObj> parsedBuddies = new List<FacebookPlayerObj>();			
 		
 		foreach(object item in friendList)
 		{
 			FacebookPlayerObj buddy = new FacebookPlayerObj(item as Dictionary<string,object>);			
-			parsedBuddy.Add(buddy);					
+			parsedBuddies.Add(buddy);					
 		}		
 		
-		MonoSingleton<BuddyControl>.instance.facebookBuddies = (parsedBuddy);	
+		MonoSingleton<BuddyControl>.instance.facebookBuddies = (parsedBuddies);	
 	}
 
 	private bool isCurrentAccountProfileImage(string socialId)
