@@ -907,13 +907,13 @@ public class FSMTutorial : SimpleState
                 {
                     // Index 15 of initialDenTiles is used as the arrow anchor, so the list must
                     // hold at least 16 entries.
-                    ZoneGridElement tramp = Zone.instance.GetTile((int)initialDenTiles[15].x, (int)initialDenTiles[15].y);
+                    ZoneGridElement arrowTile = Zone.instance.GetTile((int)initialDenTiles[15].x, (int)initialDenTiles[15].y);
 
                     tempDigGO = new GameObject();
 
                     // Tile y is stored as a positive row, while world y grows upward, so the sign
                     // is flipped to get a world position.
-                    tempDigGO.transform.position = new Vector3(tramp.position.x, tramp.position.y * -1 , 0.0f);
+                    tempDigGO.transform.position = new Vector3(arrowTile.position.x, arrowTile.position.y * -1 , 0.0f);
 
 
                 }
@@ -1239,15 +1239,15 @@ public class FSMTutorial : SimpleState
             {
                 // The leftmost inventory button is taken to be the one the tutorial wants the
                 // player to tap.
-                Transform biggestPatchTrans = getSmallestXTrans(popupInventory.scroller.buttonsGroup);
+                Transform plantTrans = getSmallestXTrans(popupInventory.scroller.buttonsGroup);
 
 
-                if (arrow.follow2DTransform != biggestPatchTrans)
+                if (arrow.follow2DTransform != plantTrans)
                 {
                     arrow.SetRedSkin();
                     arrow.direction = ZoneTileDirection.Left;
                     arrow.offset = new Vector3(0.0f + 115.0f, 0.0f);
-                    arrow.follow2DTransform = biggestPatchTrans;
+                    arrow.follow2DTransform = plantTrans;
                     arrow.follow3DTransform = null;
                     arrow.SetText(LocalizationData.GetString("4352"));
                     arrow.gameObject.SetActive(true);
@@ -1308,18 +1308,18 @@ public class FSMTutorial : SimpleState
         {
             // The initial den counts as dug once every tile in initialDenTiles is Rough. Until
             // that is true, this stage keeps polling every frame.
-            bool probablyReloaded = true;
+            bool denDug = true;
 
             foreach (Vector2 tileCoord in initialDenTiles)
             {
                 if (Zone.instance.GetTile((int)tileCoord.x, (int)tileCoord.y).digState != DigStateEnum.Rough)
                 {
-                    probablyReloaded = false;
+                    denDug = false;
                     break;
                 }
             }
 
-            if (probablyReloaded == true)
+            if (denDug == true)
             {
                 // give player more xp.
                 if (PlayerData.instance.level < 2)
@@ -1404,13 +1404,13 @@ public class FSMTutorial : SimpleState
 
         if (gemDigStage == 0)
         {
-            Transform gdTrans = getGemDigTransform();
+            Transform gemDigTrans = getGemDigTransform();
 
             arrow.SetRedSkin();
             arrow.direction = ZoneTileDirection.Down;
             arrow.offset = new Vector3(0.0f, 1.6f);
             arrow.follow2DTransform = null;
-            arrow.follow3DTransform = gdTrans;
+            arrow.follow3DTransform = gemDigTrans;
             arrow.SetText(LocalizationData.GetString("4355"));
             arrow.gameObject.SetActive(true);
 
@@ -1648,13 +1648,13 @@ public class FSMTutorial : SimpleState
 
             foreach (Transform trans in Zone.instance.bunniesGroup)
             {
-                FSMBunny tempRef = trans.GetComponent<FSMBunny>();
+                FSMBunny bunny = trans.GetComponent<FSMBunny>();
 
                 // Uses the last bunny in the group with this def, which is the one spawned in
                 // PortalBunny.
-                if (tempRef.itemDef.defID == "4708")
+                if (bunny.itemDef.defID == "4708")
                 {
-                    fsmBunnyRef = tempRef;
+                    fsmBunnyRef = bunny;
                 }
             }
 
@@ -2245,7 +2245,7 @@ public class FSMTutorial : SimpleState
         {
             // reset bunny routines.
 
-            int animOffset = 0;
+            int columnOffset = 0;
 
             foreach (Transform bunnyTransform in Zone.instance.bunniesGroup)
             {
@@ -2258,11 +2258,11 @@ public class FSMTutorial : SimpleState
                     // Each bunny gets a target column one step further along, starting at 4, so
                     // they do not all land on the same tile. For example, three bunnies go to
                     // columns 4, 5 and 6 on row 5.
-                    List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 4 + animOffset, 5);
+                    List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 4 + columnOffset, 5);
                     fsmBunny.goalPath = newLandingPath;
                     SimpleStateMachine bunnySM = fsmBunny.GetComponent<SimpleStateMachine>();
                     bunnySM.SetState("Move To Point");
-                    animOffset += 1;
+                    columnOffset += 1;
                 }
             }
             startBreedingStage += 1;
@@ -2489,7 +2489,7 @@ public class FSMTutorial : SimpleState
 
         DanceFloorCamera();
 
-        int animOffset = 0;
+        int columnOffset = 0;
 
         foreach (Transform bunnyTransform in Zone.instance.bunniesGroup)
         {
@@ -2497,13 +2497,13 @@ public class FSMTutorial : SimpleState
 
             if (fsmBunny != null)
             {
-                List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 4 + animOffset, 5);
+                List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 4 + columnOffset, 5);
                 fsmBunny.goalPath = newLandingPath;
 
                 SimpleStateMachine bunnySM = fsmBunny.GetComponent<SimpleStateMachine>();
                 bunnySM.SetState("Move To Point");
 
-                animOffset += 1;
+                columnOffset += 1;
             }
         }
 
@@ -2809,13 +2809,13 @@ public class FSMTutorial : SimpleState
                 }
 
 
-                ZoneGridElement tramp = Zone.instance.GetTile(10, 4);
+                ZoneGridElement arrowTile = Zone.instance.GetTile(10, 4);
 
                 if (tempDigGO == null)
                 {
                     tempDigGO = new GameObject();
                 }
-                tempDigGO.transform.position = new Vector3(tramp.position.x, tramp.position.y * -1, 0.0f);
+                tempDigGO.transform.position = new Vector3(arrowTile.position.x, arrowTile.position.y * -1, 0.0f);
 
                 // As in the first dig, the hint arrow waits 8 seconds.
                 if (currentStateTime >= 8.0f)
@@ -2876,7 +2876,7 @@ public class FSMTutorial : SimpleState
     {
         MonoSingleton<TutorialManager>.instance.saveMarkedTiles = true;
 
-        int animOffset = 0;
+        int columnOffset = 0;
 
         foreach (Transform bunnyTransform in Zone.instance.bunniesGroup)
         {
@@ -2886,13 +2886,13 @@ public class FSMTutorial : SimpleState
             {
                 // The same spreading as above, starting at column 6. Three bunnies end up at
                 // columns 6, 7 and 8 on row 5.
-                List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 6 + animOffset, 5);
+                List<ZoneGridElement> newLandingPath = Zone.instance.AStarSearch((int)fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 6 + columnOffset, 5);
                 fsmBunny.goalPath = newLandingPath;
 
                 SimpleStateMachine bunnySM = fsmBunny.GetComponent<SimpleStateMachine>();
                 bunnySM.SetState("Move To Point");
 
-                animOffset += 1;
+                columnOffset += 1;
             }
         }
         prevStateName = currentStateName;
