@@ -637,11 +637,9 @@ public class FSMTutorial : SimpleState
     {
         if (nameBunnyStage == 0)
         {
-            List<ZoneGridElement> path = new List<ZoneGridElement>();
-
             // World y is negative underground, so it is negated to get the grid row. For example,
             // a bunny at y -4.0 searches from row 4.
-            path = Zone.instance.AStarSearch((int) fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 13, 0);
+            List<ZoneGridElement> path = Zone.instance.AStarSearch((int) fsmBunny.transform.position.x, -1 * (int)fsmBunny.transform.position.y, 13, 0);
 
             fsmBunny.goalPath = path;
 
@@ -931,8 +929,7 @@ public class FSMTutorial : SimpleState
                         {
                             arrow.SetRedSkin();
                             arrow.direction = ZoneTileDirection.Left;
-                            Vector3 offset = new Vector3(1.4f, 0.0f);
-                            arrow.offset = offset;
+                            arrow.offset = new Vector3(1.4f, 0.0f);
                             arrow.follow2DTransform = null;
                             arrow.follow3DTransform = tempDigGO.transform;
                             arrow.SetText(LocalizationData.GetString("4341"));
@@ -1579,7 +1576,7 @@ public class FSMTutorial : SimpleState
         {
             spawnedBunny = true;
             MonoSingleton<FXManager>.instance.CreateDroppedEffect("Portal_Burst", 0.0f, 0.5f, 3.0f, portalBurstEffectLoc, Quaternion.identity);
-            FSMBunny newbie = MonoSingleton<BunnySpawner>.instance.SpawnBunny(new BunnySpawnProps
+            MonoSingleton<BunnySpawner>.instance.SpawnBunny(new BunnySpawnProps
                                                                               {
                 guid = NetworkControl.instance.guidControl.requestGUID("normal"), 
                 tilePos = new Vector2(14.0f, -4.0f), 
@@ -1658,9 +1655,7 @@ public class FSMTutorial : SimpleState
                 }
             }
 
-            List<ZoneGridElement> path = new List<ZoneGridElement>();
-
-            path = Zone.instance.AStarSearch((int) fsmBunnyRef.transform.position.x, -1 * (int) fsmBunnyRef.transform.position.y, 4, 5);
+            List<ZoneGridElement> path = Zone.instance.AStarSearch((int) fsmBunnyRef.transform.position.x, -1 * (int) fsmBunnyRef.transform.position.y, 4, 5);
 
             fsmBunnyRef.goalPath = path;
 
@@ -2830,8 +2825,7 @@ public class FSMTutorial : SimpleState
                         {
                             arrow.SetRedSkin();
                             arrow.direction = ZoneTileDirection.Left;
-                            Vector3 offset = new Vector3(1.4f, 0.0f);
-                            arrow.offset = offset;
+                            arrow.offset = new Vector3(1.4f, 0.0f);
                             arrow.follow2DTransform = null;
                             arrow.follow3DTransform = tempDigGO.transform;
                             arrow.SetText(LocalizationData.GetString("4341"));
