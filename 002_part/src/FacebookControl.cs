@@ -1011,8 +1011,6 @@ public class FacebookControl : MonoSingletonNoCreate<FacebookControl>, ISocialCo
 	private void BuddyImageLoaded(Texture2D profileImage)
 	{
 		Debug.LogWarning("Buddy Image Loaded");
-		SocialAccount socialAccount = UserControl.GetSocialAccountByType("fb");
-		
 		// The waiting callback fires before the null check, so it can receive null.
 		if(_getSocialAccountProfileCallBack != null && isCurrentAccountProfileImage(_loadingTextureSocialId))
 		{
