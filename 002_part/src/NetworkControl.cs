@@ -96,15 +96,13 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 			}
 			else
 			{
-				WWWForm wWWForm = new WWWForm();
+				WWWForm form = new WWWForm();
 				// The id is bumped before the callback is stored so the reply's qId can find it.
 				queryId++;
-				string value = string.Empty;
 				dataObj["appV"] = ConfControl.AppVersion;
 				dataObj["dt"] = MonoSingletonNoCreate<PlatformManager>.instance.deviceModel;
 				dataObj["dst"] = "stg";
-				value = "googleplay";
-				dataObj["idDidFA"] = value;
+				dataObj["idDidFA"] = "googleplay";
 				// Visiting a buddy sends the alias of the den being viewed; every other command
 				// sends the current player's alias.
 				dataObj["pN"] = ((!(command == "vb")) ? UserControl.saveAliasOfCurrentPlayer : UserControl.SaveAliasOfDenBeingViewed);
@@ -122,7 +120,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					// The bulky save body goes as its own escaped form field and is blanked in the
 					// JSON to keep "j" small. dataObj must hold "d" for these commands or ToString
 					// throws.
-					wWWForm.AddField("b", WWW.EscapeURL(dataObj["d"].ToString()));
+					form.AddField("b", WWW.EscapeURL(dataObj["d"].ToString()));
 					dataObj["d"] = string.Empty;
 				}
 				if (dataObj.ContainsKey("idba"))
@@ -130,7 +128,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					byte[] data = dataObj["idba"] as byte[];
 					// Image bytes are attached as a binary field and cleared so the JSON
 					// serializer never sees the byte array.
-					wWWForm.AddBinaryData("idba", data, "imageName");
+					form.AddBinaryData("idba", data, "imageName");
 					dataObj["idba"] = string.Empty;
 				}
 				if (command == "sd" || command == "ap" || command == "ali" || command == "lSocAcc")
@@ -145,7 +143,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				}
 				if (command == "sde")
 				{
-					wWWForm.AddField("b", WWW.EscapeURL(dataObj["dMb"].ToString()));
+					form.AddField("b", WWW.EscapeURL(dataObj["dMb"].ToString()));
 					dataObj["dMb"] = string.Empty;
 				}
 				if (command == "li")
@@ -200,7 +198,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					dataObj["sNet"] = UserControl.socialAccountTypeOfCurrentPlayer;
 					dataObj["sId"] = UserControl.socialIdOfCurrentPlayer;
 				}
-				if ((UnityEngine.Object)MonoSingletonNoCreate<FacebookControl>.instance != (UnityEngine.Object)null && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.auth_token) && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.socialId))
+				if (MonoSingletonNoCreate<FacebookControl>.instance != null && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.auth_token) && !string.IsNullOrEmpty(MonoSingletonNoCreate<FacebookControl>.instance.socialId))
 				{
 					dataObj["stSAT"] = MonoSingletonNoCreate<FacebookControl>.instance.auth_token;
 					dataObj["stSID"] = MonoSingletonNoCreate<FacebookControl>.instance.socialId;
@@ -216,27 +214,27 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					dataObj["ts"] = (int)EpochUtils.getNowUTCSeconds();
 				}
 				dataObj["numSesh"] = UserControl.numTTOpenOrResume;
-				wWWForm.AddField("stS", UserControl.getSecTokenSId());
-				wWWForm.AddField("stSD", UserControl.getSecTokenSDId());
-				wWWForm.AddField("stST", UserControl.getSecTokenSTTId());
-				wWWForm.AddField("stSTD", UserControl.getSecTokenSTTDId());
+				form.AddField("stS", UserControl.getSecTokenSId());
+				form.AddField("stSD", UserControl.getSecTokenSDId());
+				form.AddField("stST", UserControl.getSecTokenSTTId());
+				form.AddField("stSTD", UserControl.getSecTokenSTTDId());
 				// Only requests with a success callback are stored; a reply without one is parsed
 				// but nothing is called.
 				if (callBack != null)
 				{
 					queryCallBack[queryId] = callBack;
 				}
-				wWWForm.AddField("j", MiniJSON.Json.Serialize(dataObj));
-				wWWForm.AddField("qId", queryId);
-				wWWForm.AddField("c", command);
+				form.AddField("j", MiniJSON.Json.Serialize(dataObj));
+				form.AddField("qId", queryId);
+				form.AddField("c", command);
 				UnityEngine.Debug.Log("qId = " + queryId);
 				// The fail callback is keyed by the WWW object itself, not by query id.
-				WWW key = new WWW(gatewayURL, wWWForm);
+				WWW request = new WWW(gatewayURL, form);
 				if (failCallBack != null)
 				{
-					queryFailCallBack[key] = failCallBack;
+					queryFailCallBack[request] = failCallBack;
 				}
-				StartCoroutine(WaitForRequest(key));
+				StartCoroutine(WaitForRequest(request));
 			}
 		}
 		catch (Exception handleException)
@@ -462,12 +460,12 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 		_pingCallBack = callBack;
 		Hashtable hashtable = new Hashtable();
 		hashtable["appV"] = ConfControl.AppVersion;
-		WWWForm wWWForm = new WWWForm();
+		WWWForm form = new WWWForm();
 		queryId++;
-		wWWForm.AddField("j", MiniJSON.Json.Serialize(hashtable));
-		wWWForm.AddField("qId", queryId);
-		wWWForm.AddField("c", "pi");
-		WWW www = new WWW(gatewayURL, wWWForm);
+		form.AddField("j", MiniJSON.Json.Serialize(hashtable));
+		form.AddField("qId", queryId);
+		form.AddField("c", "pi");
+		WWW www = new WWW(gatewayURL, form);
 		UnityEngine.Debug.LogError("*****^ pingCheck www.isDone=" + www.isDone);
 		StartCoroutine(WaitForPingRequest(www));
 	}
