@@ -254,19 +254,17 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				Hashtable hashtable = new Hashtable();
 				// Replies are "key=value" pairs joined by "&"; a literal "=" inside a key or value
 				// arrives as ":EQUALS:".
-				string[] array = www.text.Split('&');
-				string[] array2 = array;
-				foreach (string text in array2)
+				foreach (string pair in www.text.Split('&'))
 				{
-					string[] array3 = text.Split('=');
+					string[] splitPair = pair.Split('=');
 					// Any pair without exactly one "=" fails the whole reply and the success
 					// callback is never run.
-					if (array3.Length != 2)
+					if (splitPair.Length != 2)
 					{
-						UnityEngine.Debug.LogError("ERROR: Server response with invalid pair length: " + array3.Length + " pair=" + text);
-						for (int j = 0; j < array3.Length; j++)
+						UnityEngine.Debug.LogError("ERROR: Server response with invalid pair length: " + splitPair.Length + " pair=" + pair);
+						for (int j = 0; j < splitPair.Length; j++)
 						{
-							UnityEngine.Debug.LogError("*** splitPair[" + j + "]=" + array3[j]);
+							UnityEngine.Debug.LogError("*** splitPair[" + j + "]=" + splitPair[j]);
 						}
 						if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 						{
@@ -275,20 +273,20 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 						}
 						yield break;
 					}
-					if (array3[0].Contains(":EQUALS:"))
+					if (splitPair[0].Contains(":EQUALS:"))
 					{
-						array3[0] = array3[0].Replace(":EQUALS:", "=");
+						splitPair[0] = splitPair[0].Replace(":EQUALS:", "=");
 					}
-					if (array3[1].Contains(":EQUALS:"))
+					if (splitPair[1].Contains(":EQUALS:"))
 					{
-						array3[1] = array3[1].Replace(":EQUALS:", "=");
+						splitPair[1] = splitPair[1].Replace(":EQUALS:", "=");
 					}
-					hashtable[array3[0]] = array3[1];
-					if (array3[0] == "qId")
+					hashtable[splitPair[0]] = splitPair[1];
+					if (splitPair[0] == "qId")
 					{
 						// qId is stored as an int so it matches the int key used when the callback
 						// was saved.
-						hashtable[array3[0]] = int.Parse(hashtable[array3[0]].ToString());
+						hashtable[splitPair[0]] = int.Parse(hashtable[splitPair[0]].ToString());
 					}
 				}
 				if (hashtable != null)
@@ -308,10 +306,10 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					}
 					if (UserControl.IsMyDen && hashtable.ContainsKey("idSAccs") && hashtable["idSAccs"] != null)
 					{
-						object message2 = MiniJSON.Json.Deserialize(hashtable["idSAccs"].ToString());
-						if (message2 is List<object>)
+						object identities = MiniJSON.Json.Deserialize(hashtable["idSAccs"].ToString());
+						if (identities is List<object>)
 						{
-							UserControl.ProcessServerSocialIdentities(message2 as List<object>);
+							UserControl.ProcessServerSocialIdentities(identities as List<object>);
 						}
 					}
 				}
@@ -319,23 +317,23 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				// error path.
 				if (queryCallBack[hashtable["qId"]] != null)
 				{
-					object obj = null;
+					object replyData = null;
 					// A "j" field is JSON-decoded; otherwise the raw pair table is passed to the
 					// callback.
 					if (hashtable["j"] != null)
 					{
-						obj = MiniJSON.Json.Deserialize(hashtable["j"].ToString());
+						replyData = MiniJSON.Json.Deserialize(hashtable["j"].ToString());
 					}
 					else
 					{
-						obj = hashtable;
+						replyData = hashtable;
 					}
-					string empty = string.Empty;
+					string body = string.Empty;
 					if (hashtable["b"] != null)
 					{
-						empty = hashtable["b"].ToString();
+						body = hashtable["b"].ToString();
 					}
-					(queryCallBack[hashtable["qId"]] as delegateNetworkData)(obj, empty);
+					(queryCallBack[hashtable["qId"]] as delegateNetworkData)(replyData, body);
 					// Callbacks are cleared after one use so a repeated reply does nothing.
 					queryCallBack.Remove(hashtable["qId"]);
 					if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
@@ -350,10 +348,10 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				// The counter is never reset in this class, so after three errors in prod offline
 				// mode is no longer forced.
 				_consecutiveServerErrors++;
-				string text2 = "SERVER ERROR!!!!! consecutive:" + _consecutiveServerErrors + " most likely a 500 : " + ex.Message;
-				UnityEngine.Debug.Log(text2);
+				string errorText = "SERVER ERROR!!!!! consecutive:" + _consecutiveServerErrors + " most likely a 500 : " + ex.Message;
+				UnityEngine.Debug.Log(errorText);
 				UnityEngine.Debug.Log("Stack Trace: " + ex.StackTrace);
-				UnityEngine.Debug.LogError(text2);
+				UnityEngine.Debug.LogError(errorText);
 				// In prod the player sees no popup; outside prod a detailed error dialog is shown
 				// instead.
 				if (ConfControl.Environment == "prod")
@@ -365,7 +363,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				}
 				else if (MonoSingletonNoCreate<DebugManager>.instance.showServerErrorPopups)
 				{
-					string text3 = "Server Error:" + ex.Message;
+					string dialogText = "Server Error:" + ex.Message;
 					// Frames 1 to 3 are the callers of this coroutine step, not the code that
 					// threw.
 					StackFrame stackFrame = new StackFrame(1);
@@ -374,33 +372,33 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					System.Reflection.MethodBase method2 = stackFrame2.GetMethod();
 					StackFrame stackFrame3 = new StackFrame(3);
 					System.Reflection.MethodBase method3 = stackFrame3.GetMethod();
-					text3 += ",\r\n STACK TRACE:";
+					dialogText += ",\r\n STACK TRACE:";
 					if (method != null)
 					{
-						text3 = text3 + ",\r\nFrame1:" + method.DeclaringType.ToString() + ":" + method.ToString();
+						dialogText = dialogText + ",\r\nFrame1:" + method.DeclaringType.ToString() + ":" + method.ToString();
 					}
 					if (method2 != null)
 					{
-						text3 = text3 + ",\r\nFrame2:" + method2.DeclaringType.ToString() + ":" + method2.ToString();
+						dialogText = dialogText + ",\r\nFrame2:" + method2.DeclaringType.ToString() + ":" + method2.ToString();
 					}
 					if (method3 != null)
 					{
-						text3 = text3 + ",\r\n,\r\nFrame3:" + method3.DeclaringType.ToString() + ":" + method3.ToString();
+						dialogText = dialogText + ",\r\n,\r\nFrame3:" + method3.DeclaringType.ToString() + ":" + method3.ToString();
 					}
 					if (ex != null && ex.Message != null)
 					{
-						text3 = text3 + ",\r\n\r\n Error : " + ex.Message + " ,\r\n StackTrace: " + ex.ToString();
+						dialogText = dialogText + ",\r\n\r\n Error : " + ex.Message + " ,\r\n StackTrace: " + ex.ToString();
 					}
 					if (ex.Source != null)
 					{
-						text3 = text3 + " ,\r\n Source : " + ex.Source.ToString();
+						dialogText = dialogText + " ,\r\n Source : " + ex.Source.ToString();
 					}
-					Popup_Error_Dialog popup_Error_Dialog = (Popup_Error_Dialog)(object)HUDManager.instance.GetPopupPrefabWithName("Error_Dialog");
-					popup_Error_Dialog.dialogText = text3;
+					Popup_Error_Dialog errorDialog = (Popup_Error_Dialog)HUDManager.instance.GetPopupPrefabWithName("Error_Dialog");
+					errorDialog.dialogText = dialogText;
 					HUDManager.instance.ShowPopup("Error_Dialog", false, false);
 					// The text is changed after the popup is shown, which spaces out backslashes
 					// in the displayed copy.
-					popup_Error_Dialog.dialogText = text3.Replace("\\", " \\");
+					errorDialog.dialogText = dialogText.Replace("\\", " \\");
 				}
 				if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 				{
