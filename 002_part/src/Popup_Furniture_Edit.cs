@@ -16,19 +16,18 @@ public class Popup_Furniture_Edit : Popup
 
 	public override void ButtonRelease(string inAction)
 	{
-		string text = inAction;
-		switch (text)
+		switch (inAction)
 		{
 		case "ReturnToInventory":
 		{
-			Furniture component = Zone.instance.selectedFurniture.GetComponent<Furniture>();
-			AnalyticsControl.trackEvent("/furniture#putAway/" + component.itemDef.description);
+			Furniture furniture = Zone.instance.selectedFurniture.GetComponent<Furniture>();
+			AnalyticsControl.trackEvent("/furniture#putAway/" + furniture.itemDef.description);
 			Zone.instance.selectedFurniture.GetComponent<Furniture>().ReturnToInventory(false);
 			break;
 		}
 		case "Sell":
 		{
-			Furniture component2 = Zone.instance.selectedFurniture.GetComponent<Furniture>();
+			Furniture furniture = Zone.instance.selectedFurniture.GetComponent<Furniture>();
 			// The confirmation comes back to this popup as "Yes" or "No", which close the modal
 			// opened for analytics.
 			SequentialPopupItem popupItem = new SequentialPopupItem
@@ -36,7 +35,7 @@ public class Popup_Furniture_Edit : Popup
 				seqType = SequentialPopupType.YesNoDialog,
 				dialogText = LocalizationData.Format("4476", new object[]
 				{
-					component2.itemDef.storeSellValue.ToString("N0")
+					furniture.itemDef.storeSellValue.ToString("N0")
 				}),
 				targetResponder = this
 			};
@@ -50,10 +49,10 @@ public class Popup_Furniture_Edit : Popup
 			AudioManager.PlaySound("Buy");
 			AnalyticsControl.trackEvent("/furniture#sellYes");
 			AnalyticsControl.popModal();
-			Furniture component3 = Zone.instance.selectedFurniture.GetComponent<Furniture>();
-			if (component3 != null)
+			Furniture furniture = Zone.instance.selectedFurniture.GetComponent<Furniture>();
+			if (furniture != null)
 			{
-				component3.Sell();
+				furniture.Sell();
 			}
 			break;
 		}
@@ -64,16 +63,16 @@ public class Popup_Furniture_Edit : Popup
 		case "UpgradeSpeedConfirmation":
 			if (Zone.instance.selectedFurniture != null)
 			{
-				DanceFloor component4 = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
-				if (component4 != null)
+				DanceFloor danceFloor = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
+				if (danceFloor != null)
 				{
 					// Speed level 3 is the maximum, and the cost table only covers levels 0 to 2.
-					if (component4.upgradeSpeedLevel >= 3)
+					if (danceFloor.upgradeSpeedLevel >= 3)
 					{
 						Debug.Log("*** NOT CHARGING FOR UPGRADE dancefloor speed because it's already at 3!");
 						return;
 					}
-					int[] array = new int[]
+					int[] upgradeCosts = new int[]
 					{
 						1,
 						50,
@@ -81,45 +80,45 @@ public class Popup_Furniture_Edit : Popup
 					};
 					// The cost comes from the current level: 1, 50, then 1000. A cost of 1 uses
 					// the singular text.
-					int num = array[component4.upgradeSpeedLevel];
-					SequentialPopupItem popupItem2 = new SequentialPopupItem
+					int cost = upgradeCosts[danceFloor.upgradeSpeedLevel];
+					SequentialPopupItem popupItem = new SequentialPopupItem
 					{
 						seqType = SequentialPopupType.YesNoDialog,
-						dialogText = LocalizationData.Format((num <= 1) ? "4478" : "4477", new object[]
+						dialogText = LocalizationData.Format((cost <= 1) ? "4478" : "4477", new object[]
 						{
-							num
+							cost
 						}),
 						yesNoOption = "UpgradeSpeed",
 						targetResponder = this
 					};
-					MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(popupItem2, false);
+					MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem(popupItem, false);
 				}
 			}
 			break;
 		case "YesUpgradeSpeed":
 			if (Zone.instance.selectedFurniture != null)
 			{
-				DanceFloor component5 = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
-				if (component5 != null)
+				DanceFloor danceFloor = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
+				if (danceFloor != null)
 				{
-					if (component5.upgradeSpeedLevel >= 3)
+					if (danceFloor.upgradeSpeedLevel >= 3)
 					{
 						Debug.Log("*** NOT CHARGING FOR UPGRADE dancefloor speed because it's already at 3!");
 						return;
 					}
-					int[] array2 = new int[]
+					int[] upgradeCosts = new int[]
 					{
 						1,
 						50,
 						1000
 					};
-					int num2 = array2[component5.upgradeSpeedLevel];
+					int cost = upgradeCosts[danceFloor.upgradeSpeedLevel];
 					// If the player can't afford it, CanAfford may call back
 					// ShowUpgradeSpeedConfirmation, which asks again.
-					if (PlayerData.instance.CanAfford(null, true, 0, num2, new Action(this.ShowUpgradeSpeedConfirmation)))
+					if (PlayerData.instance.CanAfford(null, true, 0, cost, new Action(this.ShowUpgradeSpeedConfirmation)))
 					{
 						AudioManager.PlaySound("Star Used");
-						component5.UpgradeSpeed(num2);
+						danceFloor.UpgradeSpeed(cost);
 						this.UpdateUI();
 					}
 				}
@@ -128,10 +127,10 @@ public class Popup_Furniture_Edit : Popup
 		case "NoUpgradeSpeed":
 			if (Zone.instance.selectedFurniture != null)
 			{
-				DanceFloor component6 = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
-				if (component6 != null)
+				DanceFloor danceFloor = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
+				if (danceFloor != null)
 				{
-					Zone.instance.SelectTouchable(component6.gameObject.GetComponent<DanceFloor>());
+					Zone.instance.SelectTouchable(danceFloor.gameObject.GetComponent<DanceFloor>());
 				}
 			}
 			break;
@@ -157,15 +156,15 @@ public class Popup_Furniture_Edit : Popup
 		}
 		if (Zone.instance.selectedFurniture != null)
 		{
-			DanceFloor component = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
-			if (component != null)
+			DanceFloor floor = Zone.instance.selectedFurniture.GetComponent<DanceFloor>();
+			if (floor != null)
 			{
 				for (int i = 0; i < this.upgradeSpeedFills.Length; i++)
 				{
 					// One fill is shown per level reached, e.g. level 2 lights fills 0 and 1.
-					this.upgradeSpeedFills[i].SetActive(i + 1 <= component.upgradeSpeedLevel);
+					this.upgradeSpeedFills[i].SetActive(i + 1 <= floor.upgradeSpeedLevel);
 				}
-				if (component.upgradeSpeedLevel >= 3)
+				if (floor.upgradeSpeedLevel >= 3)
 				{
 					this.upgradeSpeedButton.Disable(true);
 				}
