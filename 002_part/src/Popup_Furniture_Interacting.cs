@@ -32,32 +32,31 @@ public class Popup_Furniture_Interacting : Popup
 
 	public override void ButtonRelease(string inAction)
 	{
-		string text = inAction;
-		if (text != null)
+		if (inAction != null)
 		{
-			if (text == "ReturnToInventory")
+			if (inAction == "ReturnToInventory")
 			{
 				Zone.instance.selectedFurniture.GetComponent<Furniture>().ReturnToInventory(false);
 			}
-			else if (text == "Collect")
+			else if (inAction == "Collect")
 			{
 				// Only whole gems are collected; the fraction stays on the furniture, e.g. 7.6
 				// pays 7 and leaves 0.6.
-				int num = (int)this.selectedFurniture.currentGems;
-				PlayerData.instance.AddGems(num, true, 0f);
+				int gems = (int)this.selectedFurniture.currentGems;
+				PlayerData.instance.AddGems(gems, true, 0f);
 				if (!MonoSingleton<TutorialManager>.instance.IsGemCollectTutorialComplete())
 				{
 					// Collecting before the gem tutorial is finished completes quest "246".
 					MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("246").CompleteQuest();
 				}
-				this.selectedFurniture.currentGems -= num;
+				this.selectedFurniture.currentGems -= gems;
 				this.UpdateUI();
-				Vector2 vector = MonoSingletonNoCreate<HUDCamera>.instance.camera.WorldToScreenPoint(this.buttonCollect.transform.position);
+				Vector2 screenPoint = MonoSingletonNoCreate<HUDCamera>.instance.camera.WorldToScreenPoint(this.buttonCollect.transform.position);
 				// The collect button's screen point is projected into the underground camera so
 				// the coin effect appears under the button.
-				Vector3 position = MonoSingletonNoCreate<Camera_Underground>.instance.cam.ScreenToWorldPoint(new Vector3(vector.x, vector.y, -MonoSingletonNoCreate<Camera_Underground>.instance.cam.transform.position.z));
+				Vector3 position = MonoSingletonNoCreate<Camera_Underground>.instance.cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, -MonoSingletonNoCreate<Camera_Underground>.instance.cam.transform.position.z));
 				MonoSingleton<FXManager>.instance.CreateDroppedEffect("Coin_Explode", 0f, 0f, 3f, position, Quaternion.identity);
-				LoggingControl.logCurrencyAction(LogCurrencyType.Gems, num, PlayerData.instance.gems, LogCurrencySourceType.GemLode, LogCurrencySourceId.None, this.selectedFurniture.itemDef.defID);
+				LoggingControl.logCurrencyAction(LogCurrencyType.Gems, gems, PlayerData.instance.gems, LogCurrencySourceType.GemLode, LogCurrencySourceId.None, this.selectedFurniture.itemDef.defID);
 			}
 		}
 		base.ButtonRelease(inAction);
@@ -70,8 +69,8 @@ public class Popup_Furniture_Interacting : Popup
 	public void RearrangePopup()
 	{
 		// Furniture that gains energy hides the gem area and leaves out the bottom height.
-		bool flag = this.selectedFurniture.itemDef.furnitureEnergyGainedPerMinute > 0f;
-		if (flag)
+		bool gainsEnergy = this.selectedFurniture.itemDef.furnitureEnergyGainedPerMinute > 0f;
+		if (gainsEnergy)
 		{
 			this.groupGemEarning.SetActive(false);
 		}
@@ -86,37 +85,37 @@ public class Popup_Furniture_Interacting : Popup
 			UnityEngine.Object.Destroy(button_BunnyInteractItem.gameObject);
 		}
 		this.bunnyUIList.Clear();
-		int num = 0;
+		int rowIndex = 0;
 		for (int i = 0; i < this.selectedFurniture.interactNodesBeingUsed.Length; i++)
 		{
 			if (this.selectedFurniture.interactNodesBeingUsed[i])
 			{
-				FSMBunny fSMBunny = this.selectedFurniture.interactNodes[i].currentInteractingBunny;
-				if (fSMBunny != null)
+				FSMBunny bunny = this.selectedFurniture.interactNodes[i].currentInteractingBunny;
+				if (bunny != null)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.prefabBunnyUI) as GameObject;
-					gameObject.SetActive(true);
-					gameObject.transform.parent = this.groupBunnyUIList;
-					Button_BunnyInteractItem component = gameObject.GetComponent<Button_BunnyInteractItem>();
-					component.parentPopup = this;
-					component.bunnyInteractNodeID = i;
-					component.bunnyFSM = fSMBunny;
-					component.UpdateUI();
-					this.bunnyUIList.Add(component);
+					GameObject rowObject = UnityEngine.Object.Instantiate(this.prefabBunnyUI) as GameObject;
+					rowObject.SetActive(true);
+					rowObject.transform.parent = this.groupBunnyUIList;
+					Button_BunnyInteractItem row = rowObject.GetComponent<Button_BunnyInteractItem>();
+					row.parentPopup = this;
+					row.bunnyInteractNodeID = i;
+					row.bunnyFSM = bunny;
+					row.UpdateUI();
+					this.bunnyUIList.Add(row);
 					// Rows stack downward by bunnyUIHeight, e.g. the third row sits at -270 with
 					// the default 135.
-					gameObject.transform.localPosition = new Vector3(0f, -num * this.bunnyUIHeight, -1f);
-					num++;
+					rowObject.transform.localPosition = new Vector3(0f, -rowIndex * this.bunnyUIHeight, -1f);
+					rowIndex++;
 				}
 			}
 		}
-		float num2 = this.spriteBubble.height;
+		float oldHeight = this.spriteBubble.height;
 		// The height is interactingBunnyCount plus one title row, doubled, e.g. 2 bunnies with
 		// gems give (3*135+50)*2 = 910.
-		this.spriteBubble.height = ((float)this.interactingBunnyCount + 1f) * this.bunnyUIHeight + ((!flag) ? this.bottomUIHeight : 0f);
+		this.spriteBubble.height = (this.interactingBunnyCount + 1f) * this.bunnyUIHeight + ((!gainsEnergy) ? this.bottomUIHeight : 0f);
 		this.spriteBubble.height *= 2f;
 		// The bubble moves up by a quarter of its growth so its bottom edge stays put.
-		this.spriteBubble.transform.position = new Vector3(this.spriteBubble.transform.position.x, this.spriteBubble.transform.position.y + (this.spriteBubble.height - num2) / 2f / 2f, this.spriteBubble.transform.position.z);
+		this.spriteBubble.transform.position = new Vector3(this.spriteBubble.transform.position.x, this.spriteBubble.transform.position.y + (this.spriteBubble.height - oldHeight) / 2f / 2f, this.spriteBubble.transform.position.z);
 		this.groupTitleLabel.transform.position = new Vector3(this.spriteBubble.transform.position.x, this.spriteBubble.transform.position.y + this.spriteBubble.height / 2f / 2f - 30f, this.titleLabel.transform.position.z);
 		this.groupBunnyUIList.position = new Vector3(this.groupBunnyUIList.position.x, this.groupTitleLabel.transform.position.y, this.groupBunnyUIList.position.z);
 	}
