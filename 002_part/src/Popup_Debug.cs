@@ -44,11 +44,11 @@ public class Popup_Debug : Popup
 	public override void Start()
 	{
 		base.Start();
-		GameObject gameObject = GameObject.Find("FyberSDK");
-		if (gameObject != null)
+		GameObject fyberObject = GameObject.Find("FyberSDK");
+		if (fyberObject != null)
 		{
 			// The ads component stays null when no "FyberSDK" object exists in the scene.
-			this.ads = gameObject.GetComponent<SponsorPaySDK>();
+			this.ads = fyberObject.GetComponent<SponsorPaySDK>();
 		}
 		if (this.newSaleSilText != null)
 		{
@@ -78,8 +78,7 @@ public class Popup_Debug : Popup
 
 	public override void ButtonRelease(string inAction)
 	{
-		string text = inAction;
-		switch (text)
+		switch (inAction)
 		{
 		case "Time:1X":
 			MonoSingleton<DayCycleManager>.instance.timeMultiplier = 1f;
@@ -101,8 +100,7 @@ public class Popup_Debug : Popup
 			// level, e.g. need 500 with 320 held gives 180.
 			if (PlayerData.instance.level < 40)
 			{
-				int num = PlayerData.instance.levelDefs[PlayerData.instance.level + 1].requiredExperience - PlayerData.instance.experience;
-				PlayerData.instance.AddExperience(num, false);
+				PlayerData.instance.AddExperience(PlayerData.instance.levelDefs[PlayerData.instance.level + 1].requiredExperience - PlayerData.instance.experience, false);
 			}
 			break;
 		case "Level:Minus":
@@ -110,8 +108,7 @@ public class Popup_Debug : Popup
 			{
 				// Minus sets experience to the previous level's threshold, then adds 0 so the
 				// level is recalculated from the new total.
-				int num2 = PlayerData.instance.levelDefs[PlayerData.instance.level - 1].requiredExperience;
-				PlayerData.instance.experience = num2;
+				PlayerData.instance.experience = PlayerData.instance.levelDefs[PlayerData.instance.level - 1].requiredExperience;
 				PlayerData.instance.AddExperience(0, false);
 			}
 			break;
@@ -125,9 +122,9 @@ public class Popup_Debug : Popup
 		}
 		case "Month:Minus":
 		{
-			int monthIndex2 = MonthlyChartCycleModel.GetMonthIndex(MonoSingletonNoCreate<ConfControl>.instance.GetMonthlyVersion());
-			int newMonthIndex2 = (monthIndex2 <= 0) ? 11 : (monthIndex2 - 1);
-			this.UpdateMonthButtons(newMonthIndex2);
+			int monthIndex = MonthlyChartCycleModel.GetMonthIndex(MonoSingletonNoCreate<ConfControl>.instance.GetMonthlyVersion());
+			int newMonthIndex = (monthIndex <= 0) ? 11 : (monthIndex - 1);
+			this.UpdateMonthButtons(newMonthIndex);
 			break;
 		}
 		case "Debug:On":
@@ -210,8 +207,7 @@ public class Popup_Debug : Popup
 		{
 			// The multiplier is truncated to int, so only the four exact preset speeds highlight a
 			// button.
-			int num = (int)MonoSingleton<DayCycleManager>.instance.timeMultiplier;
-			switch (num)
+			switch ((int)MonoSingleton<DayCycleManager>.instance.timeMultiplier)
 			{
 			case 1:
 				this.buttonTime1X.TouchPress();
