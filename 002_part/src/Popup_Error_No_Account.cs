@@ -37,10 +37,10 @@ public class Popup_Error_No_Account : SocialPopup_Base
 		else if (this.socialAccountType == "gc")
 		{
 			this.labelUserName.text = SocialControl.GetAdjustedSocialAlias(MonoSingletonNoCreate<GameCenterControl>.instance.profile.name, -1);
-			string socialId2 = base.getGameCenterSocialId();
-			if (!string.IsNullOrEmpty(socialId2))
+			string socialId = base.getGameCenterSocialId();
+			if (!string.IsNullOrEmpty(socialId))
 			{
-				MonoSingletonNoCreate<GameCenterControl>.instance.GetSocialAccountProfileImage(new delegateTextureLoaded(this.GotGameCenterProfileImage), socialId2);
+				MonoSingletonNoCreate<GameCenterControl>.instance.GetSocialAccountProfileImage(new delegateTextureLoaded(this.GotGameCenterProfileImage), socialId);
 			}
 		}
 	}
