@@ -35,13 +35,13 @@ public class Popup_Daily_Bonus : Popup
 			Popup_Daily_Bonus_Reward_Item popup_Daily_Bonus_Reward_Item = this.bonusRewards[i];
 			if (popup_Daily_Bonus_Reward_Item.template == null)
 			{
-				UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(this.dailyBonusItemTemplate) as UnityEngine.GameObject;
-				gameObject.transform.parent = this.gridDailyBonusItems.transform;
-				gameObject.transform.localPosition = UnityEngine.Vector3.zero;
-				gameObject.SetActive(true);
+				UnityEngine.GameObject itemObject = UnityEngine.Object.Instantiate(this.dailyBonusItemTemplate) as UnityEngine.GameObject;
+				itemObject.transform.parent = this.gridDailyBonusItems.transform;
+				itemObject.transform.localPosition = UnityEngine.Vector3.zero;
+				itemObject.SetActive(true);
 				// The child is named by its day index, so grid order follows the reward order.
-				gameObject.name = i.ToString();
-				popup_Daily_Bonus_Reward_Item.template = gameObject.GetComponent<Button_Daily_Bonus_Item>();
+				itemObject.name = i.ToString();
+				popup_Daily_Bonus_Reward_Item.template = itemObject.GetComponent<Button_Daily_Bonus_Item>();
 			}
 		}
 		// Reposition must come after every child is parented, or new items stay stacked at the
