@@ -39,8 +39,7 @@ public class Popup_Gift : Popup
 			// Setup Icon Tinting
 			if(itemDef.furnitureColorDef != null)
 			{
-				FurnitureColorDef tDef = itemDef.furnitureColorDef;
-				iconLoader.useColor = tDef.color;
+				iconLoader.useColor = itemDef.furnitureColorDef.color;
 			} else {
 				iconLoader.useColor = Color.white;
 			}
