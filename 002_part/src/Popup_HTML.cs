@@ -155,9 +155,7 @@ public class Popup_HTML : Popup
 			
 			case HTML_Popup_Type.Feedback:
 				
-				string url = ConfControl.FeedbackURL.Replace("/ingame", "/" + currentLanguageFieldName + "/ingame");
-			
-				_url = url;
+				_url = ConfControl.FeedbackURL.Replace("/ingame", "/" + currentLanguageFieldName + "/ingame");
 				
 				titleLabel.text = LocalizationData.GetString("4309");
 				break;
