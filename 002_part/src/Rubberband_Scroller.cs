@@ -49,52 +49,52 @@ public class Rubberband_Scroller : Touchable
 		{
 			colliderSize = boxCollider.size.y;
 		}
-		int num = 0;
+		int buttonIndex = 0;
 		// Integer division: with 2 rows the column index cycles -1, 0, with 3 rows -1, 0, 1; with 1
 		// row it stays 0.
-		int num2 = -buttonRows / 2;
-		System.Collections.Generic.List<Transform> list = new System.Collections.Generic.List<Transform>();
+		int column = -buttonRows / 2;
+		System.Collections.Generic.List<Transform> buttons = new System.Collections.Generic.List<Transform>();
 		foreach (Transform item in buttonsGroup)
 		{
-			list.Add(item);
+			buttons.Add(item);
 		}
 		if (sortAscending)
 		{
 			// Order comes from comparing names as strings, so "10" sorts before "2" unless names
 			// are padded.
-			list.Sort((Transform obj1, Transform obj2) => obj1.gameObject.name.CompareTo(obj2.gameObject.name));
+			buttons.Sort((Transform a, Transform b) => a.gameObject.name.CompareTo(b.gameObject.name));
 		}
 		else
 		{
-			list.Sort((Transform obj1, Transform obj2) => obj2.gameObject.name.CompareTo(obj1.gameObject.name));
+			buttons.Sort((Transform a, Transform b) => b.gameObject.name.CompareTo(a.gameObject.name));
 		}
-		foreach (Transform item2 in list)
+		foreach (Transform button in buttons)
 		{
 			float num4 = buttonSize;
 			if (!isVertical)
 			{
 				// Horizontal layout ignores buttonRows and starts at x = 0; LateUpdate shifts the
 				// group left by half the collider width.
-				item2.transform.localPosition = new Vector3(num4 / 2f + num4 * (float)num + buttonPadding * (float)num, 0f, -1f);
+				button.transform.localPosition = new Vector3(num4 / 2f + num4 * (float)buttonIndex + buttonPadding * (float)buttonIndex, 0f, -1f);
 			}
 			else
 			{
-				float num5 = 0f;
+				float x = 0f;
 				if (buttonRows > 1)
 				{
 					// Centres the columns on the group: with size 64 and padding 10, two rows give
 					// x = -42 and 42.
-					num5 = (num4 + buttonPadding * 2f) * (float)num2 + num4 / 2f + buttonPadding;
+					x = (num4 + buttonPadding * 2f) * (float)column + num4 / 2f + buttonPadding;
 				}
-				// Rows stack downward from the collider's top edge; num / buttonRows is already
+				// Rows stack downward from the collider's top edge; buttonIndex / buttonRows is already
 				// integer division.
-				item2.transform.localPosition = new Vector3(num5, colliderSize / 2f - num4 / 2f - num4 * Mathf.Floor(num / buttonRows) - buttonPadding * Mathf.Floor(num / buttonRows), -1f);
+				button.transform.localPosition = new Vector3(x, colliderSize / 2f - num4 / 2f - num4 * Mathf.Floor(buttonIndex / buttonRows) - buttonPadding * Mathf.Floor(buttonIndex / buttonRows), -1f);
 			}
-			num2++;
-			num++;
-			if (num2 >= buttonRows - buttonRows / 2)
+			column++;
+			buttonIndex++;
+			if (column >= buttonRows - buttonRows / 2)
 			{
-				num2 = -buttonRows / 2;
+				column = -buttonRows / 2;
 			}
 		}
 		UpdateButtonVisibility();
@@ -103,10 +103,10 @@ public class Rubberband_Scroller : Touchable
 
 	public void AddToClipper(Transform inTrans, exClipping inClipper)
 	{
-		exPlane component = inTrans.GetComponent<exPlane>();
-		if (component != null)
+		exPlane plane = inTrans.GetComponent<exPlane>();
+		if (plane != null)
 		{
-			inClipper.AddPlane(component);
+			inClipper.AddPlane(plane);
 		}
 		foreach (Transform item in inTrans)
 		{
@@ -213,13 +213,13 @@ public class Rubberband_Scroller : Touchable
 		// same count keeps the old size.
 		if (buttonsGroup.childCount != lastChildCount)
 		{
-			int num = 0;
+			int extraRow = 0;
 			// Rounds the row count up: 5 buttons in 2 rows gives 3 × (64 + 10) = 222.
 			if (buttonRows > 1 && buttonsGroup.childCount % buttonRows != 0)
 			{
-				num = 1;
+				extraRow = 1;
 			}
-			cButtonsSize = (buttonSize + buttonPadding) * (float)(buttonsGroup.childCount / buttonRows + num);
+			cButtonsSize = (buttonSize + buttonPadding) * (float)(buttonsGroup.childCount / buttonRows + extraRow);
 			lastChildCount = buttonsGroup.childCount;
 		}
 	}
@@ -285,26 +285,26 @@ public class Rubberband_Scroller : Touchable
 			// Overshoot fraction, capped at 1: 64 units past the edge with rubberBandDistance 128
 			// gives 0.5, and the drawn offset is eased between the edge and rubberBandDistance
 			// beyond it.
-			float num = Mathf.Min(Mathf.Abs(-cButtonsSize + colliderSize - internalPos) / rubberBandDistance, 1f);
+			float overshoot = Mathf.Min(Mathf.Abs(-cButtonsSize + colliderSize - internalPos) / rubberBandDistance, 1f);
 			if (!isVertical)
 			{
-				buttonsGroup.localPosition = new Vector3(Mathfx2.Sinerp(-cButtonsSize + colliderSize, -cButtonsSize + colliderSize - rubberBandDistance, num) - colliderSize / 2f, buttonsGroup.localPosition.y, buttonsGroup.localPosition.z);
+				buttonsGroup.localPosition = new Vector3(Mathfx2.Sinerp(-cButtonsSize + colliderSize, -cButtonsSize + colliderSize - rubberBandDistance, overshoot) - colliderSize / 2f, buttonsGroup.localPosition.y, buttonsGroup.localPosition.z);
 			}
 			else
 			{
-				buttonsGroup.localPosition = new Vector3(buttonsGroup.localPosition.x, Mathfx2.Sinerp(-cButtonsSize + colliderSize, -cButtonsSize + colliderSize - rubberBandDistance, num) * -1f, buttonsGroup.localPosition.z);
+				buttonsGroup.localPosition = new Vector3(buttonsGroup.localPosition.x, Mathfx2.Sinerp(-cButtonsSize + colliderSize, -cButtonsSize + colliderSize - rubberBandDistance, overshoot) * -1f, buttonsGroup.localPosition.z);
 			}
 		}
 		else if (internalPos > buttonPadding)
 		{
-			float num2 = Mathf.Min(Mathf.Abs(internalPos - buttonPadding) / rubberBandDistance, 1f);
+			float overshoot = Mathf.Min(Mathf.Abs(internalPos - buttonPadding) / rubberBandDistance, 1f);
 			if (!isVertical)
 			{
-				buttonsGroup.localPosition = new Vector3(Mathfx2.Sinerp(buttonPadding, buttonPadding + rubberBandDistance, num2) - colliderSize / 2f, buttonsGroup.localPosition.y, buttonsGroup.localPosition.z);
+				buttonsGroup.localPosition = new Vector3(Mathfx2.Sinerp(buttonPadding, buttonPadding + rubberBandDistance, overshoot) - colliderSize / 2f, buttonsGroup.localPosition.y, buttonsGroup.localPosition.z);
 			}
 			else
 			{
-				buttonsGroup.localPosition = new Vector3(buttonsGroup.localPosition.x, Mathfx2.Sinerp(buttonPadding, buttonPadding + rubberBandDistance, num2) * -1f, buttonsGroup.localPosition.z);
+				buttonsGroup.localPosition = new Vector3(buttonsGroup.localPosition.x, Mathfx2.Sinerp(buttonPadding, buttonPadding + rubberBandDistance, overshoot) * -1f, buttonsGroup.localPosition.z);
 			}
 		}
 		else if (!isVertical)
