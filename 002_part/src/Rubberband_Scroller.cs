@@ -70,12 +70,11 @@ public class Rubberband_Scroller : Touchable
 		}
 		foreach (Transform button in buttons)
 		{
-			float num4 = buttonSize;
 			if (!isVertical)
 			{
 				// Horizontal layout ignores buttonRows and starts at x = 0; LateUpdate shifts the
 				// group left by half the collider width.
-				button.transform.localPosition = new Vector3(num4 / 2f + num4 * (float)buttonIndex + buttonPadding * (float)buttonIndex, 0f, -1f);
+				button.transform.localPosition = new Vector3(buttonSize / 2f + buttonSize * buttonIndex + buttonPadding * buttonIndex, 0f, -1f);
 			}
 			else
 			{
@@ -84,11 +83,11 @@ public class Rubberband_Scroller : Touchable
 				{
 					// Centres the columns on the group: with size 64 and padding 10, two rows give
 					// x = -42 and 42.
-					x = (num4 + buttonPadding * 2f) * (float)column + num4 / 2f + buttonPadding;
+					x = (buttonSize + buttonPadding * 2f) * column + buttonSize / 2f + buttonPadding;
 				}
 				// Rows stack downward from the collider's top edge; buttonIndex / buttonRows is already
 				// integer division.
-				button.transform.localPosition = new Vector3(x, colliderSize / 2f - num4 / 2f - num4 * Mathf.Floor(buttonIndex / buttonRows) - buttonPadding * Mathf.Floor(buttonIndex / buttonRows), -1f);
+				button.transform.localPosition = new Vector3(x, colliderSize / 2f - buttonSize / 2f - buttonSize * Mathf.Floor(buttonIndex / buttonRows) - buttonPadding * Mathf.Floor(buttonIndex / buttonRows), -1f);
 			}
 			column++;
 			buttonIndex++;
@@ -118,7 +117,7 @@ public class Rubberband_Scroller : Touchable
 	{
 		if (spriteClipper == null)
 		{
-			spriteClipper = (GetComponent<SpriteClipper>() as SpriteClipper);
+			spriteClipper = GetComponent<SpriteClipper>();
 		}
 		if (spriteClipper != null)
 		{
@@ -126,7 +125,7 @@ public class Rubberband_Scroller : Touchable
 		}
 		if (clipper == null)
 		{
-			clipper = (GetComponent<exClipping>() as exClipping);
+			clipper = GetComponent<exClipping>();
 		}
 		if (clipper != null)
 		{
@@ -219,7 +218,7 @@ public class Rubberband_Scroller : Touchable
 			{
 				extraRow = 1;
 			}
-			cButtonsSize = (buttonSize + buttonPadding) * (float)(buttonsGroup.childCount / buttonRows + extraRow);
+			cButtonsSize = (buttonSize + buttonPadding) * (buttonsGroup.childCount / buttonRows + extraRow);
 			lastChildCount = buttonsGroup.childCount;
 		}
 	}
