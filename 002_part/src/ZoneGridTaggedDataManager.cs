@@ -54,22 +54,22 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				// The lookup keeps the element so getData can copy its current position into the
 				// saved tag later.
 				zoneGridElementLookUps[zge.guid] = zge;
-				ZoneGridTag value;
+				ZoneGridTag tag;
 				// Reuses an existing tag for the same guid, so marking a tile twice keeps one
 				// entry.
 				if (!voItems.serializableItems.ContainsKey(zge.guid))
 				{
-					value = new ZoneGridTag();
-					voItems.serializableItems[zge.guid] = value;
+					tag = new ZoneGridTag();
+					voItems.serializableItems[zge.guid] = tag;
 				}
 				else
 				{
-					value = voItems.serializableItems[zge.guid];
+					tag = voItems.serializableItems[zge.guid];
 				}
-				if (value != null)
+				if (tag != null)
 				{
-					value.guid = zge.guid;
-					voItems.serializableItems[zge.guid] = value;
+					tag.guid = zge.guid;
+					voItems.serializableItems[zge.guid] = tag;
 				}
 			}
 		}
@@ -153,12 +153,12 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 			{
 				foreach (KeyValuePair<int, ZoneGridTag> serializableItem in voItems.serializableItems)
 				{
-					ZoneGridTag value = serializableItem.Value;
+					ZoneGridTag tag = serializableItem.Value;
 					// A guid the grid no longer has finds no tile, and its mark is skipped.
-					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid.ContainsKey(value.guid) ? ZoneGrid.zoneLookupByGuid[value.guid] : null;
+					ZoneGridElement zoneGridElement = ZoneGrid.zoneLookupByGuid.ContainsKey(tag.guid) ? ZoneGrid.zoneLookupByGuid[tag.guid] : null;
 					// A mark is restored only if the tile still sits at the saved position and has
 					// not been dug, so stale marks from a changed map are ignored.
-					if (zoneGridElement != null && zoneGridElement.position.x == value.position.x && zoneGridElement.position.y == value.position.y && zoneGridElement.position.z == value.position.z && zoneGridElement.digState == DigStateEnum.Dig)
+					if (zoneGridElement != null && zoneGridElement.position.x == tag.position.x && zoneGridElement.position.y == tag.position.y && zoneGridElement.position.z == tag.position.z && zoneGridElement.digState == DigStateEnum.Dig)
 					{
 						zoneGridElement.tag_Dig = true;
 						Zone.instance.digTiles.Add(zoneGridElement);
