@@ -31,9 +31,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				}
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 	}
 
@@ -73,9 +73,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				}
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 	}
 
@@ -89,9 +89,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				parseChild((ZoneGridElement)child);
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 	}
 
@@ -108,9 +108,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				}
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 	}
 
@@ -139,9 +139,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				voItems.serializableItems = new Dictionary<int, ZoneGridTag>();
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 	}
 
@@ -166,9 +166,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				}
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 		// Runs even after an exception so colours refresh and the caller is always called back.
 		Zone.instance.UpdateTileColorsForDigTiles();
@@ -208,9 +208,9 @@ public class ZoneGridTaggedDataManager : BaseDataManager<ZoneGridTaggedList>
 				return voItems;
 			}
 		}
-		catch (Exception handleException)
+		catch (Exception ex)
 		{
-			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(handleException, this);
+			MonoSingletonNoCreate<DebugManager>.instance.handleClientException(ex, this);
 		}
 		// Null is returned only after an exception, since the list is never null once
 		// guaranteedInit has run.
