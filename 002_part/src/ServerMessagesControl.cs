@@ -91,15 +91,15 @@ public class ServerMessagesControl : MonoSingletonNoCreate<ServerMessagesControl
 								try{
 									DailyBonusControl.ShowDailyBonus(int.Parse((obj["cMm"] as Dictionary<string, object>)["cMBl"].ToString()) - 1);
                 }catch(Exception ex){ 
-                  MonoSingletonNoCreate<DebugManager>.instance.handleClientSilentlyException(ex, (MonoBehaviour) this);
+                  MonoSingletonNoCreate<DebugManager>.instance.handleClientSilentlyException(ex, this);
                 }
 							}
 							break;
 						case ClientMessageTypeEnum.MESSAGE_TYPE_SHARE_SCREEN_SHOT_BONUS:
 							if(obj["cMm"] is Dictionary<string, object> && (obj["cMm"] as Dictionary<string, object>).ContainsKey("cMBl")) {
 								int numToRedeem = int.Parse((obj["cMm"] as Dictionary<string, object>)["cMBl"].ToString());
-                GiftDef tempGiftDef = MonoSingleton<QuestData>.instance.GetGiftDefWithID("721");
-                int amount = tempGiftDef.giveStars;
+                GiftDef giftDef = MonoSingleton<QuestData>.instance.GetGiftDefWithID("721");
+                int amount = giftDef.giveStars;
 								SequentialPopupItem spi = new SequentialPopupItem();
 								spi.seqType = SequentialPopupType.StarRewardFromFacebookLike;
 								spi.value = amount;
@@ -205,8 +205,7 @@ public class ServerMessagesControl : MonoSingletonNoCreate<ServerMessagesControl
 						  break;
 						case ClientMessageTypeEnum.MESSAGE_TYPE_FACE_BOOK_SHARE_IMAGE:
 						  if(obj != null && !string.IsNullOrEmpty((string) ((Dictionary<string,object>)obj["cMm"])["cMFSiHtml"])) {
-								string fbUrl = WWW.UnEscapeURL((string) ((Dictionary<string,object>)obj["cMm"])["cMFSiHtml"]);
-								ScreenshotManager.WriteFacebookShareFile(fbUrl);
+								ScreenshotManager.WriteFacebookShareFile(WWW.UnEscapeURL((string) ((Dictionary<string,object>)obj["cMm"])["cMFSiHtml"]));
 						  }
 						  break;
 						case ClientMessageTypeEnum.MESSAGE_TYPE_SUPPORT:
