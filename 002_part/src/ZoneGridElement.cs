@@ -127,12 +127,12 @@ public void SetFXDigging(bool inEnable)
       if(fxDiggingInst == null)
          {
          // Create It
-         GameObject obj = (GameObject)UnityEngine.Object.Instantiate(
+         GameObject fxObject = (GameObject)UnityEngine.Object.Instantiate(
                               Zone.instance.fxDiggingPrefab
                               , new Vector3(position.x, -1*position.y, -0.3f)
                               , Quaternion.identity
                               );
-         fxDiggingInst = obj.GetComponent<ParticleSystem>();
+         fxDiggingInst = fxObject.GetComponent<ParticleSystem>();
          }
     
       ParticleSystem.EmissionModule emissionModule = fxDiggingInst.emission;
@@ -225,16 +225,16 @@ public void SetDigSiteColor(bool shouldMark, bool isValid)
         // Returning here keeps the colour step below from touching a null tagInst.
         return;
     }
-    Color newcolor;
+    Color newColor;
     // Until the whole tutorial is completed the marker is always green, whatever isValid says.
     if(MonoSingleton<TutorialManager>.instance.IsEntireTutorialCompleted()) {
-       newcolor = (isValid ? GREEN_TILE_COLOR : RED_TILE_COLOR);
+       newColor = (isValid ? GREEN_TILE_COLOR : RED_TILE_COLOR);
     } else {
        // Only allow digging on the select digging area during the tutorial.
-       newcolor = GREEN_TILE_COLOR;
+       newColor = GREEN_TILE_COLOR;
     }
     
-    tagInst.GetComponent<Renderer>().material.SetColor("_MainColor", newcolor);
+    tagInst.GetComponent<Renderer>().material.SetColor("_MainColor", newColor);
 }
 
 /// <summary>
