@@ -11,7 +11,6 @@ public class btn_harvest_notify_play : MonoBehaviour
 	void OnDisable()
 	{
 		animation.Rewind("btn_harvest_notify@popIn");
-		Vector3 resetScale = new Vector3(0f,0f,1f);
-		gameObject.transform.localScale = resetScale;
+		gameObject.transform.localScale = new Vector3(0f,0f,1f);
 	}
 }
