@@ -1053,9 +1053,9 @@ public class Furniture : DragObject
 		
 		Vector2 touchPos;
 		Vector3 newPos;
-		Vector3 oldPos;
-		Vector3 midPos;
-		Vector3 relocatedMidPos;
+		Vector3 tilePos;
+		Vector3 leftEdgePos;
+		Vector3 rightEdgePos;
 		
 		touchPos = GetTouchPos(false);
 
@@ -1073,34 +1073,34 @@ public class Furniture : DragObject
 		
 		Camera cam = ((Camera_Underground)MonoSingletonNoCreate<Camera_Underground>.instance).cam;
 		// Both points come from the same projection. newPos is the visible drag position, and
-		// oldPos is turned into grid coordinates for the tile checks.
+		// tilePos is turned into grid coordinates for the tile checks.
 		newPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, cam.transform.position.z*-1+zDepth));
 		newPos.y *=-1;
 
-		oldPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, cam.transform.position.z*-1+zDepth));
+		tilePos = cam.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, cam.transform.position.z*-1+zDepth));
 		
-		oldPos.y *=-1;
+		tilePos.y *=-1;
 		
 		// These are the left and right edges of the collider, padded by 0.05, used to test the
 		// tiles under both sides. Only their x is used for the lookup.
-		midPos = new Vector3(oldPos.x - ((boxCollider.size.x / 2f + 0.05f)) , oldPos.y - ((boxCollider.size.y / 2f + 0.05f)), oldPos.z);
+		leftEdgePos = new Vector3(tilePos.x - ((boxCollider.size.x / 2f + 0.05f)) , tilePos.y - ((boxCollider.size.y / 2f + 0.05f)), tilePos.z);
 		
-		relocatedMidPos = new Vector3(oldPos.x + ((boxCollider.size.x / 2f + 0.05f)) , oldPos.y + ((boxCollider.size.y / 2f + 0.05f)), oldPos.z);
+		rightEdgePos = new Vector3(tilePos.x + ((boxCollider.size.x / 2f + 0.05f)) , tilePos.y + ((boxCollider.size.y / 2f + 0.05f)), tilePos.z);
 		
 		// Adding 0.5 and casting to int rounds to the nearest tile for non-negative values.
-		oldPos.x = (int)(oldPos.x + 0.5f);
-		oldPos.y = (int)(oldPos.y + 0.5f);
+		tilePos.x = (int)(tilePos.x + 0.5f);
+		tilePos.y = (int)(tilePos.y + 0.5f);
 		
 		
-		midPos.x = (int)(midPos.x + 0.5f);
-		midPos.y = (int)(midPos.y + 0.5f);
+		leftEdgePos.x = (int)(leftEdgePos.x + 0.5f);
+		leftEdgePos.y = (int)(leftEdgePos.y + 0.5f);
 		
-		relocatedMidPos.x = (int)(relocatedMidPos.x + 0.5f);
-		relocatedMidPos.y = (int)(relocatedMidPos.y + 0.5f);
+		rightEdgePos.x = (int)(rightEdgePos.x + 0.5f);
+		rightEdgePos.y = (int)(rightEdgePos.y + 0.5f);
 		
-		ZoneGridElement relocated = zone.GetTile((int)oldPos.x,(int)oldPos.y);
-		ZoneGridElement mid = zone.GetTile((int)midPos.x,(int)oldPos.y);
-		ZoneGridElement opposite = zone.GetTile((int)relocatedMidPos.x,(int)oldPos.y);
+		ZoneGridElement centerTile = zone.GetTile((int)tilePos.x,(int)tilePos.y);
+		ZoneGridElement leftTile = zone.GetTile((int)leftEdgePos.x,(int)tilePos.y);
+		ZoneGridElement rightTile = zone.GetTile((int)rightEdgePos.x,(int)tilePos.y);
 		
 		validDragPosition = true;
 
@@ -1110,22 +1110,22 @@ public class Furniture : DragObject
 		BoundingBox furnitureBB = new BoundingBox(boxCollider.bounds.min, boxCollider.bounds.max);
 		
 		
-		if(relocated != null)
+		if(centerTile != null)
 		{
 			// A tile is rejected if the centre, left or right tile is missing, blocked or a
 			// tunnel. The left tile must also have some tile object under it.
-			if (relocated.aStarObstacle || relocated.collisionType == TileCollisionType.Tunnel || mid == null || opposite == null || (mid != null && (mid.aStarObstacle || mid.collisionType == TileCollisionType.Tunnel || (mid.tileObject == null && mid.tileObjectPretty == null)) || (opposite != null && (opposite.aStarObstacle || opposite.collisionType == TileCollisionType.Tunnel))))
+			if (centerTile.aStarObstacle || centerTile.collisionType == TileCollisionType.Tunnel || leftTile == null || rightTile == null || (leftTile != null && (leftTile.aStarObstacle || leftTile.collisionType == TileCollisionType.Tunnel || (leftTile.tileObject == null && leftTile.tileObjectPretty == null)) || (rightTile != null && (rightTile.aStarObstacle || rightTile.collisionType == TileCollisionType.Tunnel))))
 			{
 				validDragPosition = false;
 			}
 			if(!allowOnTopLevel)
 			{
 				// Rows 0 to 2 and the sky row are off limits unless the item allows the top level.
-				if(relocated.position.y <= 2)
+				if(centerTile.position.y <= 2)
 				{
 					validDragPosition = false;
 				}
-				if(relocated == zone.skyGridElement)
+				if(centerTile == zone.skyGridElement)
 				{
 					validDragPosition = false;
 				}
