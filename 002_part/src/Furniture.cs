@@ -413,7 +413,7 @@ public class Furniture : DragObject
 			trans = transform;
 			boxCollider = GetComponent<Collider>() as BoxCollider;
 			colliderBounds = boxCollider.bounds;
-			mainCamComp = (Camera_Underground)MonoSingletonNoCreate<Camera_Underground>.instance;
+			mainCamComp = MonoSingletonNoCreate<Camera_Underground>.instance;
 			
 			// The original physics flags are saved so PausePhysics can restore them.
 			if(GetComponent<Rigidbody>() != null)
@@ -1061,7 +1061,7 @@ public class Furniture : DragObject
 
 		if(!startedInDragBorder)
 		{
-			((Camera_Underground)MonoSingletonNoCreate<Camera_Underground>.instance).ProcessBorderDrag(touchPos);
+			MonoSingletonNoCreate<Camera_Underground>.instance.ProcessBorderDrag(touchPos);
 		}
 		else
 		{
@@ -1071,7 +1071,7 @@ public class Furniture : DragObject
 			}
 		}
 		
-		Camera cam = ((Camera_Underground)MonoSingletonNoCreate<Camera_Underground>.instance).cam;
+		Camera cam = MonoSingletonNoCreate<Camera_Underground>.instance.cam;
 		// Both points come from the same projection. newPos is the visible drag position, and
 		// tilePos is turned into grid coordinates for the tile checks.
 		newPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, cam.transform.position.z*-1+zDepth));
@@ -1146,7 +1146,7 @@ public class Furniture : DragObject
 				{
 					if(Vector3.Distance(obj.position, transform.position) <= 10)
 					{
-						Furniture objCompTemp = (Furniture)obj.GetComponent<Furniture>();
+						Furniture objCompTemp = obj.GetComponent<Furniture>();
 						// The overlap test is skipped only when the other item allows placement in
 						// front and this one ignores the placement limit.
 						if(!objCompTemp.allowPlacementInFront || !ignorePlacementLimit)
@@ -1471,7 +1471,7 @@ public class Furniture : DragObject
 				
 				curIntBunny.interactEnergyPerMinute = -1;
 				
-				curIntBunny.interactGemsPerMinute = (float)(itemDef.furnitureGemsGainedPerMinute * gemMult);
+				curIntBunny.interactGemsPerMinute = itemDef.furnitureGemsGainedPerMinute * gemMult;
 				
 				totalMult += gemMult;
 			}
