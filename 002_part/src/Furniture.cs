@@ -453,8 +453,7 @@ public class Furniture : DragObject
 				mineSparklyInst.SetActive(false);
 				mineSparklyInst.transform.parent = Zone.instance.hudGroup;
 
-				GameObject mineGemSpawnsInstTemp = (GameObject)GameObject.Instantiate(mineGemSpawns);
-				mineGemSpawnsInst = mineGemSpawnsInstTemp.GetComponent<MineGemSpawns>();
+				mineGemSpawnsInst = ((GameObject)GameObject.Instantiate(mineGemSpawns)).GetComponent<MineGemSpawns>();
 				mineGemSpawnsInst.transform.parent = transform;
 				mineGemSpawnsInst.transform.position = new Vector3(transform.position.x, transform.position.y - 0.37f, 3f);
 				mineGemSpawnsInstObj = mineGemSpawnsInst.gameObject;
@@ -1146,10 +1145,10 @@ public class Furniture : DragObject
 				{
 					if(Vector3.Distance(obj.position, transform.position) <= 10)
 					{
-						Furniture objCompTemp = obj.GetComponent<Furniture>();
+						Furniture otherFurniture = obj.GetComponent<Furniture>();
 						// The overlap test is skipped only when the other item allows placement in
 						// front and this one ignores the placement limit.
-						if(!objCompTemp.allowPlacementInFront || !ignorePlacementLimit)
+						if(!otherFurniture.allowPlacementInFront || !ignorePlacementLimit)
 						{
 							BoundingBox boundingBox = new BoundingBox(obj.GetComponent<Collider>().bounds.min, obj.GetComponent<Collider>().bounds.max);
 						
@@ -1424,8 +1423,7 @@ public class Furniture : DragObject
 				continue;
 			}
 			
-			float result = EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(deltaTimeIn, this, curIntBunny.breedSpeciesDef.energyGainPerMinute);
-			curIntBunny.AddEnergy(result);
+			curIntBunny.AddEnergy(EnergyCalculations.calculateAmountOfEnergyTransferredFromSeconds(deltaTimeIn, this, curIntBunny.breedSpeciesDef.energyGainPerMinute));
 		}
 	}
 
@@ -2132,16 +2130,14 @@ public class Furniture : DragObject
 			
 			if(!MonoSingleton<QuestData>.instance.IsQuestComplete("255"))
 			{
-				QuestDef tempQuestDef = MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("255");
-				tempQuestDef.CompleteQuest();
+				MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("255").CompleteQuest();
 			}
 			
 			if(!MonoSingleton<QuestData>.instance.IsQuestComplete("256"))
 			{
 				MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem( new SequentialPopupItem() {seqType = SequentialPopupType.TutorialDialog, dialogText = LocalizationData.GetString("4465")}, false);
 				MonoSingleton<SequentialPopupManager>.instance.QueuePopupItem( new SequentialPopupItem() {seqType = SequentialPopupType.TutorialDialog, dialogText = LocalizationData.GetString("4466")}, false);
-				QuestDef tempQuestDef = MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("256");
-				tempQuestDef.CompleteQuest();
+				MonoSingleton<QuestData>.instance.GetQuestDefWithDefID("256").CompleteQuest();
 			}
 		}	
 		
