@@ -421,7 +421,7 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 		}
 		foreach (GridChunk gc in chunks)
 		{
-			Mesh mesh1 = new Mesh();
+			Mesh chunkMesh = new Mesh();
 
 			Vector3[] corners = new Vector3[4];
 			int totalDist = gc.end - gc.start;
@@ -454,26 +454,26 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			corners2d[2] = new Vector2( dimension * gc.start + dimension * totalDist, dimension * remainingRows + dimension - 0.0005f);
 			corners2d[3] = new Vector2( dimension * gc.start + dimension * totalDist, dimension * remainingRows + 0.0005f);
 
-			mesh1.vertices = corners;
-			mesh1.triangles = tris;
-			mesh1.uv = corners2d;					
-			mesh1.RecalculateBounds();
+			chunkMesh.vertices = corners;
+			chunkMesh.triangles = tris;
+			chunkMesh.uv = corners2d;					
+			chunkMesh.RecalculateBounds();
 			
-			GameObject mesh1Obj = new GameObject();
-			mesh1Obj.transform.parent = Zone.instance.gridBackgroundChunksGroup;
-			mesh1Obj.transform.position = new Vector3(0, inRow * -1, 0.0f);
+			GameObject chunkObj = new GameObject();
+			chunkObj.transform.parent = Zone.instance.gridBackgroundChunksGroup;
+			chunkObj.transform.position = new Vector3(0, inRow * -1, 0.0f);
 
-			mesh1Obj.name = "Chunk";
-			MeshFilter mf1 = mesh1Obj.AddComponent<MeshFilter>();
-			MeshRenderer mr1 = mesh1Obj.AddComponent<MeshRenderer>();
-			mf1.mesh = mesh1;
+			chunkObj.name = "Chunk";
+			MeshFilter chunkFilter = chunkObj.AddComponent<MeshFilter>();
+			MeshRenderer chunkRenderer = chunkObj.AddComponent<MeshRenderer>();
+			chunkFilter.mesh = chunkMesh;
 
 			// Every 8 grid rows share one layer material, so row 17 uses layers[2].
 			int layerId = inRow / 8;
-			mr1.sharedMaterial = Zone.instance.layers[ layerId ].mat;
+			chunkRenderer.sharedMaterial = Zone.instance.layers[ layerId ].mat;
 
-			gridObjectList.Add(mesh1Obj);
-			meshList.Add(mesh1);
+			gridObjectList.Add(chunkObj);
+			meshList.Add(chunkMesh);
 		}
 
 		int indexForGridRowObjects = -1;
@@ -495,13 +495,13 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 		Mesh digMesh = gridDigRowMeshes[indexForGridRowObjects];
 		// Each tile takes 8 vertex colors, so tile i sets entries i*8 to i*8+7 and the row mesh
 		// needs gridSizeX*8 vertices.
-		Color[] color1 = new Color[digMesh.vertexCount];
+		Color[] digColors = new Color[digMesh.vertexCount];
 		Mesh wallpaperMesh = gridWallpaperRowMeshes[indexForGridRowObjects];
-		Color[] color2 = new Color[wallpaperMesh.vertexCount];
+		Color[] wallpaperColors = new Color[wallpaperMesh.vertexCount];
 		Mesh floorMesh = gridFloorRowMeshes[indexForGridRowObjects];
-		Color[] color4 = new Color[floorMesh.vertexCount];
+		Color[] floorColors = new Color[floorMesh.vertexCount];
 		Mesh fillMesh = gridFillRowMeshes[indexForGridRowObjects];
-		Color[] color3 = new Color[fillMesh.vertexCount];
+		Color[] fillColors = new Color[fillMesh.vertexCount];
 
 		for ( int i = 0; i < Zone.instance.gridSizeX; i++ )
 		{
@@ -511,14 +511,14 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color2[j+i*8] = new Color(1,1,1,0.25f);
+					wallpaperColors[j+i*8] = new Color(1,1,1,0.25f);
 				}
 			}
 			else 
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color2[j+i*8] = new Color(1,1,1,0);
+					wallpaperColors[j+i*8] = new Color(1,1,1,0);
 				}
 			}
 			
@@ -526,14 +526,14 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color4[j+i*8] = new Color(1,1,1,0.25f);
+					floorColors[j+i*8] = new Color(1,1,1,0.25f);
 				}
 			}
 			else 
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color4[j+i*8] = new Color(1,1,1,0);
+					floorColors[j+i*8] = new Color(1,1,1,0);
 				}
 			}
 
@@ -541,14 +541,14 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color2[j+i*8] = new Color(1,1,1,0.25f);
+					wallpaperColors[j+i*8] = new Color(1,1,1,0.25f);
 				}
 			}
 			else 
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					color2[j+i*8] = new Color(1,1,1,0);
+					wallpaperColors[j+i*8] = new Color(1,1,1,0);
 				}
 			}
 
@@ -561,22 +561,22 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 				{
 					for ( int j= 0; j < 8; j++)
 					{
-						color1[j+i*8] = new Color(1,1,1,0.5f);
-						color3[j+i*8] = new Color(1,1,1,0);
+						digColors[j+i*8] = new Color(1,1,1,0.5f);
+						fillColors[j+i*8] = new Color(1,1,1,0);
 					}
 				}
 				else
 				{
 					for ( int j= 0; j < 8; j++)
 					{
-						color1[j+i*8] = new Color(1,1,1,0);
+						digColors[j+i*8] = new Color(1,1,1,0);
 						if (ele.allowFilling)
 						{
-							color3[j+i*8] = new Color(1,1,1,0.5f);
+							fillColors[j+i*8] = new Color(1,1,1,0.5f);
 						}
 						else
 						{
-							color3[j+i*8] = new Color(1,1,1,0f);
+							fillColors[j+i*8] = new Color(1,1,1,0f);
 						}
 					}
 				}
@@ -585,15 +585,15 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 			{
 				for ( int j= 0; j < 8; j++)
 				{
-					color1[j+i*8] = new Color(1,1,1,0);
-					color3[j+i*8] = new Color(1,1,1,0);
+					digColors[j+i*8] = new Color(1,1,1,0);
+					fillColors[j+i*8] = new Color(1,1,1,0);
 				}
 			}
 
 		}
-		digMesh.colors = color1;
-		wallpaperMesh.colors = color2;
-		floorMesh.colors = color4;
-		fillMesh.colors = color3;
+		digMesh.colors = digColors;
+		wallpaperMesh.colors = wallpaperColors;
+		floorMesh.colors = floorColors;
+		fillMesh.colors = fillColors;
 	}
 }
