@@ -283,22 +283,22 @@ public class FurnitureDataManager : BaseDataManager<FurnitureStateList>
             {
                 if (serializableItems.ContainsKey(deltaGuid) && serializableItems[deltaGuid].getTarget() != null)
                 {
-                    Furniture tfunitem = (Furniture)serializableItems[deltaGuid].getTarget();
-                    if (tfunitem != null)
+                    Furniture tFurn = (Furniture)serializableItems[deltaGuid].getTarget();
+                    if (tFurn != null)
                     {
                         switch (fieldKey)
                         {
                             case "tilePos":
                                 response["type"] = typeof(Vector3);
-                                response["value"] = tfunitem.transform.position;
+                                response["value"] = tFurn.transform.position;
                                 break;
                             case "rotation":
                                 response["type"] = typeof(Quaternion);
-                                response["value"] = tfunitem.transform.rotation;
+                                response["value"] = tFurn.transform.rotation;
                                 break;
                             case "furnitureDefID":
                                 response["type"] = typeof(int);
-                                response["value"] = tfunitem.itemDef.defID;
+                                response["value"] = tFurn.itemDef.defID;
                                 break;
                             default:
                                 // Thrown for any key not handled above; the catch below reports it
