@@ -291,68 +291,52 @@ public class GridSelectManager : MonoSingleton<GridSelectManager>
 				for ( int i = 0; i < MAX_ROWS_IN_VIEW; i++ )
 				{
 					//turn on grid objects
-					GameObject digRowInstObj = gridDigRowInstObjs[i];
-					digRowInstObj.SetActive (true);	
+					gridDigRowInstObjs[i].SetActive (true);
 
-					GameObject wallpaperRowInstObj = gridWallpaperRowInstObjs[i];
-					wallpaperRowInstObj.SetActive (false);
+					gridWallpaperRowInstObjs[i].SetActive (false);
 
-					GameObject floorRowInstObj = gridFloorRowInstObjs[i];
-					floorRowInstObj.SetActive (false);
+					gridFloorRowInstObjs[i].SetActive (false);
 
-					GameObject fillRowInstObj = gridFillRowInstObjs[i];
-					fillRowInstObj.SetActive (false);
+					gridFillRowInstObjs[i].SetActive (false);
 				}
 				break;
 			case InteractMode.Fill:
 				for ( int i = 0; i < MAX_ROWS_IN_VIEW; i++ )
 				{
 					//turn on grid objects
-					GameObject digRowInstObj = gridDigRowInstObjs[i];
-					digRowInstObj.SetActive (false);
+					gridDigRowInstObjs[i].SetActive (false);
 
-					GameObject wallpaperRowInstObj = gridWallpaperRowInstObjs[i];
-					wallpaperRowInstObj.SetActive (false);
+					gridWallpaperRowInstObjs[i].SetActive (false);
 
-					GameObject floorRowInstObj = gridFloorRowInstObjs[i];
-					floorRowInstObj.SetActive (false);
+					gridFloorRowInstObjs[i].SetActive (false);
 
-					GameObject fillRowInstObj = gridFillRowInstObjs[i];
-					fillRowInstObj.SetActive (true);
+					gridFillRowInstObjs[i].SetActive (true);
 				}
 				break;
 			case InteractMode.Wallpaper:
 				for ( int i = 0; i < MAX_ROWS_IN_VIEW; i++ )
 				{
 					//turn on grid objects
-					GameObject digRowInstObj = gridDigRowInstObjs[i];
-					digRowInstObj.SetActive (false);
+					gridDigRowInstObjs[i].SetActive (false);
 
-					GameObject wallpaperRowInstObj = gridWallpaperRowInstObjs[i];
-					wallpaperRowInstObj.SetActive (true);
+					gridWallpaperRowInstObjs[i].SetActive (true);
 
-					GameObject floorRowInstObj = gridFloorRowInstObjs[i];
-					floorRowInstObj.SetActive (false);
+					gridFloorRowInstObjs[i].SetActive (false);
 
-					GameObject fillRowInstObj = gridFillRowInstObjs[i];
-					fillRowInstObj.SetActive (false);
+					gridFillRowInstObjs[i].SetActive (false);
 				}
 				break;
 			case InteractMode.Floor:
 				for ( int i = 0; i < MAX_ROWS_IN_VIEW; i++ )
 				{
 					//turn on grid objects
-					GameObject digRowInstObj = gridDigRowInstObjs[i];
-					digRowInstObj.SetActive (false);
+					gridDigRowInstObjs[i].SetActive (false);
 
-					GameObject wallpaperRowInstObj = gridWallpaperRowInstObjs[i];
-					wallpaperRowInstObj.SetActive (false);
+					gridWallpaperRowInstObjs[i].SetActive (false);
 
-					GameObject floorRowInstObj = gridFloorRowInstObjs[i];
-					floorRowInstObj.SetActive (true);
+					gridFloorRowInstObjs[i].SetActive (true);
 
-					GameObject fillRowInstObj = gridFillRowInstObjs[i];
-					fillRowInstObj.SetActive (false);
+					gridFillRowInstObjs[i].SetActive (false);
 				}
 				break;
 		}
