@@ -1999,7 +1999,7 @@ public class Furniture : DragObject
 		// from claiming it.
 		Vector2 rightTilePos = new Vector2(colliderBounds.max.x + 0.5f, (colliderBounds.min.y+0.2f)*-1 + 0.5f);
 		
-		bool newDigState = !IsInteracting();
+		bool allowFilling = !IsInteracting();
 		
 		for(int x = (int) leftTilePos.x; x <= (int) rightTilePos.x; x++)
 		{
@@ -2008,7 +2008,7 @@ public class Furniture : DragObject
 				ZoneGridElement curElement = zone.GetTile(x,y);
 				if(curElement != null)
 				{
-					curElement.allowFilling = newDigState;
+					curElement.allowFilling = allowFilling;
 					MonoSingleton<GridSelectManager>.instance.UpdateRow((int)curElement.position.y);
 				}
 			}
