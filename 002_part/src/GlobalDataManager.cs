@@ -85,9 +85,9 @@ public class GlobalDataManager : BaseDataManager<GlobalState>
 		voItems.gameData.guidControl = MonoSingletonNoCreate<NetworkControl>.instance.guidControl.state;
 		if (Zone.instance != null)
 		{
-			FurnitureDataManager furniture = FurnitureDataControl.instance.dataManager;
-			voItems.gameData.furnitureList = (FurnitureStateList)furniture.getData(skipParseChildren);
-			voItems.gameData.danceFloorList = (DanceFloorStateList)furniture.getDanceFloorData();
+			FurnitureDataManager furnitureData = FurnitureDataControl.instance.dataManager;
+			voItems.gameData.furnitureList = (FurnitureStateList)furnitureData.getData(skipParseChildren);
+			voItems.gameData.danceFloorList = (DanceFloorStateList)furnitureData.getDanceFloorData();
 			voItems.gameData.eggList = (EggStateList)EggDataControl.instance.dataManager.getData(skipParseChildren);
 			voItems.gameData.zoneList = (ZoneGridStateList)zoneDataManager.getData(skipParseChildren);
 			voItems.gameData.plantPatchList = (PlantPatchStateList)plantPatchDataManager.getData(skipParseChildren);
