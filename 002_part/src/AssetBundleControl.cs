@@ -58,14 +58,14 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 
 	private void gotNewAssetVersionsFromServer(object dataObj=null, string binary="")
 	{
-		Dictionary<string, object> innerDict = (Dictionary<string, object>)dataObj;
-		if (innerDict.ContainsKey("aV"))
+		Dictionary<string, object> reply = (Dictionary<string, object>)dataObj;
+		if (reply.ContainsKey("aV"))
 		{
 			Dictionary<string, string> newVersions = new Dictionary<string, string>();
 
 			// Server keys are short codes translated to bundle names. An unknown code becomes the
 			// empty string, so several unknown codes overwrite one another.
-			foreach(KeyValuePair<string, object> keyPair in innerDict["aV"] as Dictionary<string, object>)
+			foreach(KeyValuePair<string, object> keyPair in reply["aV"] as Dictionary<string, object>)
 			{
 				string key = MonoSingleton<AssetBundleControl>.instance.translateAssetName(keyPair.Key.ToString());
 				// The value becomes name plus version, for example "CSVCharts" plus "12" gives
@@ -326,14 +326,14 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 		_assetVersions = inAssetVersions;
 
 		List<string> saveList = new List<string>();
-		foreach (AssetBundleItem cAssetItem in bundleList)
+		foreach (AssetBundleItem cAssetBundleItem in bundleList)
 		{
-			if (inAssetVersions.ContainsKey(cAssetItem.name))
+			if (inAssetVersions.ContainsKey(cAssetBundleItem.name))
 			{
-				if (inAssetVersions[cAssetItem.name] != "0")
+				if (inAssetVersions[cAssetBundleItem.name] != "0")
 				{
-					cAssetItem.fileName = inAssetVersions[cAssetItem.name];
-					saveList.Add(cAssetItem.name + "=" + cAssetItem.fileName);
+					cAssetBundleItem.fileName = inAssetVersions[cAssetBundleItem.name];
+					saveList.Add(cAssetBundleItem.name + "=" + cAssetBundleItem.fileName);
 				}
 			}
 		}
