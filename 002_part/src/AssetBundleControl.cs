@@ -51,9 +51,7 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 
 	public void updateAssetVersionNumbersFromServer()
 	{
-		delegateNetworkData networkCallBack = gotNewAssetVersionsFromServer;
-		delegateNetworkData failCallBack = gotNewAssetVersionsFromServerFail;
-		MonoSingletonNoCreate<NetworkControl>.instance.reloadAssetBundles(networkCallBack, failCallBack);
+		MonoSingletonNoCreate<NetworkControl>.instance.reloadAssetBundles(gotNewAssetVersionsFromServer, gotNewAssetVersionsFromServerFail);
 	}
 
 	private void gotNewAssetVersionsFromServer(object dataObj=null, string binary="")
@@ -169,8 +167,7 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 				// Clips already handed out stay with their items; a later pass has none to give.
 				if (cAssetItem.targetAudioClipControllerID != string.Empty && cAssetItem.loadedAudioClipAsset != null)
 				{
-					AudioController audioController = null;
-					audioController = SingletonMonoBehaviour<AudioController>.Instance;
+					AudioController audioController = SingletonMonoBehaviour<AudioController>.Instance;
 
 					if(audioController != null)
 					{
