@@ -34,8 +34,7 @@ public class Button_QuestItem : Button_RubberBandBase
 
                     // The quest log popup rebuilds its buttons so the row order and state follow
                     // the refreshed active quest list.
-                    Popup_Quest_Items questPopup = (Popup_Quest_Items)HUDManager.instance.GetPopupPrefabWithName( "Quest_Log" );
-                    questPopup.RefreshQuestButtons();
+                    ((Popup_Quest_Items)HUDManager.instance.GetPopupPrefabWithName( "Quest_Log" )).RefreshQuestButtons();
                 }
                 break;
 
@@ -43,8 +42,7 @@ public class Button_QuestItem : Button_RubberBandBase
                 questDef.CollectReward();
                 MonoSingleton<QuestData>.instance.RefreshActiveQuests();
 
-                Popup_Quest_Items questPopup2 = (Popup_Quest_Items)HUDManager.instance.GetPopupPrefabWithName( "Quest_Log" );
-                questPopup2.RefreshQuestButtons();
+                ((Popup_Quest_Items)HUDManager.instance.GetPopupPrefabWithName( "Quest_Log" )).RefreshQuestButtons();
 
                 break;
         }
@@ -107,9 +105,6 @@ public class Button_QuestItem : Button_RubberBandBase
 
         for( int i = 0; i < 4; ++i )
         {
-            int reqIndex;
-            reqIndex = i;
-
             // Fewer than four required sub-quests leaves the remaining slots hidden.
             if( i >= questDef.requiredSubQuests.Length )
             {
@@ -132,19 +127,19 @@ public class Button_QuestItem : Button_RubberBandBase
                 continue;
             }
 
-            groupReqs[reqIndex].SetActive( true );
+            groupReqs[i].SetActive( true );
 
             // The larger of the plain counter and the per-GUID count is shown, e.g. progress 2
             // with 3 GUIDs gives "3/5" for a quantity of 5.
-            countReqs[reqIndex].text = Mathf.Max( reqDef.progress, reqDef.progressByGUID.Count ) + "/" + reqDef.requiredQuantity;
+            countReqs[i].text = Mathf.Max( reqDef.progress, reqDef.progressByGUID.Count ) + "/" + reqDef.requiredQuantity;
 
             if( reqDef.isCompleted )
             {
-                checkReqs[reqIndex].SetActive( true );
+                checkReqs[i].SetActive( true );
             }
             else
             {
-                checkReqs[reqIndex].SetActive( false );
+                checkReqs[i].SetActive( false );
             }
 
             // Furniture icons need the mask shader and a matching "_alpha" texture so the tint
@@ -154,25 +149,25 @@ public class Button_QuestItem : Button_RubberBandBase
                 if( reqDef.iconFurnitureColorID != "-1" )
                 {
                     FurnitureColorDef furnDef = MonoSingleton<ItemData>.instance.GetFurnitureColorDefWithID( reqDef.iconFurnitureColorID );
-                    iconReqs[reqIndex].useColor = furnDef.color;
+                    iconReqs[i].useColor = furnDef.color;
                 }
                 else
                 {
-                    iconReqs[reqIndex].useColor = Color.white;
+                    iconReqs[i].useColor = Color.white;
                 }
 
-                iconReqs[reqIndex].useShader = Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Mask Color Tint) (Clipping)" );
-                iconReqs[reqIndex].SetTextureAndReload( reqDef.iconName, reqDef.iconName + "_alpha" );
+                iconReqs[i].useShader = Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Mask Color Tint) (Clipping)" );
+                iconReqs[i].SetTextureAndReload( reqDef.iconName, reqDef.iconName + "_alpha" );
             }
             else
             {
-                iconReqs[reqIndex].useShader = Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Vertex Tint) (Clipping)" );
-                iconReqs[reqIndex].useColor = Color.white;
-                iconReqs[reqIndex].SetTextureAndReload( reqDef.iconName, string.Empty );
+                iconReqs[i].useShader = Shader.Find( "SBI Mobile/Transparent/Diffuse (Alpha) (Vertex Tint) (Clipping)" );
+                iconReqs[i].useColor = Color.white;
+                iconReqs[i].SetTextureAndReload( reqDef.iconName, string.Empty );
             }
 
             // Icon scale is a multiplier of a 64-unit base, e.g. 1.5 gives 96 on every axis.
-            iconReqs[reqIndex].transform.localScale = new Vector3( reqDef.iconScale * 64, reqDef.iconScale * 64, reqDef.iconScale * 64 );
+            iconReqs[i].transform.localScale = new Vector3( reqDef.iconScale * 64, reqDef.iconScale * 64, reqDef.iconScale * 64 );
         }
     }
 
