@@ -51,14 +51,14 @@ public class Button_BunnyCollection : Button_RubberBandBase
 
 
 
-		float number = CountData.instance.GetCount(itemDef.bunnySpeciesID, CountType.BunnyOwned);
+		float ownedCount = CountData.instance.GetCount(itemDef.bunnySpeciesID, CountType.BunnyOwned);
 
 		
 
-		labelOwnedNumber.text = string.Empty + number;
+		labelOwnedNumber.text = string.Empty + ownedCount;
 
 		// A count of zero hides the species name and shows the unknown icon.
-		if (number == 0)
+		if (ownedCount == 0)
 
 		{
 
