@@ -84,9 +84,7 @@ public class AsyncTcpClient
 
 	public void Write(string data)
 	{
-		var buffer = Encoding.GetBytes(data);
-
-		Write(buffer);
+		Write(Encoding.GetBytes(data));
 	}
 
 	public void Write(byte[] bytes)
@@ -99,8 +97,7 @@ public class AsyncTcpClient
 
 	private void WriteCallback(IAsyncResult result)
 	{
-		var stream = tcpClient.GetStream();
-		stream.EndWrite(result);
+		tcpClient.GetStream().EndWrite(result);
 		Debug.Log("***^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^ end writer!");
 	}
 
