@@ -65,7 +65,7 @@ public class AssetBundleControl : MonoSingleton<AssetBundleControl>
 			// empty string, so several unknown codes overwrite one another.
 			foreach(KeyValuePair<string, object> keyPair in reply["aV"] as Dictionary<string, object>)
 			{
-				string key = MonoSingleton<AssetBundleControl>.instance.translateAssetName(keyPair.Key.ToString());
+				string key = MonoSingleton<AssetBundleControl>.instance.translateAssetName(keyPair.Key);
 				// The value becomes name plus version, for example "CSVCharts" plus "12" gives
 				// "CSVCharts12"; reloadVersions later strips the name to read 12.
 				newVersions[key] = key + string.Empty + keyPair.Value.ToString();
