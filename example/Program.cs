@@ -12,7 +12,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string charts = Path.Combine(FindRepositoryRoot(), "002_part", "charts");
+		string charts = Path.Combine(FindRepositoryRoot(), "charts");
 		GameServer server = new GameServer(charts);
 		server.Start();
 		Console.WriteLine("Game server stand-in: " + server.GatewayUrl);

@@ -24,7 +24,7 @@ public static class GameStart
 		{
 			if (_server == null)
 			{
-				_server = new GameServer(Path.Combine(RepositoryRoot(), "002_part", "charts"));
+				_server = new GameServer(Path.Combine(RepositoryRoot(), "charts"));
 				_server.Log = null;
 				_server.Start();
 			}

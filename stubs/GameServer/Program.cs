@@ -19,12 +19,12 @@ namespace StandIn
 			Thread.Sleep(Timeout.Infinite);
 		}
 
-		// The nearest 002_part/charts at or above the folder.
+		// The nearest charts folder at or above the folder.
 		static string FindCharts(string folder)
 		{
 			for (DirectoryInfo d = new DirectoryInfo(folder); d != null; d = d.Parent)
 			{
-				string charts = Path.Combine(d.FullName, "002_part", "charts");
+				string charts = Path.Combine(d.FullName, "charts");
 				if (Directory.Exists(charts))
 					return charts;
 			}
