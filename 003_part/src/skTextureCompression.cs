@@ -8,9 +8,8 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     /// Writes no fields, so an accepted object always serializes to an empty message.
     /// </summary>
     private static void Write(object obj, global::ProtoBuf.ProtoWriter dest) {
-        // The null-coalescing form reduces to obj.GetType(), so a null obj throws
-        // NullReferenceException here rather than writing nothing.
-        var actual = (null as object ?? obj).GetType();
+        // A null obj throws NullReferenceException here rather than writing nothing.
+        var actual = obj.GetType();
         // The check is for the exact type, so a subclass is rejected, not written as its base
         // type. With key 0 any value other than a plain object instance throws.
         if (actual != typeof(object)) {
@@ -47,7 +46,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     /// no fields written.
     /// </summary>
     private static void Write(global::skCollisionDetectors.LocalState obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.LocalState ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.LocalState)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.LocalState), actual);
         }
@@ -72,7 +71,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.CDNParser obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.CDNParser ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.CDNParser)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.CDNParser), actual);
         }
@@ -93,7 +92,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.SocialIdentity obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.SocialIdentity ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.SocialIdentity)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.SocialIdentity), actual);
         }
@@ -114,7 +113,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.SocialDeviceIdentity obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.SocialDeviceIdentity ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.SocialDeviceIdentity)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.SocialDeviceIdentity), actual);
         }
@@ -135,7 +134,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.SocialTTIdentity obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.SocialTTIdentity ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.SocialTTIdentity)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.SocialTTIdentity), actual);
         }
@@ -156,7 +155,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.SocialTTDeviceIdentity obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.SocialTTDeviceIdentity ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.SocialTTDeviceIdentity)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.SocialTTDeviceIdentity), actual);
         }
@@ -177,7 +176,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.StarUp obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.StarUp ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.StarUp)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.StarUp), actual);
         }
@@ -198,7 +197,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
     private static void Write(global::skCollisionDetectors.StarDown obj, global::ProtoBuf.ProtoWriter dest) {
-        var actual = (null as global::skCollisionDetectors.StarDown ?? obj).GetType();
+        var actual = obj.GetType();
         if (actual != typeof(global::skCollisionDetectors.StarDown)) {
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::skCollisionDetectors.StarDown), actual);
         }
@@ -221,7 +220,7 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     protected override int GetKeyImpl(System.Type type) {
         // Array.IndexOf returns -1 for a type not in knownTypes, so an unknown type gets key -1,
         // which neither switch handles.
-        return global::System.Array.IndexOf(this.knownTypes, (object)type);
+        return global::System.Array.IndexOf(this.knownTypes, type);
     }
     /// <summary>
     /// The key comes from GetKeyImpl. A value that does not match the key's type throws
@@ -231,31 +230,31 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest) {
         switch (key) {
             case 0:
-            skTextureCompression.Write(value, dest);
+            Write(value, dest);
             break;
             case 1:
-            skTextureCompression.Write((global::skCollisionDetectors.LocalState)value, dest);
+            Write((global::skCollisionDetectors.LocalState)value, dest);
             break;
             case 2:
-            skTextureCompression.Write((global::skCollisionDetectors.CDNParser)value, dest);
+            Write((global::skCollisionDetectors.CDNParser)value, dest);
             break;
             case 3:
-            skTextureCompression.Write((global::skCollisionDetectors.SocialIdentity)value, dest);
+            Write((global::skCollisionDetectors.SocialIdentity)value, dest);
             break;
             case 4:
-            skTextureCompression.Write((global::skCollisionDetectors.SocialDeviceIdentity)value, dest);
+            Write((global::skCollisionDetectors.SocialDeviceIdentity)value, dest);
             break;
             case 5:
-            skTextureCompression.Write((global::skCollisionDetectors.SocialTTIdentity)value, dest);
+            Write((global::skCollisionDetectors.SocialTTIdentity)value, dest);
             break;
             case 6:
-            skTextureCompression.Write((global::skCollisionDetectors.SocialTTDeviceIdentity)value, dest);
+            Write((global::skCollisionDetectors.SocialTTDeviceIdentity)value, dest);
             break;
             case 7:
-            skTextureCompression.Write((global::skCollisionDetectors.StarUp)value, dest);
+            Write((global::skCollisionDetectors.StarUp)value, dest);
             break;
             case 8:
-            skTextureCompression.Write((global::skCollisionDetectors.StarDown)value, dest);
+            Write((global::skCollisionDetectors.StarDown)value, dest);
             break;
         }
     }
@@ -266,23 +265,23 @@ public sealed class skTextureCompression : global::ProtoBuf.Meta.TypeModel {
     protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
         switch (key) {
             case 0:
-            return skTextureCompression.Read(value, source);
+            return Read(value, source);
             case 1:
-            return skTextureCompression.Read((global::skCollisionDetectors.LocalState)value, source);
+            return Read((global::skCollisionDetectors.LocalState)value, source);
             case 2:
-            return skTextureCompression.Read((global::skCollisionDetectors.CDNParser)value, source);
+            return Read((global::skCollisionDetectors.CDNParser)value, source);
             case 3:
-            return skTextureCompression.Read((global::skCollisionDetectors.SocialIdentity)value, source);
+            return Read((global::skCollisionDetectors.SocialIdentity)value, source);
             case 4:
-            return skTextureCompression.Read((global::skCollisionDetectors.SocialDeviceIdentity)value, source);
+            return Read((global::skCollisionDetectors.SocialDeviceIdentity)value, source);
             case 5:
-            return skTextureCompression.Read((global::skCollisionDetectors.SocialTTIdentity)value, source);
+            return Read((global::skCollisionDetectors.SocialTTIdentity)value, source);
             case 6:
-            return skTextureCompression.Read((global::skCollisionDetectors.SocialTTDeviceIdentity)value, source);
+            return Read((global::skCollisionDetectors.SocialTTDeviceIdentity)value, source);
             case 7:
-            return skTextureCompression.Read((global::skCollisionDetectors.StarUp)value, source);
+            return Read((global::skCollisionDetectors.StarUp)value, source);
             case 8:
-            return skTextureCompression.Read((global::skCollisionDetectors.StarDown)value, source);
+            return Read((global::skCollisionDetectors.StarDown)value, source);
         }
         // Reached only for keys outside 0 to 8, such as -1 for an unknown type.
         return null;
