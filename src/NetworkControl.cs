@@ -133,13 +133,13 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				}
 				if (command == "sd" || command == "ap" || command == "ali" || command == "lSocAcc")
 				{
-					Hashtable hashtable = new Hashtable();
-					hashtable["pdL"] = PlayerData.instance.level;
-					hashtable["pdS"] = PlayerData.instance.stars;
-					hashtable["pdG"] = PlayerData.instance.gems;
-					hashtable["pdE"] = PlayerData.instance.experience;
-					hashtable["pdT"] = MonoSingleton<TutorialManager>.instance.GetTutorialStateInt();
-					dataObj["pdO"] = hashtable;
+					Hashtable playerData = new Hashtable();
+					playerData["pdL"] = PlayerData.instance.level;
+					playerData["pdS"] = PlayerData.instance.stars;
+					playerData["pdG"] = PlayerData.instance.gems;
+					playerData["pdE"] = PlayerData.instance.experience;
+					playerData["pdT"] = MonoSingleton<TutorialManager>.instance.GetTutorialStateInt();
+					dataObj["pdO"] = playerData;
 				}
 				if (command == "sde")
 				{
@@ -251,7 +251,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 		{
 			try
 			{
-				Hashtable hashtable = new Hashtable();
+				Hashtable reply = new Hashtable();
 				// Replies are "key=value" pairs joined by "&"; a literal "=" inside a key or value
 				// arrives as ":EQUALS:".
 				foreach (string pair in www.text.Split('&'))
@@ -281,32 +281,32 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 					{
 						splitPair[1] = splitPair[1].Replace(":EQUALS:", "=");
 					}
-					hashtable[splitPair[0]] = splitPair[1];
+					reply[splitPair[0]] = splitPair[1];
 					if (splitPair[0] == "qId")
 					{
 						// qId is stored as an int so it matches the int key used when the callback
 						// was saved.
-						hashtable[splitPair[0]] = int.Parse(hashtable[splitPair[0]].ToString());
+						reply[splitPair[0]] = int.Parse(reply[splitPair[0]].ToString());
 					}
 				}
-				if (hashtable != null)
+				if (reply != null)
 				{
-					if (hashtable.ContainsKey("fc2cSs") && hashtable["fc2cSs"] != null && hashtable["fc2cSs"].ToString() == "true")
+					if (reply.ContainsKey("fc2cSs") && reply["fc2cSs"] != null && reply["fc2cSs"].ToString() == "true")
 					{
 						MonoSingleton<DataStateControl>.instance.forceChooseServerState = true;
 					}
-					if (hashtable.ContainsKey("cM") && hashtable["cM"] != null)
+					if (reply.ContainsKey("cM") && reply["cM"] != null)
 					{
-						object message = MiniJSON.Json.Deserialize(hashtable["cM"].ToString());
+						object message = MiniJSON.Json.Deserialize(reply["cM"].ToString());
 						if (message is List<object> && (message as List<object>).Count > 0)
 						{
 							MonoSingletonNoCreate<ServerMessagesControl>.instance.queueClientMessages(message as List<object>);
 							MonoSingletonNoCreate<ServerMessagesControl>.instance.RequestParseMessages(null, true);
 						}
 					}
-					if (UserControl.IsMyDen && hashtable.ContainsKey("idSAccs") && hashtable["idSAccs"] != null)
+					if (UserControl.IsMyDen && reply.ContainsKey("idSAccs") && reply["idSAccs"] != null)
 					{
-						object identities = MiniJSON.Json.Deserialize(hashtable["idSAccs"].ToString());
+						object identities = MiniJSON.Json.Deserialize(reply["idSAccs"].ToString());
 						if (identities is List<object>)
 						{
 							UserControl.ProcessServerSocialIdentities(identities as List<object>);
@@ -315,27 +315,27 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 				}
 				// A reply with no qId looks up a null key, which throws and falls into the server
 				// error path.
-				if (queryCallBack[hashtable["qId"]] != null)
+				if (queryCallBack[reply["qId"]] != null)
 				{
 					object replyData = null;
 					// A "j" field is JSON-decoded; otherwise the raw pair table is passed to the
 					// callback.
-					if (hashtable["j"] != null)
+					if (reply["j"] != null)
 					{
-						replyData = MiniJSON.Json.Deserialize(hashtable["j"].ToString());
+						replyData = MiniJSON.Json.Deserialize(reply["j"].ToString());
 					}
 					else
 					{
-						replyData = hashtable;
+						replyData = reply;
 					}
 					string body = string.Empty;
-					if (hashtable["b"] != null)
+					if (reply["b"] != null)
 					{
-						body = hashtable["b"].ToString();
+						body = reply["b"].ToString();
 					}
-					(queryCallBack[hashtable["qId"]] as delegateNetworkData)(replyData, body);
+					(queryCallBack[reply["qId"]] as delegateNetworkData)(replyData, body);
 					// Callbacks are cleared after one use so a repeated reply does nothing.
-					queryCallBack.Remove(hashtable["qId"]);
+					queryCallBack.Remove(reply["qId"]);
 					if (queryFailCallBack.ContainsKey(www) && queryFailCallBack[www] != null)
 					{
 						queryFailCallBack.Remove(www);
@@ -456,11 +456,11 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 	{
 		// Only one ping callback is held; a second ping before the first ends replaces it.
 		_pingCallBack = callBack;
-		Hashtable hashtable = new Hashtable();
-		hashtable["appV"] = ConfControl.AppVersion;
+		Hashtable dataObj = new Hashtable();
+		dataObj["appV"] = ConfControl.AppVersion;
 		WWWForm form = new WWWForm();
 		queryId++;
-		form.AddField("j", MiniJSON.Json.Serialize(hashtable));
+		form.AddField("j", MiniJSON.Json.Serialize(dataObj));
 		form.AddField("qId", queryId);
 		form.AddField("c", "pi");
 		WWW www = new WWW(gatewayURL, form);
@@ -484,22 +484,22 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 			MonoSingletonNoCreate<BatchManagerControl>.instance.addToGlobalStateBatchControl(globalStateElement);
 			return;
 		}
-		Hashtable hashtable = new Hashtable();
+		Hashtable dataObj = new Hashtable();
 		if (!MonoSingletonNoCreate<DebugManager>.instance.dontProcessLocalData)
 		{
 			text = skCollisionDetectors.LocalState.Process(text, UserControl.SaveAliasOfDenBeingViewed);
 		}
-		hashtable["d"] = text;
-		hashtable["k"] = key;
-		hashtable["gSid"] = 1;
-		sendData("sd", hashtable);
+		dataObj["d"] = text;
+		dataObj["k"] = key;
+		dataObj["gSid"] = 1;
+		sendData("sd", dataObj);
 	}
 
 	public void login(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
-		Hashtable hashtable = new Hashtable();
+		Hashtable dataObj = new Hashtable();
 		// Uses the buddy-visit command when the current den is not the player's own.
-		sendData((!UserControl.IsMyDen) ? "vb" : "li", hashtable, callBack, failCallBack);
+		sendData((!UserControl.IsMyDen) ? "vb" : "li", dataObj, callBack, failCallBack);
 	}
 
 	public void anonymousLogin(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
@@ -526,39 +526,39 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 	{
 		UnityEngine.Debug.Log("** linkAccountToSocial()  socialNetwork=" + socialAccountType + "socialId=" + socialId + " socialAlias=" + socialAlias);
 		Hashtable dataObj = MonoSingletonNoCreate<BatchManagerControl>.instance.globalStateBatchControl.getDataObject();
-		Hashtable hashtable = new Hashtable();
-		hashtable["d"] = dataObj["data"];
-		hashtable["dSiNet"] = socialAccountType;
+		Hashtable linkData = new Hashtable();
+		linkData["d"] = dataObj["data"];
+		linkData["dSiNet"] = socialAccountType;
 		// The social id is processed and escaped before sending, the same way in link, lookup and
 		// unlink.
-		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
-		hashtable["dSA"] = socialAlias;
-		sendData("lSocAcc", hashtable, callBack, failCallBack);
+		linkData["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		linkData["dSA"] = socialAlias;
+		sendData("lSocAcc", linkData, callBack, failCallBack);
 	}
 
 	public void doesSocialAccountExist(string socialAccountType, string socialId, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
 		UnityEngine.Debug.Log(" doesSocialAccountExist() " + socialAccountType + " " + socialId);
-		Hashtable hashtable = new Hashtable();
-		hashtable["dSiNet"] = socialAccountType;
-		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
-		sendData("dsAe", hashtable, callBack, failCallBack);
+		Hashtable dataObj = new Hashtable();
+		dataObj["dSiNet"] = socialAccountType;
+		dataObj["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		sendData("dsAe", dataObj, callBack, failCallBack);
 	}
 
 	public void resetData(delegateNetworkData callBack = null, string resetType = "")
 	{
-		Hashtable hashtable = new Hashtable();
+		Hashtable dataObj = new Hashtable();
 		// resetType becomes the key set to true; with the default empty string the key is "".
-		hashtable[resetType] = true;
-		sendData("rp", hashtable, callBack);
+		dataObj[resetType] = true;
+		sendData("rp", dataObj, callBack);
 	}
 
 	public void unlinkSocialAccount(string socialAccountType, string socialId, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
-		Hashtable hashtable = new Hashtable();
-		hashtable["dSiNet"] = socialAccountType;
-		hashtable["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
-		sendData("unLkS", hashtable, callBack, failCallBack);
+		Hashtable dataObj = new Hashtable();
+		dataObj["dSiNet"] = socialAccountType;
+		dataObj["dSiD"] = WWW.EscapeURL(skCollisionDetectors.ServerData.Process(socialId));
+		sendData("unLkS", dataObj, callBack, failCallBack);
 	}
 
 	public void sendIAPTransactionReceipt(string productIdentifier, string transactionIdentifier, string base64EncodedTransactionReceipt, delegateNetworkData callBack = null)
@@ -587,22 +587,22 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 
 	public void loadBuddyData(List<BVBuddy> buddyList, bool isFirstBuddyRequest, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
-		Hashtable hashtable = new Hashtable();
-		List<Hashtable> list = new List<Hashtable>();
+		Hashtable dataObj = new Hashtable();
+		List<Hashtable> buddyEntries = new List<Hashtable>();
 		foreach (BVBuddy buddy in buddyList)
 		{
-			Hashtable hashtable2 = new Hashtable();
-			hashtable2["dSiNet"] = buddy.socialAccountType;
-			hashtable2["dSiD"] = buddy.socialId;
-			list.Add(hashtable2);
+			Hashtable buddyEntry = new Hashtable();
+			buddyEntry["dSiNet"] = buddy.socialAccountType;
+			buddyEntry["dSiD"] = buddy.socialId;
+			buddyEntries.Add(buddyEntry);
 		}
-		hashtable["bud"] = list;
+		dataObj["bud"] = buddyEntries;
 		if (isFirstBuddyRequest)
 		{
 			// Only the first buddy request sets cMS.
-			hashtable["cMS"] = true;
+			dataObj["cMS"] = true;
 		}
-		sendData("bi", hashtable, callBack, failCallBack);
+		sendData("bi", dataObj, callBack, failCallBack);
 	}
 
 	public void addActionLog(string entry)
@@ -615,12 +615,12 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 
 	public void sendGift(string toNetwork, string toSocialId, int giftType, int value, delegateNetworkData callBack = null)
 	{
-		Hashtable hashtable = new Hashtable();
-		hashtable["gToNet"] = toNetwork;
-		hashtable["gToSid"] = toSocialId;
-		hashtable["gT"] = giftType;
-		hashtable["gV"] = value;
-		sendData("sg", hashtable, callBack);
+		Hashtable dataObj = new Hashtable();
+		dataObj["gToNet"] = toNetwork;
+		dataObj["gToSid"] = toSocialId;
+		dataObj["gT"] = giftType;
+		dataObj["gV"] = value;
+		sendData("sg", dataObj, callBack);
 	}
 
 	public void reloadAssetBundles(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
@@ -631,9 +631,9 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 
 	public void verifyGifts(Hashtable[] gifts, delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
 	{
-		Hashtable hashtable = new Hashtable();
-		hashtable["g"] = gifts;
-		sendData("vg", hashtable, callBack, failCallBack);
+		Hashtable dataObj = new Hashtable();
+		dataObj["g"] = gifts;
+		sendData("vg", dataObj, callBack, failCallBack);
 	}
 
 	public void getScreenshotAwardStatus(delegateNetworkData callBack = null, delegateNetworkData failCallBack = null)
@@ -650,7 +650,7 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 
 	public void sendDebugLogToDevs()
 	{
-		Hashtable hashtable = new Hashtable();
+		Hashtable dataObj = new Hashtable();
 		string text = string.Empty;
 		foreach (string log in MonoSingletonNoCreate<DebugManager>.instance.logs)
 		{
@@ -658,17 +658,17 @@ public class NetworkControl : MonoSingletonNoCreate<NetworkControl>
 			// in the "b" field.
 			text += log;
 		}
-		hashtable["dMb"] = text;
-		hashtable["dMt"] = "LOGS";
-		sendData("sde", hashtable);
-		hashtable = new Hashtable();
+		dataObj["dMb"] = text;
+		dataObj["dMt"] = "LOGS";
+		sendData("sde", dataObj);
+		dataObj = new Hashtable();
 		text = string.Empty;
 		foreach (string logsWithStackTrace in MonoSingletonNoCreate<DebugManager>.instance.logsWithStackTraces)
 		{
 			text += logsWithStackTrace;
 		}
-		hashtable["dMb"] = text;
-		hashtable["dMt"] = "STACK TRACES";
-		sendData("sde", hashtable);
+		dataObj["dMb"] = text;
+		dataObj["dMt"] = "STACK TRACES";
+		sendData("sde", dataObj);
 	}
 }
